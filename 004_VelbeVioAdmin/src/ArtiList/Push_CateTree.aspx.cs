@@ -1,0 +1,99 @@
+using System;
+using VelbeVio.Window;
+using Web.UI.Admin.Manager;
+using Web.UI.Admin.System;
+using Base.Fun;
+using Web.UI.Admin;
+using Base.Conn;
+using Web.UI;
+using Web.UI.Admin.Manager;
+
+namespace VelbeVio.Admin.ArtiList
+{
+    /// <summary>
+    /// 推送选择栏目页面
+    /// </summary>
+    public partial class Push_CateTree : Web.UI.Permissions
+    {
+        #region 公有变量
+        protected string Action = "";
+        protected string ClassId = "";
+        protected string ModelId = "";
+        protected string Move = "";
+        #endregion
+
+        /// <summary>
+        /// Handles the Load event of the Page control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            Action = Fetch.getpost("action");
+            ClassId = Fetch.getpost("ClassId");
+            ModelId = Fetch.getpost("ModelId");
+            Move = Fetch.getpost("Move");
+            string Type = fun.IsZero(Fetch.getpost("Type"));
+
+
+            if (fun.pnumeric(ClassId) || fun.pnumeric(ModelId))
+            {
+                if (Action.Equals("save"))
+                {
+                    string Id = Fetch.getpost("Id");
+
+                    if (fun.pnumeric(Id.Replace(",", "")))
+                    {
+                        string AddSpecialid = Fetch.getpost("AddSpecialid");
+                        string AddClassId = Fetch.getpost("AddClassId");
+                        if (fun.pnumeric(AddClassId.Replace(",", "")) || fun.pnumeric(AddSpecialid.Replace(",", "")))
+                        {
+                            System.Text.StringBuilder JS = new System.Text.StringBuilder();
+
+                            Web.UI.Admin.Arti ABLL = new Web.UI.Admin.Arti();
+                            if (fun.pnumeric(AddClassId.Replace(",", "")))
+                            {
+                                ABLL.ArtiPush(Type, ClassId, ModelId, Id, AddClassId, "0", UserID, UserRoles);
+                            }
+                            if (fun.pnumeric(AddSpecialid.Replace(",", "")))
+                            {
+                                ABLL.ArtiPush(Type, ClassId, ModelId, Id, AddSpecialid, "1", UserID, UserRoles);
+                            }
+                            WindowsReturn.WindowsReturnAlert(true, "推送成功。");
+                            Response.End();
+                        }
+                        else
+                        {
+                            WindowsReturn.WindowsReturnAlert("错误：没有选择任何栏目。");
+                            Response.End();
+                        }
+                    }
+                    else
+                    {
+                        WindowsReturn.WindowsReturnAlert("错误：源错误。");
+                        Response.End();
+                    }
+                }
+                else
+                {
+                    if (fun.pnumeric(ClassId))
+                    {
+                        if (Type.Equals("0"))
+                        {
+                            ModelId = Category.GetModelId(ClassId);
+                        }
+                        else
+                        {
+                            ModelId = Special.GetModelId(ClassId);
+                        }
+                    }
+                }
+            }
+            else
+            {
+                WindowsReturn.WindowsReturnAlert("错误：参数传递错误。");
+                Response.End();
+            }
+        }
+    }
+}

@@ -1,0 +1,43 @@
+namespace VelbeVio.Admin.Sys.DataBase
+{
+  using System;
+  using System.Web;
+  using System.Web.SessionState;
+  using System.Web.UI;
+  using System.Web.UI.HtmlControls;
+  using System.Web.UI.WebControls;
+  using System.Data.SqlClient;
+  using System.Web.Security;
+  using System.Web.Configuration;
+  using Base.Fun;
+  using Web.UI.Admin.System;
+
+  /// <summary>
+  /// 备份还原数据库的业务逻辑类Lists 的摘要说明。
+  /// </summary>
+  public class Lists : Web.UI.Permissions
+  {
+    protected string page = "";
+    protected string action = "";
+    protected string AutoTaskPlay = "";
+
+    /// <summary>
+    /// 页面加载给变量赋值
+    /// </summary>
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    protected void Page_Load(object sender, System.EventArgs e)
+    {
+      // 返回已经启用的参数
+      this.AutoTaskPlay = fun.getapp("AutoTimePlay");
+
+      // 返回参数
+      this.page = Fetch.post("page");
+      if (!fun.pnumeric(this.page))
+      {
+        this.page = "1";
+      }
+      this.action = Fetch.getpost("action");
+    }
+  }
+}
