@@ -1,0 +1,40 @@
+#!/bin/bash
+# Builds the program, assembles the site in .run/site, starts MariaDB (if not running),
+# fastcgi-mono-server4 and nginx on 127.0.0.1 and prints the address to open.
+# Settings: PORT (default 8080), FCGI_PORT (default 9001), DB_USER/DB_PASS (default velbevio/velbevio).
+#   ./start.sh        start (a second run leaves running servers as they are)
+#   ./start.sh stop   end what this script started
+cd "$(dirname "$0")"
+ROOT=$(pwd); RUN=$ROOT/.run; SITE=$RUN/site
+PORT=${PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9001}
+export MONO_IOMAP=all
+alive() { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }
+if [ "$1" = "stop" ]; then
+  for p in nginx fastcgi smtp; do alive $p && kill "$(cat "$RUN/$p.pid")"; rm -f "$RUN/$p.pid"; done
+  if [ -f "$RUN/mysqld.pid" ]; then mysqladmin shutdown 2>/dev/null || kill "$(cat "$RUN/mysqld.pid")"; rm -f "$RUN/mysqld.pid"; fi
+  echo "stopped"; exit 0
+fi
+mkdir -p "$RUN" "$SITE/bin"
+dotnet build CMS.slnx -nologo -v q || exit 1
+# the site: views and install data as they lie under 004_VelbeVioAdmin/web, plus every built assembly in bin/
+[ -f "$SITE/Install/lock.config" ] && KEEP=1
+cp -rn 004_VelbeVioAdmin/web/. "$SITE/" 2>/dev/null
+[ -z "$KEEP" ] && cp -r 004_VelbeVioAdmin/web/Install/. "$SITE/Install/" 2>/dev/null
+for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
+[ -e "$SITE/Bin" ] || ln -s bin "$SITE/Bin"
+[ -d "$SITE/Admin/System" ] && { [ -e "$SITE/Admin/SysTem" ] || ln -s System "$SITE/Admin/SysTem"; }
+# database
+mysqladmin ping >/dev/null 2>&1 || STARTED_DB=1
+bash tools/mariadb.sh || exit 1
+[ -n "$STARTED_DB" ] && pgrep -o mysqld > "$RUN/mysqld.pid"
+# application server and web server
+if ! alive fastcgi; then
+  nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/fastcgi.log" 2>&1 &
+  echo $! > "$RUN/fastcgi.pid"
+fi
+if ! alive nginx; then
+  sed -e "s#@SITE@#$SITE#g; s#@RUN@#$RUN#g; s#@PORT@#$PORT#g; s#@FCGI_PORT@#$FCGI_PORT#g" tools/nginx.conf > "$RUN/nginx.conf"
+  nginx -c "$RUN/nginx.conf" -p "$RUN" || exit 1
+fi
+for i in $(seq 1 90); do [ "$(curl -s -o /dev/null -w "%{http_code}" "http://127.0.0.1:$PORT/Install/Default.aspx")" != 502 ] && break; sleep 1; done
+echo "Open http://127.0.0.1:$PORT/Install/Default.aspx (the install wizard; the admin is at http://127.0.0.1:$PORT/Admin/)"
