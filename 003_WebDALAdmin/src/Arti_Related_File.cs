@@ -18,11 +18,8 @@ using Base.Conn;
 using Base.Page;
 using Base.Error;
 using Base.Log;
-using Base.Copy;
-using Base.TableSetup;
 using Base.DataBase;
 using Base.Fun;
-using Base.ZipFile;
 using Web.Model.Admin;
 
 namespace Web.DAL.Admin

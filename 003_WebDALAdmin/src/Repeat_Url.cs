@@ -11,7 +11,6 @@ using System.Data.Common;
 using Base.Conn;
 using Base.Fun;
 using Base.DataBase;
-using Base.Plus;
 using System.Collections.Generic;
 using Web.Model.Admin;
 namespace Web.DAL.Admin

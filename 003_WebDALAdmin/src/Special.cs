@@ -121,7 +121,7 @@ namespace Web.DAL.Admin
                 }
                 else
                 {
-                    ps.Add(database.CreateParameter("@PSpecialName", ParentID, System.Data.DbType.String));
+                    ps.Add(database.CreateParameter("@PSpecialName", ParentID, global::System.Data.DbType.String));
                     TjSql += " and [ParentID] in(select [SpecialID] From [" + TablePrefix.GetTableName("Special") + "] Where [SpecialName] like " + Difference.SplitJointString("", "'%'", "@PSpecialName", "'%'") + ")";
                 }
 
@@ -132,7 +132,7 @@ namespace Web.DAL.Admin
             }
             if (!String.IsNullOrEmpty(ClassName))
             {
-                ps.Add(database.CreateParameter("@SpecialName", ClassName, System.Data.DbType.String));
+                ps.Add(database.CreateParameter("@SpecialName", ClassName, global::System.Data.DbType.String));
                 TjSql += " and [SpecialName] Like " + Difference.SplitJointString("", "'%'", "@SpecialName", "'%'") + "";
             }
             switch (InClass)

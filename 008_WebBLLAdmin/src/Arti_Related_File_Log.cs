@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common;
 using System.Data.Common;
 
 namespace Web.BLL.Admin

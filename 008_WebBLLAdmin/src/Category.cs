@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using Common;
 using System.Data;
 using System.Data.Common;
 

@@ -28,7 +28,8 @@ namespace Web.Model.Admin.ArtiFun
             /// <summary>
             /// JavaScriptJsON
             /// </summary>
-            JavaScriptJsON
+            JavaScriptJsON,
+            OneClassify, Classify, OneIntelligent, Intelligent, None, CheckBox, Radio, UpdateText, UpdateTextArea
         }
     }
 }

@@ -89,7 +89,11 @@ namespace Web.Model.Admin.Content
             /// <summary>
             /// 用户模型
             /// </summary>
-            UserModel
+            UserModel,
+            内容类型 = DataModel, Article = DataModel, ArtiCategory = DataModel, Category = DataModel, Model_ID1 = DataModel,
+            Form = FormModel, 自定义表单 = FormModel, CodeForm = FormModel, NormalSys = FormModel,
+            User = UserModel, Model_ID4 = UserModel,
+            Content = 5, Special, Page, Info, 单网页, 页面导引, 外部连接, Like, svn, Module, Independent, Exe, Comment
         }
 
     }

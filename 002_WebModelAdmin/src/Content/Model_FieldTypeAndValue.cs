@@ -5,7 +5,7 @@ namespace Web.Model.Admin.Content
     #region 字段和类型和值
     /// <summary>字段和类型和值
     /// </summary>
-    public partial class Model_FieldTypeAndValue
+    public partial class Model_FieldTypeAndValue : ReadFormTypeValue
     {
         public Model_FieldTypeAndValue() { }
 

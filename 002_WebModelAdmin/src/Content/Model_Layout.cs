@@ -161,7 +161,7 @@ namespace Web.Model.Admin.Content
         #endregion
 
         /// <summary>
-        /// Values are explicit and not contiguous: 0 to 5, 10 and 1000. Declaration order does not
+        /// Values are explicit and not contiguous: 0 to 5, 10 to 15 and 1000. Declaration order does not
         /// follow value order. Casting any other int gives an unnamed value rather than an error.
         /// </summary>
         public enum TypeLayout
@@ -197,8 +197,10 @@ namespace Web.Model.Admin.Content
             /// <summary>
             /// 前台文章查看
             /// </summary>		
-            WebView = 5
-
+            WebView = 5,
+            Add = SystemAdd, 添加 = SystemAdd, Modi = SystemModi, Modify = SystemModi, State = SystemModi, View = SystemView, 查看 = SystemView,
+            ViewLayout = SystemList, Search = SystemSearch,
+            Order = 11, Vertical, User, SysTem, Form
         }
     }
     /// <summary>模板界面属性</summary>

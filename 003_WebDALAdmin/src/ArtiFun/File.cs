@@ -15,7 +15,6 @@ using System.Data.Common;
 using Base.DataBase;
 using Base.Fun;
 using Base.Conn;
-using Base.Tools;
 using System.Data.SqlTypes;
 using Web.Model.Admin.ArtiFun;
 

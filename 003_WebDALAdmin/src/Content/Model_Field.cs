@@ -20,7 +20,7 @@ namespace Web.DAL.Admin.Content
         /// <summary>
         ///增加添加一条数据
         /// </summary>
-        public string AddDataTableData(DataTable dt, int DataRow_i, System.Collections.Hashtable ht)
+        public string AddDataTableData(DataTable dt, int DataRow_i, global::System.Collections.Hashtable ht)
         {
             // The INSERT text is built from row DataRow_i of dt by one helper and run by a
             // separate Database object. The helper is disposed before the statement runs.

@@ -140,7 +140,7 @@ namespace Web.DAL.Admin.Content
                 }
                 dt.Dispose();
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 Error.WriteError(ex);
             }
@@ -167,7 +167,7 @@ namespace Web.DAL.Admin.Content
             {
                 dt = DB.GetData("SELECT [ID],[Name],[Column1],[Column2] FROM [" + TablePrefix.GetTableName("Content_Model_Sort") + "] Where [ModelID]=" + SafeIDList(ModelID));
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 Error.WriteError(ex);
             }
@@ -202,7 +202,7 @@ namespace Web.DAL.Admin.Content
         /// <returns></returns>
         public string View(string ModelID)
         {
-            System.Text.StringBuilder Str = new System.Text.StringBuilder();
+            global::System.Text.StringBuilder Str = new global::System.Text.StringBuilder();
             DataTable dt = ReadDataTable(ModelID);
             try
             {
@@ -211,7 +211,7 @@ namespace Web.DAL.Admin.Content
                 // returned.
                 Str.Append(Json.DataTable2Json(1, dt.Rows.Count, dt, null));
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 Error.WriteError(ex);
             }

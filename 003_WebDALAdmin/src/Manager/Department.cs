@@ -206,7 +206,7 @@ namespace Web.DAL.Admin.Manager
         /// <returns></returns>
         public string View(int PageSize, string Title)
         {
-            System.Text.StringBuilder strTemp = new System.Text.StringBuilder();
+            global::System.Text.StringBuilder strTemp = new global::System.Text.StringBuilder();
             DataTable dt = new DataTable();
             Base.Page.Dividepage DP = new Base.Page.Dividepage();
             try

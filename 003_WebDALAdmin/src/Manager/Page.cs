@@ -14,8 +14,6 @@ using Base.Page;
 using System.Data;
 using System.Data.Common;
 using Web.Model.Admin.Manager;
-using Web.Model.Parameter;
-using Base.Sql;
 using System;
 
 namespace Web.DAL.Admin.Manager

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using Base.Fun;
 using Base.Conn;
-using Base.Fun.Array;
 using Base.Page;
 using Base.Error;
 using Base.DataBase;
@@ -28,9 +27,9 @@ namespace Web.DAL.Admin.Manager
         {
             Database db = new Database();
             #region 参数
-            System.Data.Common.DbParameter[] parameters ={ 
-											db.CreateParameter("@roleName", RoleModel.RoleName, System.Data.DbType.String),
-											db.CreateParameter("@roleDescription", RoleModel.RoleDescription, System.Data.DbType.String)                                                                                   
+            global::System.Data.Common.DbParameter[] parameters ={ 
+											db.CreateParameter("@roleName", RoleModel.RoleName, global::System.Data.DbType.String),
+											db.CreateParameter("@roleDescription", RoleModel.RoleDescription, global::System.Data.DbType.String)                                                                                   
 											};
             #endregion
 
@@ -54,10 +53,10 @@ namespace Web.DAL.Admin.Manager
         {
             Database db = new Database();
             #region 数据定义
-            System.Data.Common.DbParameter[] parameters ={ 
-											db.CreateParameter("@roleName", RoleModel.RoleName, System.Data.DbType.String),
-											db.CreateParameter("@roleDescription", RoleModel.RoleDescription, System.Data.DbType.String),
-                                            db.CreateParameter("@ID", fun.IsZero(RoleModel.Id), System.Data.DbType.Int32)
+            global::System.Data.Common.DbParameter[] parameters ={ 
+											db.CreateParameter("@roleName", RoleModel.RoleName, global::System.Data.DbType.String),
+											db.CreateParameter("@roleDescription", RoleModel.RoleDescription, global::System.Data.DbType.String),
+                                            db.CreateParameter("@ID", fun.IsZero(RoleModel.Id), global::System.Data.DbType.Int32)
 			};
             #endregion
             string strSql = "UPDATE [" + TablePrefix.GetTableName("Manager_Roles") + @"] SET [roleName]=@roleName,[roleDescription]=@roleDescription WHERE [ID]=@ID";
@@ -291,9 +290,9 @@ namespace Web.DAL.Admin.Manager
         public int CopyFilePermissions(string FromID, string ToID)
         {
             Database db = new Database();
-            System.Data.Common.DbParameter[] parameters ={
-                                            db.CreateParameter("@ToID", fun.IsZero(ToID), System.Data.DbType.Int32),
-                                            db.CreateParameter("@FromID", fun.IsZero(FromID), System.Data.DbType.Int32)
+            global::System.Data.Common.DbParameter[] parameters ={
+                                            db.CreateParameter("@ToID", fun.IsZero(ToID), global::System.Data.DbType.Int32),
+                                            db.CreateParameter("@FromID", fun.IsZero(FromID), global::System.Data.DbType.Int32)
             };
             // Copies every FileID/Pvalue row of the source role to the target role. Rows the
             // target already has are not removed first, so copying twice, or copying a role onto

@@ -13,7 +13,6 @@ using System.Text;
 using System.Collections.Generic;
 using Base.Conn;
 using Base.DataBase;
-using Base.Plus;
 using Base.Fun;
 using Base.Error;
 using Base.Page;

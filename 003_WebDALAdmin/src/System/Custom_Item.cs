@@ -16,7 +16,6 @@ using System.Data.Common;
 using Base;
 using Base.Error;
 using Base.DataBase;
-using Base.words;
 using Base.Cache;
 using Base.Conn;
 using Base.Page;

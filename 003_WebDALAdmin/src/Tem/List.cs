@@ -376,10 +376,10 @@ namespace Web.DAL.Admin.Tem
             // objects carry nothing but ids. Rows whose IsNoClassCss is 1 are left out, while NULL
             // or any other value is kept by the <> test only when it is non-null.
             Database DB = new Database();
-            System.Data.DataTable dt = DB.GetData("select [ID] from [" + TablePrefix.GetTableName("Tem_Tem_List") + "] where [Classid]=" + SafeIds(Classid) + " and [IsNoClassCss]<>1");
+            global::System.Data.DataTable dt = DB.GetData("select [ID] from [" + TablePrefix.GetTableName("Tem_Tem_List") + "] where [Classid]=" + SafeIds(Classid) + " and [IsNoClassCss]<>1");
             DB.Dispose();
             List<Web.Model.Admin.Tem.List> modelList = new List<Web.Model.Admin.Tem.List>();
-            foreach (System.Data.DataRow dr in dt.Rows)
+            foreach (global::System.Data.DataRow dr in dt.Rows)
             {
                 Web.Model.Admin.Tem.List mod = new Web.Model.Admin.Tem.List();
                 mod.Id = dr["ID"].ToString();
@@ -406,7 +406,7 @@ namespace Web.DAL.Admin.Tem
         /// </summary>
         /// <param name="ClassID">栏目Id,多个栏目ID用逗号分隔开</param>
         /// <returns></returns>
-        public System.Data.DataTable ReadClassList_DataTable(string ClassID)
+        public global::System.Data.DataTable ReadClassList_DataTable(string ClassID)
         {
             // Same rows as ReadClassList, but returned as the raw DataTable without mapping; the
             // caller owns it and should dispose it.
@@ -508,7 +508,7 @@ namespace Web.DAL.Admin.Tem
             // no link. Dividepage applies the page size, order, index column and class filter, and
             // the page number and total row count it reports go into the JSON.
             StringBuilder sbTopic = new StringBuilder();
-            System.Data.DataTable diview = new System.Data.DataTable();
+            global::System.Data.DataTable diview = new global::System.Data.DataTable();
             Dividepage dlpage = new Dividepage();
             try
             {
@@ -626,7 +626,7 @@ namespace Web.DAL.Admin.Tem
         /// <summary>
         /// dataRowToModel
         /// </summary>
-        private Web.Model.Admin.Tem.List DataRowToModel(System.Data.DataRow dr)
+        private Web.Model.Admin.Tem.List DataRowToModel(global::System.Data.DataRow dr)
         {
             // Expects every column that ReadListWhere_DataTable selects, and throws if one is
             // missing. All values are copied as text, so a NULL time column becomes an empty

@@ -13,7 +13,6 @@ using System.Data.Common;
 using Base.Fun;
 using Base.Error;
 using Base.Conn;
-using Base.BLL;
 using Base.Page;
 using Web.Model.Admin.Tem;
 using System.Collections.Generic;
@@ -321,7 +320,7 @@ namespace Web.DAL.Admin.Tem
         /// </summary>
         public string View(int PageSize, string ListID, string NumSql)
         {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            global::System.Text.StringBuilder sb = new global::System.Text.StringBuilder();
             DataTable dt = new DataTable();
             Dividepage DP = new Dividepage();
             try

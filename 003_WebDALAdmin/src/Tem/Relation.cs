@@ -10,11 +10,11 @@
 namespace Web.DAL.Admin.Tem
 {
     using Base.Conn;
-    using System;
-    using System.Collections.Generic;
-    using System.Data;
-    using System.Globalization;
-    using System.Xml;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Data;
+    using global::System.Globalization;
+    using global::System.Xml;
     using Web.Model.Admin.Tem;
 
     public class Relation

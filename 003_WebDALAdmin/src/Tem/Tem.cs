@@ -31,7 +31,7 @@ namespace Web.DAL.Admin.Tem
             // own row, so an edit that keeps its title does not count as a clash; e.g. renaming
             // template 8 to a title that template 3 already uses in area 2 gives 1.
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				db.CreateParameter("@title",TemModel.Title),
 				db.CreateParameter("@listid",TemModel.Listid,DbType.Int32),
 				db.CreateParameter("@id",Base.Fun.fun.IsZero(TemModel.Id),DbType.Int32)
@@ -54,7 +54,7 @@ namespace Web.DAL.Admin.Tem
             // Same check as ExistID without the id exclusion, for a template that has no row yet;
             // every row with that title and area is counted.
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				db.CreateParameter("@title",TemModel.Title),
 				db.CreateParameter("@listid",TemModel.Listid,DbType.Int32)
 			};
@@ -74,7 +74,7 @@ namespace Web.DAL.Admin.Tem
             Base.Conn.Database db = new Base.Conn.Database();
             // CssModiTime is given no value on insert; SetCssModiTime is the method that writes it
             // later.
-            System.Data.Common.DbParameter[] Parameters ={
+            global::System.Data.Common.DbParameter[] Parameters ={
                 db.CreateParameter("@Title",TemModel.Title),
 			    db.CreateParameter("@ListId",TemModel.Listid,DbType.Int32),
                 db.CreateParameter("@Html",TemModel.Html),
@@ -103,7 +103,7 @@ namespace Web.DAL.Admin.Tem
             // Changes only the Label column of one row; the id string is bound as an Int32
             // parameter, so it must hold a whole number.
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				    db.CreateParameter("@Label",Label),
 				    db.CreateParameter("@id",ID,DbType.Int32)
 			    };
@@ -121,7 +121,7 @@ namespace Web.DAL.Admin.Tem
         public void SetTemMessage(string TemMessage, string ID)
         {
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				    db.CreateParameter("@TemMessage",TemMessage),
 				    db.CreateParameter("@id",ID,DbType.Int32)
 			    };
@@ -140,7 +140,7 @@ namespace Web.DAL.Admin.Tem
         public void SetLabelandHtml(string Label, string Html, string ID)
         {
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				    db.CreateParameter("@Label",Label),
 				    db.CreateParameter("@Html",Html),
 				    db.CreateParameter("@id",ID,DbType.Int32)
@@ -163,7 +163,7 @@ namespace Web.DAL.Admin.Tem
             // model are written empty too; ListId and CssModiTime are not in the SET list and keep
             // their stored values.
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				    db.CreateParameter("@Title",TemModel.Title),
 				    db.CreateParameter("@Html",TemModel.Html),
 				    db.CreateParameter("@Css",TemModel.Css),
@@ -222,7 +222,7 @@ namespace Web.DAL.Admin.Tem
         public void SetCssModiTime(string ID)
         {
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				    db.CreateParameter("@CssModiTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DbType.DateTime),
 				    db.CreateParameter("@id",ID,DbType.Int32)
 			    };
@@ -421,7 +421,7 @@ namespace Web.DAL.Admin.Tem
         public string ReadID(string listID, string id)
         {
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
 				    db.CreateParameter("@listid",listID,DbType.Int32),
 				    db.CreateParameter("@id",id,DbType.Int32)
 			    };

@@ -48,7 +48,7 @@ namespace Web.DAL.Admin.Tem
         public int Update(Model.Admin.Tem.WebSiteInfo WSIModel)
         {
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
                    db.CreateParameter("@WordName",WSIModel.WordName),
                    db.CreateParameter("@Title",WSIModel.Title),
                    db.CreateParameter("@id",Base.Fun.fun.IsZero(WSIModel.Id),DbType.Int32)
@@ -68,7 +68,7 @@ namespace Web.DAL.Admin.Tem
         public Model.Admin.Tem.WebSiteInfo Insert(Model.Admin.Tem.WebSiteInfo WSIModel)
         {
             Base.Conn.Database db = new Base.Conn.Database();
-            System.Data.Common.DbParameter[] parameters ={
+            global::System.Data.Common.DbParameter[] parameters ={
                 db.CreateParameter("@WordName",WSIModel.WordName),
                 db.CreateParameter("@Title",WSIModel.Title)
 			};

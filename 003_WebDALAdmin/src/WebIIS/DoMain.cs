@@ -220,7 +220,7 @@ namespace Web.DAL.Admin.WebIIS
         /// <returns>DoMain 列表</returns>
         public string View(int PageSize, string webname, string domainname, string path)
         {
-            System.Text.StringBuilder reVal = new System.Text.StringBuilder();
+            global::System.Text.StringBuilder reVal = new global::System.Text.StringBuilder();
             DataTable table = new DataTable();
             Base.Page.Dividepage divide=new Base.Page.Dividepage();
             try

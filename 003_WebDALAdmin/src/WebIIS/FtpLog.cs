@@ -17,7 +17,7 @@ namespace Web.DAL.Admin.WebIIS
         {
             using (Database dataBase = new Database())
             {
-                System.Data.Common.DbParameter[] p ={
+                global::System.Data.Common.DbParameter[] p ={
                    dataBase.CreateParameter("@IsDir",flModel.IsDir, DbType.Int32),
 				   dataBase.CreateParameter("@IsCreate",flModel.IsCreate, DbType.Int32),
 				   dataBase.CreateParameter("@Name",flModel.Name, DbType.String),
@@ -31,7 +31,7 @@ namespace Web.DAL.Admin.WebIIS
         {
             using (Database dataBase = new Database())
             {
-                System.Data.Common.DbParameter[] p ={
+                global::System.Data.Common.DbParameter[] p ={
 				   dataBase.CreateParameter("@ErrorMess",flModel.ErrorMess, DbType.String),
 				   dataBase.CreateParameter("@FtpContent",flModel.FtpContent, DbType.String),
 				   dataBase.CreateParameter("@addTime",flModel.addTime, DbType.DateTime),

@@ -18,7 +18,7 @@ namespace Web.DAL.Admin.WebIIS
         {
             using (DataBase dataBase = new DataBase())
             {
-                System.Data.Common.DbParameter[] p ={
+                global::System.Data.Common.DbParameter[] p ={
 				   dataBase.CreateParameter("@UserName",SetupModel.UserName, DbType.String),
 				   dataBase.CreateParameter("@UserPassWord",SetupModel.UserPassWord, DbType.String),
 				   dataBase.CreateParameter("@Domain",SetupModel.DoMain, DbType.String),
@@ -34,7 +34,7 @@ namespace Web.DAL.Admin.WebIIS
         {
             using (DataBase dataBase = new DataBase())
             {
-                System.Data.Common.DbParameter[] p ={
+                global::System.Data.Common.DbParameter[] p ={
 				   dataBase.CreateParameter("@UserName",SetupModel.UserName, DbType.String),
 				   dataBase.CreateParameter("@UserPassWord",SetupModel.UserPassWord, DbType.String),
 				   dataBase.CreateParameter("@Domain",SetupModel.DoMain, DbType.String),

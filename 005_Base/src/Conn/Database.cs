@@ -4,7 +4,7 @@ using System.Text;
 using System.Data.Common;
 using System.Data;
 using Base.Error;
-using Base.DataBase.Difference;
+using static Base.DataBase.Difference;
 using System.Reflection;
 using Base.Fun;
 namespace Base.Conn
@@ -148,7 +148,7 @@ namespace Base.Conn
             bool i = false;
             conn = dbHelper.CreateConnection();
             //打开数据库
-            conn.Open();
+            if (conn.State != ConnectionState.Open) conn.Open();
             //判断是否打开
             if (this.conn.State == ConnectionState.Open)
             {

@@ -15,6 +15,7 @@ namespace Base.DataBase
 
             MySql, //数据库为 MySql
             Oracle, //数据库为 Oracle
+            SQLite = SqLite, //SqLite 的另一种写法
         }
 
         //在DateDiff中指定要返回的日期差值的时间间隔部分
@@ -26,7 +27,8 @@ namespace Base.DataBase
             Day = 3, //返回指定开始日期和结束日期之间的天差值
             Hour = 4,//返回指定开始日期和结束日期之间的小时差值
             Minute = 5,	//返回指定开始日期和结束日期之间的分钟小时差值
-            Second = 6//返回指定开始日期和结束日期之间的秒钟差值
+            Second = 6,//返回指定开始日期和结束日期之间的秒钟差值
+            dd = Day, hh = Hour //Day、Hour 的 SQL Server 写法
         }
 
         public static string BigN(string SqlLink)

@@ -102,7 +102,7 @@ namespace Base.IO
         /// </summary>
         /// <param name="path">路径</param>
         /// <returns></returns>
-        private static string Plain(string path)
+        internal static string Plain(string path)
         {
             // Backslashes are turned into slashes first so a doubled backslash becomes "//" and is
             // then collapsed to "/".
@@ -114,8 +114,8 @@ namespace Base.IO
                 path = (path.Split('?'))[0];
             }
             // A path containing ":" is taken as already physical, e.g. one with a drive letter,
-            // and is returned as it stands.
-            if (!path.Contains(":"))
+            // or a physical Unix path (Dir.IsPhysicalPath), and is returned as it stands.
+            if (!path.Contains(":") && !Dir.IsPhysicalPath(path))
             {
                 if (path.StartsWith("/") && !path.StartsWith("~"))
                 {

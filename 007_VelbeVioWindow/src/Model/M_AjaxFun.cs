@@ -33,7 +33,7 @@ namespace VelbeVio.Window.Model
         public string Content
         {
             get { return content; }
-            set { content = ""; }
+            set { content = value; }
         }
 
         public string _Function

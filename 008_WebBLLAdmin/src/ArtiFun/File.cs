@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Common;
 
 namespace Web.BLL.Admin.ArtiFun
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using Common;
 
 namespace Web.BLL.Admin.ArtiFun
 {

@@ -1,5 +1,4 @@
 using System;
-using Common;
 using System.Collections.Generic;
 using System.Data;
 using System.Collections;

@@ -1,0 +1,1 @@
+namespace Base.Sql { internal static class TmpSqlNamespaceMarker { } }
