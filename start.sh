@@ -17,10 +17,16 @@ fi
 mkdir -p "$RUN" "$SITE/bin"
 dotnet build CMS.slnx -nologo -v q || exit 1
 # the site: views and install data as they lie under 004_VelbeVioAdmin/web, plus every built assembly in bin/
-[ -f "$SITE/Install/lock.config" ] && KEEP=1
-cp -rn 004_VelbeVioAdmin/web/. "$SITE/" 2>/dev/null
-[ -z "$KEEP" ] && cp -r 004_VelbeVioAdmin/web/Install/. "$SITE/Install/" 2>/dev/null
+# (the installer rewrites web.config: an existing one is kept)
+[ -f "$SITE/web.config" ] && cp "$SITE/web.config" "$RUN/web.config.keep"
+cp -r 004_VelbeVioAdmin/web/. "$SITE/"
+[ -f "$RUN/web.config.keep" ] && mv "$RUN/web.config.keep" "$SITE/web.config"
 for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
+# the admin's jQuery comes from the npm registry (004_VelbeVioAdmin/package.json)
+if [ -f 004_VelbeVioAdmin/package.json ]; then
+  [ -d 004_VelbeVioAdmin/node_modules/jquery ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
+  mkdir -p "$SITE/Admin/js" && cp 004_VelbeVioAdmin/node_modules/jquery/dist/jquery.min.js "$SITE/Admin/js/"
+fi
 [ -e "$SITE/Bin" ] || ln -s bin "$SITE/Bin"
 [ -d "$SITE/Admin/System" ] && { [ -e "$SITE/Admin/SysTem" ] || ln -s System "$SITE/Admin/SysTem"; }
 # database

@@ -10,7 +10,7 @@ bash tools/mariadb.sh || exit 1
 mysql -e "DROP DATABASE IF EXISTS velbevio_test; CREATE DATABASE velbevio_test CHARACTER SET utf8mb4;" || exit 1
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 rm -f tests/bin/Debug/results.xml
-(cd tests/bin/Debug && mono "$RUNNER" Tests.dll -noappdomain -parallel none -xml results.xml "$@")
+(cd tests/bin/Debug && mono "$RUNNER" Tests.dll -parallel none -xml results.xml "$@")
 python3 - <<'PY'
 import sys, xml.etree.ElementTree as ET
 try:

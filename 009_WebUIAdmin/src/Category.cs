@@ -9,8 +9,6 @@ using Web.UI.Admin.Content;
 using Web.BLL.Admin;
 using Web.Model;
 using Web.Model.Admin.ArtiFun;
-using Web.Model.Admin.Collect;
-using Web.Model.Admin.Label;
 using Web.Model.Admin.System;
 using Web.Model.Admin.Tem;
 using Web.Model.Admin.Manager;
@@ -29,6 +27,8 @@ using System.IO;
 using Web.UI.Admin.NoTable;
 using CatagroyPermissions = Web.Model.Admin.Manager.CatagroyPermissions;
 using SiteInfo = Web.UI.Admin.System.SiteInfo;
+using Roles = Web.UI.Admin.Manager.Roles;
+using Users = Web.UI.Admin.Manager.Users;
 
 namespace Web.UI.Admin
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using Base.Fun;
-using Base.Web.UI;
 using Web.BLL.Admin;
 using Web.Model.Admin;
 using Web.BLL.Admin.Content;

@@ -30,9 +30,12 @@ using Base.Cache;
 using Base.Fun;
 using Base.Error;
 using Base.Log;
+using CatagroyPermissions = Web.UI.Admin.Manager.CatagroyPermissions;
+using AutoTask = Web.UI.Admin.System.AutoTask;
 
 namespace Web.UI.Admin
 {
+    using Html = CmsHtml.Html;
     public class Special
     {
 

@@ -433,8 +433,8 @@ namespace Base.DataBase
             return t == DataBaseType.MySql && type.StartsWith("long") ? "(" + lit + ")" : lit;
         }
 
-        //去掉数据库读出的默认值外层的括号、N 前缀与引号：((0)) → 0，(N'a') → a，'a' → a，NULL → 空
-        private static string PlainDefault(string v)
+        //去掉数据库读出的默认值外层的括号、N 前缀与引号（MariaDB 的 column_default 带引号）：((0)) → 0，(N'a') → a，'a' → a，NULL → 空
+        internal static string PlainDefault(string v)
         {
             v = (v ?? "").Trim();
             while (v.Length > 1 && v[0] == '(' && v[v.Length - 1] == ')')

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Web;
-using System.Web.Hosting;
 
 namespace Base.Fun
 {
@@ -14,7 +13,7 @@ namespace Base.Fun
 
         private static string AppRoot()
         {
-            string root = HostingEnvironment.ApplicationPhysicalPath;
+            string root = AppDomain.CurrentDomain.GetData(".appPath") as string;
             if (string.IsNullOrEmpty(root) && HttpContext.Current != null) root = HttpContext.Current.Server.MapPath("~/");
             if (string.IsNullOrEmpty(root)) root = AppDomain.CurrentDomain.BaseDirectory;
             root = root.Replace("\\", "/");
@@ -23,7 +22,7 @@ namespace Base.Fun
 
         private static string AppVirtual()
         {
-            string v = HostingEnvironment.ApplicationVirtualPath;
+            string v = AppDomain.CurrentDomain.GetData(".appVPath") as string;
             if (string.IsNullOrEmpty(v)) v = "/";
             return v.EndsWith("/") ? v : v + "/";
         }

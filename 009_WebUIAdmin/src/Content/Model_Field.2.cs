@@ -4,24 +4,20 @@ using System.Linq;
 using System.Web;
 using Base.Cache;
 using Base.IO;
-using Base.Language;
 using Base.Error;
-using Base.DataCheck;
 using System.Data;
 using Web.BLL;
 using Web.Model;
 using Web.BLL.Admin.Content;
 using Web.Model.Admin.Content;
-using Base.Enum;
 using Web.UI.Admin.System;
 using Base.DataBase;
-using Base.Conn.Control;
 using Web.BLL.Admin.System;
 using Base.Fun;
-using Base.EBase;
 using System.Text;
 using System.Text.RegularExpressions;
 using Base.Conn;
+using SiteInfo = Web.UI.Admin.System.SiteInfo;
 
 namespace Web.UI.Admin.Content
 {

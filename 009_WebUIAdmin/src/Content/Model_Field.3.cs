@@ -5,7 +5,7 @@ using Web.Model;
 using System.Collections.Generic;
 using Web.Model.Admin.Content;
 using Web.Model.Admin;
-using Web.Model.Admin.ReadFormTypeValue;
+using static Web.Model.Admin.ReadFormTypeValue;
 using Base.DataBase;
 
 namespace Web.UI.Admin.Content
@@ -511,7 +511,7 @@ namespace Web.UI.Admin.Content
                         }
                         else
                         {
-                            sr = System.Web.HttpContext.Current.Server.HtmlEncode(Base.Fun.fun.FNoSql(dr[fieldName].ToString()));
+                            sr = global::System.Web.HttpContext.Current.Server.HtmlEncode(Base.Fun.fun.FNoSql(dr[fieldName].ToString()));
                         }
                 }
                 else

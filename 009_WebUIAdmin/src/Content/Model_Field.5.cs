@@ -495,6 +495,10 @@ namespace Web.UI.Admin.Content
 
 
         #region 调用信息配置
+        public static List<Web.Model.Admin.Content.Model_Field> GetAllModel_Field(string ModelID)
+        {
+            return GetAllModel_Field(ModelID, "");
+        }
         public static List<Web.Model.Admin.Content.Model_Field> GetAllModel_Field(string ModelID, string Path)
         {
             // An empty Path falls back to RealDirectory.

@@ -7,15 +7,10 @@ using Base;
 using Base.DataBase;
 using Base.Conn;
 using Base.Error;
-using Base.Options;
 using Base.Fun;
-using Base.Md5;
 using Base.DataBase.Model;
-using Web.Model.Admin.Arti;
 using Web.Model.Admin.Content;
-using Web.Model.Admin.Content.Model;
 using Web.BLL.Admin;
-using Web.UI.Admin.Arti;
 using Web.UI.Admin.Manager;
 
 namespace Web.UI.Admin.Content

@@ -103,6 +103,10 @@ namespace Web.UI.Admin.Content
             return modelfieldlist;
         }
 
+        public static List<Web.Model.Admin.Content.Model_Field> ReadSearchField(string ModelID)
+        {
+            return ReadSearchField(ModelID, "");
+        }
         /// <summary>
         /// 已选择的基栏目的所有字段
         /// </summary>
@@ -378,6 +382,10 @@ namespace Web.UI.Admin.Content
             }
         }
 
+        public static List<Web.Model.Admin.Content.Model_FieldExcel> ReadFieldValue(string FieldIDString, List<Web.Model.Admin.Content.Model_Field> MFList)
+        {
+            return ReadFieldValue(FieldIDString, MFList, "0", "");
+        }
         /// <summary>
         /// 读取字段对应值标签
         /// </summary>

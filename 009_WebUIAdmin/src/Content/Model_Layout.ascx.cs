@@ -19,13 +19,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Text;
 using System.Data.SqlClient;
 using Base.Fun;
-using Base.Conn.Data;
-using Base.Conn.Json;
-using Web.BLL.Content;
-using Web.BLL.Arti;
-using Web.BLL.Special;
-using Web.BLL.Dal;
-using Web.BLL.Admin.Found;
+using static Base.Conn.Json;
 using Web.BLL.Admin.Content;
 using Web.Model.Admin.Content;
 using Base.Xml;
@@ -37,14 +31,10 @@ using VelbeVio.Window.List.Model;
 using VelbeVio.Window.List.Grid;
 using VelbeVio.Window.Model;
 using VelbeVio.Window.List.Grid.Model;
-using Web.Model.Admin.Members;
 using Web.Model.Admin.Manager;
-using Web.UI.Admin.Control;
-using Web.UI.Admin.Content.Tempolate;
-using Base.Conn.BllMana;
 using Web.UI.Admin.Content;
 using Web.Model.Admin.Model;
-using Web.UI.Admin.Model;
+using Users = Web.UI.Admin.Manager.Users;
 
 namespace Web.UI.Admin.Content
 {
@@ -536,7 +526,7 @@ namespace Web.UI.Admin.Content
                                                 // description as the fallback.
                                                 ModelName = Model_Name.ViewName(mnList, field.FieldID, field.Description);
 
-                                                sb.Append(Model_Field.GetShowText(ModelType, classID, child: field.FieldID, fieldName: field.FieldName, viewName: ModelName, tips: field.Tips, fieldType: field.FieldType, parameters: field.Parameters, range: field.LongRange, regular: field.Regular, regularTips: field.RegularTips, id: id, Type: Type, dt1: dt1, modelID_path: DoMainName, modelID: modelID, IsCreateHtml: site.IsCreateHtml, islink: IsAdmin, isopenword: site.IsOpenWord, DefaultValue: FieldID, ydefaultvalue: ForFieldDisable == "1", typeLayout: TypeLayout, iseditpage: false));
+                                                sb.Append(Model_Field.GetShowText(ModelType, classID, field.FieldID, field.FieldName, ModelName, field.Tips, field.FieldType, field.Parameters, field.LongRange, field.Regular, field.RegularTips, id, Type, dt1, DoMainName, modelID, site.IsCreateHtml, IsAdmin, site.IsOpenWord, FieldID, ForFieldDisable == "1", TypeLayout, false));
 
                                                 isnull = false;
                                             }
@@ -611,7 +601,7 @@ namespace Web.UI.Admin.Content
                             // The added row spans the tab's full computed width, so a field left
                             // out of the layout takes a whole line below the laid-out rows.
                             StringHtml[mfLayoutType].Append("<tr" + (bTypeLayout ? " class=\"forminput_" + field.FieldName + "\"" : "") + "><td" + (TableMaxLength[mfLayoutType] > 1 ? " colspan=\"" + TableMaxLength[mfLayoutType].ToString() + "\"" : "") + ">");
-                            StringHtml[mfLayoutType].Append(Model_Field.GetShowText(ModelType, classID, child: field.FieldID, fieldName: field.FieldName, viewName: ModelName, tips: field.Tips, fieldType: field.FieldType, parameters: field.Parameters, range: field.LongRange, regular: field.Regular, regularTips: field.RegularTips, id: id, Type: Type, dt1: dt1, modelID_path: DoMainName, modelID: modelID, IsCreateHtml: site.IsCreateHtml, islink: IsAdmin, isopenword: site.IsOpenWord, DefaultValue: FieldID, ydefaultvalue: false, typeLayout: TypeLayout, iseditpage: false));
+                            StringHtml[mfLayoutType].Append(Model_Field.GetShowText(ModelType, classID, field.FieldID, field.FieldName, ModelName, field.Tips, field.FieldType, field.Parameters, field.LongRange, field.Regular, field.RegularTips, id, Type, dt1, DoMainName, modelID, site.IsCreateHtml, IsAdmin, site.IsOpenWord, FieldID, false, TypeLayout, false));
                             StringHtml[mfLayoutType].Append("</td></tr>\r\n");
                         }
                     }

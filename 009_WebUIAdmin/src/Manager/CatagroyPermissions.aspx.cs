@@ -14,6 +14,7 @@ using Base.Conn;
 using Base.Fun;
 using Base.Error;
 using Base.DataBase;
+using Web.BLL;
 
 namespace Web.UI.Admin.Manager
 {

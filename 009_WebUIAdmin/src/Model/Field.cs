@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Web.UI.Admin.Model
+namespace Web.Model.Admin.Model
 {
     public class Model_Field_Table_Td
     {

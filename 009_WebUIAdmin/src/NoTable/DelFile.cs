@@ -8,12 +8,11 @@ using Base.Fun;
 using Base.IO;
 using Web.BLL.Admin.Content;
 using Web.Model.Admin.Content;
-using Model_Tem_Field = Web.Model.Admin.Content.Tem_Field;
 using Web.Model.Admin.Tem;
-using Model_Tem_Info = Web.Model.Admin.Tem.Info;
 
 using Web.UI.Admin.Tem;
 using Web.UI.Admin.WebIIS;
+using List = Web.UI.Admin.Tem.List;
 
 namespace Web.UI.Admin.NoTable
 {

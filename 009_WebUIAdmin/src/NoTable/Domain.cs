@@ -6,33 +6,18 @@ using VelbeVio.Window;
 using Base.IO;
 using Base.Fun;
 using Base.Error;
-using Base.Arti;
 
-using Web.BLL.Admin.General;
 using Web.BLL.Admin.Plus;
 using Web.BLL.Admin.System;
-using Web.BLL.Admin.DataTable;
-using Web.BLL.Admin.Manage;
 using Web.BLL.Admin.Content;
-using Web.BLL.Admin.Model;
-using Web.BLL.Admin.Css;
 using Web.BLL.Admin.WebIIS;
-using Web.Model.Admin.General;
 using Web.Model.Admin.Plus;
 using Web.Model.Admin.System;
-using Web.Model.Admin.Manage;
 using Web.Model.Admin.Model;
 using Web.Model.Admin.Content;
-using Web.Model.Admin.Css;
 using Web.Model.Admin.WebIIS;
-using Model_Tem_Field = Web.Model.Admin.Content.Tem_Field;
 using Web.Model.Admin.Tem;
-using Model_Tem_Info = Web.Model.Admin.Tem.Info;
 using System.Drawing.Imaging;
-using Model_Client = Web.Model.Admin.Plus.Client;
-using Model_Pay_Config = Web.Model.Admin.Plus.Pay_Config;
-using Model_Attachment = Web.Model.Admin.Content.Attachment;
-using Model_DataItem = Web.Model.Admin.Content.DataItem;
 
 namespace Web.UI.Admin.NoTable
 {

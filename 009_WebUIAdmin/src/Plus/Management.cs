@@ -68,6 +68,13 @@ namespace Web.UI.Admin.Plus
             }
             return States;
         }
+        public bool IsSqlVersion(string Sql, ref string Msg)
+        {
+            if (IsSqlVersion(Sql, ""))
+                return true;
+            Msg = "错误：插件不支持当前数据库。";
+            return false;
+        }
 
         /// <summary>
         /// 获取插件资料及版本控制

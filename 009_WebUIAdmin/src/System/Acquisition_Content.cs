@@ -15,6 +15,7 @@ using Web.BLL.Admin.System;
 using Web.Model.Admin;
 using Web.Model.Admin.Content;
 using Web.Model.Admin.System;
+using Model_Field = Web.Model.Admin.Content.Model_Field;
 namespace Web.UI.Admin.System
 {
     public class Acquisition_Content

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Base.Conn.Json;
+using static Base.Conn.Json;
 using System.IO;
 using System.Data;
 using System.Web;

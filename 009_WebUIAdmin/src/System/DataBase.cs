@@ -11,12 +11,13 @@ using Base.DataBase.Model;
 using Base.Xml;
 using Web.UI.Admin.WebIIS;
 using Web.UI.Admin.Content;
-using Web.Model.Admin.ArtiFun.InfoView;
+using static Web.Model.Admin.ArtiFun.InfoView;
 using Web.UI.Admin.ArtiFun;
-using Web.Model.Admin.Label;
+using Web.BLL;
 
 namespace Web.UI.Admin.System
 {
+    using Config = Base.Xml.Config;
     /// <summary>
     /// 数据库操作
     /// </summary>

@@ -213,7 +213,7 @@ namespace Web.UI.Admin.Tem
         {
             // The third argument is the filter fragment built by Relationship.UseNum from "a.id"
             // and "1".
-            return LSBLL.View(Admin.System.SiteInfo.GetPageSize(), listid, Tem.Relationship.UseNum("a.id", "1"));
+            return LSBLL.View(Admin.System.SiteInfo.GetPageSize(), listid, Relationship.UseNum("a.id", "1"));
         }
     }
 }

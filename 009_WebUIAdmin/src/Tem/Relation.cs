@@ -27,7 +27,7 @@ namespace Web.UI.Admin.Tem
         public static bool VelbevioAutoDel(string TableName, string FieldName)
         {
             bool BZ = false;
-            string MdbID = Tem.Mdb.GetMdbID(TableName);
+            string MdbID = Mdb.GetMdbID(TableName);
             if (Base.Fun.fun.pnumeric(MdbID))
             {
                 string WordID = Word.GetID(MdbID, FieldName);
@@ -47,8 +47,8 @@ namespace Web.UI.Admin.Tem
         public static bool SysAutoAdd(string TableName_1, string TableName_2, string FieldName_1, string FieldName_2)
         {
             bool BZ = false;
-            string MdbID_1 = Tem.Mdb.GetMdbID(TableName_1);
-            string MdbID_2 = Tem.Mdb.GetMdbID(TableName_2);
+            string MdbID_1 = Mdb.GetMdbID(TableName_1);
+            string MdbID_2 = Mdb.GetMdbID(TableName_2);
             if (Base.Fun.fun.pnumeric(MdbID_1) && Base.Fun.fun.pnumeric(MdbID_2))
             {
                 string WordID_1 = Word.GetID(MdbID_1, FieldName_1);
@@ -161,8 +161,8 @@ namespace Web.UI.Admin.Tem
             dt.WriteXmlSchema(Dir.Combine(path, "Template/System/DataBase/Relation_" + MdbId + "_Schema.yq"));
             dt.WriteXml(Dir.Combine(path, "Template/System/DataBase/Relation_" + MdbId + ".yq"));
             dt.Dispose();
-            Tem.File.createfile("/Template/System/DataBase/Relation_" + MdbId + "_Schema.yq");
-            Tem.File.createfile("/Template/System/DataBase/Relation_" + MdbId + ".yq");
+            File.createfile("/Template/System/DataBase/Relation_" + MdbId + "_Schema.yq");
+            File.createfile("/Template/System/DataBase/Relation_" + MdbId + ".yq");
             Cache cache = new Cache();
             cache.clear("Relation_" + MdbId);
             cache.Dispose(); 

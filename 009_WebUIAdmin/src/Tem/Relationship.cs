@@ -11,6 +11,7 @@ using IO = Base.IO;
 
 namespace Web.UI.Admin.Tem
 {
+    using Html = CmsHtml.Html;
     public class Relationship
     {
         #region 相互引用使用到的函数

@@ -13,7 +13,6 @@ using VelbeVio.Window.List.Grid;
 using Web.UI;
 using Web.UI.Admin.System;
 using Web.Model.Admin.Tem;
-using createcss;
 
 namespace Web.UI.Admin.Tem
 {

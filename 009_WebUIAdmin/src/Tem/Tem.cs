@@ -6,16 +6,14 @@ using CmsHtml;
 using Base;
 using Base.Fun;
 using Web.BLL;
-using Base.GetSet;
 using Web.UI.Admin.System;
 using Base.IO;
 using Web.BLL.Admin.FieldProcessing.Label;
 using System.Web;
-using Base.Reg;
-using Base.Xml.Uniquestr;
 using System.Xml;
 namespace Web.UI.Admin.Tem
 {
+    using Html = CmsHtml.Html;
     /// <summary>
     /// 标签模板
     /// </summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Base.GetSet;
 using Base.Fun;
 using Web.BLL;
 namespace Web.UI.Admin.Tem

@@ -17,6 +17,7 @@ using Web.UI.Admin.NoTable;
 
 namespace Web.UI.Admin.WebIIS
 {
+    using Config = Base.Xml.Config;
     /// <summary>
     /// 域名管理
     /// </summary>

@@ -98,7 +98,7 @@ namespace WebLogin.UI
 				WebLogin.Three.Model.QQ.user_info ui = WebLogin.Three.QQ.oauth2_scope("get_user_info", access_token, APPID, openid);
 				WebLogin.Model.User user = new WebLogin.Model.User();
 				user.UserName = "QQ" + openid;
-				user.UserSex = ui.gender;
+				user.UserSex = ui.gender.Equals("男") ? "1" : (ui.gender.Equals("女") ? "2" : "0");
 				user.Name = ui.nickname;
 				user.ThreeLogin = "QQ";
 				user.UserPassword = Md5.MD5("VelbeVio_" + user.UserName + user.ThreeLogin);
@@ -122,7 +122,7 @@ namespace WebLogin.UI
 		{
 			WebLogin.Three.Model.Sina.user_info ui = WebLogin.Three.Sina.users_show_json(access_token, OpenID);
 			WebLogin.Model.User user = new WebLogin.Model.User();
-			user.UserSex = (ui.gender.Equals("m") ? "男" : ((ui.gender.Equals("f")) ? "女" : ""));
+			user.UserSex = (ui.gender.Equals("m") ? "1" : ((ui.gender.Equals("f")) ? "2" : "0"));
 			user.UserName = "Sina" + OpenID;
 			user.Name = ui.screen_name;
 			user.ThreeLogin = "Sina";

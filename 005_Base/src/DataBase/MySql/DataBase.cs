@@ -209,7 +209,7 @@ namespace Base.DataBase.MySql
         /// <param name="NewName">新表名</param>
         public void ModiMdbName(string OldName, string NewName)
         {
-            db.ExeSql(" alter table " + OldName + "rename to " + NewName + ";");
+            db.ExeSql(" alter table " + OldName + " rename to " + NewName + ";");
         }
 
         /// <summary>
@@ -565,7 +565,7 @@ namespace Base.DataBase.MySql
                 {
                     if (!string.IsNullOrEmpty(wordrow["column_default"].ToString()))
                     {
-                        wordvalue = wordrow["column_default"].ToString();
+                        wordvalue = DataWordType.PlainDefault(wordrow["column_default"].ToString());
                     }
                     wordtype = wordrow["column_TYPE"].ToString();
                 }
@@ -644,7 +644,7 @@ namespace Base.DataBase.MySql
                     {
                         if (!string.IsNullOrEmpty(wordrow["column_default"].ToString()))
                         {
-                            wordvalue = wordrow["column_default"].ToString();
+                            wordvalue = DataWordType.PlainDefault(wordrow["column_default"].ToString());
                         }
                         wordtype = wordrow["column_TYPE"].ToString();
                     }
@@ -708,7 +708,7 @@ namespace Base.DataBase.MySql
                     {
                         if (!string.IsNullOrEmpty(wordrow["column_default"].ToString()))
                         {
-                            wordvalue = wordrow["column_default"].ToString();
+                            wordvalue = DataWordType.PlainDefault(wordrow["column_default"].ToString());
                         }
                         wordtype = wordrow["column_TYPE"].ToString();
                     }
@@ -782,7 +782,7 @@ namespace Base.DataBase.MySql
                     {
                         if (!string.IsNullOrEmpty(mDr["column_default"].ToString()))
                         {
-                            wordvalue = mDr["column_default"].ToString();
+                            wordvalue = DataWordType.PlainDefault(mDr["column_default"].ToString());
                         }
                         wordtype = mDr["column_type"].ToString();
                     }
@@ -1270,7 +1270,7 @@ namespace Base.DataBase.MySql
             {
                 if (!string.IsNullOrEmpty(wordrow["column_default"].ToString()))
                 {
-                    wordvalue = wordrow["column_default"].ToString();
+                    wordvalue = DataWordType.PlainDefault(wordrow["column_default"].ToString());
                 }
                 if (!string.IsNullOrEmpty(wordrow["column_comment"].ToString()))
                 {

@@ -22,7 +22,7 @@ using Base.Log;
 using SiteInfo = Web.UI.Admin.System.SiteInfo;
 using Model_Field = Web.UI.Admin.Content.Model_Field;
 using Model = Web.UI.Admin.Content.Model;
-using Arti = Web.UI.Admin.Content.Model_Layout.Arti;
+using Arti = Web.UI.Admin.Arti;
 
 namespace Web.UI.Admin.Content.Model_Layout_UI
 {

@@ -1,1 +1,0 @@
-namespace Base.Sql { internal static class TmpSqlNamespaceMarker { } }

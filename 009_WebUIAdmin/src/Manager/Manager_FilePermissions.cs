@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Text;
+using Base.Conn;
+using Base.Fun;
+using Base.Log;
+using Web.BLL;
+
+namespace Web.UI.Admin.Manager
+{
+    /// <summary>
+    /// 角色的菜单文件权限(Manager_FilePermissions：RoleID、FileID、Pvalue)
+    /// </summary>
+    public class Manager_FilePermissions
+    {
+        /// <summary>
+        /// 角色ID列表的参数(只取数字)
+        /// </summary>
+        private static string RoleParameters(Database db, string roleIds, List<DbParameter> ps)
+        {
+            foreach (string id in (roleIds ?? "").Split(','))
+            {
+                if (fun.pnumeric(id))
+                {
+                    ps.Add(db.CreateParameter("@R" + ps.Count, int.Parse(id), DbType.Int32));
+                }
+            }
+            return string.Join(",", ps.ConvertAll(p => p.ParameterName).ToArray());
+        }
+
+        /// <summary>
+        /// 这些角色的文件权限：[FileID],[AllUrl],[Pvalue]
+        /// </summary>
+        public static DataTable ReadRoleFiles(string roleIds)
+        {
+            Database db = new Database();
+            List<DbParameter> ps = new List<DbParameter>();
+            string list = RoleParameters(db, roleIds, ps);
+            DataTable dt = ps.Count == 0 ? new DataTable() : db.GetData_List("SELECT p.[FileID],f.[AllUrl],p.[Pvalue] FROM [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] p INNER JOIN [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] f ON f.[ID]=p.[FileID] WHERE p.[RoleID] IN (" + list + ")", ps);
+            db.Dispose();
+            return dt;
+        }
+
+        /// <summary>
+        /// 保存角色的文件权限；checkedIds为选中的“文件ID_权限位”，逗号分隔
+        /// </summary>
+        public static string Update(string roleId, string checkedIds)
+        {
+            Dictionary<int, int> values = new Dictionary<int, int>();
+            foreach (string item in checkedIds.Split(','))
+            {
+                string[] pair = item.Split('_');
+                if (pair.Length == 2 && fun.pnumeric(pair[0]) && fun.pnumeric(pair[1]))
+                {
+                    int file = int.Parse(pair[0]), value;
+                    values.TryGetValue(file, out value);
+                    values[file] = value | int.Parse(pair[1]);
+                }
+            }
+            Database db = new Database(true);
+            // 出错即停，ErrMessage不为空时Dispose回滚
+            bool ok = db.ExeSql("DELETE FROM [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] WHERE [RoleID]=@RoleID", db.CreateParameter("@RoleID", int.Parse(roleId), DbType.Int32));
+            foreach (KeyValuePair<int, int> v in values)
+            {
+                if (!ok) break;
+                ok = db.ExeSql("INSERT INTO [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] ([RoleID],[FileID],[Pvalue]) VALUES (@RoleID,@FileID,@Pvalue)", db.CreateParameter("@RoleID", int.Parse(roleId), DbType.Int32), db.CreateParameter("@FileID", v.Key, DbType.Int32), db.CreateParameter("@Pvalue", v.Value, DbType.Int32));
+            }
+            db.Dispose();
+            if (!ok)
+            {
+                return "['0','错误：权限保存失败。']";
+            }
+            Log.Add(2, TablePrefix.GetTableName("Manager_FilePermissions"));
+            return "['1','权限保存成功。']";
+        }
+
+        /// <summary>
+        /// 删除这些角色的文件权限
+        /// </summary>
+        public static void DeleteRoles(string roleIds)
+        {
+            Database db = new Database();
+            List<DbParameter> ps = new List<DbParameter>();
+            string list = RoleParameters(db, roleIds, ps);
+            if (ps.Count > 0)
+            {
+                db.ExeSql_List("DELETE FROM [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] WHERE [RoleID] IN (" + list + ")", ps);
+            }
+            db.Dispose();
+        }
+
+        /// <summary>
+        /// 角色权限表单：每个菜单文件一行，每个权限位一个复选框(name为chk_3，值为“文件ID_权限位”)
+        /// </summary>
+        public static string ViewList(string roleId)
+        {
+            Dictionary<string, int> values = new Dictionary<string, int>();
+            DataTable dt = ReadRoleFiles(roleId);
+            foreach (DataRow dr in dt.Rows)
+            {
+                values[dr["FileID"].ToString()] = int.Parse(fun.IsZero(dr["Pvalue"].ToString()));
+            }
+            dt.Dispose();
+            StringBuilder sb = new StringBuilder("<table class=\"RolePermissions\">");
+            Database db = new Database();
+            dt = db.GetData("SELECT f.[ID],f.[FileName],c.[Name] FROM [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] f INNER JOIN [" + TablePrefix.GetTableName("Manager_MenuClass") + "] c ON c.[Id]=f.[Mcid] ORDER BY c.[Pid],c.[Id],f.[ID]");
+            db.Dispose();
+            foreach (DataRow dr in dt.Rows)
+            {
+                string id = dr["ID"].ToString();
+                int value;
+                values.TryGetValue(id, out value);
+                sb.Append("<tr><td>" + dr["Name"] + "</td><td>" + dr["FileName"] + "</td><td>");
+                for (int n = 0; n < AdminFileType.TypeList.Count; n++)
+                {
+                    int bit = AdminFileType.TypeList[n].FileValue;
+                    sb.Append("<label><input type=\"checkbox\" name=\"chk_3\" value=\"" + id + "_" + bit + "\"" + ((value & bit) == bit ? " checked" : "") + " />" + AdminFileType.TypeText[n] + "</label> ");
+                }
+                sb.Append("</td></tr>");
+            }
+            dt.Dispose();
+            return sb.Append("</table>").ToString();
+        }
+    }
+}

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Security;
+using Base.Conn;
+using Base.DataBase;
+using Base.PassKey;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Base：MySQL 上的 Database（方括号名与 @参数、事务）、按 XML 建表与写入、Difference、分页、ZipClass、Key
+    /// </summary>
+    [Collection("velbevio_test")]
+    public class BaseTests
+    {
+        [Fact]
+        public void DatabaseRunsBracketSqlWithParametersOnMySql()
+        {
+            using (Database db = new Database())
+            {
+                Assert.Equal(Difference.DataBaseType.MySql, db.GetSQL());
+                db.ExeSql("drop table if exists [bt_Users]");
+                Assert.True(db.ExeSql("create table [bt_Users] ([ID] int not null auto_increment primary key, [UserName] varchar(50), [Age] int)"), db.ErrMessage);
+                Assert.Equal("1", db.GetNewID("insert into [bt_Users]([UserName],[Age]) values (@UserName,@Age)", db.CreateParameter("@UserName", "O'Neil [x] @Age"), db.CreateParameter("@Age", 30, DbType.Int32)).ToString());
+                Assert.Equal("2", db.GetNewID("insert into [bt_Users]([UserName],[Age]) values (@UserName,@Age)", db.CreateParameter("@UserName", "b"), db.CreateParameter("@Age", 40, DbType.Int32)).ToString());
+                Assert.Equal(2, db.GetRowCount("update [bt_Users] set [Age]=[Age]+1 where [Age]>@Age", db.CreateParameter("@Age", 0, DbType.Int32)));
+                DataTable dt = db.GetData("select [UserName],[Age] from [bt_Users] where [ID]=@ID and [UserName] like '%[x]%'", db.CreateParameter("@ID", 1, DbType.Int32));
+                Assert.Equal("O'Neil [x] @Age", dt.Rows[0]["UserName"]);
+                Assert.Equal(31, Convert.ToInt32(dt.Rows[0]["Age"]));
+                // 读取器在内存中，读的同时可在同一连接上查询
+                IDataReader dr = db.GetDr("select [ID] from [bt_Users] order by [ID]");
+                int n = 0;
+                while (dr.Read())
+                    n += Convert.ToInt32(db.GetValue("select [Age] from [bt_Users] where [ID]=@ID", db.CreateParameter("@ID", dr[0])));
+                dr.Close();
+                Assert.Equal(72, n);
+                // 出错的语句：ErrMessage 有原因，结果为空
+                Assert.Equal(0, db.GetData("select [Nope] from [bt_Users]").Rows.Count);
+                Assert.Contains("Nope", db.ErrMessage);
+            }
+        }
+
+        [Fact]
+        public void DatabaseTransactionCommitsOrRollsBack()
+        {
+            using (Database db = new Database())
+                Assert.True(db.ExeSql("drop table if exists [bt_Tx]; create table [bt_Tx] ([ID] int not null auto_increment primary key, [Name] varchar(20)) ENGINE=InnoDB"), db.ErrMessage);
+            Database tx = new Database(true);
+            Assert.True(tx.ExeSql("insert into [bt_Tx]([Name]) values (@Name)", tx.CreateParameter("@Name", "gone")));
+            Assert.False(tx.ExeSql("insert into [bt_Tx]([Missing]) values (1)"));
+            tx.Dispose();
+            using (Database db = new Database())
+                Assert.Equal("0", db.GetValue("select count(*) from [bt_Tx]").ToString());
+            tx = new Database(true);
+            Assert.True(tx.ExeSql("insert into [bt_Tx]([Name]) values (@Name)", tx.CreateParameter("@Name", "kept")));
+            tx.Dispose();
+            using (Database db = new Database())
+                Assert.Equal("kept", db.GetValue("select [Name] from [bt_Tx]").ToString());
+        }
+
+        [Fact]
+        public void DataWordTypeCreatesTableFromXmlAndFillsIt()
+        {
+            string xml = File.ReadAllText(Path.Combine(SourceDir(), "BaseTables.xml"));
+            using (Database db = new Database())
+                db.ExeSql("drop table if exists [bt_Roles]");
+            Assert.True(DataWordType.XmlToDataBase("VelbeVio", xml));
+            Assert.True(DataWordType.XmlToDataBase("VelbeVio", xml)); //已有的表不动
+            Dictionary<string, List<string>> ids = DataWordType.XmlToDataBaseValue("VelbeVio", xml);
+            Assert.Equal(new List<string> { "5", "6" }, ids["bt_roles"]);
+            using (Database db = new Database())
+            {
+                DataTable dt = db.GetData("select [RoleName],[Remark],[Price],[IsLock],[AddTime] from [bt_Roles] order by [ID]");
+                Assert.Equal("超级管理员", dt.Rows[0]["RoleName"]);
+                Assert.Equal("<b>all</b>", dt.Rows[0]["Remark"]);
+                Assert.Equal(0m, dt.Rows[0]["Price"]);
+                Assert.NotEqual(DBNull.Value, dt.Rows[0]["AddTime"]);
+                Assert.Equal(2.5m, dt.Rows[1]["Price"]);
+                Assert.Equal("True", dt.Rows[1]["IsLock"].ToString());
+            }
+            using (Base.DataBase.DataBase f = new Base.DataBase.DataBase())
+                Assert.Contains(f.ReadIndex("bt_Roles"), i => i.Name == "IX_bt_Roles_RoleName");
+            Assert.Contains("<Word ColName=\"RoleName\" TypeName=\"nvarchar\" Length=\"50\"", DataWordType.DataBaseToXml("VelbeVio", "bt_Roles"));
+            // 不认识的类型：建表失败
+            Assert.False(DataWordType.XmlToDataBase("VelbeVio", "<DataBase><Table Name=\"bt_Bad\"><Word ColName=\"A\" TypeName=\"nosuchtype\" /></Table></DataBase>"));
+        }
+
+        [Fact]
+        public void DifferencePicksMySqlSql()
+        {
+            Assert.Equal(Difference.DataBaseType.MySql, Difference.GetDataBaseType("VelbeVio"));
+            Assert.Equal("Select [ID] from [t] limit 5", Difference.SelectTop("VelbeVio", "select top 5 [ID] from [t]"));
+            Assert.Equal("", Difference.BigN("VelbeVio"));
+            string diff = Difference.Time_GetDatediff("VelbeVio", Difference.Time_DateDiffParameter.dd, "'2024-01-01'", "'2024-01-03'");
+            Assert.Equal("TIMESTAMPDIFF(DAY,'2024-01-01','2024-01-03')", diff);
+            using (Database db = new Database())
+            {
+                Assert.Equal("2", db.GetValue("select " + diff).ToString());
+                Assert.Equal("ab7", db.GetValue("select " + Difference.SplitJointString("VelbeVio", "'a'", "'b'", Difference.ToString("VelbeVio", "7"))).ToString());
+            }
+        }
+
+        [Fact]
+        public void DividepageReadsOnePageAsGridJson()
+        {
+            using (Database db = new Database())
+            {
+                db.ExeSql("drop table if exists [bt_Page]");
+                db.ExeSql("create table [bt_Page] ([ID] int not null auto_increment primary key, [Title] varchar(20))");
+                for (int i = 1; i <= 7; i++)
+                    db.ExeSql("insert into [bt_Page]([Title]) values (@Title)", db.CreateParameter("@Title", (i % 2 == 0 ? "even" : "odd") + i));
+            }
+            Base.Page.Dividepage dp = new Base.Page.Dividepage();
+            dp.PageSize = 2;
+            dp.Page = 2;
+            dp.TableName = "[bt_Page]";
+            dp.OrderBy = "order by [ID] desc";
+            dp.Index = "[ID]";
+            dp.Field = "[ID],[Title]";
+            dp.CreateParameter("@Title", "odd", DbType.String);
+            dp.Filter = "[Title] like " + Difference.SplitJointString("", "@Title", "'%'");
+            dp.FilterList.Add("[ID]>1");
+            DataTable dt = dp.getrows();
+            dp.Dispose();
+            Assert.Equal(3, dp.TotalRow);
+            Assert.Equal(2, dp.MaxPage);
+            Assert.Equal("{\"page\":2,\"total\":3,\"rows\":[{\"id\":\"3\",\"cell\":[\"3\",\"odd3\"]}]}", Json.DataTable2Json(dp.Page, dp.TotalRow, dt));
+        }
+
+        [Fact]
+        public void ZipClassZipsAndUnzipsAFolder()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "bt_zip_" + Guid.NewGuid().ToString("N"));
+            string site = Path.Combine(root, "site");
+            Directory.CreateDirectory(Path.Combine(site, "sub"));
+            File.WriteAllText(Path.Combine(site, "a.txt"), "AAA");
+            File.WriteAllText(Path.Combine(site, "sub", "b.txt"), "BBB");
+            string zip = Path.Combine(root, "site.zip");
+            Assert.True(new Base.IO.ZipClass().Compress(site, zip, true));
+            Assert.False(new Base.IO.ZipClass().Compress(site, zip, true)); //已有的压缩文件不覆盖
+            Assert.True(new Base.IO.ZipClass().UnZipFile(zip, Path.Combine(root, "out")));
+            Assert.Equal("AAA", File.ReadAllText(Path.Combine(root, "out", "site", "a.txt")));
+            Assert.Equal("BBB", File.ReadAllText(Path.Combine(root, "out", "site", "sub", "b.txt")));
+            Base.IO.ZipClass missing = new Base.IO.ZipClass();
+            Assert.False(missing.UnZipFile(Path.Combine(root, "none.zip"), Path.Combine(root, "out2")));
+            Assert.NotEqual("", missing.ErrMessage);
+            Directory.Delete(root, true);
+        }
+
+        [Fact]
+        public void KeyContinuesOnlyForFreeVersion()
+        {
+            Assert.True(ContinuePage("Free Version"));
+            Assert.False(ContinuePage(""));
+            Assert.False(ContinuePage("ABCD-1234-EFGH-5678"));
+            Assert.False(ContinuePage("Q2hlYXAgbWFkZS11cCBrZXkgdGhhdCBpcyBsb25nZXI="));
+        }
+
+        //Key 读 appSettings 的 VelbeVio_RunKey：在以只含该设置的配置文件运行的新应用程序域中调用 ContinuePage
+        private static bool ContinuePage(string key)
+        {
+            string config = Path.GetTempFileName();
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"VelbeVio_RunKey\" value=\"" + SecurityElement.Escape(key) + "\" /></appSettings></configuration>");
+            AppDomain domain = AppDomain.CreateDomain("key", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(new Uri(typeof(BaseTests).Assembly.CodeBase).LocalPath), ConfigurationFile = config });
+            try
+            {
+                domain.DoCallBack(RunContinuePage);
+                return (bool)domain.GetData("ContinuePage");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
+        private static void RunContinuePage()
+        {
+            AppDomain.CurrentDomain.SetData("ContinuePage", Key.ContinuePage());
+        }
+
+        private static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "")
+        {
+            return Path.GetDirectoryName(file);
+        }
+    }
+}
