@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Base.Fun;
 using Web.BLL;
-using Web.Model.Admin.Config;
 using Web.UI;
 using Web.UI.Admin;
 using Web.UI.Admin.Content;

@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using System.Web.UI;
 using VelbeVio.Window;
 using Base.Fun;
-using Web.Install;
 using Web.UI.Admin.Manager;
 using Web.UI;
 using Web.UI.Admin;

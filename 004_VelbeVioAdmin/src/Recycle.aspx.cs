@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Collections.Generic;
 using Base.Fun;
 using Web.BLL;
-using Web.Install;
 using VelbeVio.Window;
 using Web.Model.Admin;
 using Web.UI;
@@ -13,6 +12,7 @@ using Web.UI.Admin;
 using Web.UI.Admin.Content;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
+using Management = Web.UI.Admin.Arti;
 using System.Data; namespace VelbeVio.Admin.Arti {
     public class Recycle : Permissions {
 

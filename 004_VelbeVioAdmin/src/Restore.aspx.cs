@@ -8,7 +8,6 @@ using VelbeVio.Window;
 using Web.BLL;
 using Web.Model;
 using Web.Model.Admin;
-using Web.Model.Admin.Config;
 using Web.Model.Admin.Content;
 using Web.Model.Admin.System;
 using Web.UI;
@@ -17,8 +16,9 @@ using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
 using Web.UI.Admin.Content;
 using Base.Fun;
-using Web.Install; namespace VelbeVio.Admin.Arti {
-    public class Restore : Permissions {
+using Model = Web.UI.Admin.Content.Model;
+namespace VelbeVio.Admin.Arti {
+    public class Restore : Web.UI.Permissions {
         protected void Page_Load(object sender, EventArgs e) {
             //知道栏目ID、和娘家ID
             string IDStr = "";

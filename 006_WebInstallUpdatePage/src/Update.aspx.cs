@@ -10,11 +10,9 @@ using Base.Fun;
 using Web.UI;
 using Web.Model;
 using Web.BLL;
-using Web.BLL.System;
 
 using System.Web.SessionState;
 using Web.UI.BasePage;
-using Web.Enum;
 using VelbeVio.Window;
 
 namespace Web.Install.UpdatePage

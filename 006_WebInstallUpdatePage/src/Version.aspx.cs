@@ -9,10 +9,8 @@ using Base.Fun;
 using Web.UI;
 using Web.Model;
 using Web.BLL;
-using Web.BLL.System;
 using System.Web.SessionState;
 using Web.UI.BasePage;
-using Web.Enum;
 using Web.Model.Admin.System;
 using VelbeVio.Window;
 

@@ -8,11 +8,9 @@ using System.Web.UI.WebControls.WebParts;
 using Web.UI;
 using Web.Model;
 using Web.BLL;
-using Web.BLL.System;
 using Base.Fun;
 using System.Web.SessionState;
 using Web.UI.BasePage;
-using Web.Enum;
 using VelbeVio.Window;
 using Web.Install.UpdatePage;
 namespace Web.Install.UpdatePage
@@ -20,7 +18,7 @@ namespace Web.Install.UpdatePage
     /// <summary>
     /// 系统—升级程序，上传升级包进行升级
     /// </summary>
-    public partial class WebInstall : Permissions
+    public partial class WebInstall : Web.UI.Permissions
     {
         /// <summary>
         /// Page_Load事件

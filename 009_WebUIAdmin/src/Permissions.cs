@@ -27,9 +27,8 @@ namespace Web.UI
                 Response.End();
                 return;
             }
-            if (!Users.CheckLogin())
+            if (!Users.CheckPage())
             {
-                WindowsReturn.WindowsReturnAlert();
                 Response.End();
                 return;
             }
@@ -39,13 +38,6 @@ namespace Web.UI
             UserRoles = user.RoleIDS;
             SuperAdmin = Users.UserSuperAdmin();
             int value = SuperAdmin ? -1 : Users.GetPageValue(Request.RawUrl);
-            int need = Users.GetPermissionsValue(Request.RawUrl) | AdminFileType.View;
-            if ((value & need) != need)
-            {
-                WindowsReturn.WindowsReturnAlert("错误：您没有权限进行此操作。");
-                Response.End();
-                return;
-            }
             IsOperate = AdminFileType.Has(value, "operate");
             IsAdd = AdminFileType.Has(value, "add");
             IsModi = AdminFileType.Has(value, "modi");

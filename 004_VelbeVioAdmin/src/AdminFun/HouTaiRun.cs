@@ -9,7 +9,7 @@ namespace VelbeVio.Admin.AdminFun
     using Web.UI.Admin;
     using Web.UI.Admin.Manager;
 
-    public class HouTaiRun : Page
+    public class HouTaiRun : System.Web.UI.Page
     {
         protected StringBuilder str = new StringBuilder();
 

@@ -5,7 +5,7 @@ namespace VelbeVio.Admin.AdminFun
     using System.Web.UI;
     using Web.UI.Admin.Manager;
 
-    public class Lists_Comm : Page
+    public class Lists_Comm : System.Web.UI.Page
     {
         protected string action = "";
         protected string OrderID = "";

@@ -6,7 +6,7 @@ namespace VelbeVio.Admin.AdminFun
     using System.Web.UI;
     using Web.UI.Admin.Manager;
 
-    public class ReadFieldMessage : Page
+    public class ReadFieldMessage : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

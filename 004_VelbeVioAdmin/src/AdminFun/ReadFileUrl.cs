@@ -5,7 +5,7 @@ namespace VelbeVio.Admin.AdminFun
     using System.Web.UI;
     using Web.UI.Admin.Manager;
 
-    public class ReadFileUrl : Page
+    public class ReadFileUrl : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -6,7 +6,7 @@ namespace VelbeVio.Admin.AdminFun
     using Web.UI.Admin.Manager;
     using Web.UI.Admin.Tem;
 
-    public class Read_Mdb : Page
+    public class Read_Mdb : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

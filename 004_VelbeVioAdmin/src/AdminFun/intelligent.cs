@@ -6,7 +6,7 @@ namespace VelbeVio.Admin.AdminFun
     using System.Web.UI;
     using Web.UI.Admin.Manager;
 
-    public class intelligent : Page
+    public class intelligent : System.Web.UI.Page
     {
         public string FNoSql(string str)
         {

@@ -26,11 +26,11 @@ namespace VelbeVio.Admin.Arti
                 string ModelID = "";
                 if (Type.Equals("0")) //栏目目录
                 {
-                    ModelID = Category.GetModelId(ClassID);
+                    ModelID = Web.UI.Admin.Category.GetModelId(ClassID);
                 }
                 else
                 {
-                    ModelID = Special.GetModelId(ClassID);
+                    ModelID = Web.UI.Admin.Special.GetModelId(ClassID);
                 }
                 if (ModelID.pnumeric())
                 {

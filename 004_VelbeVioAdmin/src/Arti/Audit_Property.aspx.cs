@@ -38,11 +38,11 @@ namespace VelbeVio.Admin.Arti
                                 {
                                     if (Type.Equals("0"))
                                     {
-                                        workflowid = Category.GetWorkFlowID(classid);
+                                        workflowid = Web.UI.Admin.Category.GetWorkFlowID(classid);
                                     }
                                     else
                                     {
-                                        workflowid = Special.GetWorkFlowID(classid);
+                                        workflowid = Web.UI.Admin.Special.GetWorkFlowID(classid);
                                     }
                                 }
 

@@ -90,7 +90,7 @@ namespace VelbeVio.Admin.Arti
                         }
                         else
                         {
-                            ModelId = Special.GetModelId(ClassId);
+                            ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                         }
                     }
                 }

@@ -59,8 +59,8 @@ namespace VelbeVio.Admin.Arti
                         }
                         else
                         {
-                            modelid = Special.GetModelId(classID);
-                            modelname = Special.GetSpecial_Model(classID);
+                            modelid = Web.UI.Admin.Special.GetModelId(classID);
+                            modelname = Web.UI.Admin.Special.GetSpecial_Model(classID);
                         }
                         List<Web.Model.Admin.Content.Model_Field> modellist = Web.UI.Admin.Content.Model_Field.GetModelPosid(modelid, modelname);
                         int i = 0;

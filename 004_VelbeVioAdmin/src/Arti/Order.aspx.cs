@@ -26,7 +26,7 @@ namespace VelbeVio.Admin.Arti
                 }
                 else if (Type.Equals("1"))
                 {
-                    Special.SetOrderID(id, ClassID, FieldID);
+                    Web.UI.Admin.Special.SetOrderID(id, ClassID, FieldID);
                 }
 
                 string modelname = Web.UI.Admin.Content.Model.GetModelFileName(Web.UI.Admin.Arti.ContentModelID(Type, ClassID, FieldID));//获得文件名

@@ -71,7 +71,7 @@ namespace VelbeVio.Admin.Arti
                         }
                         else
                         {
-                            ModelId = Special.GetModelId(ClassId);
+                            ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                         }
                     }
                 }

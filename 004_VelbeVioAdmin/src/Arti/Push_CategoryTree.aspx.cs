@@ -24,7 +24,7 @@ namespace VelbeVio.Admin.Arti
                 }
                 else
                 {
-                    ModelId = Special.GetModelId(ClassId);
+                    ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                 }
             }
             if (!fun.pnumeric(ModelId))

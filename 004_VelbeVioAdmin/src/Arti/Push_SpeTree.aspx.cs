@@ -31,7 +31,7 @@ namespace VelbeVio.Admin.Arti
                     }
                     else
                     {
-                        ModelId = Special.GetModelId(ClassId);
+                        ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                     }
                 }
                 if (Action.Equals("save"))

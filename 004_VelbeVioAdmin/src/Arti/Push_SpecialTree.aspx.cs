@@ -21,7 +21,7 @@ namespace VelbeVio.Admin.Arti
             {
                 if (Type.Equals("0"))
                 {
-                    ModelId = Special.GetModelId(Classid);
+                    ModelId = Web.UI.Admin.Special.GetModelId(Classid);
                 }
                 else
                 {

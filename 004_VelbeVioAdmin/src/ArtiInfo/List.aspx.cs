@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using VelbeVio.Window;
-using PicFun;
 
 using Base.Fun;
 

@@ -3,8 +3,6 @@ using System.Web;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Base.Fun;
-using PicFun;
-using Base.RegX;
 
 using SysModel = Web.Model.Admin.System;
 using SysBLL = Web.UI.Admin.System;

@@ -3,8 +3,6 @@ using System.Web;
 using Base.Fun;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
-using PicFun;
-using Base.RegX;
 using SysModel = Web.Model.Admin.System;
 using SysBLL = Web.UI.Admin.System;
 using Manager = Web.UI.Admin.Manager;

@@ -80,11 +80,11 @@ namespace VelbeVio.Admin.ArtiList
                     {
                         if (Type.Equals("0"))
                         {
-                            ModelId = Category.GetModelId(ClassId);
+                            ModelId = Web.UI.Admin.Category.GetModelId(ClassId);
                         }
                         else
                         {
-                            ModelId = Special.GetModelId(ClassId);
+                            ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                         }
                     }
                 }

@@ -26,11 +26,11 @@ namespace VelbeVio.Admin.ArtiList
                 {
                     if (Type.Equals("0")) //栏目目录
                     {
-                        ModelId = Category.GetModelId(ClassId);
+                        ModelId = Web.UI.Admin.Category.GetModelId(ClassId);
                     }
                     else
                     {
-                        ModelId = Special.GetModelId(ClassId);
+                        ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                     }
                 }
                 if (Action.Equals("save"))

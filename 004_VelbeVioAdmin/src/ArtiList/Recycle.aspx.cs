@@ -36,7 +36,7 @@ namespace VelbeVio.Admin.ArtiList
                 UploadWebUrl = siteInfo.PicDomainUrl;
             }
             Type = Fetch.getpost("Type").IsZero();
-            Model model = new Model();
+            Web.UI.Admin.Content.Model model = new Web.UI.Admin.Content.Model();
             TabA = model.ViewA(Type, ref modelID, true);
             page = Fetch.post("page");
             if (!page.pnumeric())

@@ -35,7 +35,7 @@ namespace VelbeVio.Admin.ArtiList
                     string setup_MaxHeight = "0";
                     string setup_Property = "0";
                     string classid = "";
-                    string TableSave = Model.GetModelTableName(modelID);
+                    string TableSave = Web.UI.Admin.Content.Model.GetModelTableName(modelID);
                     if (TableSave.Length > 0)
                     {
                         if (Type.Equals("1"))
@@ -47,7 +47,7 @@ namespace VelbeVio.Admin.ArtiList
                         if (classid.pnumeric())
                         {
                             var layoutsize = Web.UI.Admin.Arti.WinSizeMess(Type, classid, "", UserRoles);
-                            Model_Setup.getSetup(Type, classid, ref  setup_MaxWidth, ref  setup_MaxHeight, ref  setup_Property);
+                            Web.UI.Admin.Content.Model_Setup.getSetup(Type, classid, ref  setup_MaxWidth, ref  setup_MaxHeight, ref  setup_Property);
                             if (setup_Property.Equals("126"))
                             {
                                 layoutsize = Web.UI.Admin.Arti.WinSizeMess(Type, classid, "", "126");
@@ -65,7 +65,7 @@ namespace VelbeVio.Admin.ArtiList
                 }
                 else
                 {
-                    Response.Write(Web.UI.Admin.Arti.GetAddStr(modelID, id, Type, Model_Layout.TypeLayout.查看, UserRoles));
+                    Response.Write(Web.UI.Admin.Arti.GetAddStr(modelID, id, Type, Web.Model.Admin.Content.Model_Layout.TypeLayout.查看, UserRoles));
                 }
             }
             else

@@ -1,6 +1,5 @@
 using System;
 using Base.Fun;
-using Web.Install;
 using Web.Model.Admin.System;
 using Web.UI;
 using Web.UI.Admin;

@@ -8,6 +8,7 @@ using Web.UI.Admin.Manager;
 using Web.UI.Admin.Tem;
 using Web.UI.Admin.Content;
 using Web.UI.Admin.WebIIS;
+using UpFile = Web.UI.Admin.UpFile;
 
 namespace VelbeVio.Admin.Category
 {

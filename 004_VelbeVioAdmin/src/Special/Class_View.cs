@@ -17,6 +17,10 @@ using Web.UI.Admin.Manager;
 using Web.UI.Admin.WebIIS;
 using System.Collections.Generic;
 using Web.UI.Admin.System;
+using UpFile = Web.UI.Admin.UpFile;
+using CategorySpecial_ViewScheme = Web.UI.Admin.CategorySpecial_ViewScheme;
+using CategorySpecial_AssociateCreate = Web.UI.Admin.CategorySpecial_AssociateCreate;
+using File = Web.UI.File;
 
 namespace VelbeVio.Admin.Special
 {
@@ -410,7 +414,7 @@ namespace VelbeVio.Admin.Special
 										//修改栏目下模型
                                         if (ModiChildModel.Equals("1")) Web.UI.Admin.Special.ModiyModelChild(SpecialId, content_tem, content_url);
                                         //更新栏目下所有内容
-                                        if (ModiContentModel.Equals("1")) Arti.ModiyModelContent(SpecialId, "1", content_tem);
+                                        if (ModiContentModel.Equals("1")) Web.UI.Admin.Arti.ModiyModelContent(SpecialId, "1", content_tem);
 
                                         //修改父级域栏目权限
                                         if (fun.pnumeric(aClassCompetence)) { CatagroyPermissions.ParentAdd(SpecialId, "1", aClassCompetence, IsPrivileges);}
@@ -605,9 +609,9 @@ namespace VelbeVio.Admin.Special
 									if(DoMainName.Length>0)
 									{
 										DoMainName="http://"+DoMainName;
-										content_url=Arti.UrlDoMain(content_url,DoMainName);
-										classurl=Arti.UrlDoMain(classurl,DoMainName);
-										listurl=Arti.UrlDoMain(listurl,DoMainName);
+										content_url=Web.UI.Admin.Arti.UrlDoMain(content_url,DoMainName);
+										classurl=Web.UI.Admin.Arti.UrlDoMain(classurl,DoMainName);
+										listurl=Web.UI.Admin.Arti.UrlDoMain(listurl,DoMainName);
 									}
 								}
 							}

@@ -7,7 +7,6 @@ using Base.Fun;
 using Base.IIS;
 using System.IO;
 using Base.Ftp;
-using Base.SQLDBO;
 using Base;
 using System.Web.Caching;
 using VelbeVio.Window;

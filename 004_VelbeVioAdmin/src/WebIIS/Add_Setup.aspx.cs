@@ -78,7 +78,7 @@ namespace VelbeVio.Admin.WebIIS
                     }
                     catch (Exception ex)
                     {
-                        Error.WriteError(ex);
+                        Base.Error.Error.WriteError(ex);
                     }
                     Web.endIMP();
                 }

@@ -26,8 +26,8 @@ namespace VelbeVio.Admin.WebIIS
                     {
                         /*将后台配置和前台网站配置里面的，这个站不存在的，都干掉*/
                         Server.ScriptTimeout = 900000;   //超时限制
-                        Category.DelDomain(ID, dm.DoMainName, dm.Path);
-                        Special.DelDoMain(ID, dm.DoMainName, dm.Path);
+                        Web.UI.Admin.Category.DelDomain(ID, dm.DoMainName, dm.Path);
+                        Web.UI.Admin.Special.DelDoMain(ID, dm.DoMainName, dm.Path);
                         WindowsReturn.WindowsReturnAlert(true, "删除成功，如有栏目绑定了此域名，请重新生成栏目及栏目内容。");
                     }
                     else

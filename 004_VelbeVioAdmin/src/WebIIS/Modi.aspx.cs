@@ -164,8 +164,8 @@ namespace VelbeVio.Admin.WebIIS
                                 {
                                     Server.ScriptTimeout = 9000000;   //超时限制
                                     //清理对照表HTML，重新生成
-                                    Category.ModiyDoMain(" DoMainID="+id,DoM.ID,DoM.DoMainName, DoM.Path, DoM.ID,DoMainName, DoM.Path);
-                                    Special.ModiyDoMain(" DoMainID=" + id, DoM.ID, DoM.DoMainName, DoM.Path, DoM.ID, DoMainName, DoM.Path);
+                                    Web.UI.Admin.Category.ModiyDoMain(" DoMainID="+id,DoM.ID,DoM.DoMainName, DoM.Path, DoM.ID,DoMainName, DoM.Path);
+                                    Web.UI.Admin.Special.ModiyDoMain(" DoMainID=" + id, DoM.ID, DoM.DoMainName, DoM.Path, DoM.ID, DoMainName, DoM.Path);
                                 }
                                 WindowsReturn.WindowsReturnAlert(true, "站点信息修改成功，如栏目绑定此域名，请生成栏目及内容。");
                             }

@@ -9,10 +9,7 @@ using VelbeVio.Window.Form.Text;
 using VelbeVio.Window.Form.Combo;
 using VelbeVio.Window.Form.Radio;
 using Base.Fun;
-using Web.UI.Admin.Model;
-using Web.UI.Admin.Log;
 using VelbeVio.Window;
-using Web.UI.Admin.User;
 
 namespace VelbeVio.Admin.WebIIS
 {

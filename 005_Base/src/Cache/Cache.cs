@@ -2,16 +2,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Web;
-using System.Web.Caching;
+using System.Runtime.Caching;
 
 namespace Base.Cache
 {
     /// <summary>
-    /// 数据缓存（HttpRuntime.Cache，按秒过期；秒数不大于 0 时不缓存）
+    /// 数据缓存（MemoryCache，按秒过期；秒数不大于 0 时不缓存）
     /// </summary>
     public class Cache : IDisposable
     {
+        private static readonly MemoryCache Store = MemoryCache.Default;
         private bool _IsCache;
 
         /// <summary>最近一次读取是否来自缓存</summary>
@@ -23,7 +23,7 @@ namespace Base.Cache
         private static void Set(string key, object value, int seconds)
         {
             if (value == null || seconds <= 0) return;
-            HttpRuntime.Cache.Insert(key, value, null, DateTime.Now.AddSeconds(seconds), System.Web.Caching.Cache.NoSlidingExpiration);
+            Store.Set(key, value, DateTimeOffset.Now.AddSeconds(seconds));
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Base.Cache
         {
             if (value == null)
             {
-                value = HttpRuntime.Cache.Get(key);
+                value = Store.Get(key);
                 _IsCache = value != null;
                 return value;
             }
@@ -44,7 +44,7 @@ namespace Base.Cache
         /// <summary>缓存的 SQL 查询结果（返回副本）</summary>
         public DataTable getrows(string key, string sql, int seconds)
         {
-            DataTable dt = HttpRuntime.Cache.Get(key) as DataTable;
+            DataTable dt = Store.Get(key) as DataTable;
             _IsCache = dt != null;
             if (dt == null)
             {
@@ -60,7 +60,7 @@ namespace Base.Cache
         /// <summary>缓存的 SQL 单值（没有时为 ""）</summary>
         public string GetValue(string key, string sql, int seconds)
         {
-            object o = HttpRuntime.Cache.Get(key);
+            object o = Store.Get(key);
             _IsCache = o != null;
             if (o == null)
             {
@@ -79,7 +79,7 @@ namespace Base.Cache
         {
             schemaFile = Base.IO.File.Plain(schemaFile);
             dataFile = Base.IO.File.Plain(dataFile);
-            DataTable dt = HttpRuntime.Cache.Get(key) as DataTable;
+            DataTable dt = Store.Get(key) as DataTable;
             _IsCache = dt != null;
             if (dt == null)
             {
@@ -88,7 +88,9 @@ namespace Base.Cache
                 if (System.IO.File.Exists(dataFile)) dt.ReadXml(dataFile);
                 List<string> files = new List<string> { schemaFile };
                 if (System.IO.File.Exists(dataFile)) files.Add(dataFile);
-                HttpRuntime.Cache.Insert(key, dt, new CacheDependency(files.ToArray()));
+                CacheItemPolicy policy = new CacheItemPolicy();
+                policy.ChangeMonitors.Add(new HostFileChangeMonitor(files));
+                Store.Set(key, dt, policy);
             }
             return dt.Copy();
         }
@@ -96,16 +98,15 @@ namespace Base.Cache
         /// <summary>删除一个缓存</summary>
         public void clear(string key)
         {
-            HttpRuntime.Cache.Remove(key);
+            Store.Remove(key);
         }
 
         /// <summary>清空全部缓存</summary>
         public static void RemoveAllCache()
         {
             List<string> keys = new List<string>();
-            IDictionaryEnumerator e = HttpRuntime.Cache.GetEnumerator();
-            while (e.MoveNext()) keys.Add(e.Key.ToString());
-            foreach (string k in keys) HttpRuntime.Cache.Remove(k);
+            foreach (KeyValuePair<string, object> e in Store) keys.Add(e.Key);
+            foreach (string k in keys) Store.Remove(k);
         }
 
         public void Dispose()

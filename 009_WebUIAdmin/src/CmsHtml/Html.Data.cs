@@ -69,27 +69,27 @@ namespace CmsHtml
             }
             string[] p = Module(sm);
             if (p == null || !active.Add("m" + sm)) return "";
-            if (m == null)
+            DataTable dt = null;
+            int skip = 0;
+            if (m != null)
             {
-                active.Remove("m" + sm);
-                return Run(p[5], temId, depth + 1, row);
+                List<string> vals = new List<string>();
+                string where = Where(m, l.Inner, vals, temId, depth, row);
+                string from = " from [" + m.Table + "] [" + m.Short + "]" + (where.Length > 0 ? " where " + where.Trim() : "");
+                int top = fun.pnumeric(l["top"]) ? int.Parse(l["top"]) : 10;
+                if (l["page"].Length > 0 && pageCount == 0)
+                {
+                    Match s = Regex.Match(l["page"], @"Size:(\d+)", RegexOptions.IgnoreCase);
+                    int size = s.Success && int.Parse(s.Groups[1].Value) > 0 ? int.Parse(s.Groups[1].Value) : 10;
+                    int total = Convert.ToInt32(Sql(m, "select count(*)" + from, vals, true, temId, depth) ?? 0);
+                    pageCount = Math.Max(1, (total + size - 1) / size);
+                    page = Math.Min(Math.Max(page, 1), pageCount);
+                    skip = (page - 1) * size;
+                    top = page * size;
+                    IsPage = true;
+                }
+                dt = Sql(m, Difference.SelectTop(m.Link, "select top " + top + " " + Cols(m) + from + Order(m, l["order"])), vals, false, temId, depth) as DataTable;
             }
-            List<string> vals = new List<string>();
-            string where = Where(m, l.Inner, vals, temId, depth, row);
-            string from = " from [" + m.Table + "] [" + m.Short + "]" + (where.Length > 0 ? " where " + where.Trim() : "");
-            int top = fun.pnumeric(l["top"]) ? int.Parse(l["top"]) : 10, skip = 0;
-            if (l["page"].Length > 0 && pageCount == 0)
-            {
-                Match s = Regex.Match(l["page"], @"Size:(\d+)", RegexOptions.IgnoreCase);
-                int size = s.Success && int.Parse(s.Groups[1].Value) > 0 ? int.Parse(s.Groups[1].Value) : 10;
-                int total = Convert.ToInt32(Sql(m, "select count(*)" + from, vals, true, temId, depth) ?? 0);
-                pageCount = Math.Max(1, (total + size - 1) / size);
-                page = Math.Min(Math.Max(page, 1), pageCount);
-                skip = (page - 1) * size;
-                top = page * size;
-                IsPage = true;
-            }
-            DataTable dt = Sql(m, Difference.SelectTop(m.Link, "select top " + top + " " + Cols(m) + from + Order(m, l["order"])), vals, false, temId, depth) as DataTable;
             int n = dt == null ? 0 : dt.Rows.Count - skip;
             StringBuilder sb = new StringBuilder();
             if (n <= 0)

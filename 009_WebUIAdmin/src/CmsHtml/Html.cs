@@ -5,7 +5,7 @@ using System.IO;
 using System.Security;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
+using System.Net;
 using Base.Fun;
 using CmsHtml.Model;
 
@@ -195,7 +195,7 @@ namespace CmsHtml
             foreach (string kv in (s ?? "").Split('?', '&', '\r', '\n'))
             {
                 int i = kv.IndexOf('=');
-                if (i > 0) query[HttpUtility.UrlDecode(kv.Substring(0, i)).Trim()] = HttpUtility.UrlDecode(kv.Substring(i + 1));
+                if (i > 0) query[WebUtility.UrlDecode(kv.Substring(0, i)).Trim()] = WebUtility.UrlDecode(kv.Substring(i + 1));
             }
         }
 
@@ -226,10 +226,10 @@ namespace CmsHtml
             {
                 StringBuilder q = new StringBuilder("?");
                 foreach (KeyValuePair<string, string> kv in query)
-                    if (!kv.Key.Equals("page", StringComparison.OrdinalIgnoreCase)) q.Append(HttpUtility.UrlEncode(kv.Key)).Append('=').Append(HttpUtility.UrlEncode(kv.Value)).Append('&');
+                    if (!kv.Key.Equals("page", StringComparison.OrdinalIgnoreCase)) q.Append(WebUtility.UrlEncode(kv.Key)).Append('=').Append(WebUtility.UrlEncode(kv.Value)).Append('&');
                 url = q.Append("page=").Append(p).ToString();
             }
-            return "<a href=\"" + HttpUtility.HtmlAttributeEncode(url) + "\">" + text + "</a>";
+            return "<a href=\"" + WebUtility.HtmlEncode(url) + "\">" + text + "</a>";
         }
 
         /// <summary>
@@ -323,7 +323,7 @@ namespace CmsHtml
         /// </summary>
         public string CssAdd(string html, string name, string attr)
         {
-            return "<div " + attr + "=\"" + HttpUtility.HtmlAttributeEncode(name) + "\">" + html + "</div>";
+            return "<div " + attr + "=\"" + WebUtility.HtmlEncode(name) + "\">" + html + "</div>";
         }
 
         public Dictionary<string, SqlTime> SqlRunTimeList()

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using System.Web;
+using System.Net;
 
 namespace CmsHtml
 {
@@ -48,7 +48,7 @@ namespace CmsHtml
                         cur = new HtmlLabel { Start = m.Index };
                         foreach (Match a in RxAttr.Matches(m.Groups[2].Value))
                         {
-                            cur.Attr[a.Groups[1].Value] = HttpUtility.HtmlDecode(a.Groups[2].Success ? a.Groups[2].Value : a.Groups[3].Success ? a.Groups[3].Value : a.Groups[4].Value);
+                            cur.Attr[a.Groups[1].Value] = WebUtility.HtmlDecode(a.Groups[2].Success ? a.Groups[2].Value : a.Groups[3].Success ? a.Groups[3].Value : a.Groups[4].Value);
                         }
                         inner = cur.End = m.Index + m.Length;
                         if (self)

@@ -432,11 +432,11 @@ namespace WebLogin.DAL
             parameters.Add(DataBaseConn.CreateParameter("@UserPassWord", Md5.MD5(UserModel.UserPassword), DbType.String));
             parameters.Add(DataBaseConn.CreateParameter("@UserFaceUrl", UserModel.UserFaceUrl, DbType.String));
             parameters.Add(DataBaseConn.CreateParameter("@RegisterIp", UserModel.RegisterIP, DbType.String));
-            parameters.Add(DataBaseConn.CreateParameter("@RegisterTime", UserModel.RegisterTime, DbType.String));
+            parameters.Add(DataBaseConn.CreateParameter("@RegisterTime", DateTime.Parse(UserModel.RegisterTime), DbType.DateTime));
             parameters.Add(DataBaseConn.CreateParameter("@Status", UserModel.Status, DbType.Int32));
-            parameters.Add(DataBaseConn.CreateParameter("@UserSex", UserModel.UserSex, DbType.Int32));
-            parameters.Add(DataBaseConn.CreateParameter("@UserType", UserModel.UserType, DbType.Int32));
-            parameters.Add(DataBaseConn.CreateParameter("@UserRank", UserModel.UserRank, DbType.Int32));
+            parameters.Add(DataBaseConn.CreateParameter("@UserSex", fun.IsZero(UserModel.UserSex), DbType.Int32));
+            parameters.Add(DataBaseConn.CreateParameter("@UserType", fun.IsZero(UserModel.UserType), DbType.Int32));
+            parameters.Add(DataBaseConn.CreateParameter("@UserRank", fun.IsZero(UserModel.UserRank), DbType.Int32));
             parameters.Add(DataBaseConn.CreateParameter("@ThreeLogin", UserModel.ThreeLogin, DbType.String));
             parameters.Add(DataBaseConn.CreateParameter("@OpenID", UserModel.OpenID, DbType.String));
             parameters.Add(DataBaseConn.CreateParameter("@AccessToken", UserModel.AccessToken, DbType.String));

@@ -4,7 +4,6 @@ using VelbeVio.Window;
 using Base;
 using Base.Page;
 using Base.Fun;
-using Base.User;
 using Web.UI;
 using Web.UI.Admin;
 using Web.UI.Admin.Manager;

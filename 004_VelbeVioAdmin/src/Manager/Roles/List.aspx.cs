@@ -2,10 +2,7 @@
 using System;
 using Base.Fun;
 using Base;
-using Web.BLL.SySql;
 using Web.BLL.Admin.Manager;
-using Base.Login.Admin.Manager;
-using Web.Ajax;
 using VelbeVio.Window;
 #endregion
 namespace VelbeVio.Admin.Manager.Roles

@@ -10,13 +10,14 @@ using Web.Model.Admin.System;
 using Web.UI;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
+using Acquisition_Content = Web.UI.Admin.System.Acquisition_Content;
 
 namespace VelbeVio.Admin.Sys.Acquisition
 {
     /// <summary>
     /// 读取采集网址内容
     /// </summary>
-    public class Lists_View : Page
+    public class Lists_View : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -36,7 +36,7 @@ namespace VelbeVio.Admin.Sys.SiteInfo
       }
 
       // 检查是否用户已登陆
-      if (Users.CheckLogin())
+      if (Web.UI.Admin.Manager.Users.CheckLogin())
       {
         // 返回参数
         this.action = Fetch.getpost("action");

@@ -340,7 +340,7 @@ namespace VelbeVio.Admin.Sys.SiteInfo
                                 }
                                 catch (Exception e1)
                                 {
-                                    Error.WriteError(e1);
+                                    Base.Error.Error.WriteError(e1);
                                     oerrstr += "<br/>自动开启伪静态失败。";
                                 }
                             }

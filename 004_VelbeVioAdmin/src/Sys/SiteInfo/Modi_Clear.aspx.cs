@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
-using Base.Configure;
 using Base.Cache;
 using Base.IO;
 using Base.Fun;
 using Base.Log;
 using Base.Xml;
 using Web.UI;
-using Web.UI.Log;
-using Web.UI.HtmlBuilder;
 using Web.UI.Admin.WebIIS;
 using Web.Model.Admin.WebIIS;
 using VelbeVio.Window;
+using Dir = Base.IO.Dir;
 
 
 namespace VelbeVio.Admin.Sys.SiteInfo {

@@ -1,13 +1,10 @@
 using System;
-using Base.Configure;
 using Base.Cache;
 using Base.IO;
 using Base.Fun;
 using Base.Log;
 using Base.Xml;
 using Web.UI;
-using Web.UI.Log;
-using Web.UI.HtmlBuilder;
 using Web.UI.Admin.WebIIS;
 using Web.Model.Admin.WebIIS;
 using VelbeVio.Window;

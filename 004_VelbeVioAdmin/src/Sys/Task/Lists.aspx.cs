@@ -2,8 +2,6 @@ using System;
 using Base.Fun;
 using Base.DataBase;
 using Web.UI;
-using Web.UI.Admin.Task;
-using Web.Model.Admin.Task;
 using VelbeVio.Window;
 using VelbeVio.Window.List;
 

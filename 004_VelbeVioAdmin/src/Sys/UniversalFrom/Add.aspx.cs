@@ -7,12 +7,9 @@ using Base.Fun;
 using Base.IO;
 using VelbeVio.Window;
 using Web.Model.Admin.Content;
-using Web.Model.Admin.Classification;
 using Web.UI;
 using Web.UI.Admin.Content;
-using Web.UI.Admin.Classification;
 using Web.UI.Admin.Tem;
-using Web.UI.HtmlBuilder;
 
 
 namespace VelbeVio.Admin.Sys.UniversalFrom {

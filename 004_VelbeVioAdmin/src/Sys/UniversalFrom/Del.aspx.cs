@@ -4,16 +4,12 @@ using Base.Fun;
 using Base.DataBase;
 using Base.IO;
 using Web.Model.Admin.Content;
-using Web.UI.Log;
 using Web.UI;
-using Web.UI.Admin.Art;
 using Web.UI.Admin.Content;
-using Web.UI.Admin.ContentTag;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.Tem;
-using Web.UI.Admin.Pl;
-using Web.UI.HtmlBuilder;
 using VelbeVio.Window;
+using Dir = Base.IO.Dir;
 
 namespace VelbeVio.Admin.Sys.UniversalFrom {
     public class Del : Web.UI.Permissions {

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using Base;
 using Base.Fun;
 using Base.Page;
-using Base.Logs;
 using Web.UI;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.Content;

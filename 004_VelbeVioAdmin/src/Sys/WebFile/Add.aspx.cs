@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Base.Data;
 using Base.Fun;
 using Web.UI.Admin.Manager;
 using Web.Model.Admin.System;

@@ -46,7 +46,7 @@ namespace VelbeVio.Admin.Sys.WorkFlow
                     Web.BLL.Admin.System.Workflow wf = new Web.BLL.Admin.System.Workflow();
                     if (wf.Update(model))
                     {
-                        Workflow_User wfu = new Workflow_User();
+                        Web.BLL.Admin.System.Workflow_User wfu = new Web.BLL.Admin.System.Workflow_User();
                         Web.Model.Admin.System.Workflow_User wfmodel = new Web.Model.Admin.System.Workflow_User();
                         wfmodel.WFID = id;
                         wfmodel.IsAudit = "0";

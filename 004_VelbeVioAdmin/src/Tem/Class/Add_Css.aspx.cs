@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Base.Fun;
-using Base.IO.Enum;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.Model.Admin.Tem;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Base.Fun;
 using Base.Xml;
-using Base.IO.Enum;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.Model.Admin.Content;

@@ -8,7 +8,6 @@ using Base.Fun;
 using Web.UI.Admin.Tem;
 using Base.PassKey;
 using Base.IO;
-using Web.PassKey;
 
 namespace VelbeVio.Admin.Tem.Class
 {

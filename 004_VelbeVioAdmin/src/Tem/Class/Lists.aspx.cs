@@ -39,7 +39,7 @@ namespace VelbeVio.Admin.Tem.Class
             MdbId = Fetch.getpost("MdbId");
             if(!MdbId.NumericNoZero())
             {
-                MdbId=Mdb.ViewListOne();
+                MdbId=Web.UI.Admin.Tem.Mdb.ViewListOne();
             }
 
             if (action.Equals("view"))

@@ -11,6 +11,8 @@ using Web.Model.Admin.Tem;
 using Web.UI.Admin.System;
 
 using Web.BLL;
+using VelbeVio.Window;
+using File = Base.IO.File;
 
 
 namespace VelbeVio.Admin.Tem.Class

@@ -69,7 +69,7 @@ namespace VelbeVio.Admin.Tem.Class
                             //开始导入文件数据
                             if(html.WriteShortNameTwo(Management.RealDirectory() + TemFile, realdirectory + DirName))
                             {
-                                Web.UI.Admin.Tem.Mdb mdb = new Mdb();
+                                Web.UI.Admin.Tem.Mdb mdb = new Web.UI.Admin.Tem.Mdb();
                                 //更新JS模块数据
                                 mdb.CreateJS();
                                 WindowsReturn.WindowsReturnAlert(true, "成功，模块导入成功。");

@@ -10,7 +10,6 @@ using VelbeVio.Window.List.Grid;
 using Web.UI.Admin.System;
 using Web.UI.Admin.Manager;
 
-using Web.Interface;
 using Web.BLL;
 
 namespace VelbeVio.Admin.Tem.List

@@ -14,6 +14,7 @@ using Web.UI.Admin.System;
 using Web.UI.Admin.Tem;
 using Web.UI;
 using VelbeVio.Window;
+using File = Base.IO.File;
 
 namespace VelbeVio.Admin.Tem.List
 {

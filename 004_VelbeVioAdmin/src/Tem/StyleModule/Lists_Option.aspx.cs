@@ -5,17 +5,11 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Security.Cryptography;
 using Base.Fun;
-using Web.Model.Admin.Core;
 using Web.Model.Admin.Manager;
 using Web.Model.Admin.Tem;
-using Web.Model.Admin.Channel;
 using Web.BLL.Admin.Tem;
-using Web.BLL.Admin.Core;
 using Web.BLL.Admin.Manager;
-using Web.BLL.Admin.Channels;
 using Web.BLL;
-using Web.DataBase;
-using Base.ADO;
 namespace VelbeVio.Admin.Tem.StyleModule
 {
     public class Lists_Option : Web.UI.Permissions

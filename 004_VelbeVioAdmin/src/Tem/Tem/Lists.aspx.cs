@@ -1,8 +1,6 @@
 using System;
-using Base.MySql;
 using Base.Fun;
 using Base.Xml;
-using Web.UI.Control;
 using Base.IO;
 namespace VelbeVio.Admin.Tem.Tem
 {

@@ -1,5 +1,4 @@
 using System;
-using Web.UI.Control;
 using Base.Fun;
 
 namespace VelbeVio.Admin.Tem.Tem

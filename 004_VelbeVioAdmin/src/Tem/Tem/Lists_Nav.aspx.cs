@@ -6,6 +6,7 @@ using Base.Xml;
 using System.Xml;
 using Web.UI.Admin.System;
 using Web.Model.Admin.System;
+using File = Base.IO.File;
 
 namespace VelbeVio.Admin.Tem.Tem
 {

@@ -1,7 +1,6 @@
 using System;
 using Web.UI.Admin.Tem;
 using Base.Fun;
-using Web.UI.Control;
 
 namespace VelbeVio.Admin.Tem.Tem
 {

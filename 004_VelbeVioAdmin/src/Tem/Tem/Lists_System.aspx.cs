@@ -5,6 +5,7 @@ using Base.Xml;
 using System.Text;
 using Web.UI.Admin.System;
 using System.Collections.Generic;
+using File = Base.IO.File;
 namespace VelbeVio.Admin.Tem.Tem
 {
 	public partial class Lists_System : Web.UI.Permissions

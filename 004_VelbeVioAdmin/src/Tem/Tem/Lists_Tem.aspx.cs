@@ -7,6 +7,7 @@ using Web.UI.Html;
 using Web.UI.Admin.System;
 using Web.Model.Admin.System;
 using System.Text;
+using File = Base.IO.File;
 
 namespace VelbeVio.Admin.Tem.Tem
 {

@@ -1,7 +1,6 @@
 using System;
 using Base.Fun;
 using Web.UI.Admin.Tem;
-using Web.UI.Control;
 
 namespace VelbeVio.Admin.Tem.Tem
 {

@@ -1,14 +1,9 @@
 using System;
 using Base.Fun;
-using Base.Other;
 using Web.UI.Admin.Tem;
 using Web.Model.Admin.Tem;
 using Base.IO;
 using CmsHtml;
-using Web.UI.Keyword;
-using Web.Model.Admin.Category;
-using Web.UI.Admin.Category;
-using Web.UI.Control;
 using System.Text;
 using Web.UI.Admin.Manager;
 using Web.Model.Admin.Manager;
@@ -16,6 +11,8 @@ using Web.UI.Admin.System;
 using Web.Model.Admin.System;
 using System.Xml;
 using Base.Xml;
+using Web.UI.Html;
+using File = Base.IO.File;
 namespace VelbeVio.Admin.Tem.Tem
 {
 	public partial class Modi : Web.UI.Permissions

@@ -5,9 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Web.Model.Fun;
 using Base.Xml;
-using Web.BLL.Fun;
 using Base.Fun;
 using Web.UI.Install;
 

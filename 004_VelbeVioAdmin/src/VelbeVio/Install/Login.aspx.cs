@@ -6,13 +6,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
-using Base.SQLite;
 using Base.Xml;
 using System.IO;
 using Base.IO;
 using Web.UI.Install;
-using Web.UI.Admin;
-using Web.BLL.Fun;
 
 namespace VelbeVio.Install
 {
@@ -59,7 +56,9 @@ namespace VelbeVio.Install
             // only after the folders and the lock file are written.
             Config pcfg = new Config(0);
             pcfg.modifyElement("SetupVelbeVio", "1");
+            ConfigWrite.Hold();
             pcfg.saveConfigDoc();
+            ConfigWrite.Reload();
             pcfg = null;
             // Sends the browser to /Admin once installation is marked done.
             Response.Redirect("/Admin");

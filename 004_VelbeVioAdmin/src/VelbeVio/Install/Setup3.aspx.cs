@@ -143,6 +143,7 @@ namespace VelbeVio.Install
                     string SqlLinkStr = "";
                     string DBConnstring = CreateMdbSqlStr(s_DbType, server, dbname, user, pwd, s_AccessPath, ref SqlLinkStr);
                     bool flag = Web.UI.Admin.System.DataBase.Restore("VelbeVio", DBConnstring, SqlLinkStr, "/DbBack/" + li[0].ToString(), sitedir, "Manager_MenuClass,Manager_MenuFiles,WebSiteInfo");
+                    flag = flag && Web.UI.Admin.System.DataBase.RestoreVelbeVio(sitedir, "VelbeVio", ref ErrMsg);
                     if (!flag)
                     {
                         ErrMsg = "错误：还原测试数据及模板失败。";
@@ -216,7 +217,7 @@ namespace VelbeVio.Install
         {
             string ErrMsg = "";
             string SqlLinkStr = "";
-            string DBConnstring = CreateMdbSqlStr(s_DbType, server, "master", user, pwd, s_AccessPath, ref SqlLinkStr);
+            string DBConnstring = CreateMdbSqlStr(s_DbType, server, s_DbType.Equals("MySql") ? "" : "master", user, pwd, s_AccessPath, ref SqlLinkStr);
             Base.DataBase.DataBase dbhelper = new Base.DataBase.DataBase(DBConnstring, SqlLinkStr);
 
             if (s_DbType.Equals("Access"))
@@ -395,6 +396,7 @@ namespace VelbeVio.Install
             string ErrMsg = "0";
             try
             {
+                ConfigWrite.Hold();
                 FileInfo fileInfo = new FileInfo(sitedir + "web.config");
                 XmlDocument xml = new XmlDocument();
                 xml.Load(fileInfo.FullName);
@@ -470,6 +472,7 @@ namespace VelbeVio.Install
                         }
                     }
                 }
+                ConfigWrite.Reload();
                 if (!(flag) || !(flag1))
                 {
                     ErrMsg = "配置Web.Config文件出错!请检查此文件的节点是否与原安装包内此文件节点是否一致";

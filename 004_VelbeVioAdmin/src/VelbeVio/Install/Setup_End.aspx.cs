@@ -96,6 +96,7 @@ namespace VelbeVio.Install
                 {
                     Web.UI.Admin.Tem.Mdb tm = new Web.UI.Admin.Tem.Mdb();
                     tm.CreateJS(sitedir, sitedir + "Admin/");
+                    ResoultStr = NextMessage;
 
                 }
                 else if (FileName.Length > 0)

@@ -15,6 +15,7 @@ using Web.UI.Admin.Manager;
 using Web.Model.Admin.Manager;
 using Web.UI.Admin.Content;
 using Web.Model.Admin;
+using File = Base.IO.File;
 
 namespace VelbeVio.TemResolve
 {

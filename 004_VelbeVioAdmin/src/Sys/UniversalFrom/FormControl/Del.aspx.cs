@@ -5,9 +5,7 @@ using Base.Fun;
 using Base.IO;
 using Web.Model.Admin.Content;
 using Web.UI;
-using Web.UI.Log;
 using Web.UI.Admin.Content;
-using Web.UI.Admin.Content.ContentTag;
 using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl {

@@ -5,7 +5,6 @@ using Base.IO;
 using Web.Model.Admin.Content;
 using Web.UI;
 using Web.UI.Admin.Content;
-using Web.UI.Admin.Content.ContentTag;
 using Web.UI.Admin.Tem;
 using VelbeVio.Window;
 

@@ -4,8 +4,6 @@ using Base.Fun;
 using Web.Model.Admin.Content;
 using Web.UI;
 using Web.UI.Admin.Content;
-using Web.UI.Admin.Content.ContentTag;
-using Web.UI.Admin.Content.ContentPage;
 
 namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl {
     public class Lists : Permissions {

@@ -14,7 +14,6 @@ using Base;
 using Base.Conn;
 using Base.Fun;
 using Base.Page;
-using Base.Logs;
 using Base.Xml;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
@@ -73,7 +72,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                         if (TableName.Length > 0)
                         {
                             TableName = "[" + TableName + "]";
-                            string Filter = Arti.SearchSql("", modelID, "");
+                            string Filter = Web.UI.Admin.Arti.SearchSql("", modelID, "");
                             List<Web.Model.Admin.Content.Model_Field> arrModel_Field = Model_Field.GetAllModel_Field(modelID);
                             // Wrapping the list and each ID in commas matches whole IDs only:
                             // ",1," is not found in ",3,12,". The result keeps the model's field
@@ -299,7 +298,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
 
 
                                     string filename = Model.GetModelName(modelID) + "数据记录";
-                                    SiteInfo esiteinfo = new Web.UI.Admin.System.SiteInfo().GetInfo();
+                                    Web.Model.Admin.System.SiteInfo esiteinfo = new Web.UI.Admin.System.SiteInfo().GetInfo();
                                     // The path depends only on model and export type, so every
                                     // export of that kind writes to the same file.
                                     string path = Management.RealDirectory(esiteinfo.UpFilePath + "Form_" + modelID + "_" + ExportType + ".xls");

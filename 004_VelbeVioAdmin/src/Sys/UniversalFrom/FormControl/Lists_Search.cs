@@ -15,7 +15,6 @@ using System.Web.UI.HtmlControls;
 using Base;
 using Base.Fun;
 using Base.Page;
-using Base.Logs;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.UI;
@@ -24,6 +23,7 @@ using Web.UI.Admin.Manager;
 using Web.UI.Admin.Content;
 using Web.Model.Admin.Content;
 using Web.Model.Admin.System;
+using Model = Web.UI.Admin.Content.Model;
 
 namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
 {
@@ -45,7 +45,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
             }
             if (fun.pnumeric(ModelID))
             {
-                SearchStrAll = Arti.SearchStrAll(ModelID, "");
+                SearchStrAll = Web.UI.Admin.Arti.SearchStrAll(ModelID, "");
                 // Empty markup means there is nothing to search on, so the panel is not shown.
                 if (SearchStrAll.Length == 0)
                 {

@@ -15,7 +15,6 @@ using System.Web.UI.HtmlControls;
 using Base;
 using Base.Fun;
 using Base.Page;
-using Base.Logs;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.UI;
@@ -24,6 +23,7 @@ using Web.UI.Admin.Manager;
 using Web.UI.Admin.Content;
 using Web.Model.Admin.Content;
 using Web.Model.Admin.System;
+using Model = Web.UI.Admin.Content.Model;
 
 namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
 {
@@ -49,7 +49,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                 // A non-numeric id is rejected before it reaches the layout renderer.
                 if (fun.pnumeric(ID))
                 {
-                    Response.Write(Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.View, ID, IsOperate, "0"));
+                    Response.Write(Web.UI.Admin.Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.View, ID, IsOperate, "0"));
                     
                 }
                 else

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using Base;
 using Base.Fun;
 using Base.Page;
-using Base.Logs;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.UI;
@@ -18,6 +17,7 @@ using Web.UI.Admin.Manager;
 using Web.UI.Admin.Content;
 using Web.Model.Admin.Content;
 using Web.Model.Admin.System;
+using Model = Web.UI.Admin.Content.Model;
 
 namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
 {
@@ -46,7 +46,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                 {
                     if (action.Equals("save"))
                     {
-                        string returnstr = Arti.ModiModel(modelID, ID, IsOperate, Web.Model.Admin.Content.Model_Layout.TypeLayout.Modify, UserRoles);
+                        string returnstr = Web.UI.Admin.Arti.ModiModel(modelID, ID, IsOperate, Web.Model.Admin.Content.Model_Layout.TypeLayout.Modify, UserRoles);
                         // A non-empty result from ModiModel is written out unchanged as the reply.
                         // An empty result means the save worked, so grid "flex_"+modelID reloads
                         // that row and a success alert follows.
@@ -62,7 +62,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                     }
                     else
                     {
-                        Response.Write(Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.Modify, ID, IsOperate,"0"));
+                        Response.Write(Web.UI.Admin.Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.Modify, ID, IsOperate,"0"));
                     }
                    }
                 else

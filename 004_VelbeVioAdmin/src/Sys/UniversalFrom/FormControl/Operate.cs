@@ -15,7 +15,6 @@ using System.Web.UI.HtmlControls;
 using Base;
 using Base.Fun;
 using Base.Page;
-using Base.Logs;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.UI;
@@ -50,7 +49,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                     // ends.
                     if (!string.IsNullOrEmpty(FieldName))
                     {
-                        string Returnstr = Arti.SaveProperty(ID, modelID, FieldName, "", 4);
+                        string Returnstr = Web.UI.Admin.Arti.SaveProperty(ID, modelID, FieldName, "", 4);
                         // An empty result from SaveProperty is treated as failure. Any other
                         // result is passed back to the caller unchanged.
                         if (Returnstr.Length == 0)

@@ -12,7 +12,6 @@ using System.Web.UI.HtmlControls;
 using Base;
 using Base.Fun;
 using Base.Page;
-using Base.Logs;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.UI;

@@ -5,9 +5,7 @@ using System.Web.UI;
 
 using Base;
 using Base.Fun;
-using Base.Safety;
 using Base.Page;
-using Base.Logs;
 using VelbeVio.Window;
 using Web.UI.Admin;
 using Web.UI.Admin.System;
@@ -45,7 +43,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.Layout
                     // An unknown layout ID leaves content empty and shows no alert.
                     if (fun.pnumeric(emodel_layout.ID))
                     {
-                        Web.Model.Admin.System.SiteInfo esiteinfo = new SiteInfo().GetInfo();
+                        Web.Model.Admin.System.SiteInfo esiteinfo = new Web.UI.Admin.System.SiteInfo().GetInfo();
                         // With the second domain switched on, styles and scripts load from
                         // JsDomainUrl; otherwise they load from the site's /Js folder.
                         if (esiteinfo.IsOpenSecondDomain.Equals(1))
@@ -61,7 +59,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.Layout
                             content.Append("<script src=\"/Js/Form/FormJScript.js\" type=\"text/javascript\"></script>\r\n");
                         }
                         content.Append("<div id=\"FormViewHtml\" style=\"padding-top:20px;\">");
-                        content.Append(Arti.GetAddStrModel(emodel_layout.ModelID, emodel_layout.Type, "0",true,"0"));
+                        content.Append(Web.UI.Admin.Arti.GetAddStrModel(emodel_layout.ModelID, emodel_layout.Type, "0",true,"0"));
                         content.Append("</div>");
                         // Action "web" writes a standalone HTML document and ends the response.
                         // Otherwise content is left for the page markup to output.

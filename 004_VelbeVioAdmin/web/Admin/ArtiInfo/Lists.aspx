@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.ArtiInfo.Lists" %>
+<% if (action == "view") { %><!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<body>
+<table id="Classflex1"></table>
+<script type="text/javascript">$('#Classflex1').flexigrid({url:'<%= Request.Path %>?ClassID=<%= Server.UrlEncode(ClassID.ToString()) %>&ClassName=<%= Server.UrlEncode(ClassName.ToString()) %>&FieldType=<%= Server.UrlEncode(FieldType.ToString()) %>&ObjName=<%= Server.UrlEncode(ObjName.ToString()) %>&Type=<%= Server.UrlEncode(Type.ToString()) %>&View=<%= Server.UrlEncode(View.ToString()) %>&idName=<%= Server.UrlEncode(idName.ToString()) %>',dataType:'json',colModel:[{display:'ClassID',name:'ClassID',width:120,sortable:true,align:'left'},{display:'ClassName',name:'ClassName',width:120,sortable:true,align:'left'},{display:'Depth',name:'Depth',width:120,sortable:true,align:'left'},{display:'IsAlone',name:'IsAlone',width:120,sortable:true,align:'left'},{display:'IsExpand',name:'IsExpand',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
+</body></html>
+<% } else { %><%= new Web.BLL.Admin.ArtiFun.Info_Setup().ReadWriteSetupDataTable("0", "", new Web.Model.Admin.ArtiFun.Info_Setup(FieldType, Type, ClassID), Web.UI.Admin.System.SiteInfo.GetPageSize()) %><% } %>

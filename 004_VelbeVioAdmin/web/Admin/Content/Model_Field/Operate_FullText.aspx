@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Operate_FullText" %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>Operate_FullText</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<body>
+<form id="form1" method="post" action="">
+<p><label>columnsID <input type="text" name="columnsID" value="" /></label></p>
+<p><label>modelID <input type="text" name="modelID" value="" /></label></p>
+<div id="v_str"><%= str %></div>
+</form>
+</body></html>

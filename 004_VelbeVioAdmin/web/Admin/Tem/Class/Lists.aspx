@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Class.Lists" %>
+<% if (action == "view") { %><!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<body>
+<div id="v_ListIsView"><%= ListIsView %></div>
+<table id="flex1"></table>
+<script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?MdbId=<%= Server.UrlEncode(MdbId.ToString()) %>&classid=<%= Server.UrlEncode(classid.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'Title',name:'Title',width:120,sortable:true,align:'left'},{display:'IsSys',name:'IsSys',width:120,sortable:true,align:'left'},{display:'Path',name:'Path',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
+</body></html>
+<% } else { %><%= new Web.UI.Admin.Tem.Class().ViewList(MdbId) %><% } %>

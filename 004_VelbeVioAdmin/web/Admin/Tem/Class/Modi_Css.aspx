@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Class.Modi_Css" %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>Modi_Css</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<body>
+<form id="form1" method="post" action="">
+<input type="hidden" name="ClassID" value="<%: ClassID %>" />
+<p><label>FileName <input type="text" name="FileName" value="<%: FileName %>" /></label></p>
+<p><label>Title <input type="text" name="Title" value="<%: Title %>" /></label></p>
+<p><label>csscontent <input type="text" name="csscontent" value="<%: csscontent %>" /></label></p>
+</form>
+</body></html>

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Mdb.Modiy_Word" %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>Modiy_Word</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<body>
+<form id="form1" method="post" action="">
+<p><label>RowsCount <input type="text" name="RowsCount" value="" /></label></p>
+<input type="hidden" name="id" value="<%: id %>" />
+<div id="v_WordList"><%= WordList %></div>
+</form>
+</body></html>

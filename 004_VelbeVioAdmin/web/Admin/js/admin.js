@@ -1,0 +1,535 @@
+/*
+ * 后台客户端脚本（ES5 + jQuery）：页面输出里调用的函数。
+ * 回执：['1',msg] 成功 / ['0',msg,输入框id] 失败 / ['-1'] 未登录 / ['1',msg,'','0'] 或 [..,null,'0','1'] 不关窗口 /
+ * ['2',urlencode(msg),毫秒] 运行中 / ['10',...] 交给回调；数组后可跟 <script>，在调用页执行。
+ * 页面给出的相对地址都相对于后台目录（本文件所在目录的上一级）。
+ */
+(function (win, doc, $) {
+    if (win.AdminShell) return;
+    var cur = doc.currentScript || doc.getElementsByTagName('script')[doc.getElementsByTagName('script').length - 1];
+    var ROOT = cur.src.replace(/js\/admin\.js(\?.*)?$/i, ''), lastUrl = '', boxes = [];
+
+    function abs(u) { u = String(u || ''); return /^([a-z]+:|\/)/i.test(u) ? u : ROOT + u; }
+    function join(u, q) { return q ? u + (u.indexOf('?') < 0 ? '?' : '&') + String(q).replace(/^[&?]/, '') : u; }
+    function fn(f) { return typeof f === 'function' ? f : null; }
+    function num(v, d) { v = parseInt(v, 10); return isNaN(v) || v <= 0 ? d : v; }
+    function esc(s) { return $('<div/>').text(s == null ? '' : String(s)).html().replace(/"/g, '&quot;'); }
+    function sel(s) { try { return $(s); } catch (e) { return $(); } }
+    function evalJs(s) { return (new Function('return (' + s + ');'))(); }
+
+    // 拆开回执：开头的数组、其余HTML、其中的脚本
+    function parse(text) {
+        var t = $.trim(text == null ? '' : String(text)), r = { arr: null, rest: t }, depth = 0, q = '', i, c;
+        if (t.charAt(0) === '[') {
+            for (i = 0; i < t.length; i++) {
+                c = t.charAt(i);
+                if (q) { if (c === '\\') i++; else if (c === q) q = ''; }
+                else if (c === "'" || c === '"') q = c;
+                else if (c === '[') depth++;
+                else if (c === ']' && --depth === 0) break;
+            }
+            try { if (i < t.length && $.isArray(c = evalJs(t.slice(0, i + 1)))) { r.arr = c; r.rest = t.slice(i + 1); } } catch (e) { }
+        }
+        r.scripts = [];
+        r.html = $.trim(r.rest.replace(/<script\b[^>]*>([\s\S]*?)<\/script>/gi, function (m, s) { r.scripts.push(s); return ''; }));
+        return r;
+    }
+    function runScripts(list) { $.each(list, function (i, s) { if ($.trim(s)) $.globalEval(s); }); }
+    function relogin() { try { top.location.href = ROOT + 'Default.aspx'; } catch (e) { location.href = ROOT + 'Default.aspx'; } }
+    function focusField(id, d) {
+        if (!id) return;
+        var f = $(d || doc).find('[id="' + id + '"],[name="' + id + '"]').first();
+        if (!f.length && d) f = $('[id="' + id + '"],[name="' + id + '"]').first();
+        f.trigger('focus');
+    }
+
+    // 按回执行事。o: target(放HTML的选择器) fn errorFn box(窗口) doc(窗口文档) noScript noError onOk
+    function reply(text, o) {
+        var r = parse(text), a = r.arr, code, msg, ok;
+        if (a) {
+            code = String(a[0]);
+            if (code === '-1') { relogin(); return; }
+            ok = code !== '0';
+            msg = code === '2' ? decodeURIComponent(String(a[1] || '').replace(/\+/g, ' ')) : a[1];
+            if (!ok) { if (!o.noError && msg) Dialog.alert(msg, function () { focusField(a[2], o.doc); }); else focusField(a[2], o.doc); }
+            else if (code === '2') LoadWarting('', esc(msg), null, num(a[2], 3000) / 1000);
+            else if (msg) toast(msg);
+            if (ok && o.box && !(String(a[3]) === '0')) o.box.close();
+            if (ok && o.onOk) o.onOk(a);
+            if (!o.noScript) runScripts(r.scripts);
+            if (r.html && o.target && sel(o.target).length) sel(o.target).html(r.html);
+        } else if (o.target && sel(o.target).length) {
+            sel(o.target).html(r.rest);
+        } else {
+            if (r.html && !o.fn) Dialog.alert(r.html);
+            if (!o.noScript) runScripts(r.scripts);
+        }
+        if (!ok && a && fn(o.errorFn)) o.errorFn(a);
+        if (fn(o.fn)) o.fn(a ? $.trim(r.html) : $.trim(String(text)), a);
+    }
+    function post(url, data, o, files) {
+        var ajax = { type: 'POST', url: abs(url), data: data || '', dataType: 'text' };
+        if (files) { ajax.processData = false; ajax.contentType = false; }
+        lastUrl = url.split('?')[0];
+        return $.ajax(ajax).done(function (t) { reply(t, o); }).fail(function (x) {
+            if (!o.noError) Dialog.alert('请求失败（' + x.status + ' ' + (x.statusText || '') + '）：' + esc(url));
+        });
+    }
+
+    // 进入工作区：外壳的 #RnrFrame，或当前窗口本身
+    function openWork(url, data) {
+        var f = null, href = join(abs(url), data);
+        try { f = top.document.getElementById('RnrFrame'); } catch (e) { }
+        if (f) f.src = href; else location.href = href;
+    }
+    function isWork(s) { return s === '.Rnr' || s === '#RnrFrame' || (!!s && sel(s).find('#RnrFrame').length > 0); }
+    function dataOf(d) {
+        if (d == null) return '';
+        if (typeof d === 'object') return $.param(d);
+        d = String(d);
+        return /^#[\w-]+$/.test(d) && doc.getElementById(d.slice(1)) ? ReadInputValue(d.slice(1)) : d;
+    }
+
+    // AjaxFun(url,data,content,fn,parentNode,window,errorFn,alertX,alertY,noScript,noError)
+    // content：提交时的提示文字（' '为不提示），或放回执HTML的选择器；fn为函数(回执,数组)或放HTML的选择器
+    win.AjaxFun = function (url, data, content, f, parentNode, w, errorFn, x, y, noScript, noError) {
+        var target = typeof f === 'string' && f ? f : (typeof content === 'string' && /^[.#]/.test($.trim(content)) ? $.trim(content) : null), wait;
+        if (target && !sel(target).length && win !== top) {
+            try { if (top.AjaxFun && top.jQuery(target).length) return top.AjaxFun.apply(top, arguments); } catch (e) { }
+        }
+        data = dataOf(data);
+        if (target && (isWork(target) || (!sel(target).length && isWork(parentNode)))) { openWork(url, data); return; }
+        if (typeof content === 'string' && $.trim(content) && !/^[.#]/.test($.trim(content))) wait = LoadWarting('', esc(content));
+        return post(url, data, { target: target, fn: fn(f), errorFn: errorFn, noScript: noScript, noError: noError }).always(function () { if (wait) wait.close(); });
+    };
+
+    // 元素id(或选择器)内的输入值，查询串形式
+    win.ReadInputValue = function (id) {
+        var el = /^[.#]/.test(id) ? $(id) : $(doc.getElementById(id));
+        return el.find(':input').add(el.filter(':input')).not(':button,:submit,:reset').serialize();
+    };
+    win.getValueQuery = function (q) { return q == null ? '' : String(q); };
+    win.addFormValue = function () { return $.grep($.makeArray(arguments), function (s) { return !!s; }).join('&'); };
+    win.getInputValue = function (q) {
+        return $.map(String(q || '').split('&'), function (p) { var v = p.split('=')[1]; return v == null ? null : decodeURIComponent(v.replace(/\+/g, ' ')); }).join(',');
+    };
+    win.ReadFromOneValue = function (sel) { return $(sel).find(':checked').map(function () { return this.value; }).get().join(','); };
+    win.WriteFromValue = function (sel, old) { var v = ',' + (old || '') + ','; $(sel).find('input').each(function () { if (v.indexOf(',' + this.value + ',') >= 0) this.checked = true; }); };
+    win.$id = function (id) { return doc.getElementById(id); };
+
+    // ---- 提示框 ----
+    function box(title, body, buttons, w, h, onClose) {
+        w = Math.min(num(w, 420), $(win).width() - 20);
+        var mask = $('<div class="adm-mask"/>').appendTo(doc.body), b = $('<div class="adm-box"/>').css({ width: w, marginLeft: -w / 2 }).appendTo(doc.body),
+            o = { el: b, closed: false, close: function () { if (o.closed) return; o.closed = true; b.remove(); mask.remove(); boxes.splice($.inArray(o, boxes), 1); if (onClose) onClose(); } };
+        $('<div class="t"/>').text(title || '').prepend($('<a href="#" title="关闭">×</a>').on('click', function () { o.close(); return false; })).appendTo(b);
+        o.body = $('<div class="b"/>').css(num(h, 0) ? { maxHeight: Math.max(80, $(win).height() - 120) } : {}).append(body).appendTo(b);
+        if (buttons && buttons.length) {
+            var f = $('<div class="f"/>').appendTo(b);
+            $.each(buttons, function (i, bt) { $('<input type="button"/>').val(bt[0]).on('click', function () { bt[1](o); }).appendTo(f); });
+        }
+        boxes.push(o);
+        return o;
+    }
+    function toast(msg) {
+        var t = $('<div class="adm-toast"/>').html(msg).appendTo(doc.body);
+        setTimeout(function () { t.fadeOut(400, function () { t.remove(); }); }, 2500);
+    }
+    win.Dialog = {
+        alert: function (msg, ok, w, h) { var o = box('提示', $('<div/>').html(msg), [['确定', function (o) { o.close(); if (fn(ok)) ok(); }]], w || 360, h); o.el.find('.f input').trigger('focus'); return o; },
+        confirm: function (msg, ok, cancel, w, h, okText, cancelText) {
+            return box('确认', $('<div/>').html(msg), [[okText || '确定', function (o) { o.close(); if (fn(ok)) ok(); }], [cancelText || '取消', function (o) { o.close(); if (fn(cancel)) cancel(); }]], w || 360, h);
+        }
+    };
+    // LoadWarting(title,html,type,secs,,,,w,h)：提示层，返回 {close}；secs>0 时自动关闭
+    win.LoadWarting = function (title, html, type, secs, a5, a6, a7, w, h) {
+        var o = box(title || (type === 'error' ? '错误' : '请稍候'), $('<div/>').html(html), null, w || 360, h);
+        if (num(secs, 0)) setTimeout(o.close, num(secs, 0) * 1000);
+        return o;
+    };
+    win.closediv = function () { if (boxes.length) boxes[boxes.length - 1].close(); };
+    win.UploadFileMess = null;
+    win.UploadFileMessDiag = null;
+
+    // ---- 窗口 ----
+    // 窗口内表单的值：formName 为 id/name，没有时取第一个表单；有选中的文件时为 FormData
+    function formOf(d, name) {
+        var $d = $(d), f = name ? $d.find('[id="' + name + '"],form[name="' + name + '"]').first() : $();
+        if (!f.length) f = $d.find('form').first();
+        if (!f.length) f = $(d.body);
+        var files = f.find('input[type=file]').filter(function () { return this.files && this.files.length; });
+        if (files.length && f.is('form')) return { data: new d.defaultView.FormData(f[0]), files: true };
+        return { data: f.is('form') ? f.serialize() : f.find(':input').serialize(), files: false };
+    }
+    // CreateWindow(url,title,returnUrl|fn,w,h,formName,otherSave,parentName,messageTitle,message,showFn,postReturnFn,htmlFn,htmlCon,postFn,drag,cancelEvent)
+    win.CreateWindow = function (url, title, ret, w, h, formName, otherSave, parentName, messageTitle, message, showFn, postReturnFn, htmlFn, htmlCon, postFn, drag, cancelEvent) {
+        var body = $('<div/>'), frame = null, o, buttons = [], saved = false;
+        if (messageTitle || message) body.append($('<div class="adm-msg"/>').html((messageTitle ? '<b>' + messageTitle + '</b> ' : '') + (message || '')));
+        if (url) frame = $('<iframe frameborder="0"/>').css({ width: '100%', height: num(h, 400), border: 0 }).appendTo(body);
+        else if (htmlCon) body.append($('<div/>').html(htmlCon));
+        function docOf() { try { return frame ? frame[0].contentWindow.document : body[0].ownerDocument; } catch (e) { return null; } }
+        function save() {
+            if (fn(ret)) { ret(o); return; }
+            if (fn(postFn) && postFn(o) === false) return;
+            var d = docOf(), fd = frame ? formOf(d, formName) : { data: ReadInputValue(formName || ''), files: false };
+            post(ret, fd.data, { box: o, doc: d, onOk: function (a) { saved = true; if (fn(postReturnFn)) postReturnFn(a, o); } }, fd.files);
+        }
+        if (ret) buttons.push([fn(ret) ? '确定' : '保存', save]);
+        buttons.push(['关闭', function (o) { o.close(); }]);
+        o = box(title, body, buttons, num(w, 600) + 20, h, function () { if (!saved && fn(cancelEvent)) cancelEvent(o); });
+        o.frame = frame; o.doc = docOf; o.save = save;
+        if (frame) {
+            frame.on('load', function () {
+                var d = docOf();
+                if (d && typeof ret === 'string' && ret) $(d).on('submit', 'form', function (e) { if (!e.isDefaultPrevented()) { e.preventDefault(); save(); } });
+                if (fn(htmlFn)) htmlFn(o);
+                if (fn(showFn)) showFn(o);
+            }).attr('src', abs(url));
+        } else if (fn(showFn)) showFn(o);
+        return o;
+    };
+
+    // ---- 列表行 ----
+    win.GridReadID = function (grid, quiet) {
+        var ids = $(grid).find('tr.trSelected').map(function () { return $(this).attr('data-id'); }).get();
+        if (!ids.length && !quiet) Dialog.alert('请先选择记录。');
+        return ids.join(',');
+    };
+    function idsOf(grid, quiet) { return typeof grid === 'string' || typeof grid === 'number' ? String(grid) : GridReadID(grid, quiet); }
+    function reloadGrid(grid, classID) {
+        var g = grid && typeof grid === 'object' ? $(grid) : (classID && $('#flex' + classID).length ? $('#flex' + classID) : $('table').filter(function () { return !!this.grid; }));
+        g.flexReload();
+    }
+    // GridModiy(grid|id,url,title,returnUrl,w,h,formName,otherSave,parentName,messageTitle,message,showFn,postReturnFn,drag,selected,postFn,cancelEvent)
+    win.GridModiy = function (grid, url, title, ret, w, h, formName, otherSave, parentName, messageTitle, message, showFn, postReturnFn, drag, selected, postFn, cancelEvent) {
+        var id = idsOf(grid, selected === 0);
+        if (!id && selected !== 0) return null;
+        var q = id ? 'id=' + encodeURIComponent(id) : '';
+        return CreateWindow(join(url, q), title, typeof ret === 'string' && ret ? join(ret, q) : ret, w, h, formName, null, parentName, messageTitle, message, showFn, postReturnFn, null, null, postFn, drag, cancelEvent);
+    };
+    // GridDel(grid|id,url,parentName,classID)
+    win.GridDel = function (grid, url, parentName, classID) {
+        var id = idsOf(grid);
+        if (!id) return;
+        Dialog.confirm('确定要删除选中的记录吗？', function () { AjaxFun(url, 'id=' + encodeURIComponent(id), ' ', function (t, a) { if (a && String(a[0]) !== '0') reloadGrid(grid, classID); }); });
+    };
+    win.GridProperty = function (grid, url, parentName, classID) {
+        var id = idsOf(grid);
+        if (id) AjaxFun(url, 'id=' + encodeURIComponent(id), ' ', function () { reloadGrid(grid, classID); });
+    };
+    win.ShowTrueOrFalse = function (v) { return /^(1|true)$/i.test($.trim(String(v))) ? '<span style="color:green">✔</span>' : '<span style="color:#c00">✘</span>'; };
+
+    // ---- 列表（flexigrid）：POST page/rp/sortname/sortorder/rowid + 搜索值，读 {page,total,rows:[{id,cell}]} ----
+    $.fn.flexigrid = function (opt) {
+        return this.each(function () {
+            if (this.grid) return;
+            var t = this, $t = $(t), g, wrap, bar, pager, body, p = $.extend({ url: '', colModel: null, sortname: '', sortorder: 'asc', usepager: true, rp: 15, newp: 1, showcheckbox: false, singleSelect: false, buttons: null, title: '', searchitems: '', height: 'auto', autoload: true, params: [] }, opt);
+            if (!p.url) { $t.show(); return; }
+            g = t.grid = { p: p, page: num(p.newp, 1), total: 0, search: '', extra: '', rowid: '' };
+            t.p = p;
+            wrap = $('<div class="flexigrid"/>').insertBefore(t);
+            if (p.title) $('<div class="ftitle"/>').html(p.title).appendTo(wrap);
+            if (p.buttons) {
+                bar = $('<div class="tDiv"/>').appendTo(wrap);
+                $.each(p.buttons, function (i, b) {
+                    if (b.separator) { bar.append('<span class="btnseparator"> </span>'); return; }
+                    var e = $('<div class="fbutton"><div><span class="' + esc(b.bclass || '') + '">' + (b.displayname || b.name) + '</span></div></div>').appendTo(bar);
+                    if (b.hide) e.hide();
+                    e.on('click', function () { if (fn(b.onpress)) b.onpress(b.name, wrap[0]); });
+                });
+            }
+            if (p.searchitems) $('<div class="sDiv"/>').html(p.searchitems).appendTo(wrap);
+            if (p.onrowchecked) g.checked = $('<div class="rowchecked"/>').html(p.onrowchecked).hide().appendTo(wrap);
+            body = $('<div class="bDiv"/>').appendTo(wrap);
+            if (num(p.height, 0)) body.css({ maxHeight: num(p.height, 0) + 40, overflow: 'auto' });
+            $t.show().appendTo(body);
+            pager = p.usepager ? $('<div class="pDiv"/>').appendTo(wrap) : null;
+            function selected() { if (g.checked) g.checked.toggle($t.find('tr.trSelected').length > 0); }
+            function pick(tr, on) {
+                if (on && p.singleSelect) $t.find('tr.trSelected').not(tr).removeClass('trSelected').find('input.fcheck').prop('checked', false);
+                $(tr).toggleClass('trSelected', on).find('input.fcheck').prop('checked', on);
+                selected();
+            }
+            function cols(rows) {
+                if (p.colModel) return p.colModel;
+                var c = rows.length ? rows[0].cell : [], list = [];
+                $.each(c, function (k) { list.push({ display: String(k), name: String(k), key: k }); });
+                return list;
+            }
+            function render(data) {
+                var rows = data.rows || [], cm = cols(rows), head = $('<tr/>'), tb = $('<tbody/>');
+                g.page = num(data.page, 1); g.total = num(data.total, 0);
+                if (p.showcheckbox) head.append($('<th style="width:20px"/>').append($('<input type="checkbox"/>').on('click', function () { var on = this.checked; $t.find('tbody tr[data-id]').each(function () { pick(this, on); }); })));
+                $.each(cm, function (i, c) {
+                    var th = $('<th/>').html(c.display || '').css({ width: c.width || '', textAlign: c.align || 'left' });
+                    if (c.hide) th.hide();
+                    if (c.sortable && c.name) {
+                        th.css('cursor', 'pointer').append(p.sortname === c.name ? (p.sortorder === 'desc' ? ' ▼' : ' ▲') : '').on('click', function () {
+                            p.sortorder = p.sortname === c.name && p.sortorder === 'asc' ? 'desc' : 'asc'; p.sortname = c.name;
+                            if (fn(p.onChangeSort)) p.onChangeSort(p.sortname, p.sortorder);
+                            load();
+                        });
+                    }
+                    head.append(th);
+                });
+                $.each(rows, function (r, row) {
+                    var tr = $('<tr/>').attr({ id: 'row' + row.id, 'data-id': row.id });
+                    if (p.showcheckbox) tr.append($('<td/>').append($('<input type="checkbox" class="fcheck"/>').val(row.id)));
+                    $.each(cm, function (i, c) {
+                        var v = row.cell[c.key !== undefined ? c.key : i], td = $('<td/>').css('text-align', c.align || 'left');
+                        v = fn(c.process) ? c.process(v === undefined ? '' : v, row.id, row.cell, i, c) : v;
+                        td.html(v == null ? '' : String(v));
+                        if (c.hide) td.hide();
+                        tr.append(td);
+                    });
+                    tb.append(tr);
+                });
+                if (!rows.length) tb.append($('<tr/>').append($('<td/>').attr('colspan', cm.length + (p.showcheckbox ? 1 : 0)).text('没有记录')));
+                $t.empty().append($('<thead/>').append(head), tb);
+                tb.on('click', 'tr[data-id]', function (e) {
+                    var x = $(e.target);
+                    if (x.is('a,select,textarea,input:not(.fcheck)') || x.closest('a').length) return;
+                    pick(this, x.is('.fcheck') ? e.target.checked : !$(this).hasClass('trSelected'));
+                });
+                if (g.rowid) $.each(String(g.rowid).split(','), function (i, id) { pick($t.find('tr[data-id="' + id + '"]')[0], true); });
+                g.rowid = '';
+                selected();
+                if (pager) {
+                    var pages = Math.max(1, Math.ceil(g.total / num(p.rp, 15))), inp = $('<input type="text" size="3"/>').val(g.page),
+                        btn = function (text, pg, on) { return $('<input type="button"/>').val(text).prop('disabled', !on).on('click', function () { g.page = pg; load(); }); };
+                    pager.empty().append(btn('首页', 1, g.page > 1), btn('上页', g.page - 1, g.page > 1), ' 第 ', inp.on('keydown', function (e) { if (e.which === 13) { g.page = Math.min(pages, num(this.value, 1)); load(); } }),
+                        ' / ' + pages + ' 页 ', btn('下页', g.page + 1, g.page < pages), btn('末页', pages, g.page < pages), btn('刷新', g.page, true), ' 共 ' + g.total + ' 条');
+                }
+                if (fn(p.onSuccess)) p.onSuccess(t);
+            }
+            function load() {
+                var q = ['page=' + g.page, 'rp=' + num(p.rp, 15), 'sortname=' + encodeURIComponent(p.sortname || ''), 'sortorder=' + encodeURIComponent(p.sortorder || '')];
+                if (g.rowid) q.push('rowid=' + encodeURIComponent(g.rowid));
+                $.each(p.params || [], function (i, o) { q.push(encodeURIComponent(o.name) + '=' + encodeURIComponent(o.value)); });
+                if (g.search) q.push(g.search);
+                if (g.extra) q.push(g.extra);
+                return $.ajax({ type: 'POST', url: abs(p.url), data: q.join('&'), dataType: 'text' }).done(function (text) {
+                    var s = $.trim(text), data = null;
+                    if (s.charAt(0) === '{') { try { data = JSON.parse(s); } catch (e) { try { data = evalJs(s); } catch (e2) { } } }
+                    if (data) render(data); else reply(text, {});
+                }).fail(function (x) { Dialog.alert('列表读取失败（' + x.status + '）：' + esc(p.url)); });
+            }
+            g.load = load;
+            if (p.autoload) load();
+        });
+    };
+    // flexReload(page,id,,query)：page为null时为当前页，id为要选中(并翻到)的记录，query为附加的查询串
+    $.fn.flexReload = function (page, id, x, query) {
+        return this.each(function () {
+            var g = this.grid;
+            if (!g) return;
+            if (page != null) g.page = num(page, 1);
+            g.rowid = id || '';
+            if (query !== undefined) { g.extra = query || ''; g.page = 1; }
+            g.load();
+        });
+    };
+    $.fn.flexPage = function () { return this[0] && this[0].grid ? this[0].grid.page : 1; };
+    $.fn.flexOptions = function (o) { return this.each(function () { if (this.grid) $.extend(this.grid.p, o); }); };
+    win.FormListSearch = function (searchId, gridSel) {
+        $(gridSel).each(function () { if (this.grid) { this.grid.search = ReadInputValue(searchId); this.grid.page = 1; this.grid.load(); } });
+    };
+    win.ArtiSearch = function (searchId, suffix) { FormListSearch(searchId, '#flex' + suffix); };
+
+    // ---- 栏目树（.treeTable 的行 tr#node-深度-栏目ID）----
+    // CategoryList(data,root,IsAdd,IsModi,IsDel,IsOperate,IsOrder,Arti1,Arti2,ArtiDel,WebPathUrl)：返回各栏目的行HTML
+    win.CategoryList = function (data, root, isAdd, isModi, isDel, isOperate, isOrder, arti1, arti2, artiDel, webPath) {
+        if (typeof data === 'string') data = $.trim(data) ? evalJs(data) : [];
+        var html = [];
+        function can(c, page, key) { return page == 1 && (c.Admin == 1 || (c.User == 1 && c[key] != 0)); }
+        function a(js, text) { return '<a href="#" onclick="' + esc(js) + ';return false;">' + text + '</a>'; }
+        $.each(data || [], function (i, c) {
+            var id = c.Classid, ops = [], leaf = c.Type == 0 && c.ChildNum == 0, name = esc(c.ClassName);
+            if (leaf && (arti1 == 1 || arti2 == 1)) name = a('ArtiViewList(' + id + ')', name);
+            else if (c.Type == 0) name = a("AjaxFun('Category/Lists.aspx','action=view&classid=" + id + "&NoTreeList=1',' ','.Rnr')", name);
+            if (can(c, isAdd, 'IsAdd') && c.Type == 0) ops.push(a('CategoryAdd(' + id + ')', '添加子栏目'));
+            if (leaf && (arti1 == 1 || arti2 == 1)) ops.push(a('CategoryAddArti(' + id + ',0)', '添加内容'));
+            if (can(c, isModi, 'IsModi')) ops.push(a('CategoryModi(' + id + ',' + c.Type + ')', '修改'));
+            if (can(c, isDel, 'IsDel')) ops.push(a('CategoryDel(' + id + ',' + c.Depth + ')', '删除'));
+            if (c.IsTem == 1) ops.push(a("CreateHtml('action=class&classid=" + id + "',1)", '生成'));
+            if (webPath) ops.push('<a href="' + esc(webPath + '&ClassID=' + id) + '" target="_blank">预览</a>');
+            var order = can(c, isOrder, 'IsOrder') ? (c.OrderId > 1 ? a("AjaxFun('Category/Order.aspx','action=up&Classid=" + id + "',' ')", '↑') : '') + ' ' +
+                (c.OrderId < c.MaxOrderId ? a("AjaxFun('Category/Order.aspx','action=down&Classid=" + id + "',' ')", '↓') : '') : '';
+            html.push('<tr id="node-' + c.Depth + '-' + id + '" data-depth="' + c.Depth + '"' + (c.Parentid ? ' class="child-of-node-' + (c.Depth - 1) + '-' + c.Parentid + '"' : '') + '>' +
+                '<td style="padding-left:' + (6 + 18 * c.Depth) + 'px">' + (c.Depth > 0 ? '└ ' : '') + name + '</td><td>' + id + '</td><td>' + esc(c.TypeName) + '</td><td>' + esc(c.ModelName) +
+                '</td><td>' + order + '</td><td>' + ops.join(' | ') + '</td></tr>');
+        });
+        return html.join('');
+    };
+    function treeRows(table, node) {
+        var tr = $(table).find(node).first(), d = num(tr.attr('data-depth'), 0), list = tr;
+        tr.nextAll('tr').each(function () { if (num($(this).attr('data-depth'), 0) <= d) return false; list = list.add(this); });
+        return list;
+    }
+    // TreeGridAdd(table,parent,rows,node,parentNode)：加在 parent 行（及其下级）之后；parent 为 ' tbody' 时加在最后
+    win.TreeGridAdd = function (table, parent, rows, node) {
+        var t = $(table).first(), p = /^\s*tbody$/.test(parent || '') ? $() : treeRows(t, parent);
+        if (node) t.find(node).remove();
+        if (p.length) p.last().after(rows); else (t.find('tbody').length ? t.find('tbody').first() : t).append(rows);
+    };
+    win.TreeGridModi = function (table, parent, rows, node) {
+        var tr = $(table).find(node).first();
+        if (tr.length) tr.replaceWith(rows); else TreeGridAdd(table, parent, rows);
+    };
+    win.TreeGridDel = function (table, node) { treeRows(table, node).remove(); };
+    win.CategoryAdd = function (parentId) { CreateWindow('Category/Add.aspx?parentid=' + parentId, '添加栏目', 'Category/Add_Two.aspx?parentid=' + parentId, 500, 260); };
+    win.CategoryAdd_Two = function (parentId, type, modelId, scheme) {
+        var q = 'parentid=' + parentId + '&Type=' + type + '&Modelid=' + modelId + '&SchemeClassID=' + (scheme || 0);
+        CreateWindow('Category/Add_Two.aspx?action=view&' + q, '添加栏目', 'Category/Add_Two.aspx?action=save&' + q, 800, 500);
+    };
+    win.SpecialAdd_Two = function (parentId, type, modelId, scheme) {
+        var q = 'parentid=' + parentId + '&Type=' + type + '&Modelid=' + modelId + '&SchemeClassID=' + (scheme || 0);
+        CreateWindow('Special/Add_Two.aspx?action=view&' + q, '添加专题', 'Special/Add_Two.aspx?action=save&' + q, 800, 500);
+    };
+    win.CategoryModi = function (id, type) { CreateWindow('Category/Modi.aspx?ClassId=' + id + '&Type=' + (type || 0), '修改栏目', 'Category/Modi.aspx?action=save&ClassId=' + id, 800, 500); };
+    win.CategoryDel = function (id) { Dialog.confirm('确定删除此栏目及栏目内的内容吗？', function () { AjaxFun('Category/Del.aspx', 'Classid=' + id, ' '); }); };
+
+    // ---- 内容 ----
+    win.ArtiViewList = function (classId, type) { openWork('Arti/Lists.aspx', 'action=view&Type=' + (type || 0) + '&classid=' + classId); };
+    function artiQuery(classId, type, fieldId, artiId) { return 'classid=' + classId + '&Type=' + (type || 0) + (fieldId ? '&FieldID=' + fieldId : '') + (artiId ? '&ArtiID=' + artiId : ''); }
+    // CategoryAddArti(classid,type,fieldid,artiid,query,w,h,move)
+    win.CategoryAddArti = function (classId, type, fieldId, artiId, query, w, h) {
+        var q = artiQuery(classId, type, fieldId, artiId) + (query || '');
+        CreateWindow('Arti/Add.aspx?' + q, '添加内容', 'Arti/Add.aspx?action=save&' + q, w || 800, h || 500);
+    };
+    // CategoryModiArti(classid,id|grid,type,,fieldid,w,h,move)
+    win.CategoryModiArti = function (classId, grid, type, x, fieldId, w, h) {
+        var q = artiQuery(classId, type, fieldId);
+        GridModiy(grid, 'Arti/Modi.aspx?' + q, '修改内容', 'Arti/Modi.aspx?action=save&' + q, w || 800, h || 500);
+    };
+    win.ArtiOperate = function (query, el) { AjaxFun('Arti/Operate_Property.aspx', 'action=property&' + query, ' ', function () { reloadGrid($(el).closest('table')); }); };
+    // TSClass/TSSpecial/MoveClass(目录,type,classid,grid,modelid)：对选中内容推送/推送链接/移动
+    function pushWin(page, title) {
+        return function (dir, type, classId, grid, modelId) {
+            var id = GridReadID(grid);
+            if (!id) return;
+            var q = 'Type=' + type + '&ClassId=' + (classId || 0) + '&ModelId=' + (modelId || '') + '&Id=' + id;
+            CreateWindow(dir + '/' + page + '?' + q, title, dir + '/' + page + '?action=save&' + q, 400, 400);
+        };
+    }
+    win.TSClass = pushWin('Push_CateTree.aspx', '推送到栏目');
+    win.TSSpecial = pushWin('Push_SpeTree.aspx', '推送链接到专题');
+    win.MoveClass = pushWin('Modi_Move.aspx', '移动到栏目');
+    win.Content_Arti_AddField = function (input, id) { var e = $('#' + input), v = e.val(); e.val(v ? v + ',' + id : String(id)); };
+    win.Content_Arti_RemoveField = function (input, id) { var e = $('#' + input); e.val($.grep(String(e.val() || '').split(','), function (x) { return x && x !== String(id); }).join(',')); };
+    win.AcquisitionContentReload = function () { reloadGrid(); };
+
+    // ---- 静态生成 ----
+    // CreateHtml(query,mode)：把生成参数交给生成处理页（没有要生成的ID时不提交）
+    win.CreateHtml = function (query, mode) {
+        if (!/(classid|specialid|id)=\d/i.test(query || '')) return;
+        AjaxFun(CreateHtml.url, String(query) + '&mode=' + (mode || ''), '正在生成，请稍候...');
+    };
+    win.CreateHtml.url = 'AdminFun/CreateHtml.aspx';
+    win.CreateHtmlTree = function (n, all) { toast('生成进度：' + n + '/' + all); };
+    // CategoryCreate('Class'|'Content')：选栏目后生成栏目页或栏目下全部内容
+    win.CategoryCreate = function (type) {
+        CreateWindow('Category/Operate_Create.aspx?Type=' + type, type === 'Class' ? '生成栏目' : '生成内容', function (o) {
+            var ids = $(o.doc()).find('input:checked,select[name=ClassID],input[type=text][name=ClassID],input[type=hidden][name=ClassID]').map(function () { return this.value; }).get().join(',');
+            o.close();
+            CreateHtml('action=' + (type === 'Class' ? 'class' : 'content') + '&classid=' + ids, 1);
+        }, 500, 400);
+    };
+
+    // ---- 文件 ----
+    win.DownFile = function (u) { $('<iframe style="display:none"/>').attr('src', abs(u)).appendTo(doc.body); };
+    // UploadFile(inputId,type,query,multi,extra,title,ext,size)：输入框旁加同名文件框，随表单提交
+    win.UploadFile = function (key, type, query, multi, extra, title) {
+        var e = $id(key);
+        if (e && e.tagName === 'INPUT' && e.type !== 'file') {
+            if (!$(e).nextAll('input[type=file][name="' + e.name + '"]').length) $(e).after($('<input type="file"/>').attr('name', e.name || key));
+            toast('请选择文件，保存时一起上传。');
+        } else Dialog.alert((title || '上传') + '：没有上传处理页。');
+    };
+    // DirImgWin(input|fn,type,query,cutpic)：填写文件地址
+    win.DirImgWin = function (target, type) {
+        var old = target && !fn(target) ? $(target).val() : '', v = win.prompt('文件地址', old || '');
+        if (v == null) return;
+        if (fn(target)) target(v); else $(target).val(v);
+    };
+    // imgFileDiv(div,inputName,inputId,size,ext,upType,value,isEdit,cutType,w,h,isInput,title,...)
+    win.imgFileDiv = function (div, name, id, size, ext, upType, value, isEdit) {
+        $(div).html('<input type="text" size="50" name="' + esc(name) + '" id="' + esc(id) + '" value="' + esc(value) + '" />' + (isEdit ? ' <input type="file" name="' + esc(name) + '" />' : ''));
+    };
+    win.FormAtHtmlFun = function (at, mdbId, saveUrl) {
+        var ta = $('<textarea style="width:100%;height:200px"/>').val(decodeURIComponent(String(at || '').replace(/\+/g, ' ')));
+        box('条件', ta, [['保存', function (o) { AjaxFun(saveUrl, 'xml=' + encodeURIComponent(ta.val()), ' ', function (t, a) { if (a && a[0] != '0') o.close(); }); }], ['关闭', function (o) { o.close(); }]], 600);
+    };
+    win.TemExportFile = function (id) {
+        var u = lastUrl;
+        Dialog.confirm('导出文件已存在。', function () { DownFile(u + '?action=down&id=' + id); }, function () { AjaxFun(u, 'action=create&id=' + id, '正在导出，请稍候...'); }, 360, 0, '下载', '重新生成');
+    };
+    win.IISSiteIf = function (id) { Dialog.confirm('站点不存在，要重新建立吗？', function () { AjaxFun('WebIIS/Operate_Detection.aspx', 'action=create&id=' + id, ' '); }); };
+    win.StyleModuleIsExit = function (action, dir, mdbId) {
+        Dialog.confirm('样式模块已存在，要覆盖吗？', function () { AjaxFun('Tem/StyleModule/Add_Down.aspx', 'action=' + action + '&Dir=' + encodeURIComponent(dir) + '&MdbId=' + mdbId + '&create=1&newcreate=1', ' '); });
+    };
+    win.StyleModuleWHelpDemo = function (u) { win.open(u); };
+    win.SpreadView = function (styleId, listId) { win.open(abs('Tem/StyleModule/Lists_View.aspx?id=' + styleId + '&listid=' + listId)); };
+    win.Cateondblclick = function (el, name) { $('input[name="' + name + '"]').prop('checked', el.checked); };
+
+    // ---- 小菜单 ----
+    win.popUpMenu = function (items) { this.items = items || []; };
+    function showMenu(el, items, x, y) {
+        $('.adm-menu').remove();
+        var o = $(el).offset(), ul = $('<ul class="adm-menu"/>').css({ left: o.left + (x || 0), top: o.top + $(el).outerHeight() + (y || 0) }).appendTo(doc.body);
+        $.each(items, function (i, it) {
+            if (it.line) { ul.append('<li class="line"></li>'); return; }
+            $('<li/>').text(it.text).appendTo(ul).on('click', function () {
+                ul.remove();
+                if (!fn(it.cmd)) return;
+                if ('selected' in it) { it.cmd(it.selected); it.selected = !it.selected; } else it.cmd();
+            });
+        });
+        ul.on('mouseleave', function () { ul.remove(); });
+    }
+    win.menuAdmin = { init: function () { var m = { add: function (el, menu, x, y) { $(el).on('mouseenter', function () { showMenu(this, menu.items, x, y); }); return m; } }; return m; } };
+
+    // ---- 只作装饰的函数 ----
+    $.each(['FirefoxDisabled', 'CutPicFun', 'WdatePicker', 'TextClick', 'TextClickCss', 'SelectFieldSort', 'ChangeTextFunAdd', 'LoadSpreadView', 'LoadTemSpread',
+        'ListTimeSqlView', 'ItemViewFun', 'AddStyleModleSave', 'StyleModuleWHelpView', 'ContainersReadFun', 'ContainersCreateFun', 'ViewMemberListFun',
+        'FileUploadHtmlView', 'ModuleOpenWinCloseButton', 'ArtiFunWin'], function (i, n) { if (!win[n]) win[n] = function () { }; });
+    win.killErrors = function () { return true; };
+    $.each(['sortable', 'autoSuggest'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
+    $.fn.btn = function () { var s = this; return { enable: function () { return s.prop('disabled', false); }, disable: function () { return s.prop('disabled', true); } }; };
+
+    // ---- 后台外壳（/Admin/Default.aspx）：顶部菜单、用户信息、左侧菜单，左侧链接在 #RnrFrame 打开 ----
+    win.AdminShell = function () {
+        function answer(t) { var a = parse(t).arr; if (a && String(a[0]) === '-1') { relogin(); return false; } return true; }
+        $.ajax({ type: 'POST', url: ROOT + 'Banner.aspx', dataType: 'text' }).done(function (t) {
+            if (!answer(t)) return;
+            $('ul.banner').html(t);
+            var first = $('ul.banner li.on').first();
+            if (!first.length) first = $('ul.banner li').first();
+            first.find('a').trigger('click');
+        });
+        $.ajax({ type: 'POST', url: ROOT + 'UserMess.aspx', dataType: 'text' }).done(function (t) { if (answer(t)) $('.usermess').html(t); });
+        $('ul.banner').on('click', 'li', function () { $(this).addClass('on').siblings().removeClass('on'); });
+        $('.l_nav').on('click', 'a', function (e) {
+            var h = $(this).attr('href');
+            if (!h || h.charAt(0) === '#' || /^javascript:/i.test(h) || this.target === '_blank') return;
+            e.preventDefault();
+            $('.l_nav a.on').removeClass('on');
+            $(this).addClass('on');
+            $('#RnrFrame').attr('src', h);
+        });
+    };
+
+    $('<style/>').text(
+        '.adm-mask{position:fixed;left:0;top:0;right:0;bottom:0;background:rgba(0,0,0,.25);z-index:900}' +
+        '.adm-box{position:fixed;top:20px;left:50%;background:#fff;border:1px solid #888;z-index:901;box-shadow:0 2px 10px #666;font:13px sans-serif}' +
+        '.adm-box .t{background:#e6edf5;padding:5px 8px;font-weight:bold}.adm-box .t a{float:right;text-decoration:none;font-size:16px}' +
+        '.adm-box .b{padding:8px;overflow:auto}.adm-box .f{padding:6px 8px;text-align:right;border-top:1px solid #ddd}.adm-box .f input{margin-left:6px}' +
+        '.adm-msg{padding:4px 0 8px;color:#555}.adm-toast{position:fixed;top:8px;left:50%;margin-left:-120px;min-width:240px;background:#ffd;border:1px solid #cc8;padding:6px 12px;z-index:999}' +
+        '.adm-menu{position:absolute;z-index:950;background:#fff;border:1px solid #999;list-style:none;margin:0;padding:2px}.adm-menu li{padding:3px 12px;cursor:pointer}.adm-menu li:hover{background:#def}.adm-menu li.line{border-top:1px solid #ccc;padding:0}' +
+        '.flexigrid{margin:4px 0}.flexigrid table{border-collapse:collapse;width:100%}.flexigrid th,.flexigrid td{border:1px solid #ccc;padding:3px 5px}.flexigrid th{background:#eef}' +
+        '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .rowchecked{padding:4px 0}' +
+        '.fbutton{display:inline-block;margin-right:6px;padding:1px 8px;border:1px solid #bbb;cursor:pointer}.treeTable td{border-bottom:1px solid #ddd;padding:3px 6px}' +
+        'ul.banner{margin:0;padding:6px 0;display:inline-block}ul.banner li{display:inline;margin-right:14px}ul.banner li.on a{font-weight:bold}.usermess{display:inline-block;margin:0 12px}' +
+        '.l_nav{float:left;width:170px}.l_nav dt{font-weight:bold;margin-top:8px}.l_nav dd{margin-left:10px}.l_nav a.on{font-weight:bold}.Rnr{margin-left:180px}#RnrFrame{width:100%;height:88vh;border:1px solid #ccc}'
+    ).appendTo(doc.head || doc.documentElement);
+})(window, document, jQuery);
