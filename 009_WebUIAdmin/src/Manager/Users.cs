@@ -241,7 +241,7 @@ namespace Web.UI.Admin.Manager
             value = AdminFileType.GetValue(file.Split('_', '.')[0]);
             if (value == 0 && name.Contains("?"))
             {
-                value = AdminFileType.GetValue(HttpUtility.ParseQueryString(name.Substring(name.IndexOf('?'))).Get("action") ?? "");
+                value = AdminFileType.GetValue(HttpUtility.ParseQueryString(name.Substring(name.IndexOf('?') + 1)).Get("action") ?? "");
             }
             return value;
         }

@@ -4,5 +4,5 @@
 <body>
 <table class="treeTable" id="CategoryTree"></table>
 <script type="text/javascript">var WebPathUrl = '<%= WebPathUrl %>', IsCreate = <%= IsCreate ? 1 : 0 %>, AddClassID = '<%= AddClassID %>', NoTreeList = '<%= NoTreeList %>';
-$('.treeTable').append(CategoryList(<%= Html.Length > 0 ? Html : "[]" %>, null, <%= IsAdd ? 1 : 0 %>, <%= IsModi ? 1 : 0 %>, <%= IsLayout ? 1 : 0 %>, <%= IsDel ? 1 : 0 %>, <%= IsOperate ? 1 : 0 %>, <%= IsOrder ? 1 : 0 %>, <%= ArtiIsView ? 1 : 0 %>, <%= ArtiIsAdd ? 1 : 0 %>, <%= ArtiIsDel ? 1 : 0 %>, WebPathUrl));</script>
+$('.treeTable').append(CategoryList(<%= Html.Length > 0 ? Html : "[]" %>, null, <%= IsAdd ? 1 : 0 %>, <%= IsModi ? 1 : 0 %>, <%= IsDel ? 1 : 0 %>, <%= IsOperate ? 1 : 0 %>, <%= IsOrder ? 1 : 0 %>, <%= ArtiIsView ? 1 : 0 %>, <%= ArtiIsAdd ? 1 : 0 %>, <%= ArtiIsDel ? 1 : 0 %>, WebPathUrl));</script>
 </body></html>

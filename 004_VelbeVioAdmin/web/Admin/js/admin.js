@@ -76,11 +76,25 @@
         });
     }
 
+    // 在 iframe 中打开页面：完整页面直接打开；页面片段（原为载入工作区的HTML）或回执数组则写入带本脚本、以后台目录为基址的文档
+    function loadFrame(f, href, cb) {
+        $.ajax({ type: 'GET', url: href, dataType: 'text' }).always(function (t, s) {
+            var text = s === 'success' ? t : '', a = parse(text).arr, d;
+            if (cb) $(f).one('load', cb);
+            if (s !== 'success' || /<html[\s>]/i.test(text)) { f.src = href; return; }
+            if (a && String(a[0]) === '-1') { relogin(); return; }
+            d = f.contentWindow.document;
+            d.open();
+            d.write('<!DOCTYPE html><html><head><meta charset="utf-8" /><base href="' + ROOT + '" /><script src="' + ROOT + 'js/jquery.min.js"></script><script src="' + ROOT +
+                'js/admin.js"></script></head><body>' + (a ? '<p>' + esc(a[1] || '') + '</p>' : text) + '</body></html>');
+            d.close();
+        });
+    }
     // 进入工作区：外壳的 #RnrFrame，或当前窗口本身
     function openWork(url, data) {
         var f = null, href = join(abs(url), data);
         try { f = top.document.getElementById('RnrFrame'); } catch (e) { }
-        if (f) f.src = href; else location.href = href;
+        if (f) loadFrame(f, href); else location.href = href;
     }
     function isWork(s) { return s === '.Rnr' || s === '#RnrFrame' || (!!s && sel(s).find('#RnrFrame').length > 0); }
     function dataOf(d) {
@@ -179,12 +193,12 @@
         o = box(title, body, buttons, num(w, 600) + 20, h, function () { if (!saved && fn(cancelEvent)) cancelEvent(o); });
         o.frame = frame; o.doc = docOf; o.save = save;
         if (frame) {
-            frame.on('load', function () {
+            loadFrame(frame[0], abs(url), function () {
                 var d = docOf();
                 if (d && typeof ret === 'string' && ret) $(d).on('submit', 'form', function (e) { if (!e.isDefaultPrevented()) { e.preventDefault(); save(); } });
                 if (fn(htmlFn)) htmlFn(o);
                 if (fn(showFn)) showFn(o);
-            }).attr('src', abs(url));
+            });
         } else if (fn(showFn)) showFn(o);
         return o;
     };
@@ -515,7 +529,7 @@
             e.preventDefault();
             $('.l_nav a.on').removeClass('on');
             $(this).addClass('on');
-            $('#RnrFrame').attr('src', h);
+            openWork(h);
         });
     };
 
