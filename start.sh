@@ -1,11 +1,12 @@
 #!/bin/bash
 # Builds the program, assembles the site in .run/site, starts MariaDB (if not running),
 # fastcgi-mono-server4 and nginx on 127.0.0.1 and prints the address to open.
-# Settings: PORT (default 8080), FCGI_PORT (default 9001), DB_USER/DB_PASS (default velbevio/velbevio).
+# Settings: PORT (default 8080), FCGI_PORT (default 9001), DB_USER/DB_PASS (default velbevio/velbevio),
+# RUN_DIR (default .run: the site folder, logs and process ids).
 #   ./start.sh        start (a second run leaves running servers as they are)
 #   ./start.sh stop   end what this script started
 cd "$(dirname "$0")"
-ROOT=$(pwd); RUN=$ROOT/.run; SITE=$RUN/site
+ROOT=$(pwd); RUN=${RUN_DIR:-$ROOT/.run}; SITE=$RUN/site
 PORT=${PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9001}
 export MONO_IOMAP=all
 alive() { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }
@@ -29,6 +30,7 @@ if [ -f 004_VelbeVioAdmin/package.json ]; then
 fi
 [ -e "$SITE/Bin" ] || ln -s bin "$SITE/Bin"
 [ -d "$SITE/Admin/System" ] && { [ -e "$SITE/Admin/SysTem" ] || ln -s System "$SITE/Admin/SysTem"; }
+mkdir -p "$SITE/Admin/js"; [ -e "$SITE/Admin/Js" ] || ln -s js "$SITE/Admin/Js"
 # database
 mysqladmin ping >/dev/null 2>&1 || STARTED_DB=1
 bash tools/mariadb.sh || exit 1

@@ -1,5 +1,6 @@
 #!/bin/bash
-# Builds the solution and the tests, starts MariaDB (test database velbevio_test), runs the tests under Mono.
+# Builds the solution and the tests, starts MariaDB (test database velbevio_test), runs the tests under Mono,
+# then starts a fresh site (.run-test, port 8090), installs it over HTTP and requests every page.
 # Ends with the line "N passed, N failed"; exits non-zero when a test fails or nothing ran.
 set -o pipefail
 cd "$(dirname "$0")"
@@ -11,13 +12,27 @@ mysql -e "DROP DATABASE IF EXISTS velbevio_test; CREATE DATABASE velbevio_test C
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 rm -f tests/bin/Debug/results.xml
 (cd tests/bin/Debug && mono "$RUNNER" Tests.dll -parallel none -xml results.xml "$@")
-python3 - <<'PY'
+# the site checks: a fresh site on its own port, installed over HTTP, then every page requested
+CHECKS=$(pwd)/tests/bin/Debug/checks.txt; : > "$CHECKS"
+export RUN_DIR=$(pwd)/.run-test PORT=${TEST_PORT:-8090} FCGI_PORT=${TEST_FCGI_PORT:-9091}
+./start.sh stop >/dev/null 2>&1; rm -rf "$RUN_DIR/site"
+if ./start.sh >/dev/null; then
+  for c in "install_check.sh http://127.0.0.1:$PORT velbevio_test_install" "site_check.sh http://127.0.0.1:$PORT"; do
+    SITE=$RUN_DIR/site bash tests/$c && echo "pass ${c%% *}" >> "$CHECKS" || echo "fail ${c%% *}" >> "$CHECKS"
+  done
+else
+  echo "fail start.sh" >> "$CHECKS"
+fi
+./start.sh stop >/dev/null
+python3 - "$CHECKS" <<'PY'
 import sys, xml.etree.ElementTree as ET
 try:
     a = ET.parse("tests/bin/Debug/results.xml").getroot().find("assembly")
     p, f = int(a.get("passed")), int(a.get("failed")) + int(a.get("errors", 0))
 except Exception:
     p, f = 0, 1
+for line in open(sys.argv[1]):
+    print(line.strip()); p, f = (p + 1, f) if line.startswith("pass") else (p, f + 1)
 print(f"{p} passed, {f} failed")
 sys.exit(0 if p > 0 and f == 0 else 1)
 PY

@@ -125,7 +125,9 @@ namespace Base.Xml
         /// <summary>保存文件</summary>
         public void saveConfigDoc()
         {
+            ConfigWrite.Hold();
             doc.Save(path);
+            ConfigWrite.Reload();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Text;
 using Base.Conn;
 using Base.Fun;
@@ -14,32 +13,14 @@ namespace Web.UI.Admin.Manager
     /// </summary>
     public class Manager_FilePermissions
     {
-        /// <summary>
-        /// 角色ID列表的参数(只取数字)
-        /// </summary>
-        private static string RoleParameters(Database db, string roleIds, List<DbParameter> ps)
-        {
-            foreach (string id in (roleIds ?? "").Split(','))
-            {
-                if (fun.pnumeric(id))
-                {
-                    ps.Add(db.CreateParameter("@R" + ps.Count, int.Parse(id), DbType.Int32));
-                }
-            }
-            return string.Join(",", ps.ConvertAll(p => p.ParameterName).ToArray());
-        }
+        private static readonly Web.BLL.Admin.Manager.Manager_FilePermissions bll = new Web.BLL.Admin.Manager.Manager_FilePermissions();
 
         /// <summary>
         /// 这些角色的文件权限：[FileID],[AllUrl],[Pvalue]
         /// </summary>
         public static DataTable ReadRoleFiles(string roleIds)
         {
-            Database db = new Database();
-            List<DbParameter> ps = new List<DbParameter>();
-            string list = RoleParameters(db, roleIds, ps);
-            DataTable dt = ps.Count == 0 ? new DataTable() : db.GetData_List("SELECT p.[FileID],f.[AllUrl],p.[Pvalue] FROM [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] p INNER JOIN [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] f ON f.[ID]=p.[FileID] WHERE p.[RoleID] IN (" + list + ")", ps);
-            db.Dispose();
-            return dt;
+            return bll.ReadRoleFiles(roleIds);
         }
 
         /// <summary>
@@ -58,16 +39,7 @@ namespace Web.UI.Admin.Manager
                     values[file] = value | int.Parse(pair[1]);
                 }
             }
-            Database db = new Database(true);
-            // 出错即停，ErrMessage不为空时Dispose回滚
-            bool ok = db.ExeSql("DELETE FROM [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] WHERE [RoleID]=@RoleID", db.CreateParameter("@RoleID", int.Parse(roleId), DbType.Int32));
-            foreach (KeyValuePair<int, int> v in values)
-            {
-                if (!ok) break;
-                ok = db.ExeSql("INSERT INTO [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] ([RoleID],[FileID],[Pvalue]) VALUES (@RoleID,@FileID,@Pvalue)", db.CreateParameter("@RoleID", int.Parse(roleId), DbType.Int32), db.CreateParameter("@FileID", v.Key, DbType.Int32), db.CreateParameter("@Pvalue", v.Value, DbType.Int32));
-            }
-            db.Dispose();
-            if (!ok)
+            if (!bll.Update(roleId, values))
             {
                 return "['0','错误：权限保存失败。']";
             }
@@ -80,14 +52,7 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         public static void DeleteRoles(string roleIds)
         {
-            Database db = new Database();
-            List<DbParameter> ps = new List<DbParameter>();
-            string list = RoleParameters(db, roleIds, ps);
-            if (ps.Count > 0)
-            {
-                db.ExeSql_List("DELETE FROM [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] WHERE [RoleID] IN (" + list + ")", ps);
-            }
-            db.Dispose();
+            bll.DeleteRoles(roleIds);
         }
 
         /// <summary>
@@ -103,9 +68,7 @@ namespace Web.UI.Admin.Manager
             }
             dt.Dispose();
             StringBuilder sb = new StringBuilder("<table class=\"RolePermissions\">");
-            Database db = new Database();
-            dt = db.GetData("SELECT f.[ID],f.[FileName],c.[Name] FROM [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] f INNER JOIN [" + TablePrefix.GetTableName("Manager_MenuClass") + "] c ON c.[Id]=f.[Mcid] ORDER BY c.[Pid],c.[Id],f.[ID]");
-            db.Dispose();
+            dt = bll.ReadFileList();
             foreach (DataRow dr in dt.Rows)
             {
                 string id = dr["ID"].ToString();

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Text;
 using Base.Conn;
 using Base.Fun;
@@ -14,30 +13,24 @@ namespace Web.UI.Admin.Manager
     /// </summary>
     public class MenuClass
     {
-        private static string GetID(string where, string value)
-        {
-            Database db = new Database();
-            object id = db.GetValue("SELECT [Id] FROM [" + TablePrefix.GetTableName("Manager_MenuClass") + "] WHERE " + where + " ORDER BY [Id]", db.CreateParameter("@Value", value, DbType.String));
-            db.Dispose();
-            return id == null ? "" : id.ToString();
-        }
+        private static readonly Web.BLL.Admin.Manager.MenuClass bll = new Web.BLL.Admin.Manager.MenuClass();
 
         /// <summary>
         /// 插件菜单(顶级，目录Plus)的ID
         /// </summary>
         public static string GetPlusID()
         {
-            return GetID("[Pid]=0 AND [DirectoryName]=@Value", "Plus");
+            return bll.GetPlusID();
         }
 
         public static string GetKeyID(string key)
         {
-            return GetID("[Key]=@Value", key);
+            return bll.GetKeyID(key);
         }
 
         public bool DirectoryNameIsExist(string directoryName)
         {
-            return GetID("[DirectoryName]=@Value", directoryName).Length > 0;
+            return bll.GetDirectoryNameID(directoryName).Length > 0;
         }
 
         /// <summary>
@@ -45,45 +38,21 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         public Web.Model.Admin.Manager.MenuClass View(string id)
         {
-            Web.Model.Admin.Manager.MenuClass model = new Web.Model.Admin.Manager.MenuClass();
-            model.Id = model.Pid = model.Name = model.DirectoryName = model.Ishow = model.Issys = model.Key = "";
-            if (fun.pnumeric(id))
+            Web.Model.Admin.Manager.MenuClass model = bll.View(id);
+            if (model == null)
             {
-                Database db = new Database();
-                DataTable dt = db.GetData("SELECT [Id],[Pid],[Name],[DirectoryName],[Ishow],[Issys],[Key] FROM [" + TablePrefix.GetTableName("Manager_MenuClass") + "] WHERE [Id]=@Id", db.CreateParameter("@Id", int.Parse(id), DbType.Int32));
-                db.Dispose();
-                if (dt.Rows.Count > 0)
-                {
-                    DataRow dr = dt.Rows[0];
-                    model.Id = dr["Id"].ToString();
-                    model.Pid = dr["Pid"].ToString();
-                    model.Name = dr["Name"].ToString();
-                    model.DirectoryName = dr["DirectoryName"].ToString();
-                    model.Ishow = dr["Ishow"].ToString();
-                    model.Issys = dr["Issys"].ToString();
-                    model.Key = dr["Key"].ToString();
-                }
-                dt.Dispose();
+                model = new Web.Model.Admin.Manager.MenuClass();
+                model.Id = model.Pid = model.Name = model.DirectoryName = model.Ishow = model.Issys = model.Key = "";
             }
             return model;
         }
 
         public bool Add(ref Web.Model.Admin.Manager.MenuClass model)
         {
-            Database db = new Database();
-            object id = db.GetNewID("INSERT INTO [" + TablePrefix.GetTableName("Manager_MenuClass") + "] ([Pid],[Name],[DirectoryName],[Ishow],[Issys],[Key]) VALUES (@Pid,@Name,@DirectoryName,@Ishow,@Issys,@Key)",
-                db.CreateParameter("@Pid", int.Parse(fun.IsZero(model.Pid)), DbType.Int32),
-                db.CreateParameter("@Name", model.Name, DbType.String),
-                db.CreateParameter("@DirectoryName", model.DirectoryName, DbType.String),
-                db.CreateParameter("@Ishow", int.Parse(fun.IsZero(model.Ishow)), DbType.Int32),
-                db.CreateParameter("@Issys", int.Parse(fun.IsZero(model.Issys)), DbType.Int32),
-                db.CreateParameter("@Key", model.Key ?? "", DbType.String));
-            db.Dispose();
-            if (id == null || !fun.pnumeric(id.ToString()))
+            if (bll.Insert(model).Id.Length == 0)
             {
                 return false;
             }
-            model.Id = id.ToString();
             Log.Add(1, TablePrefix.GetTableName("Manager_MenuClass"));
             return true;
         }
@@ -93,11 +62,7 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         public bool PathModiName(string name, string directoryName, string key)
         {
-            Database db = new Database();
-            int rows = db.GetRowCount("UPDATE [" + TablePrefix.GetTableName("Manager_MenuClass") + "] SET [Name]=@Name WHERE [Key]=@Key", db.CreateParameter("@Name", name, DbType.String), db.CreateParameter("@Key", key, DbType.String));
-            db.ExeSql("UPDATE [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] SET [FileName]=@Name WHERE [Key]=@Key", db.CreateParameter("@Name", name, DbType.String), db.CreateParameter("@Key", key, DbType.String));
-            db.Dispose();
-            return rows > 0;
+            return bll.UpdateNameOnKey(name, key) > 0;
         }
 
         /// <summary>
@@ -105,25 +70,7 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         public void PathDel(string keyOrPath)
         {
-            Database db = new Database();
-            DataTable dt = db.GetData("SELECT [Id] FROM [" + TablePrefix.GetTableName("Manager_MenuClass") + "] WHERE [Key]=@Value OR [DirectoryName]=@Value", db.CreateParameter("@Value", keyOrPath, DbType.String));
-            List<int> ids = new List<int>();
-            foreach (DataRow dr in dt.Rows) ids.Add(int.Parse(dr["Id"].ToString()));
-            dt.Dispose();
-            for (int i = 0; i < ids.Count; i++)
-            {
-                dt = db.GetData("SELECT [Id] FROM [" + TablePrefix.GetTableName("Manager_MenuClass") + "] WHERE [Pid]=@Id", db.CreateParameter("@Id", ids[i], DbType.Int32));
-                foreach (DataRow dr in dt.Rows) ids.Add(int.Parse(dr["Id"].ToString()));
-                dt.Dispose();
-            }
-            foreach (int id in ids)
-            {
-                db.ExeSql("DELETE FROM [" + TablePrefix.GetTableName("Manager_FilePermissions") + "] WHERE [FileID] IN (SELECT [ID] FROM [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] WHERE [Mcid]=@Id)", db.CreateParameter("@Id", id, DbType.Int32));
-                db.ExeSql("DELETE FROM [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] WHERE [Mcid]=@Id", db.CreateParameter("@Id", id, DbType.Int32));
-                db.ExeSql("DELETE FROM [" + TablePrefix.GetTableName("Manager_MenuClass") + "] WHERE [Id]=@Id", db.CreateParameter("@Id", id, DbType.Int32));
-            }
-            db.Dispose();
-            if (ids.Count > 0)
+            if (bll.DeleteOnKeyOrPath(keyOrPath) > 0)
             {
                 Log.Add(3, TablePrefix.GetTableName("Manager_MenuClass"));
             }
@@ -134,9 +81,7 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         private static DataTable ReadMenu()
         {
-            Database db = new Database();
-            DataTable dt = db.GetData("SELECT c.[Id],c.[Pid],c.[Name],f.[ID] AS [FileID],f.[FileName],f.[AllUrl] FROM [" + TablePrefix.GetTableName("Manager_MenuClass") + "] c INNER JOIN [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] f ON f.[Mcid]=c.[Id] WHERE c.[Ishow]=1 AND f.[Ishow]=1 ORDER BY c.[Id],f.[ID]");
-            db.Dispose();
+            DataTable dt = bll.ReadMenuList();
             if (!Users.UserSuperAdmin())
             {
                 Dictionary<string, int> values = new Dictionary<string, int>();
@@ -182,9 +127,7 @@ namespace Web.UI.Admin.Manager
             }
             menu.Dispose();
             StringBuilder sb = new StringBuilder();
-            Database db = new Database();
-            DataTable dt = db.GetData("SELECT [Id],[Name] FROM [" + TablePrefix.GetTableName("Manager_MenuClass") + "] WHERE [Pid]=0 AND [Ishow]=1 ORDER BY [Id]");
-            db.Dispose();
+            DataTable dt = bll.ReadTopList();
             foreach (DataRow dr in dt.Rows)
             {
                 string id = dr["Id"].ToString();

@@ -1,6 +1,4 @@
-using System.Data;
 using Base.Conn;
-using Base.Fun;
 using Base.Log;
 using Web.BLL;
 
@@ -29,19 +27,12 @@ namespace Web.UI.Admin.Manager
             return path.Contains("?") ? path : path + "?action=view";
         }
 
+        private static readonly Web.BLL.Admin.Manager.MenuFiles bll = new Web.BLL.Admin.Manager.MenuFiles();
+
         public bool Add(ref Web.Model.Admin.Manager.MenuFiles model)
         {
-            Database db = new Database();
-            object id = db.GetNewID("INSERT INTO [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] ([Mcid],[FileName],[Url],[AllUrl],[Ishow],[Issys],[Key]) VALUES (@Mcid,@FileName,@Url,@AllUrl,@Ishow,@Issys,@Key)",
-                db.CreateParameter("@Mcid", int.Parse(fun.IsZero(model.Mcid)), DbType.Int32),
-                db.CreateParameter("@FileName", model.FileName, DbType.String),
-                db.CreateParameter("@Url", model.Url, DbType.String),
-                db.CreateParameter("@AllUrl", GetAllUrl(model.Mcid, model.Url), DbType.String),
-                db.CreateParameter("@Ishow", int.Parse(fun.IsZero(model.Ishow)), DbType.Int32),
-                db.CreateParameter("@Issys", int.Parse(fun.IsZero(model.Issys)), DbType.Int32),
-                db.CreateParameter("@Key", model.Key ?? "", DbType.String));
-            db.Dispose();
-            bool ok = id != null && fun.pnumeric(id.ToString());
+            model.AllUrl = GetAllUrl(model.Mcid, model.Url);
+            bool ok = bll.Insert(model).ID.Length > 0;
             if (ok)
             {
                 Log.Add(1, TablePrefix.GetTableName("Manager_MenuFiles"));
@@ -54,10 +45,7 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         public int GetFileNameCount(string mcid, string fileName)
         {
-            Database db = new Database();
-            object count = db.GetValue("SELECT COUNT(*) FROM [" + TablePrefix.GetTableName("Manager_MenuFiles") + "] WHERE [Mcid]=@Mcid AND [FileName]=@FileName", db.CreateParameter("@Mcid", int.Parse(fun.IsZero(mcid)), DbType.Int32), db.CreateParameter("@FileName", fileName, DbType.String));
-            db.Dispose();
-            return count == null ? 0 : int.Parse(count.ToString());
+            return bll.GetFileNameCount(mcid, fileName);
         }
     }
 }

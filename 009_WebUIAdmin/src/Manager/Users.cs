@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Web;
 using Base.Conn;
 using Base.Fun;
@@ -17,7 +16,7 @@ namespace Web.UI.Admin.Manager
     public class Users
     {
         private const string SessionUser = "VelbeVio_AdminUser", SessionTime = "VelbeVio_AdminTime";
-        private const string Fields = "[UserID],[DepartmentID],[AdminDepartmentID],[UserName],[UserPass],[Email],[RoleIDS],[IsLock],[LoginTimes],[LastLoginTime],[LastLoginIP],[LastLoginOutTime],[LoginErrorTimes]";
+        private static readonly Web.BLL.Admin.Manager.Users bll = new Web.BLL.Admin.Manager.Users();
 
         #region 登录
         /// <summary>
@@ -36,7 +35,7 @@ namespace Web.UI.Admin.Manager
             {
                 return "错误：您的IP不允许登录后台。";
             }
-            Web.Model.Admin.Manager.Users user = Read("[UserName]=@Key", userName, DbType.String);
+            Web.Model.Admin.Manager.Users user = bll.ReadName(userName);
             if (user == null)
             {
                 return "错误：用户名或密码不正确。";
@@ -45,17 +44,13 @@ namespace Web.UI.Admin.Manager
             {
                 return "错误：该用户已被锁定。";
             }
-            Database db = new Database();
-            DbParameter id = db.CreateParameter("@UserID", user.UserID, DbType.Int32);
             if (!Md5.MD5(password).Equals(user.UserPass, StringComparison.OrdinalIgnoreCase))
             {
                 bool locked = site.AdminLoginErrorTimes > 0 && user.LoginErrorTimes + 1 >= site.AdminLoginErrorTimes;
-                db.ExeSql("UPDATE [" + TablePrefix.GetTableName("Manager_Users") + "] SET [LoginErrorTimes]=[LoginErrorTimes]+1,[IsLock]=@IsLock WHERE [UserID]=@UserID", db.CreateParameter("@IsLock", locked ? 1 : 0, DbType.Int32), id);
-                db.Dispose();
+                bll.LoginError(user.UserID.ToString(), locked ? 1 : 0);
                 return locked ? "错误：密码错误次数过多，该用户已被锁定。" : "错误：用户名或密码不正确。";
             }
-            db.ExeSql("UPDATE [" + TablePrefix.GetTableName("Manager_Users") + "] SET [LoginTimes]=[LoginTimes]+1,[LoginErrorTimes]=0,[LastLoginTime]=@Time,[LastLoginIP]=@IP WHERE [UserID]=@UserID", db.CreateParameter("@Time", DateTime.Now, DbType.DateTime), db.CreateParameter("@IP", Fetch.UserIp, DbType.String), id);
-            db.Dispose();
+            bll.LoginSuccess(user.UserID.ToString(), Fetch.UserIp);
             Web.Model.Admin.Manager.UserLogin login = new Web.Model.Admin.Manager.UserLogin();
             login.UserID = user.UserID.ToString();
             login.UserName = user.UserName;
@@ -89,9 +84,7 @@ namespace Web.UI.Admin.Manager
             Web.Model.Admin.Manager.UserLogin user = Session.GetObjSession(SessionUser) as Web.Model.Admin.Manager.UserLogin;
             if (user != null)
             {
-                Database db = new Database();
-                db.ExeSql("UPDATE [" + TablePrefix.GetTableName("Manager_Users") + "] SET [LastLoginOutTime]=@Time WHERE [UserID]=@UserID", db.CreateParameter("@Time", DateTime.Now, DbType.DateTime), db.CreateParameter("@UserID", fun.IsZero(user.UserID), DbType.Int32));
-                db.Dispose();
+                bll.Logout(user.UserID);
             }
             Session.ClearSession(SessionUser);
             Session.ClearSession(SessionTime);
@@ -323,28 +316,9 @@ namespace Web.UI.Admin.Manager
         #endregion
 
         #region 用户信息
-        /// <summary>
-        /// 按条件读一个用户，没有为null
-        /// </summary>
-        private static Web.Model.Admin.Manager.Users Read(string where, object value, DbType type)
-        {
-            Database db = new Database();
-            DataTable dt = db.GetData("SELECT " + Fields + " FROM [" + TablePrefix.GetTableName("Manager_Users") + "] WHERE " + where, db.CreateParameter("@Key", value, type));
-            db.Dispose();
-            Web.Model.Admin.Manager.Users user = null;
-            if (dt.Rows.Count > 0)
-            {
-                DataRow dr = dt.Rows[0];
-                user = new Web.Model.Admin.Manager.Users(int.Parse(dr["UserID"].ToString()), dr["DepartmentID"].ToString(), dr["AdminDepartmentID"].ToString(), dr["UserName"].ToString(), dr["UserPass"].ToString(), dr["Email"].ToString(), dr["RoleIDS"].ToString(),
-                    int.Parse(fun.IsZero(dr["IsLock"].ToString())), int.Parse(fun.IsZero(dr["LoginTimes"].ToString())), dr["LastLoginTime"].ToString(), dr["LastLoginIP"].ToString(), dr["LastLoginOutTime"].ToString(), int.Parse(fun.IsZero(dr["LoginErrorTimes"].ToString())));
-            }
-            dt.Dispose();
-            return user;
-        }
-
         private static Web.Model.Admin.Manager.Users Read(string uid)
         {
-            return fun.pnumeric(uid) ? Read("[UserID]=@Key", int.Parse(uid), DbType.Int32) : null;
+            return bll.Read(uid);
         }
 
         public Web.Model.Admin.Manager.Users View(string id)
@@ -400,10 +374,7 @@ namespace Web.UI.Admin.Manager
 
         public static int GetUserCount(string userName, string excludeId)
         {
-            Database db = new Database();
-            object count = db.GetValue("SELECT COUNT(*) FROM [" + TablePrefix.GetTableName("Manager_Users") + "] WHERE [UserName]=@UserName AND [UserID]<>@UserID", db.CreateParameter("@UserName", userName, DbType.String), db.CreateParameter("@UserID", int.Parse(fun.IsZero(excludeId)), DbType.Int32));
-            db.Dispose();
-            return count == null ? 0 : Convert.ToInt32(count);
+            return bll.GetUserCount(userName, excludeId);
         }
 
         /// <summary>
@@ -411,18 +382,14 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         public bool IsAdmin(string id)
         {
-            Database db = new Database();
-            DataTable dt = db.GetData("SELECT [UserID],[RoleIDS] FROM [" + TablePrefix.GetTableName("Manager_Users") + "]");
-            db.Dispose();
             bool self = false, other = false;
-            foreach (DataRow dr in dt.Rows)
+            foreach (Web.Model.Admin.Manager.Users user in bll.Readlist())
             {
-                if (Roles.GetSuperRole(dr["RoleIDS"].ToString()))
+                if (Roles.GetSuperRole(user.RoleIDS))
                 {
-                    if (dr["UserID"].ToString() == id) self = true; else other = true;
+                    if (user.UserID.ToString() == id) self = true; else other = true;
                 }
             }
-            dt.Dispose();
             return other || !self;
         }
         #endregion
@@ -430,23 +397,10 @@ namespace Web.UI.Admin.Manager
         #region 添加修改
         public bool Add(ref Web.Model.Admin.Manager.Users user)
         {
-            Database db = new Database();
-            object id = db.GetNewID("INSERT INTO [" + TablePrefix.GetTableName("Manager_Users") + "] ([DepartmentID],[AdminDepartmentID],[UserName],[UserPass],[Email],[RoleIDS],[IsLock],[LoginTimes],[LastLoginTime],[LastLoginIP],[LastLoginOutTime],[LoginErrorTimes]) VALUES (@DepartmentID,@AdminDepartmentID,@UserName,@UserPass,@Email,@RoleIDS,@IsLock,0,@Time,@IP,@Time,0)",
-                db.CreateParameter("@DepartmentID", user.DepartmentID, DbType.String),
-                db.CreateParameter("@AdminDepartmentID", user.AdminDepartmentID, DbType.String),
-                db.CreateParameter("@UserName", user.UserName, DbType.String),
-                db.CreateParameter("@UserPass", user.UserPass, DbType.String),
-                db.CreateParameter("@Email", user.Email, DbType.String),
-                db.CreateParameter("@RoleIDS", user.RoleIDS, DbType.String),
-                db.CreateParameter("@IsLock", user.IsLock, DbType.Int32),
-                db.CreateParameter("@Time", DateTime.Now, DbType.DateTime),
-                db.CreateParameter("@IP", user.LastLoginIP, DbType.String));
-            db.Dispose();
-            if (id == null || !fun.pnumeric(id.ToString()))
+            if (bll.Insert(user).UserID <= 0)
             {
                 return false;
             }
-            user.UserID = int.Parse(id.ToString());
             Log.Add(1, TablePrefix.GetTableName("Manager_Users"));
             return true;
         }
@@ -456,27 +410,11 @@ namespace Web.UI.Admin.Manager
         /// </summary>
         public bool Modi(Web.Model.Admin.Manager.Users user, bool isOperate)
         {
-            Database db = new Database();
-            List<DbParameter> ps = new List<DbParameter>();
-            string sql = "UPDATE [" + TablePrefix.GetTableName("Manager_Users") + "] SET [UserName]=@UserName,[Email]=@Email,[RoleIDS]=@RoleIDS,[DepartmentID]=@DepartmentID,[AdminDepartmentID]=@AdminDepartmentID";
-            ps.Add(db.CreateParameter("@UserName", user.UserName, DbType.String));
-            ps.Add(db.CreateParameter("@Email", user.Email, DbType.String));
-            ps.Add(db.CreateParameter("@RoleIDS", user.RoleIDS, DbType.String));
-            ps.Add(db.CreateParameter("@DepartmentID", user.DepartmentID, DbType.String));
-            ps.Add(db.CreateParameter("@AdminDepartmentID", user.AdminDepartmentID, DbType.String));
             if (!string.IsNullOrEmpty(user.UserPass))
             {
-                sql += ",[UserPass]=@UserPass";
-                ps.Add(db.CreateParameter("@UserPass", Md5.MD5(user.UserPass), DbType.String));
+                user.UserPass = Md5.MD5(user.UserPass);
             }
-            if (isOperate)
-            {
-                sql += ",[IsLock]=@IsLock,[LoginErrorTimes]=0";
-                ps.Add(db.CreateParameter("@IsLock", user.IsLock, DbType.Int32));
-            }
-            ps.Add(db.CreateParameter("@UserID", user.UserID, DbType.Int32));
-            int rows = db.GetRowCount_List(sql + " WHERE [UserID]=@UserID", ps);
-            db.Dispose();
+            int rows = bll.Update(user, isOperate);
             if (rows > 0)
             {
                 Log.Add(2, TablePrefix.GetTableName("Manager_Users"));
@@ -499,10 +437,7 @@ namespace Web.UI.Admin.Manager
             {
                 return "['0','错误：不能锁定最后一个超级管理员。']";
             }
-            Database db = new Database();
-            int rows = db.GetRowCount("UPDATE [" + TablePrefix.GetTableName("Manager_Users") + "] SET [IsLock]=@IsLock,[LoginErrorTimes]=0 WHERE [UserID]=@UserID", db.CreateParameter("@IsLock", isLock, DbType.Int32), db.CreateParameter("@UserID", user.UserID, DbType.Int32));
-            db.Dispose();
-            if (rows <= 0)
+            if (bll.SetLock(id, isLock) <= 0)
             {
                 return "";
             }

@@ -218,6 +218,7 @@ namespace Web.UI.Admin.System
             if (string.IsNullOrEmpty(SqlLinkString))
             {
                 SqlLinkString = Base.Fun.fun.GetConnectionstrings(mdbname);
+                providerName = Base.Fun.fun.GetProviderName(mdbname);
             }
             if (SqlLinkString.Length > 0)
             {
@@ -346,8 +347,8 @@ namespace Web.UI.Admin.System
                         {
                             nowpaths = singlepath.Split('/');
                             tablename = nowpaths[nowpaths.Length - 1];
-                            XmlFile = singlepath + ".xml";
-                            SchemaFile = singlepath + "_Schema.xml";
+                            XmlFile = singlepath + ".Xml";
+                            SchemaFile = singlepath + "_Schema.Xml";
                             //存储栏目数据不导入数据
                             if ((!mdbname.Equals("VelbeVio", StringComparison.CurrentCultureIgnoreCase) && mdbname.Length != 0) || (!tablename.Equals("category", StringComparison.CurrentCultureIgnoreCase) && !tablename.Equals("special", StringComparison.CurrentCultureIgnoreCase)))//特殊栏目是动态生成字段和表的
                             {
@@ -400,8 +401,8 @@ namespace Web.UI.Admin.System
                             {
                                 nowpaths = singlepath.Split('/');
                                 tablename = nowpaths[nowpaths.Length - 1];
-                                XmlFile = singlepath + ".xml";
-                                SchemaFile = singlepath + "_Schema.xml";
+                                XmlFile = singlepath + ".Xml";
+                                SchemaFile = singlepath + "_Schema.Xml";
                                 if (tablename.Equals("category", StringComparison.CurrentCultureIgnoreCase) || tablename.Equals("special", StringComparison.CurrentCultureIgnoreCase))//特殊栏目是动态生成字段和表的
                                 {
                                     if (Base.IO.File.isexist(BackDir + XmlFile) && Base.IO.File.isexist(BackDir + SchemaFile))

@@ -84,7 +84,7 @@ namespace picfun
         public static void GetSrcUrl()
         {
             HttpContext c = HttpContext.Current;
-            string url = c.Request["url"] ?? "";
+            string url = c.Request.QueryString["url"] ?? "";
             if (url.Length == 0 || url.Contains("://") || url.Contains("..")) return;
             string file = c.Server.MapPath("~/" + url.TrimStart('/', '~'));
             if (!System.IO.File.Exists(file)) { c.Response.StatusCode = 404; return; }

@@ -122,7 +122,7 @@ namespace WebLogin.UI
             {
                 EmailBody = EmailBody.Replace("[#Time#]", "长期");
             }
-            EmailBody = EmailBody.Replace("[#LinkUrl#]", siteModel.WebUrl + "/User/register.aspx?UserID=" + user.UserID + "&EmailCode=" + r);
+            EmailBody = EmailBody.Replace("[#LinkUrl#]", siteModel.WebUrl.TrimEnd('/') + "/User/register.aspx?UserID=" + user.UserID + "&EmailCode=" + r);
             string ss = Base.Mail.SendMail.sendemail(user.UserEmail, siteModel.WebName + "_" + EmailTitle, EmailBody, siteModel.EmailFrom, siteModel.EmailCnName, siteModel.EmailName, siteModel.EmailPass, siteModel.EmailSmtp, true);
             if (ss.Length == 0) { issend = true; }
             return issend;
@@ -135,7 +135,7 @@ namespace WebLogin.UI
             bool issend = false;
             DAL.User UserBLL = new DAL.User();
             issend = UserBLL.IsEmailReg(UserID, EmailCode);
-            if (issend) { LoginInfo(UserBLL.View(UserID)); }
+            if (issend) { UserBLL.SetStatus(UserID); LoginInfo(UserBLL.View(UserID)); }
             return issend;
         }
         /// <summary>
@@ -226,7 +226,7 @@ namespace WebLogin.UI
                 Web.BLL.Admin.System.SiteInfo siteBll = new Web.BLL.Admin.System.SiteInfo();
                 Web.Model.Admin.System.SiteInfo siteModel = siteBll.Read(6000);
                 EmailBody = EmailBody.Replace("[#UserName#]", UserName);
-                EmailBody = EmailBody.Replace("[#LinkUrl#]", siteModel.WebUrl + "/User/forget.aspx?UserID=" + UserID + "&PassCode=" + r);
+                EmailBody = EmailBody.Replace("[#LinkUrl#]", siteModel.WebUrl.TrimEnd('/') + "/User/forget.aspx?UserID=" + UserID + "&PassCode=" + r);
                 string ss = Base.Mail.SendMail.sendemail(UserEmail, siteModel.WebName + "_找回密码", EmailBody, siteModel.EmailFrom, siteModel.EmailCnName, siteModel.EmailName, siteModel.EmailPass, siteModel.EmailSmtp, true);
                 if (ss.Length == 0)
                 {

@@ -56,9 +56,7 @@ namespace VelbeVio.Install
             // only after the folders and the lock file are written.
             Config pcfg = new Config(0);
             pcfg.modifyElement("SetupVelbeVio", "1");
-            ConfigWrite.Hold();
             pcfg.saveConfigDoc();
-            ConfigWrite.Reload();
             pcfg = null;
             // Sends the browser to /Admin once installation is marked done.
             Response.Redirect("/Admin");

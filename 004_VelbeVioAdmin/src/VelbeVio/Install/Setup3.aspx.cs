@@ -396,7 +396,7 @@ namespace VelbeVio.Install
             string ErrMsg = "0";
             try
             {
-                ConfigWrite.Hold();
+                Base.Xml.ConfigWrite.Hold();
                 FileInfo fileInfo = new FileInfo(sitedir + "web.config");
                 XmlDocument xml = new XmlDocument();
                 xml.Load(fileInfo.FullName);
@@ -472,7 +472,7 @@ namespace VelbeVio.Install
                         }
                     }
                 }
-                ConfigWrite.Reload();
+                Base.Xml.ConfigWrite.Reload();
                 if (!(flag) || !(flag1))
                 {
                     ErrMsg = "配置Web.Config文件出错!请检查此文件的节点是否与原安装包内此文件节点是否一致";

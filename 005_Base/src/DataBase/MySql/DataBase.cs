@@ -152,7 +152,7 @@ namespace Base.DataBase.MySql
                     }
                     else if (datatype.Contains("datetime"))
                     {
-                        sqlbody = sqlbody.Replace("@v" + k.ToString() + "@", fun.IsDate(dt.Rows[i][k].ToString()) ? "'" + dt.Rows[i][k].ToString() + "'" : "null");
+                        sqlbody = sqlbody.Replace("@v" + k.ToString() + "@", fun.IsDate(dt.Rows[i][k].ToString()) ? "'" + Convert.ToDateTime(dt.Rows[i][k]).ToString("yyyy-MM-dd HH:mm:ss") + "'" : "null");
                     }
                     else if (datatype.Contains("decimal") || datatype.Contains("double") || datatype.Contains("numeric") || datatype.Contains("int"))
                     {
@@ -245,7 +245,7 @@ namespace Base.DataBase.MySql
         public bool ExistsMdb(string Mname)
         {
             bool RlV = false;
-            string Sql = " SELECT count( * ) FROM information_schema.TABLES WHERE table_name = '" + Mname + "';";
+            string Sql = " SELECT count( * ) FROM information_schema.TABLES WHERE table_schema = DATABASE() AND table_name = '" + Mname + "';";
             string mtable = db.GetValue(Sql).ToString();
             if (mtable.Length > 0 && !mtable.Equals("0"))
             {

@@ -2,7 +2,7 @@ using System.Reflection;
 using System.Threading;
 using System.Web.Configuration;
 
-namespace VelbeVio.Install
+namespace Base.Xml
 {
     /// <summary>
     /// Mono unloads the application as soon as web.config changes and so aborts the request that wrote it.

@@ -1,0 +1,32 @@
+using System;
+using Base.Fun;
+using VelbeVio.Admin;
+
+namespace VelbeVio.UserAdmin.Menu
+{
+    /// <summary>
+    /// 修改会员中心菜单(id)
+    /// </summary>
+    public partial class Modi : Web.UI.Permissions
+    {
+        protected WebLogin.Model.UserMenu Model;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            WebLogin.DAL.UserMenu umDAL = new WebLogin.DAL.UserMenu();
+            Model = umDAL.Read(fun.IsZero(Fetch.getpost("id")));
+            if (Model.id.Length == 0)
+            {
+                Ami.Message(0, "错误：菜单不存在。");
+            }
+            if (Fetch.getpost("action").Equals("save"))
+            {
+                Add.FromPost(Model);
+                if (Model.title.Length == 0)
+                {
+                    Ami.Message(0, "请填写名称。");
+                }
+                Ami.Message(umDAL.Update(Model) ? 1 : 0, "修改菜单", "<script type=\"text/javascript\">location.reload();</script>");
+            }
+        }
+    }
+}
