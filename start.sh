@@ -35,6 +35,8 @@ mkdir -p "$SITE/Admin/js"; [ -e "$SITE/Admin/Js" ] || ln -s js "$SITE/Admin/Js"
 mysqladmin ping >/dev/null 2>&1 || STARTED_DB=1
 bash tools/mariadb.sh || exit 1
 [ -n "$STARTED_DB" ] && pgrep -o mysqld > "$RUN/mysqld.pid"
+# the local mail sink (the site's SMTP server 127.0.0.1:2525): each mail lands in $RUN/mail
+alive smtp || { mkdir -p "$RUN/mail"; nohup /usr/bin/python3 tools/smtp_sink.py --host 127.0.0.1 --port ${SMTP_PORT:-2525} --dir "$RUN/mail" > "$RUN/smtp.log" 2>&1 & echo $! > "$RUN/smtp.pid"; }
 # application server and web server
 if ! alive fastcgi; then
   nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/fastcgi.log" 2>&1 &

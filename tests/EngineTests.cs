@@ -8,6 +8,7 @@ namespace Tests
     /// <summary>
     /// 模板引擎 CmsHtml：通过 Category.CreateClass 生成栏目页（区块、变量、列表标签），预览不写文件
     /// </summary>
+    [Collection("velbevio_test")]
     public class EngineTests
     {
         static readonly string Root = Path.Combine(Path.GetTempPath(), "engine_site_" + Guid.NewGuid().ToString("N")).Replace("\\", "/") + "/";

@@ -49,46 +49,57 @@ namespace Tests
         }
 
         /// <summary>
-        /// 一个带Session的请求
+        /// 一个带Session的请求；网站配置(Web.config、应用目录)由UiTests的静态构造备好
         /// </summary>
         private static void NewRequest()
         {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
             HttpContext context = new HttpContext(new HttpRequest("", "http://127.0.0.1/User/register.aspx", ""), new HttpResponse(new StringWriter()));
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("m", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 10, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             HttpContext.Current = context;
         }
 
         [Fact]
-        public void RegisterActivateByMailThenLogIn()
+        public void RegisterActivateByMailThenLogInAndRefuseWrongPassword()
         {
+            // 数据层把DateTime.Now.ToString()作为日期参数，需网站的zh-CN区域(web.config的globalization)
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
-            CreateTables();
-            NewRequest();
-            string name = "member" + DateTime.Now.Ticks, email = name + "@localhost";
-            string json = WebLogin.UI.User.Add(new WebLogin.Model.User { UserName = name, UserEmail = email, UserPassword = "secret1" });
-            Assert.Contains("\"start\":\"1\"", json);
-            Assert.Equal(3, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("secret1")));
+            try
+            {
+                NewRequest();
+                CreateTables();
+                string name = "member" + DateTime.Now.Ticks, email = name + "@localhost";
+                string json = WebLogin.UI.User.Add(new WebLogin.Model.User { UserName = name, UserEmail = email, UserPassword = "secret1" });
+                Assert.Contains("\"start\":\"1\"", json);
+                Assert.Equal(3, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("secret1")));
 
-            // 激活邮件里的地址：/User/register.aspx?UserID=..&EmailCode=..
-            string mail = Directory.GetFiles(Path.Combine(Root, ".run", "mail"), "*.txt").OrderBy(f => f).Select(File.ReadAllText).LastOrDefault(t => t.StartsWith("To: " + email + "\n"));
-            Assert.NotNull(mail);
-            Match link = Regex.Match(mail, @"/User/register\.aspx\?UserID=(\d+)&(?:amp;)?EmailCode=(\w+)");
-            Assert.True(link.Success, mail);
-            Assert.False(WebLogin.UI.User.EmailReg(link.Groups[1].Value, "wrong"));
-            Assert.True(WebLogin.UI.User.EmailReg(link.Groups[1].Value, link.Groups[2].Value));
+                // 激活邮件里的地址：/User/register.aspx?UserID=..&EmailCode=..
+                string mail = Directory.GetFiles(Path.Combine(Root, ".run", "mail"), "*.txt").OrderBy(f => f).Select(File.ReadAllText).LastOrDefault(t => t.StartsWith("To: " + email + "\n"));
+                Assert.NotNull(mail);
+                Match link = Regex.Match(mail, @"/User/register\.aspx\?UserID=(\d+)&(?:amp;)?EmailCode=(\w+)");
+                Assert.True(link.Success, mail);
+                Assert.False(WebLogin.UI.User.EmailReg(link.Groups[1].Value, "wrong"));
+                Assert.True(WebLogin.UI.User.EmailReg(link.Groups[1].Value, link.Groups[2].Value));
 
-            NewRequest();
-            Assert.Equal(1, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("secret1")));
-            WebLogin.Model.Login login = (WebLogin.Model.Login)HttpContext.Current.Session["UserInfo"];
-            Assert.Equal(name, login.UserName);
-            Assert.Equal("普通会员", login.UserRank.rankName);
-            System.Text.StringBuilder one = new System.Text.StringBuilder(), two = new System.Text.StringBuilder();
-            WebLogin.UI.RankJurisdiction.ReadMenu(login, ref one, ref two);
-            Assert.Contains("修改密码", two.ToString());
+                NewRequest();
+                Assert.Equal(1, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("secret1")));
+                WebLogin.Model.Login login = (WebLogin.Model.Login)HttpContext.Current.Session["UserInfo"];
+                Assert.Equal(name, login.UserName);
+                Assert.Equal("普通会员", login.UserRank.rankName);
+                System.Text.StringBuilder one = new System.Text.StringBuilder(), two = new System.Text.StringBuilder();
+                WebLogin.UI.RankJurisdiction.ReadMenu(login, ref one, ref two);
+                Assert.Contains("修改密码", two.ToString());
 
-            NewRequest();
-            Assert.Equal(2, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("wrong")));
-            Assert.Null(HttpContext.Current.Session["UserInfo"]);
+                NewRequest();
+                Assert.Equal(2, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("wrong")));
+                Assert.Null(HttpContext.Current.Session["UserInfo"]);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                HttpContext.Current = null;
+            }
         }
     }
 }

@@ -40,17 +40,10 @@ namespace Tests
         }
 
         /// <summary>
-        /// Page用Web配置：网站目录为AppDir，其Web.config为测试配置加免费版密钥；此后ConfigurationManager也读它
+        /// 网站配置由SiteFixture备好；这里检查它并建表
         /// </summary>
         static UiTests()
         {
-            string config = File.ReadAllText(Assembly + ".config");
-            File.WriteAllText(AppDir + "Web.config", config.Replace("<connectionStrings>", "<appSettings><add key=\"VelbeVio_RunKey\" value=\"Free Version\" /></appSettings><connectionStrings>"));
-            AppDomain.CurrentDomain.SetData(".appPath", AppDir);
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".hostingVirtualPath", "/");
-            AppDomain.CurrentDomain.SetData(".hostingInstallDir", Path.GetDirectoryName(typeof(object).Assembly.Location));
-            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
             NewRequest("/Default.aspx");
             Assert.Equal("Free Version", System.Web.Configuration.WebConfigurationManager.AppSettings["VelbeVio_RunKey"]);
             CreateTables();

@@ -66,6 +66,11 @@ Plus/ContentKeywords: Default
 Plus/DefaultReWriter: DefaultReWriter
 Plus/FieldMessage: ReadFieldMessage
 TemResolve: Default ViewContent
+User: Default forget login register
+User/Three: Login QQ Sina
+Admin/User/Menu: Add Del Lists Modi
+Admin/User/Rank: Jurisdiction
+Admin: Default Left Login
 URLS
 rm -f /tmp/site_check.$$
 echo "$n pages, $fail failed"

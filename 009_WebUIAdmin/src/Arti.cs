@@ -31,9 +31,17 @@ namespace Web.UI.Admin
         /// </summary>
         public static string GetModelID(string Type, string ClassID, string FieldID)
         {
-            if (fun.pnumeric(FieldID)) return Web.UI.Admin.Content.Model_Field.GetFieldIDModelID(FieldID);
+            if (IsField(FieldID)) return Web.UI.Admin.Content.Model_Field.GetFieldIDModelID(FieldID);
             if (!fun.pnumeric(ClassID)) return "";
             return Type.Equals("1") ? Special.GetModelId(ClassID) : Category.GetModelId(ClassID);
+        }
+
+        /// <summary>
+        /// 字段ID（子内容）；"0"为没有字段
+        /// </summary>
+        static bool IsField(string FieldID)
+        {
+            return fun.pnumeric(FieldID) && !FieldID.Equals("0");
         }
 
         public static string GetModelID(string Type, string ClassID)
@@ -164,7 +172,7 @@ namespace Web.UI.Admin
         public static Dictionary<string, Model_Layout_Size> WinSizeMess(string Type, string ClassID, string FieldID, string UserRoles)
         {
             string ModelID = GetModelID(Type, ClassID, FieldID);
-            return Web.UI.Admin.Content.Model_Layout.LayoutSize(ModelID, Type, fun.pnumeric(FieldID) ? "0" : ClassID, UserRoles);
+            return Web.UI.Admin.Content.Model_Layout.LayoutSize(ModelID, Type, IsField(FieldID) ? "0" : ClassID, UserRoles);
         }
 
         /// <summary>
@@ -998,12 +1006,23 @@ namespace Web.UI.Admin
         public static string ShowPageHeads(string ClassID, string Type, string FieldID)
         {
             string ModelID = GetModelID(Type, ClassID, FieldID);
-            string user = User().ID, list = fun.pnumeric(FieldID) ? "2" : "0";
-            string root = Management.RealDirectory("Template/System/Model/Field_" + ModelID);
-            string file = root + "_[" + list + "]" + Type + "_" + user + "_" + (fun.pnumeric(FieldID) ? ModelID : ClassID) + "View1.yq";
-            if (!Base.IO.File.isexist(file)) file = root + "View.yq";
-            if (!Base.IO.File.isexist(file)) Web.UI.Admin.Content.Model_Field.Dispose(ModelID);
-            return Base.IO.File.ReadFile(file).TrimEnd(',');
+            return Heads(ViewFile(ModelID, "_[" + (fun.pnumeric(FieldID) ? "2" : "0") + "]" + Type + "_" + User().ID + "_" + (fun.pnumeric(FieldID) ? ModelID : ClassID) + "View1.yq", "View.yq"));
+        }
+
+        /// <summary>
+        /// 模型内容列表（ArtiList）的列定义
+        /// </summary>
+        public static string ShowModelHeads(string ModelID, string Type)
+        {
+            return Heads(ViewFile(ModelID, "_[1]" + Type + "_" + User().ID + "_" + ModelID + "View2.yq", "View.yq"));
+        }
+
+        /// <summary>
+        /// 列定义文件中去掉字段标记$$||字段ID||$$
+        /// </summary>
+        static string Heads(string Text)
+        {
+            return Regex.Replace(Text, @"\$\$\|\|-?\d+\|\|\$\$", "");
         }
 
         /// <summary>
@@ -1014,13 +1033,8 @@ namespace Web.UI.Admin
             string ModelID = GetModelID(Type, ClassID, FieldID);
             TableName = Table(ModelID, Type);
             if (TableName.Length == 0) return "";
-            string user = User().ID, list = fun.pnumeric(FieldID) ? "2" : "0";
-            string root = Management.RealDirectory("Template/System/Model/Field_" + ModelID);
-            string file = root + "_[" + list + "]" + Type + "_" + user + "_" + (fun.pnumeric(FieldID) ? ModelID : ClassID) + "ViewSql1.yq";
-            if (!Base.IO.File.isexist(file)) file = root + "ViewSql1.yq";
-            string fields = Base.IO.File.ReadFile(file).Trim(',');
-            if (fields.Length == 0) fields = "[ID]";
-            string cat = Col(ModelID, "catid"), del = Col(ModelID, "isdel"), fld = Col(ModelID, "field"), arti = Col(ModelID, "artiid"), add = Col(ModelID, "adduser");
+            string fields = ViewFile(ModelID, "_[" + (fun.pnumeric(FieldID) ? "2" : "0") + "]" + Type + "_" + User().ID + "_" + (fun.pnumeric(FieldID) ? ModelID : ClassID) + "ViewSql1.yq", "ViewSql1.yq");
+            string cat = Col(ModelID, "catid"), fld = Col(ModelID, "field"), arti = Col(ModelID, "artiid");
             List<string> w = new List<string>();
             if (fun.pnumeric(FieldID))
             {
@@ -1032,9 +1046,45 @@ namespace Web.UI.Admin
                 w.Add("[" + cat + "]=" + long.Parse(ClassID));
                 if (fld.Length > 0) w.Add("[" + fld + "]=0");
             }
-            if (del.Length > 0) w.Add(Recycle ? "[" + del + "]=1" : "([" + del + "]<>1 or [" + del + "] is null)");
-            if (Fetch.getpost("velbevio_ismy").Equals("1") && add.Length > 0) w.Add("[" + add + "]='" + User().Name.Replace("'", "''") + "'");
-            string where = SearchSql(string.Join(" and ", w.ToArray()), ModelID, "");
+            return PageJson(ModelID, "[" + TableName + "]", "", fields.Length == 0 ? "[ID]" : fields, w, Recycle, SortName, SortOrder, ref Page);
+        }
+
+        /// <summary>
+        /// 列表数据（JSON）：一个模型在各栏目（Type 0）或各专题（Type 1）下的内容，带所属栏目或专题；回收站只列已删除的
+        /// </summary>
+        public static string ShowModelLists(string ModelID, bool Recycle, string Type, string SortName, string SortOrder, ref string Page)
+        {
+            string TableName = Table(ModelID, Type), cat = Col(ModelID, "catid"), fld = Col(ModelID, "field");
+            if (TableName.Length == 0 || cat.Length == 0) return "";
+            string kind = Type.Equals("1") ? "Special" : "Class";
+            string fields = ViewFile(ModelID, "_[1]" + Type + "_" + User().ID + "_" + ModelID + "ViewSql2.yq", "ViewSql2.yq").Replace("$$||Type||$$", Type).Replace("$$||TypeName||$$", kind).Replace("$$||ClassName||$$", "[" + cat + "]");
+            string from = "[" + TableName + "] a left join [" + Web.BLL.TablePrefix.GetTableName(Type.Equals("1") ? "Special" : "Category") + "] b on a.[" + cat + "]=b.[" + kind + "ID]";
+            List<string> w = new List<string>();
+            if (fld.Length > 0) w.Add("a.[" + fld + "]=0");
+            return PageJson(ModelID, from, "a.", fields.Length == 0 ? "a.[ID]" : fields, w, Recycle, SortName, SortOrder, ref Page);
+        }
+
+        /// <summary>
+        /// 模型列表文件（Model_Field.Dispose 生成）：用户自己的，没有时为模型默认的（没有时先生成）
+        /// </summary>
+        static string ViewFile(string ModelID, string UserFile, string DefaultFile)
+        {
+            string root = Management.RealDirectory("Template/System/Model/Field_" + ModelID);
+            string file = root + UserFile;
+            if (!Base.IO.File.isexist(file)) file = root + DefaultFile;
+            if (!Base.IO.File.isexist(file)) Web.UI.Admin.Content.Model_Field.Dispose(ModelID);
+            return Base.IO.File.ReadFile(file).Trim(',');
+        }
+
+        /// <summary>
+        /// 分页查询内容表（From，列前缀A为表别名），条件w之外加回收站、我的文档与搜索条件
+        /// </summary>
+        static string PageJson(string ModelID, string From, string A, string Select, List<string> w, bool Recycle, string SortName, string SortOrder, ref string Page)
+        {
+            string del = Col(ModelID, "isdel"), add = Col(ModelID, "adduser");
+            if (del.Length > 0) w.Add(Recycle ? A + "[" + del + "]=1" : "(" + A + "[" + del + "]<>1 or " + A + "[" + del + "] is null)");
+            if (Fetch.getpost("velbevio_ismy").Equals("1") && add.Length > 0) w.Add(A + "[" + add + "]='" + User().Name.Replace("'", "''") + "'");
+            string where = SearchSql(string.Join(" and ", w.ToArray()), ModelID, A.TrimEnd('.'));
             if (!SafeName(SortName) || !Fields(ModelID).Exists(f => f.FieldName.Equals(SortName, StringComparison.OrdinalIgnoreCase))) SortName = "ID";
             SortOrder = SortOrder.Equals("asc", StringComparison.OrdinalIgnoreCase) ? "asc" : "desc";
             Base.Page.Dividepage dp = new Base.Page.Dividepage();
@@ -1042,11 +1092,11 @@ namespace Web.UI.Admin
             try
             {
                 dp.PageSize = Web.UI.Admin.System.SiteInfo.GetPageSize();
-                dp.TableName = "[" + TableName + "]";
-                dp.Field = fields;
-                dp.Index = "[ID]";
+                dp.TableName = From;
+                dp.Field = Select;
+                dp.Index = A + "[ID]";
                 dp.Filter = where;
-                dp.OrderBy = "order by [" + SortName + "] " + SortOrder + (SortName.Equals("ID") ? "" : ",[ID] desc");
+                dp.OrderBy = "order by " + A + "[" + SortName + "] " + SortOrder + (SortName.Equals("ID") ? "" : "," + A + "[ID] desc");
                 DataTable dt = dp.getrows();
                 Page = dp.Page.ToString();
                 json = Json.DataTable2Json(dp.Page, dp.TotalRow, dt, null);

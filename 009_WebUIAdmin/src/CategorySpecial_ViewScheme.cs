@@ -68,7 +68,7 @@ namespace Web.UI.Admin
             int Deptn = 0;
             string Pid = "0";
             //栏目专题编号为指定ID
-            if (fun.pnumeric(ParentID))
+            if (fun.pnumeric(ParentID) && !ParentID.Equals("0"))
             {
                 if (Type.Equals("0"))//栏目
                 {

@@ -65,6 +65,7 @@ namespace Web.UI.Admin.Content
         /// <returns></returns>
         public Web.Model.Admin.Content.Model_View View(Web.Model.Admin.Content.Model_View ViewModel)
         {
+            ViewModel.Field = ViewModel.Width = "";
             return ViewBLL.ReadList(ViewModel);
         }
         #endregion

@@ -536,7 +536,7 @@ namespace Web.UI.Admin.Content
             {
                 BLL.Admin.Content.Model_Field MF = new BLL.Admin.Content.Model_Field();
                 List<Web.Model.Admin.Content.Model_Field> tlist = MF.GetInfo(FieldID);
-                if (tlist != null)
+                if (tlist != null && tlist.Count > 0)
                 {
                     str = tlist[0].Parameters.Split('|')[0];
                 }

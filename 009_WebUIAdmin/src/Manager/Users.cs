@@ -365,6 +365,27 @@ namespace Web.UI.Admin.Manager
         }
 
         /// <summary>
+        /// 用户分页列表(JSON)，按用户名包含userName筛选，空为不限
+        /// </summary>
+        public static string Lists(string userName)
+        {
+            using (Base.Page.Dividepage dp = new Base.Page.Dividepage())
+            {
+                dp.PageSize = Web.UI.Admin.System.SiteInfo.GetPageSize();
+                dp.TableName = "[" + TablePrefix.GetTableName("Manager_Users") + "]";
+                dp.Field = "[UserID],[UserName],[Email],[RoleIDS],[IsLock],[LoginTimes],[LastLoginTime],[LastLoginIP]";
+                dp.Index = "[UserID]";
+                if (!string.IsNullOrEmpty(userName))
+                {
+                    dp.CreateParameter("@UserName", "%" + userName + "%", DbType.String);
+                    dp.Filter = "[UserName] like @UserName";
+                }
+                DataTable dt = dp.getrows();
+                return Json.DataTable2Json(dp.Page, dp.TotalRow, dt, null);
+            }
+        }
+
+        /// <summary>
         /// 同名用户数(不计excludeId)
         /// </summary>
         public static int GetUserCount(string userName)

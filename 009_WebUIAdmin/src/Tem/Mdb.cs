@@ -313,8 +313,7 @@ namespace Web.UI.Admin.Tem
         }
         /// <summary>
         /// Picks a default table id. It returns "0" when no table is visible; otherwise it takes
-        /// the first visible table that has category entries. If the id held at the end fails
-        /// pnumeric, the first visible table is used instead.
+        /// the first visible table that has category entries, else the first visible table.
         /// </summary>
         public static string ViewListOne()
         {
@@ -332,7 +331,7 @@ namespace Web.UI.Admin.Tem
                         break;
                     }
                 }
-                if(!Base.Fun.fun.pnumeric(mdbid)){
+                if(mdbid.Equals("0")){
                     mdbid = ls[0].Id;
                 }
             }

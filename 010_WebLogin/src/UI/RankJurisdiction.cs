@@ -150,10 +150,12 @@ namespace WebLogin.UI
                     sb.Append("    <td align=\"left\">");
                     foreach (Model.UserMenu one in TwoMenu)
                     {
+                        if (one.parentID != two.id) continue;
                         sb.Append("<fieldset style=\"padding:5px;margin:5px;\"><legend>" + one.title + "</legend>");
                         sb.Append("<ul>");
                         foreach (Model.UserMenu three in ThreeMenu)
                         {
+                            if (three.parentID != one.id) continue;
                             sb.Append("<li style=\"float:left;width:49%;\"><input type=\"checkbox\" name=\"UserRankMenuID\" id=\"UserRankMenuID_" + three.id + "\""
                                 + ((UserMenuRank.Count > 0 && UserMenuRank.Find(rj => rj.menuID == three.id) != null) ? " checked=\"checked\"" : "")
                                 + " value=\"" + three.id + "\"/><label for=\"UserRankMenuID_" + three.id + "\">" + three.title + "</label></li>");

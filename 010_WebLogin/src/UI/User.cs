@@ -325,6 +325,7 @@ namespace WebLogin.UI
             Model.Login loginInfo = new Model.Login();
             tuModel.RegisterTime = System.DateTime.Now.ToString();
             tuModel.RegisterIP = fun.GetRealIP();
+            tuModel.Status = "1";
             DAL.User userBll = new DAL.User();
             string UserID = userBll.IsExitUserName(tuModel.UserName);
             if (fun.pnumeric(UserID))

@@ -22,7 +22,8 @@ namespace VelbeVio.UserAdmin.Menu
                 {
                     Ami.Message(0, "请填写名称；上级须为顶部菜单或目录。");
                 }
-                Ami.Message(fun.pnumeric(umDAL.Insert(um)) ? 1 : 0, "添加菜单", "<script type=\"text/javascript\">location.reload();</script>");
+                bool ok = fun.pnumeric(umDAL.Insert(um));
+                Ami.Message(ok ? 1 : 0, ok ? "添加成功。" : "添加失败。", "<script type=\"text/javascript\">location.reload();</script>");
             }
         }
 

@@ -25,7 +25,8 @@ namespace VelbeVio.UserAdmin.Menu
                 {
                     Ami.Message(0, "请填写名称。");
                 }
-                Ami.Message(umDAL.Update(Model) ? 1 : 0, "修改菜单", "<script type=\"text/javascript\">location.reload();</script>");
+                bool ok = umDAL.Update(Model);
+                Ami.Message(ok ? 1 : 0, ok ? "修改成功。" : "修改失败。", "<script type=\"text/javascript\">location.reload();</script>");
             }
         }
     }

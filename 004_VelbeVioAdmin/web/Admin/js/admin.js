@@ -5,7 +5,7 @@
  * 页面给出的相对地址都相对于后台目录（本文件所在目录的上一级）。
  */
 (function (win, doc, $) {
-    if (win.AdminShell) return;
+    if (win.AdminShell && $.fn.flexigrid) return;
     var cur = doc.currentScript || doc.getElementsByTagName('script')[doc.getElementsByTagName('script').length - 1];
     var ROOT = cur.src.replace(/js\/admin\.js(\?.*)?$/i, ''), lastUrl = '', boxes = [];
 
@@ -78,24 +78,25 @@
 
     // 在 iframe 中打开页面：完整页面直接打开；页面片段（原为载入工作区的HTML）或回执数组则写入带本脚本、以后台目录为基址的文档
     function loadFrame(f, href, cb) {
-        $.ajax({ type: 'GET', url: href, dataType: 'text' }).always(function (t, s) {
-            var text = s === 'success' ? t : '', a = parse(text).arr, d;
+        $.ajax({ type: 'GET', url: href, dataType: 'text' }).always(function (t, s, x) {
+            var ok = s === 'success', text = ok ? t : (t && t.responseText) || '', a = parse(text).arr, d;
             if (cb) $(f).one('load', cb);
-            if (s !== 'success' || /<html[\s>]/i.test(text)) { f.src = href; return; }
+            if (ok && /<html[\s>]/i.test(text)) { f.src = href; return; }
             if (a && String(a[0]) === '-1') { relogin(); return; }
             d = f.contentWindow.document;
             d.open();
-            d.write('<!DOCTYPE html><html><head><meta charset="utf-8" /><base href="' + ROOT + '" /><script src="' + ROOT + 'js/jquery.min.js"></script><script src="' + ROOT +
-                'js/admin.js"></script></head><body>' + (a ? '<p>' + esc(a[1] || '') + '</p>' : text) + '</body></html>');
+            d.write(ok ? '<!DOCTYPE html><html><head><meta charset="utf-8" /><base href="' + ROOT + '" /><script src="' + ROOT + 'js/jquery.min.js"></script><script src="' + ROOT +
+                'js/admin.js"></script></head><body>' + (a ? '<p>' + esc(a[1] || '') + '</p>' : text) + '</body></html>' : text || esc(href + '：' + t.status));
             d.close();
         });
     }
     // 进入工作区：外壳的 #RnrFrame，或当前窗口本身
     function openWork(url, data) {
         var f = null, href = join(abs(url), data);
-        try { f = top.document.getElementById('RnrFrame'); } catch (e) { }
+        try { if (top !== win && top.AdminOpenWork) return top.AdminOpenWork(href); f = doc.getElementById('RnrFrame'); } catch (e) { }
         if (f) loadFrame(f, href); else location.href = href;
     }
+    win.AdminOpenWork = openWork;
     function isWork(s) { return s === '.Rnr' || s === '#RnrFrame' || (!!s && sel(s).find('#RnrFrame').length > 0); }
     function dataOf(d) {
         if (d == null) return '';
