@@ -24,13 +24,22 @@ namespace Tests
         private class Request : SimpleWorkerRequest
         {
             private readonly string path;
-            public Request(string path, TextWriter output) : base("/", AppDir, path.TrimStart('/'), "", output) { this.path = path; }
+            private readonly byte[] form;
+            public Request(string path, TextWriter output, string form = null) : base("/", AppDir, path.TrimStart('/'), "", output)
+            {
+                this.path = path;
+                this.form = form == null ? null : System.Text.Encoding.UTF8.GetBytes(form);
+            }
             public override string GetUriPath() { return path; }
             public override string MapPath(string virtualPath) { return Path.Combine(AppDir, virtualPath.TrimStart('/')); }
+            public override string GetHttpVerbName() { return form == null ? "GET" : "POST"; }
+            public override byte[] GetPreloadedEntityBody() { return form; }
             public override string GetKnownRequestHeader(int index)
             {
                 if (index == HeaderReferer) return "http://127.0.0.1/Admin/";
                 if (index == HeaderHost) return "127.0.0.1";
+                if (index == HeaderContentType && form != null) return "application/x-www-form-urlencoded";
+                if (index == HeaderContentLength && form != null) return form.Length.ToString();
                 return base.GetKnownRequestHeader(index);
             }
         }
@@ -123,11 +132,11 @@ namespace Tests
         /// <summary>
         /// 在同一Session里请求下一页
         /// </summary>
-        private static StringWriter NextRequest(string path)
+        private static StringWriter NextRequest(string path, string form = null)
         {
             IHttpSessionState session = SessionStateUtility.GetHttpSessionStateFromContext(HttpContext.Current);
             StringWriter output = new StringWriter();
-            HttpContext context = new HttpContext(new Request(path, output));
+            HttpContext context = new HttpContext(new Request(path, output, form));
             SessionStateUtility.AddHttpSessionStateToContext(context, session);
             HttpContext.Current = context;
             return output;
@@ -173,6 +182,37 @@ namespace Tests
             Assert.Equal("", text);
             Assert.True(page.SuperAdmin && page.IsAdd && page.IsModi && page.IsDel && page.IsOperate && page.IsAudit && page.IsOrder && page.IsPush && page.IsLayout && page.IsRecycle);
             Assert.Equal("admin", page.UserName);
+        }
+
+        /// <summary>
+        /// 后台登录页(验证码、密码)，登录后顶部菜单页给出菜单而不是['-1']
+        /// </summary>
+        [Fact]
+        public void AdminLoginPageOpensTheMenu()
+        {
+            NewRequest("/Admin/Default.aspx");
+            Base.Fun.Session.AddSession("CmsGetCode", "AB12");
+            Assert.StartsWith("['0'", Post(new VelbeVio.Admin.Login(), "/Admin/Login.aspx", "UserName=admin&PassWord=wrong&Code=ab12"));
+            Base.Fun.Session.AddSession("CmsGetCode", "AB12");
+            Assert.StartsWith("['1'", Post(new VelbeVio.Admin.Login(), "/Admin/Login.aspx", "UserName=admin&PassWord=secret&Code=ab12"));
+            VelbeVio.Admin.Banner banner = new VelbeVio.Admin.Banner();
+            Assert.Equal("", Post(banner, "/Admin/Banner.aspx", "x=1"));
+            Assert.Contains("TopMenu_1", (string)typeof(VelbeVio.Admin.Banner).GetField("str", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(banner));
+        }
+
+        private static string Post(System.Web.UI.Page page, string path, string form)
+        {
+            StringWriter output = NextRequest(path, form);
+            try
+            {
+                page.ProcessRequest(HttpContext.Current);
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                System.Threading.Thread.ResetAbort();
+            }
+            HttpContext.Current.Response.Flush();
+            return output.ToString();
         }
 
         [Fact]
