@@ -1,5 +1,2 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.UserMess" %>
-<div id="v_userName"><%= userName %></div>
-<div id="v_groupName"><%= groupName %></div>
-<div id="v_createCate"><%= createCate %></div>
-<div id="v_DisplayRun"><%= DisplayRun %></div>
+<span><%= userName %>（<%= groupName %>）</span> <%= createCate %> <a href="#" onclick="CreateWindow('AdminFun/HouTaiRun.aspx','后台任务');return false;"<%= DisplayRun %>>后台任务</a>

@@ -353,7 +353,9 @@
 
     // ---- 栏目树（.treeTable 的行 tr#node-深度-栏目ID）----
     // CategoryList(data,root,IsAdd,IsModi,IsDel,IsOperate,IsOrder,Arti1,Arti2,ArtiDel,WebPathUrl)：返回各栏目的行HTML
+    // Category/Add_Two and Modi pass IsLayout after IsModi as well (12 arguments): it is left out here
     win.CategoryList = function (data, root, isAdd, isModi, isDel, isOperate, isOrder, arti1, arti2, artiDel, webPath) {
+        if (arguments.length >= 12) return CategoryList.apply(this, [].slice.call(arguments, 0, 4).concat([].slice.call(arguments, 5)));
         if (typeof data === 'string') data = $.trim(data) ? evalJs(data) : [];
         var html = [];
         function can(c, page, key) { return page == 1 && (c.Admin == 1 || (c.User == 1 && c[key] != 0)); }
