@@ -17,10 +17,10 @@ namespace Base.Fun
         private static readonly Random Rnd = new Random();
 
         #region 数字/日期/文本判断
-        /// <summary>非空的纯数字串</summary>
+        /// <summary>正整数串（"0" 不算：调用处以 "0" 表示没有，如 ChildNum、UserId、FieldID）</summary>
         public static bool pnumeric(this string str)
         {
-            return !string.IsNullOrEmpty(str) && Regex.IsMatch(str, @"^\d+$");
+            return !string.IsNullOrEmpty(str) && Regex.IsMatch(str, @"^\d+$") && str.TrimStart('0').Length > 0;
         }
 
         /// <summary>整数时原样返回，否则返回 "0"</summary>
@@ -39,7 +39,7 @@ namespace Base.Fun
         /// <summary>纯数字且不为 0</summary>
         public static bool NumericNoZero(this string str)
         {
-            return pnumeric(str) && str.TrimStart('0').Length > 0;
+            return pnumeric(str);
         }
 
         public static bool IsDate(string str)
