@@ -536,6 +536,16 @@
         });
     };
 
+    // ---- 内容表单（Arti/Add、Modi 的字段输出）----
+    // AltDiv(sel,offset,text,max)：输入框的字数提示
+    win.AltDiv = function (sel, offset, text) { $(sel).attr('title', text); };
+    $.fn.customInput = function () { return this; };
+    // CkeditorView(id,options)：编辑器不随程序提供，保留文本框
+    win.CkeditorView = function () { };
+    // LoadChange(select,url,target)：按所选分类读取模板下拉项
+    win.LoadChange = function (el, url, target) { $.post(abs(url), { id: $(el).val() }, function (h) { $(target).html(h); }); };
+    win.ChangeUrl = win.ChangeUrlRestore = win.AddOtherId = win.AddClassOtherId = function () { };
+
     $('<style/>').text(
         '.adm-mask{position:fixed;left:0;top:0;right:0;bottom:0;background:rgba(0,0,0,.25);z-index:900}' +
         '.adm-box{position:fixed;top:20px;left:50%;background:#fff;border:1px solid #888;z-index:901;box-shadow:0 2px 10px #666;font:13px sans-serif}' +
