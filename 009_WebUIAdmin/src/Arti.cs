@@ -6,6 +6,7 @@
  * order, posid. Form inputs are named FieldName_ModelID, as Model_Field.GetShowText writes them.
  */
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
@@ -1203,10 +1204,11 @@ namespace Web.UI.Admin
             }
             string formid = "ArtiModi_" + ((int)Layout) + "_" + ModelID + "_Form";
             StringBuilder sb = new StringBuilder("<form id=\"" + formid + "\" name=\"" + formid + "\" method=\"post\" action=\"\"><div class=\"ArtiContent\">");
-            foreach (KeyValuePair<string, StringBuilder> t in tabs)
+            // 基本信息(IsBaseInfo 1)在前，其余字段在后，全部显示
+            foreach (KeyValuePair<string, StringBuilder> t in tabs.OrderByDescending(t => t.Key))
             {
                 if (t.Value.Length == 0) continue;
-                sb.Append("<table class=\"table StyleView tabList_B" + t.Key + "\" width=\"100%\"" + (t.Key.Equals("0") ? "" : " style=\"display:none;\"") + ">" + t.Value + "</table>");
+                sb.Append("<table class=\"table StyleView tabList_B" + t.Key + "\" width=\"100%\">" + t.Value + "</table>");
             }
             sb.Append("</div><input type=\"hidden\" name=\"action\" value=\"save\" /><input type=\"hidden\" name=\"classid\" value=\"" + ClassID + "\" /><input type=\"hidden\" name=\"Type\" value=\"" + Type + "\" />");
             sb.Append("<input type=\"hidden\" name=\"FieldID\" value=\"" + FieldID + "\" /><input type=\"hidden\" name=\"id\" value=\"" + ID + "\" /><input type=\"hidden\" name=\"ImgListInput\" value=\"\" />" + Hidden + "</form>");

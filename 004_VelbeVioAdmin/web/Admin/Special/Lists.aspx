@@ -2,6 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Special/Add.aspx?parentid=<%= parentid %>','添加专题','Special/Add_Two.aspx?parentid=<%= parentid %>',500,260)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="var i=GridReadID('#flex1');if(i)CreateWindow('Special/Modi.aspx?SpecialId='+i,'修改专题','Special/Modi.aspx?action=save&SpecialId='+i,800,500);" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="var i=GridReadID('#flex1');if(i)Dialog.confirm('确定删除此专题及专题内的内容吗？',function(){AjaxFun('Special/Del.aspx','SpecialId='+i,' ',function(){$('#flex1').flexReload();});});" /><% } %></div>
 <div id="v_ModelList"><%= ModelList %></div>
 <div id="v_FParentid"><%= FParentid %></div>
 <div id="v_ArtiIsView"><%= ArtiIsView %></div>

@@ -2,6 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('WebIIS/Add.aspx','添加站点','WebIIS/Add.aspx?action=save',700,500)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','WebIIS/Modi.aspx','修改站点','WebIIS/Modi.aspx?action=save',700,500)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','WebIIS/Del.aspx')" /><% } %></div>
 <table id="flex1"></table>
 <script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?domainname=<%= Server.UrlEncode(domainname.ToString()) %>&path=<%= Server.UrlEncode(path.ToString()) %>&webname=<%= Server.UrlEncode(webname.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'WebName',name:'WebName',width:120,sortable:true,align:'left'},{display:'DomainName',name:'DomainName',width:120,sortable:true,align:'left'},{display:'IsDoMain',name:'IsDoMain',width:120,sortable:true,align:'left'},{display:'Path',name:'Path',width:120,sortable:true,align:'left'},{display:'Sync',name:'Sync',width:120,sortable:true,align:'left'},{display:'Status',name:'Status',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>

@@ -274,6 +274,8 @@
             function render(data) {
                 var rows = data.rows || [], cm = cols(rows), head = $('<tr/>'), tb = $('<tbody/>');
                 g.page = num(data.page, 1); g.total = num(data.total, 0);
+                var last = Math.ceil(g.total / num(p.rp, 15)); // flexReload(MaxPage,id)：翻到末页
+                if (!rows.length && last > 0 && g.page > last) { g.page = last; load(); return; }
                 if (p.showcheckbox) head.append($('<th style="width:20px"/>').append($('<input type="checkbox"/>').on('click', function () { var on = this.checked; $t.find('tbody tr[data-id]').each(function () { pick(this, on); }); })));
                 $.each(cm, function (i, c) {
                     var th = $('<th/>').html(c.display || '').css({ width: c.width || '', textAlign: c.align || 'left' });

@@ -2,6 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Manager/Users/Add.aspx','添加管理员','Manager/Users/Add.aspx?action=save',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','Manager/Users/Modi.aspx','修改管理员','Manager/Users/Modi.aspx?action=save',600,400)" /><% } %></div>
 <table id="flex1"></table>
 <script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?UserName=<%= Server.UrlEncode(UserName.ToString()) %>',dataType:'json',colModel:[{display:'UserID',name:'UserID',width:120,sortable:true,align:'left'},{display:'UserName',name:'UserName',width:120,sortable:true,align:'left'},{display:'Email',name:'Email',width:120,sortable:true,align:'left'},{display:'RoleIDS',name:'RoleIDS',width:120,sortable:true,align:'left'},{display:'IsLock',name:'IsLock',width:120,sortable:true,align:'left'},{display:'LoginTimes',name:'LoginTimes',width:120,sortable:true,align:'left'},{display:'LastLoginTime',name:'LastLoginTime',width:120,sortable:true,align:'left'},{display:'LastLoginIP',name:'LastLoginIP',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>

@@ -2,6 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('System/Acquisition/Add.aspx','添加采集','System/Acquisition/Add.aspx?action=save',700,500)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','System/Acquisition/Modi.aspx','修改采集','System/Acquisition/Modi.aspx?action=save',700,500)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','System/Acquisition/Del.aspx')" /><% } %></div>
 <table id="flex1"></table>
 <script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?acqID=<%= Server.UrlEncode(acqID.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'Title',name:'Title',width:120,sortable:true,align:'left'},{display:'Url',name:'Url',width:120,sortable:true,align:'left'},{display:'OrderBy',name:'OrderBy',width:120,sortable:true,align:'left'},{display:'DoMainCode',name:'DoMainCode',width:120,sortable:true,align:'left'},{display:'LastTime',name:'LastTime',width:120,sortable:true,align:'left'},{display:'RunTime',name:'RunTime',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>

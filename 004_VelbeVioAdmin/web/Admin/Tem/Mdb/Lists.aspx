@@ -2,6 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Tem/Mdb/Add.aspx?issetup=<%= IsSetup %>','添加模板库','Tem/Mdb/Add.aspx?action=save&issetup=<%= IsSetup %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','Tem/Mdb/Modi.aspx?issetup=<%= IsSetup %>','修改模板库','Tem/Mdb/Modi.aspx?action=save&issetup=<%= IsSetup %>',600,400)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','Tem/Mdb/Del.aspx?issetup=<%= IsSetup %>')" /><% } %></div>
 <table id="flex1"></table>
 <script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?IsSetup=<%= Server.UrlEncode(IsSetup.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'Title',name:'Title',width:120,sortable:true,align:'left'},{display:'SqlLink',name:'SqlLink',width:120,sortable:true,align:'left'},{display:'MdbName',name:'MdbName',width:120,sortable:true,align:'left'},{display:'IsView',name:'IsView',width:120,sortable:true,align:'left'},{display:'ShortName',name:'ShortName',width:120,sortable:true,align:'left'},{display:'IsSys',name:'IsSys',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>

@@ -2,6 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('System/Custom/Item/Add.aspx?GroupID=<%= GroupID %>&ParentID=<%= ParentID %>','添加项目','System/Custom/Item/Add.aspx?action=save&GroupID=<%= GroupID %>&ParentID=<%= ParentID %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','System/Custom/Item/Modi.aspx?GroupID=<%= GroupID %>&ParentID=<%= ParentID %>','修改项目','System/Custom/Item/Modi.aspx?action=save&GroupID=<%= GroupID %>&ParentID=<%= ParentID %>',600,400)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','System/Custom/Item/Del.aspx?GroupID=<%= GroupID %>&ParentID=<%= ParentID %>')" /><% } %></div>
 <div id="v_ItemID"><%= ItemID %></div>
 <table id="flex1"></table>
 <script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?GroupID=<%= Server.UrlEncode(GroupID.ToString()) %>&ParentID=<%= Server.UrlEncode(ParentID.ToString()) %>&SelectID=<%= Server.UrlEncode(SelectID.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'OrderID',name:'OrderID',width:120,sortable:true,align:'left'},{display:'Title',name:'Title',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
