@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','ArtiList/Del.aspx?modelID=<%= modelID %>&Type=<%= Type %>')" /><% } %></div>
+<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'ArtiList/Del.aspx?modelID=<%= modelID %>&Type=<%= Type %>')" /><% } %></div>
 <div id="v_UploadUrl"><%= UploadUrl %></div>
 <div id="v_UploadWebUrl"><%= UploadWebUrl %></div>
 <div id="v_WebPathUrl"><%= WebPathUrl %></div>

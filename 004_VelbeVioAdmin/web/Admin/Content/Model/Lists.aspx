@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Content/Model/Add.aspx?type=<%= type %>','添加模型','Content/Model/Add.aspx?action=save&type=<%= type %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','Content/Model/Modi.aspx?type=<%= type %>','修改模型','Content/Model/Modi.aspx?action=save&type=<%= type %>',600,400)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','Content/Model/Del.aspx?type=<%= type %>')" /><% } %></div>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Content/Model/Add.aspx?type=<%= type %>','添加模型','Content/Model/Add.aspx?action=save&type=<%= type %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy($('#flex1'),'Content/Model/Modi.aspx?type=<%= type %>','修改模型','Content/Model/Modi.aspx?action=save&type=<%= type %>',600,400)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'Content/Model/Del.aspx?type=<%= type %>')" /><% } %></div>
 <div id="v_FieldIsView"><%= FieldIsView %></div>
 <div id="v_SortIsView"><%= SortIsView %></div>
 <div id="v_LayoutIsView"><%= LayoutIsView %></div>

@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Content/Model_Field/Add.aspx?modelID=<%= modelID %>','添加字段','Content/Model_Field/Add.aspx?action=save&modelID=<%= modelID %>',700,500)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','Content/Model_Field/Modi.aspx?modelID=<%= modelID %>','修改字段','Content/Model_Field/Modi.aspx?action=save&modelID=<%= modelID %>',700,500)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','Content/Model_Field/Del.aspx?modelID=<%= modelID %>')" /><% } %></div>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Content/Model_Field/Add.aspx?modelID=<%= modelID %>','添加字段','Content/Model_Field/Add.aspx?action=save&modelID=<%= modelID %>',700,500)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy($('#flex1'),'Content/Model_Field/Modi.aspx?modelID=<%= modelID %>','修改字段','Content/Model_Field/Modi.aspx?action=save&modelID=<%= modelID %>',700,500)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'Content/Model_Field/Del.aspx?modelID=<%= modelID %>')" /><% } %></div>
 <div id="v_modelName"><%= modelName %></div>
 <div id="v_Sql"><%= Sql %></div>
 <div id="v_IsOpen"><%= IsOpen %></div>

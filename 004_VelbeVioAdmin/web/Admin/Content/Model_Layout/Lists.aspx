@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','Content/Model_Layout/Del.aspx')" /><% } %></div>
+<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'Content/Model_Layout/Del.aspx')" /><% } %></div>
 <div id="v_modelName"><%= modelName %></div>
 <div id="v_className"><%= className %></div>
 <div id="v_catetype"><%= catetype %></div>

@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('System/UniversalFrom/Add.aspx','添加表单','System/UniversalFrom/Add.aspx?action=save',700,500)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','System/UniversalFrom/Modi.aspx','修改表单','System/UniversalFrom/Modi.aspx?action=save',700,500)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','System/UniversalFrom/Del.aspx')" /><% } %></div>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('System/UniversalFrom/Add.aspx','添加表单','System/UniversalFrom/Add.aspx?action=save',700,500)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy($('#flex1'),'System/UniversalFrom/Modi.aspx','修改表单','System/UniversalFrom/Modi.aspx?action=save',700,500)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'System/UniversalFrom/Del.aspx')" /><% } %></div>
 <div id="v_type"><%= type %></div>
 <div id="v_FieldIsView"><%= FieldIsView %></div>
 <div id="v_SortIsView"><%= SortIsView %></div>

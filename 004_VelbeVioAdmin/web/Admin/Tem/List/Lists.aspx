@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Tem/List/Add.aspx?classid=<%= classid %>','添加列表','Tem/List/Add.aspx?action=save&classid=<%= classid %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy('#flex1','Tem/List/Modi.aspx','修改列表','Tem/List/Modi.aspx?action=save',600,400)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','Tem/List/Del.aspx')" /><% } %></div>
+<div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Tem/List/Add.aspx?classid=<%= classid %>','添加列表','Tem/List/Add.aspx?action=save&classid=<%= classid %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy($('#flex1'),'Tem/List/Modi.aspx','修改列表','Tem/List/Modi.aspx?action=save',600,400)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'Tem/List/Del.aspx')" /><% } %></div>
 <div id="v_classid"><%= classid %></div>
 <div id="v_ClassList"><%= ClassList %></div>
 <div id="v_classname"><%= classname %></div>

@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel('#flex1','WebIIS/FtpLog/Del.aspx')" /><% } %></div>
+<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'WebIIS/FtpLog/Del.aspx')" /><% } %></div>
 <table id="flex1"></table>
 <script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?FileUrl=<%= Server.UrlEncode(FileUrl.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'IsDir',name:'IsDir',width:120,sortable:true,align:'left'},{display:'IsCreate',name:'IsCreate',width:120,sortable:true,align:'left'},{display:'Name',name:'Name',width:120,sortable:true,align:'left'},{display:'AddTime',name:'AddTime',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>
