@@ -548,6 +548,16 @@
     win.LoadChange = function (el, url, target) { $.post(abs(url), { id: $(el).val() }, function (h) { $(target).html(h); }); };
     win.ChangeUrl = win.ChangeUrlRestore = win.AddOtherId = win.AddClassOtherId = function () { };
 
+    // ---- [templates] ----
+
+    // ---- [content] ----
+
+    // ---- [models] ----
+
+    // ---- [system] ----
+
+    // ---- [users] ----
+
     $('<style/>').text(
         '.adm-mask{position:fixed;left:0;top:0;right:0;bottom:0;background:rgba(0,0,0,.25);z-index:900}' +
         '.adm-box{position:fixed;top:20px;left:50%;background:#fff;border:1px solid #888;z-index:901;box-shadow:0 2px 10px #666;font:13px sans-serif}' +
