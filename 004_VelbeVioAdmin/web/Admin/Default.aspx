@@ -19,7 +19,8 @@
 <% } else { %>
 <div class="top"><ul class="banner"></ul><div class="usermess"></div> <a href="LoginOut.aspx">退出</a></div>
 <div class="l_nav"></div>
-<div class="Rnr"><iframe name="Rnr" id="RnrFrame" src="about:blank"></iframe></div>
+<div class="Rnr"></div>
+<iframe id="DownFileWin" name="DownFileWin" style="display:none"></iframe>
 <script type="text/javascript">AdminShell();</script>
 <% } %>
 </body>

@@ -17,9 +17,11 @@
     function sel(s) { try { return $(s); } catch (e) { return $(); } }
     function evalJs(s) { return (new Function('return (' + s + ');'))(); }
 
-    // 拆开回执：开头的数组、其余HTML、其中的脚本
+    // 拆开回执：数组（开头，或开头的 <script> 之后）、其余HTML、其中的脚本
     function parse(text) {
-        var t = $.trim(text == null ? '' : String(text)), r = { arr: null, rest: t }, depth = 0, q = '', i, c;
+        var t = $.trim(text == null ? '' : String(text)), r = { arr: null, rest: t }, depth = 0, q = '', i, c,
+            lead = (/^(<script\b[^>]*>(?:(?!<\/script>)[\s\S])*<\/script>\s*)+(?=\[)/i.exec(t) || [''])[0];
+        t = t.slice(lead.length);
         if (t.charAt(0) === '[') {
             for (i = 0; i < t.length; i++) {
                 c = t.charAt(i);
@@ -28,7 +30,7 @@
                 else if (c === '[') depth++;
                 else if (c === ']' && --depth === 0) break;
             }
-            try { if (i < t.length && $.isArray(c = evalJs(t.slice(0, i + 1)))) { r.arr = c; r.rest = t.slice(i + 1); } } catch (e) { }
+            try { if (i < t.length && $.isArray(c = evalJs(t.slice(0, i + 1)))) { r.arr = c; r.rest = lead + t.slice(i + 1); } } catch (e) { }
         }
         r.scripts = [];
         r.html = $.trim(r.rest.replace(/<script\b[^>]*>([\s\S]*?)<\/script>/gi, function (m, s) { r.scripts.push(s); return ''; }));
@@ -76,28 +78,59 @@
         });
     }
 
-    // 在 iframe 中打开页面：完整页面直接打开；页面片段（原为载入工作区的HTML）或回执数组则写入带本脚本、以后台目录为基址的文档
-    function loadFrame(f, href, cb) {
-        $.ajax({ type: 'GET', url: href, dataType: 'text' }).always(function (t, s, x) {
+    // 在 iframe（窗口）中打开页面：以 POST 读取（XHR 带同站 Referer），写入以后台目录为基址的文档；页面片段或回执数组补上本脚本
+    function loadFrame(f, href, cb, data) {
+        $.ajax({ type: 'POST', url: href, data: data || '', dataType: 'text' }).always(function (t, s, x) {
             var ok = s === 'success', text = ok ? t : (t && t.responseText) || '', a = parse(text).arr, d;
-            if (cb) $(f).one('load', cb);
-            if (ok && /<html[\s>]/i.test(text)) { f.src = href; return; }
             if (a && String(a[0]) === '-1') { relogin(); return; }
+            if (cb) $(f).one('load', cb);
             d = f.contentWindow.document;
             d.open();
-            d.write(ok ? '<!DOCTYPE html><html><head><meta charset="utf-8" /><base href="' + ROOT + '" /><script src="' + ROOT + 'js/jquery.min.js"></script><script src="' + ROOT +
+            if (ok && !a && /<html[\s>]/i.test(text)) d.write(/<head\b[^>]*>/i.test(text) ? text.replace(/<head\b[^>]*>/i, function (h) { return h + '<base href="' + ROOT + '" />'; }) : text);
+            else d.write(ok ? '<!DOCTYPE html><html><head><meta charset="utf-8" /><base href="' + ROOT + '" /><script src="' + ROOT + 'js/jquery.min.js"></script><script src="' + ROOT +
                 'js/admin.js"></script></head><body>' + (a ? '<p>' + esc(a[1] || '') + '</p>' : text) + '</body></html>' : text || esc(href + '：' + t.status));
             d.close();
         });
     }
-    // 进入工作区：外壳的 #RnrFrame，或当前窗口本身
+    // 工作区（外壳的 .Rnr）：页面以 POST 读取，正文（连同页头的样式、脚本）放入 .Rnr，脚本随之执行；回执数组只作提示
+    var workUrl = '';
+    function bodyOf(text) {
+        var t = String(text), b = /<body\b[^>]*>([\s\S]*?)(<\/body>|$)/i.exec(t), h = /<head\b[^>]*>([\s\S]*?)<\/head>/i.exec(t);
+        if (b) t = (h ? (h[1].match(/<(style|script)\b[^>]*>[\s\S]*?<\/\1>|<link\b[^>]*>/gi) || []).join('') : '') + b[1];
+        return t.replace(/<script\b[^>]*\bsrc=["'][^"']*\/(jquery(\.min)?|admin)\.js(\?[^"']*)?["'][^>]*>\s*<\/script>/gi, '');
+    }
+    function showWork(text, href) {
+        if (parse(text).arr) { reply(text, {}); return; }
+        workUrl = href;
+        $('.Rnr').html(bodyOf(text)).scrollTop(0);
+    }
     function openWork(url, data) {
-        var f = null, href = join(abs(url), data);
-        try { if (top !== win && top.AdminOpenWork) return top.AdminOpenWork(href); f = doc.getElementById('RnrFrame'); } catch (e) { }
-        if (f) loadFrame(f, href); else location.href = href;
+        var href = abs(url);
+        try { if (top !== win && top.AdminOpenWork) return top.AdminOpenWork(href, data); } catch (e) { }
+        if (!$('.Rnr').length) { location.href = join(href, data); return; }
+        $.ajax({ type: 'POST', url: href, data: data || '', dataType: 'text' }).done(function (t) { showWork(t, href); }).fail(function (x) {
+            Dialog.alert('请求失败（' + x.status + ' ' + (x.statusText || '') + '）：' + esc(url));
+        });
     }
     win.AdminOpenWork = openWork;
-    function isWork(s) { return s === '.Rnr' || s === '#RnrFrame' || (!!s && sel(s).find('#RnrFrame').length > 0); }
+    // 工作区内的表单与链接留在工作区：表单提交到其 action（空时为当前页），链接以 POST 打开
+    function workEvents() {
+        $(doc).on('submit', '.Rnr form', function (e) {
+            if (e.isDefaultPrevented()) return;
+            e.preventDefault();
+            var f = $(this), u = f.attr('action') ? abs(f.attr('action')) : workUrl,
+                files = f.find('input[type=file]').filter(function () { return this.files && this.files.length; }).length;
+            $.ajax({ type: 'POST', url: u, data: files ? new FormData(this) : f.serialize(), processData: !files, contentType: files ? false : 'application/x-www-form-urlencoded; charset=UTF-8', dataType: 'text' })
+                .done(function (t) { if (parse(t).arr) reply(t, {}); else showWork(t, u); });
+        });
+        $(doc).on('click', '.Rnr a[href]', function (e) {
+            var h = $(this).attr('href');
+            if (e.isDefaultPrevented() || this.target || !h || h.charAt(0) === '#' || /^(javascript|mailto):/i.test(h) || this.host !== location.host || !/\.aspx$/i.test(this.pathname)) return;
+            e.preventDefault();
+            openWork(this.href);
+        });
+    }
+    function isWork(s) { return s === '.Rnr' || s === '#RnrFrame' || (!!s && sel(s).is('.Rnr')); }
     function dataOf(d) {
         if (d == null) return '';
         if (typeof d === 'object') return $.param(d);
@@ -456,7 +489,13 @@
     };
 
     // ---- 文件 ----
-    win.DownFile = function (u) { $('<iframe style="display:none"/>').attr('src', abs(u)).appendTo(doc.body); };
+    // DownFile(url)：在外壳的下载框 #DownFileWin 中打开（下载链接也以它为 target）
+    win.DownFile = function (u) {
+        var f = $id('DownFileWin');
+        try { if (!f && top !== win) f = top.document.getElementById('DownFileWin'); } catch (e) { }
+        if (!f) f = $('<iframe id="DownFileWin" name="DownFileWin" style="display:none"/>').appendTo(doc.body)[0];
+        f.src = abs(u);
+    };
     // UploadFile(inputId,type,query,multi,extra,title,ext,size)：输入框旁加同名文件框，随表单提交
     win.UploadFile = function (key, type, query, multi, extra, title) {
         var e = $id(key);
@@ -516,8 +555,9 @@
     $.each(['sortable', 'autoSuggest'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
     $.fn.btn = function () { var s = this; return { enable: function () { return s.prop('disabled', false); }, disable: function () { return s.prop('disabled', true); } }; };
 
-    // ---- 后台外壳（/Admin/Default.aspx）：顶部菜单、用户信息、左侧菜单，左侧链接在 #RnrFrame 打开 ----
+    // ---- 后台外壳（/Admin/Default.aspx）：顶部菜单、用户信息、左侧菜单，左侧链接在工作区 .Rnr 打开 ----
     win.AdminShell = function () {
+        workEvents();
         function answer(t) { var a = parse(t).arr; if (a && String(a[0]) === '-1') { relogin(); return false; } return true; }
         $.ajax({ type: 'POST', url: ROOT + 'Banner.aspx', dataType: 'text' }).done(function (t) {
             if (!answer(t)) return;
@@ -555,6 +595,56 @@
     // ---- [models] ----
 
     // ---- [system] ----
+    // AutoTimeDay(id,init)：“每 N 天的 时:分”（#id_day、#id_time）与计划 XML（#id）互写；init 时从已存的计划填入
+    win.AutoTimeDay = function (id, init) {
+        var t = $('#' + id), d = $('#' + id + '_day'), h = $('#' + id + '_time'), x = $();
+        if (init) {
+            try { x = $($.parseXML('<r>' + (t.val() || '') + '</r>')).find('velbevio'); } catch (e) { }
+            if (x.attr('name') === 'day' && x.attr('minute') === 'time') { d.val(x.attr('daycontent')); h.val(x.attr('minutecontent')); return; }
+            if ($.trim(t.val())) return;
+        }
+        t.val('<velbevio name="day" daycontent="' + num(d.val(), 1) + '" minute="time" minutecontent="' + esc($.trim(h.val()) || '03:00') + '"></velbevio>');
+    };
+    // 数据库还原（上传 zip）：DataList 的链接 UploadFile('DataBaseFileZip',…,连接名,…) 记下连接名；
+    // 上传的文件存好、路径填入 #DataBaseFileZip（change）后交 Modi_Restore 还原
+    var uploadFile = win.UploadFile;
+    win.UploadFile = function (key, type, query, multi, extra) {
+        if (key === 'DataBaseFileZip') $('#DataBaseFileZip').attr('data-mdbname', extra || '');
+        return uploadFile.apply(this, arguments);
+    };
+    win.DataBaseRestoreZip = function (input) {
+        var f = $(input).val(), m = $(input).attr('data-mdbname');
+        if (!f || !m) return;
+        Dialog.confirm('警告：您确认要用上传的文件还原数据库 ' + esc(m) + ' 吗？', function () {
+            AjaxFun('System/DataBase/Modi_Restore.aspx', 'action=save&mdbname=' + encodeURIComponent(m) + '&FileName=' + encodeURIComponent(f), '正在还原数据库，请稍候......');
+        });
+        $(input).val('');
+    };
+    // 采集导出设置：按所选模型读取字段对应表（Content/Add action=one）
+    win.AcquisitionExportFields = function (sel, id) {
+        var m = $(sel).val(), d = $('#AcquisitionExportFields');
+        if (!m) { d.empty(); return; }
+        $.post(abs('System/Acquisition/Content/Add.aspx'), { action: 'one', id: id, modelid: m }, function (h) { d.html(h); }, 'text');
+    };
+    // 在线插件列表“安装”列：值为 插件ID,目录,版本,数据库（空为不适用）
+    win.PlusDownLink = function (v) {
+        return v ? '<a href="#" onclick="AjaxFun(\'Plus/Management/Lists_Down.aspx\',\'id=' + encodeURIComponent(v) + '\',\'正在下载安装，请稍候......\');return false;">安装</a>' : '不适用';
+    };
+    // 插入代码：在窗口中打开所选插件的 Help/JsFile.htm（Lists_Read），确定后把其中的输入交 Lists_Insert，显示生成的标签
+    win.PlusInsertCode = function (grid) {
+        var id = GridReadID(grid), path = id && win.PlusPathList ? PlusPathList[id.split(',')[0]] : '';
+        if (!id) return;
+        if (!path) { AjaxFun('Plus/Management/Lists.aspx', 'action=view', ' ', '.Rnr'); return; }
+        CreateWindow('Plus/Management/Lists_Read.aspx?Path=' + encodeURIComponent(path), '插入代码', function (o) {
+            var f = $(o.doc().body).find(':input[name]').not(':button,:submit,:reset'), names = [], pass = [];
+            f.each(function () { if ($.inArray(this.name, names) < 0) names.push(this.name); if ($(this).attr('pass')) pass.push(this.name); });
+            AjaxFun('Plus/Management/Lists_Insert.aspx', f.serialize() + '&Path=' + encodeURIComponent(path) + '&namelist=' + encodeURIComponent(names.join(',')) + '&namepass=' + encodeURIComponent(pass.join(',')), ' ', function (t) {
+                o.close();
+                if (!t) { Dialog.alert('此插件没有可插入的代码。'); return; }
+                box('插件代码', $('<textarea style="width:100%;height:160px" readonly="readonly"/>').val(decodeURIComponent(t.replace(/\+/g, ' '))), [['关闭', function (b) { b.close(); }]], 600);
+            });
+        }, 600, 300);
+    };
 
     // ---- [users] ----
 
@@ -569,6 +659,6 @@
         '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .rowchecked{padding:4px 0}' +
         '.fbutton{display:inline-block;margin-right:6px;padding:1px 8px;border:1px solid #bbb;cursor:pointer}.treeTable td{border-bottom:1px solid #ddd;padding:3px 6px}' +
         'ul.banner{margin:0;padding:6px 0;display:inline-block}ul.banner li{display:inline;margin-right:14px}ul.banner li.on a{font-weight:bold}.usermess{display:inline-block;margin:0 12px}' +
-        '.l_nav{float:left;width:170px}.l_nav dt{font-weight:bold;margin-top:8px}.l_nav dd{margin-left:10px}.l_nav a.on{font-weight:bold}.Rnr{margin-left:180px}#RnrFrame{width:100%;height:88vh;border:1px solid #ccc}'
+        '.l_nav{float:left;width:170px}.l_nav dt{font-weight:bold;margin-top:8px}.l_nav dd{margin-left:10px}.l_nav a.on{font-weight:bold}.Rnr{margin-left:180px;min-height:88vh}'
     ).appendTo(doc.head || doc.documentElement);
 })(window, document, jQuery);
