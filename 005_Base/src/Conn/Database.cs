@@ -448,6 +448,29 @@ namespace Base.Conn
 
 		#endregion
 
+        // T-SQL "select [distinct] top N ..." has no MySQL form: "top N" goes, and "limit N" ends that
+        // select (at its closing bracket, a ';' or the end of the text); quoted text is left alone.
+        private static string MySqlTop(string sql)
+        {
+            System.Text.RegularExpressions.MatchCollection ms = System.Text.RegularExpressions.Regex.Matches(sql, @"\bselect\s+(distinct\s+)?(top\s+(\d+)\s+)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            for (int m = ms.Count - 1; m >= 0; m--)
+            {
+                System.Text.RegularExpressions.Group g = ms[m].Groups[2];
+                if (sql.Substring(0, g.Index).Split('\'').Length % 2 == 0) continue;
+                int depth = 0, end = g.Index + g.Length;
+                bool quote = false;
+                for (; end < sql.Length; end++)
+                {
+                    char c = sql[end];
+                    if (c == '\'') quote = !quote;
+                    else if (quote) continue;
+                    else if (c == '(') depth++;
+                    else if ((c == ')' && --depth < 0) || (c == ';' && depth == 0)) break;
+                }
+                sql = sql.Substring(0, g.Index) + sql.Substring(g.Index + g.Length, end - g.Index - g.Length).TrimEnd() + " limit " + ms[m].Groups[3].Value + sql.Substring(end);
+            }
+            return sql;
+        }
         private DbCommand CreateSql(ref string procName)
         {
             return CreateSql(ref procName, (DbParameter[])null);
@@ -482,7 +505,7 @@ namespace Base.Conn
                     }
                 }
                 // Joining on the same quote character restores every quote the split removed.
-                procName = string.Join("'", ss);
+                procName = MySqlTop(string.Join("'", ss));
 
             }
             DbCommand dbCmd = dbHelper.CreateSqlsCommand(procName);

@@ -28,10 +28,10 @@ namespace VelbeVio.Install
             Dir.CheckDir(securityConfigFilename + "\\Template\\");
             Dir.CheckDir(securityConfigFilename + "\\FileCache\\");
             Dir.CheckDir(securityConfigFilename + "\\Template\\LabelJs\\");
-            Dir.CheckDir(securityConfigFilename + "\\Template\\VelbeVio_List\\");
-            Dir.CheckDir(securityConfigFilename + "\\Template\\VelbeVio_Spread\\");
-            Dir.CheckDir(securityConfigFilename + "\\Template\\VelbeVio_StyleModule\\");
-            Dir.CheckDir(securityConfigFilename + "\\Template\\VelbeVio_Tem\\");
+            Dir.CheckDir(securityConfigFilename + "\\Template\\Velbevio_List\\");
+            Dir.CheckDir(securityConfigFilename + "\\Template\\Velbevio_Spread\\");
+            Dir.CheckDir(securityConfigFilename + "\\Template\\Velbevio_StyleModule\\");
+            Dir.CheckDir(securityConfigFilename + "\\Template\\Velbevio_Tem\\");
             Dir.CheckDir(securityConfigFilename + "\\Template\\SysTem\\");
             Dir.CheckDir(securityConfigFilename + "\\Template\\SysTem\\Arti_Info\\");
             Dir.CheckDir(securityConfigFilename + "\\Template\\SysTem\\DataBase\\");
