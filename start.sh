@@ -9,6 +9,7 @@ cd "$(dirname "$0")"
 ROOT=$(pwd); RUN=${RUN_DIR:-$ROOT/.run}; SITE=$RUN/site
 PORT=${PORT:-8080}; FCGI_PORT=${FCGI_PORT:-9001}
 export MONO_IOMAP=all
+exec 3>&- # a caller's lock (flock keeps it on fd 3) must not pass to the servers started below
 alive() { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }
 if [ "$1" = "stop" ]; then
   for p in nginx fastcgi smtp; do alive $p && kill "$(cat "$RUN/$p.pid")"; rm -f "$RUN/$p.pid"; done
