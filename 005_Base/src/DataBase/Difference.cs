@@ -184,7 +184,7 @@ namespace Base.DataBase
                 case "System.Data.SQLite":
                     DataBaseType = DataBaseType.SqLite;
                     break;
-                case "MySql.Data.MySqlClient":
+                case "MySql.Data.MySqlClient": case "System.Data.MySqlClient":
                     DataBaseType = DataBaseType.MySql;
                     break;
 

@@ -439,6 +439,8 @@ namespace Web.UI.Admin.System
 
                         #endregion
                         redata = true;
+                        //恢复后的表不能再读旧的缓存
+                        Base.Cache.Cache.RemoveAllCache();
                     }
                     Zipfile = null;
                 }
@@ -482,7 +484,7 @@ namespace Web.UI.Admin.System
             string[,] MDBLink = Base.Fun.fun.WebConfigSqlLinkString();
             for (int i = 0; i < MDBLink.GetLength(0); i++)
             {
-                Result.Append("<li><input type=\"checkbox\" name=\"MdbLink\" value=\"" + MDBLink[i, 0] + "\"" + (MDBLink[i, 0].ToLower().Equals("velbevio") ? " disabled=\"disabled\" checked=\"checked\"" : ("," + Dir + ",").Contains("," + MDBLink[i, 0].ToLower() + ",") ? " checked=\"checked\"" : "") + " id=\"MdbLink_" + i.ToString() + "\"/><label for=\"MdbLink_" + i.ToString() + "\">" + MDBLink[i, 0] + "</label></li>");
+                Result.Append("<li><input type=\"checkbox\" name=\"MdbLink\" value=\"" + MDBLink[i, 0] + "\"" + (MDBLink[i, 0].ToLower().Equals("velbevio") ? " disabled=\"disabled\" checked=\"checked\"" : ("," + Dir.ToLower() + ",").Contains("," + MDBLink[i, 0].ToLower() + ",") ? " checked=\"checked\"" : "") + " id=\"MdbLink_" + i.ToString() + "\"/><label for=\"MdbLink_" + i.ToString() + "\">" + MDBLink[i, 0] + "</label></li>");
             }
             return Result.ToString();
         }
@@ -671,6 +673,7 @@ namespace Web.UI.Admin.System
                         {
                             cz.Add("Zip(" + string.Join(" | ", czzip.ToArray()) + ")");
                         }
+                        cz.Add("<a href=\"#\" onclick=\"AjaxFun('System/DataBase/Lists_Log.aspx?action=view', 'mdbname=" + HttpContext.Current.Server.UrlEncode(MDBLink[i, 0]) + "', ' ', '.Rnr', '.Rnr');return false;\">日志</a>");
                         if (IsModi && !MDBLink[i, 0].ToLower().Equals("velbevio"))
                         {
                             cz.Add("<a href=\"\" onclick=\"CreateWindow('System/DataBase/Modi_DataBase.aspx?mdbname=" + HttpContext.Current.Server.UrlEncode(MDBLink[i, 0]) + "', '修改数据库连接','System/DataBase/Modi_DataBase.aspx?action=save&mdbname=" + HttpContext.Current.Server.UrlEncode(MDBLink[i, 0]) + "',600, 150,'Modi_DataBase');return false;\">修改</a>");
@@ -1099,12 +1102,19 @@ namespace Web.UI.Admin.System
                     pat = "System.Data.SqlClient";
                     break;
             }
-            Database dtd = new Database(LikeContent, pat);
-            if (dtd.Open())
+            Database dtd = null;
+            try
             {
-                blconnect = true;
+                dtd = new Database(LikeContent, pat);
+                if (dtd.Open())
+                {
+                    blconnect = true;
+                }
             }
-            dtd.Close();
+            catch (Exception)
+            {
+            }
+            if (dtd != null) dtd.Close();
             if (blconnect)
             {
                 string WebPath = Base.Fun.Management.RealDirectory();

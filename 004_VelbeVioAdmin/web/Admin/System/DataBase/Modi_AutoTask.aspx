@@ -1,13 +1,14 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.DataBase.Modi_AutoTask" %>
 <!DOCTYPE html>
-<html><head><meta charset="utf-8" /><title>Modi_AutoTask</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<html><head><meta charset="utf-8" /><title>自动备份</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>AutoTime <input type="text" name="AutoTime" value="" /></label></p>
-<p><label>MdbLink <input type="text" name="MdbLink" value="<%: MdbLink %>" /></label></p>
-<p><label>baktype <input type="text" name="baktype" value="<%: baktype %>" /></label></p>
-<p><label>delday <input type="text" name="delday" value="" /></label></p>
-<div id="v_del"><%= del %></div>
-<div id="v_timecontent"><%= timecontent %></div>
+<p>备份的数据库：</p>
+<ul><%= MdbLink %></ul><input type="hidden" name="MdbLink" value="VelbeVio" />
+<p>备份类型：<label><input type="checkbox" name="baktype" value="zip"<%= baktype.Contains("zip") ? " checked=\"checked\"" : "" %> /> Zip</label> <label><input type="checkbox" name="baktype" value="bak"<%= baktype.Contains("bak") ? " checked=\"checked\"" : "" %> /> Bak（数据库服务器）</label></p>
+<p>执行时间：每 <input type="text" id="AutoTime_day" size="3" value="1" onchange="AutoTimeDay('AutoTime')" /> 天的 <input type="text" id="AutoTime_time" size="6" value="03:00" onchange="AutoTimeDay('AutoTime')" />（时:分）</p>
+<p><label>计划（XML） <textarea id="AutoTime" name="AutoTime" rows="2" cols="70"><%: timecontent %></textarea></label></p>
+<p><label>保留天数 <input type="text" name="delday" size="4" value="<%: del %>" /></label></p>
 </form>
+<script type="text/javascript">AutoTimeDay('AutoTime', true);</script>
 </body></html>
