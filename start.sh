@@ -2,7 +2,7 @@
 # Builds the program, assembles the site in .run/site, starts MariaDB (if not running),
 # fastcgi-mono-server4 and nginx on 127.0.0.1 and prints the address to open.
 # Settings: PORT (default 8080), FCGI_PORT (default 9001), DB_USER/DB_PASS (default velbevio/velbevio),
-# RUN_DIR (default .run: the site folder, logs and process ids).
+# RUN_DIR (default .run: the site folder, logs and process ids), VENDOR_PORT (8071, the vendor stand-in).
 #   ./start.sh        start (a second run leaves running servers as they are)
 #   ./start.sh stop   end what this script started
 cd "$(dirname "$0")"
@@ -12,7 +12,7 @@ export MONO_IOMAP=all
 exec 3>&- # a caller's lock (flock keeps it on fd 3) must not pass to the servers started below
 alive() { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }
 if [ "$1" = "stop" ]; then
-  for p in nginx fastcgi smtp; do alive $p && kill "$(cat "$RUN/$p.pid")"; rm -f "$RUN/$p.pid"; done
+  for p in nginx fastcgi smtp vendor; do alive $p && kill "$(cat "$RUN/$p.pid")"; rm -f "$RUN/$p.pid"; done
   if [ -f "$RUN/mysqld.pid" ]; then mysqladmin shutdown 2>/dev/null || kill "$(cat "$RUN/mysqld.pid")"; rm -f "$RUN/mysqld.pid"; fi
   echo "stopped"; exit 0
 fi
@@ -38,6 +38,8 @@ bash tools/mariadb.sh || exit 1
 [ -n "$STARTED_DB" ] && pgrep -o mysqld > "$RUN/mysqld.pid"
 # the local mail sink (the site's SMTP server 127.0.0.1:2525): each mail lands in $RUN/mail
 alive smtp || { mkdir -p "$RUN/mail"; nohup /usr/bin/python3 tools/smtp_sink.py --host 127.0.0.1 --port ${SMTP_PORT:-2525} --dir "$RUN/mail" > "$RUN/smtp.log" 2>&1 & echo $! > "$RUN/smtp.pid"; }
+# the vendor's servers' stand-in (upgrade, plugins, style modules, keywords; appSettings VendorServer, http://127.0.0.1:8071/)
+alive vendor || { nohup /usr/bin/python3 stubs/VendorServer/vendor_server.py --host 127.0.0.1 --port ${VENDOR_PORT:-8071} > "$RUN/vendor.log" 2>&1 & echo $! > "$RUN/vendor.pid"; }
 # application server and web server
 if ! alive fastcgi; then
   nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false > "$RUN/fastcgi.log" 2>&1 &

@@ -11,10 +11,11 @@ bash tools/mariadb.sh || exit 1
 mysql -e "DROP DATABASE IF EXISTS velbevio_test; CREATE DATABASE velbevio_test CHARACTER SET utf8mb4;" || exit 1
 mkdir -p .run/mail
 /usr/bin/python3 tools/smtp_sink.py --host 127.0.0.1 --port 2525 --dir .run/mail > /dev/null 2>&1 & SMTP_PID=$!; sleep 1
+/usr/bin/python3 stubs/VendorServer/vendor_server.py --host 127.0.0.1 --port 8071 > /dev/null 2>&1 & VENDOR_PID=$!
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 rm -f tests/bin/Debug/results.xml
 (cd tests/bin/Debug && mono "$RUNNER" Tests.dll -parallel none -xml results.xml "$@")
-kill $SMTP_PID 2>/dev/null
+kill $SMTP_PID $VENDOR_PID 2>/dev/null
 # the site checks: a fresh site on its own port, installed over HTTP, then every page requested
 CHECKS=$(pwd)/tests/bin/Debug/checks.txt; : > "$CHECKS"
 export RUN_DIR=$(pwd)/.run-test PORT=${TEST_PORT:-8090} FCGI_PORT=${TEST_FCGI_PORT:-9091}

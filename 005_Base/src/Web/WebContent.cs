@@ -31,7 +31,7 @@ namespace Base.Web
                 {
                     wc.Headers[HttpRequestHeader.UserAgent] = "Mozilla/5.0 (compatible; VelbeVio)";
                     if (!string.IsNullOrEmpty(referer)) wc.Headers[HttpRequestHeader.Referer] = referer;
-                    data = wc.DownloadData(url);
+                    data = wc.DownloadData(Base.Network.Down.VendorUrl(url));
                     contentType = wc.ResponseHeaders == null ? "" : wc.ResponseHeaders[HttpResponseHeader.ContentType] ?? "";
                 }
                 Encoding encoding = null;
