@@ -55,6 +55,10 @@ namespace Web.UI.Admin
                     Type = fun.GetRequest("ClassType", FileContent);
                     Action = "生成单篇";
                     break;
+                case "index":
+                    IDString = "ID：" + fun.GetRequest("id", FileContent);
+                    Action = "生成单页";
+                    break;
             }
             return Action;
         }
@@ -265,6 +269,17 @@ namespace Web.UI.Admin
                                     categoryBLL.ModelClass(cmsHtml, Classid, ResponseFileName, ContentType, new string[] { });
                                     break;
                             }
+                        }
+                        break;
+                    case "index":
+                        // 单页模板（如首页）：模板 id 生成到站点根下它的文件名
+                        string TemID = fun.GetRequest("id", QueryString);
+                        Web.Model.Admin.Tem.List TemModel = fun.pnumeric(TemID) ? new Tem.List().View(TemID) : null;
+                        if (TemModel != null && !string.IsNullOrEmpty(TemModel.FileName))
+                        {
+                            cmsHtml.TemId = TemID;
+                            cmsHtml.FileName = "/" + TemModel.FileName.TrimStart('/');
+                            cmsHtml.CreateHtml();
                         }
                         break;
                     case "specialcontent":

@@ -102,13 +102,12 @@ namespace Web.DAL.Admin.Tem
         }
 
         /// <summary>
-        /// Reads from the Tem_Mdb_Word table, not the link table. It returns the id of one field
-        /// row of the table whose IsBeing is non-zero.
+        /// Returns the id of one link row of the table whose IsBeing is non-zero.
         /// </summary>
         public string ReadIsBeingTrueValue(string mdbid)
         {
             Database database = new Database();
-            string str = database.GetValue(string.Format("select top 1 [id] From [" + TablePrefix.GetTableName("Tem_Mdb_Word") + "] where [Mdbid]={0} and [IsBeing]<>0", SqlNumber(mdbid))).ToString();
+            string str = database.GetValue(string.Format("select top 1 [id] From [" + TablePrefix.GetTableName("Tem_Mdb_Relation") + "] where [Mdbid]={0} and [IsBeing]<>0", SqlNumber(mdbid))).ToString();
             database.Dispose();
             return str;
         }

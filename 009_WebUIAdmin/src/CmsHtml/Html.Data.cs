@@ -112,7 +112,7 @@ namespace CmsHtml
         }
 
         /// <summary>
-        /// word 标签（name="简称.字段"）：列表内取当前行，列表外取页面内容行（数据源主键 = 请求参数 ID）
+        /// word 标签（name="简称.字段"）：列表内取当前行，列表外取页面内容行（数据源主键 = 同名请求参数，如栏目的 ClassID，没有时为 ID）
         /// </summary>
         string WordValue(string name, Row row, string temId, int depth)
         {
@@ -129,7 +129,8 @@ namespace CmsHtml
             Row r;
             if (pageRows.TryGetValue(sh, out r)) return r;
             Mdb m = sh.Length > 0 ? FindMdb(sh, null) : null;
-            string id = Q("ID");
+            string id = m != null && m.Key != null ? Q(m.Key) : "";
+            if (!fun.pnumeric(id)) id = Q("ID");
             if (m != null && m.Key != null && fun.pnumeric(id))
             {
                 DataTable dt = Sql(m, Difference.SelectTop(m.Link, "select top 1 " + Cols(m) + " from [" + m.Table + "] [" + m.Short + "] where [" + m.Short + "].[" + m.Key + "]=@at0"), new List<string> { id }, false, temId, depth) as DataTable;

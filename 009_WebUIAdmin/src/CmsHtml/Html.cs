@@ -136,10 +136,105 @@ namespace CmsHtml
                     return WordValue(l["name"], row, temId, depth);
             }
             return l.LabelString;
+                case "navigate":
+                    return WriteDemo == 1 ? l.LabelString : Navigate(l);
+                case "seo":
+                    return WriteDemo == 1 ? l.LabelString : Seo(l["name"]);
+                case "if":
+                    string[] v = l["value"].Split('|');
+                    bool yes = l.Attr.ContainsKey("value") ? Array.IndexOf(v, Var(l["name"])) >= 0 : Var(l["name"]).Length > 0;
+                    return yes != (l["op"] == "<>" || l["op"] == "!=") ? Run(l.Inner, temId, depth + 1, row) : "";
+                case "for":
+                    return For(l, temId, depth, row);
+                case "plus":
+                    return WriteDemo == 1 ? l.LabelString : Plus(l);
         }
 
         /// <summary>
         /// 区块：Template/Velbevio_Tem/Html_ID.yq，样式 Css_ID.yq；IsJs_ID.yq 为 2（动态）的计入 DhtmlWebRunTime
+        /// <summary>
+        /// for：from..to（step，默认 1，最多 1000 次）重复内容，变量 name（默认 i）为当前值
+        /// </summary>
+        string For(HtmlLabel l, string temId, int depth, Row row)
+        {
+            int from, to, step;
+            if (!int.TryParse(l["from"], out from)) from = 1;
+            if (!int.TryParse(l["to"], out to)) to = from;
+            if (!int.TryParse(l["step"], out step) || step == 0) step = 1;
+            string name = l["name"].Length > 0 ? l["name"] : "i", old;
+            bool had = vars.TryGetValue(name, out old);
+            StringBuilder sb = new StringBuilder();
+            for (int i = from, n = 0; (step > 0 ? i <= to : i >= to) && n < 1000; i += step, n++)
+            {
+                vars[name] = i.ToString();
+                sb.Append(Run(l.Inner, temId, depth + 1, row));
+            }
+            if (had) vars[name] = old; else vars.Remove(name);
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// navigate：首页（home，默认“首页”，链接 /）与当前栏目（ClassID）从顶级到自身的链接，以 separ（默认 &gt;）分隔
+        /// </summary>
+        string Navigate(HtmlLabel l)
+        {
+            string separ = l.Attr.ContainsKey("separ") ? l["separ"] : " &gt; ";
+            List<string> items = new List<string>();
+            if (!l["home"].Equals("0")) items.Add("<a href=\"/\">" + (l["home"].Length > 0 ? l["home"] : "首页") + "</a>");
+            string[] ids = Chain("0");
+            if (ids.Length > 0)
+            {
+                Base.Conn.Database db = new Base.Conn.Database();
+                System.Data.DataTable dt = db.GetData("select [ClassID],[ClassName],[ClassUrl] from [" + Web.BLL.TablePrefix.GetTableName("Category") + "] where [ClassID] in(" + string.Join(",", ids) + ")");
+                db.Dispose();
+                foreach (string id in ids)
+                {
+                    System.Data.DataRow[] r = dt == null ? new System.Data.DataRow[0] : dt.Select("ClassID=" + id);
+                    if (r.Length == 0) continue;
+                    string url = Convert.ToString(r[0]["ClassUrl"]);
+                    string name = System.Web.HttpUtility.HtmlEncode(Convert.ToString(r[0]["ClassName"]));
+                    items.Add(url.Length > 0 ? "<a href=\"" + System.Web.HttpUtility.HtmlEncode(url) + "\">" + name + "</a>" : name);
+                }
+            }
+            return string.Join(separ, items);
+        }
+
+        /// <summary>
+        /// seo：name=title（当前栏目名 - 网站标题）、keywords、description（网站设置）
+        /// </summary>
+        string Seo(string name)
+        {
+            Web.Model.Admin.System.SiteInfo si = new Web.UI.Admin.System.SiteInfo().GetInfo();
+            if (si == null) return "";
+            switch (name.ToLower())
+            {
+                case "keywords": return System.Web.HttpUtility.HtmlEncode(si.WebKeywords ?? "");
+                case "description": return System.Web.HttpUtility.HtmlEncode(si.WebDescription ?? "");
+            }
+            string c = Q("ClassID");
+            c = fun.pnumeric(c) ? Web.UI.Admin.Category.GetClassName(c) : "";
+            return System.Web.HttpUtility.HtmlEncode((c.Length > 0 ? c + " - " : "") + (si.WebTitle ?? ""));
+        }
+
+        /// <summary>
+        /// Plus：插件 plusname 的页面 /Plus/目录/Default.aspx，item 为其参数（值已 URL 编码），width/height 项为框的大小
+        /// </summary>
+        string Plus(HtmlLabel l)
+        {
+            string dir = l["plusname"].Trim('/', '\\', '.');
+            if (dir.Length == 0 || dir.Contains("/") || dir.Contains("..")) return "";
+            List<string> q = new List<string>();
+            string w = "100%", h = "300";
+            foreach (HtmlLabel i in HtmlLabel.Scan(l.Inner, "item"))
+            {
+                string v = i.Inner.Trim();
+                if (i["value"].Equals("width", StringComparison.OrdinalIgnoreCase) && fun.pnumeric(v)) w = v;
+                if (i["value"].Equals("height", StringComparison.OrdinalIgnoreCase) && fun.pnumeric(v)) h = v;
+                q.Add(WebUtility.UrlEncode(i["value"]) + "=" + v);
+            }
+            return "<iframe src=\"" + WebUtility.HtmlEncode("/Plus/" + dir + "/Default.aspx" + (q.Count > 0 ? "?" + string.Join("&", q) : "")) + "\" width=\"" + w + "\" height=\"" + h + "\" frameborder=\"0\" scrolling=\"no\"></iframe>";
+        }
+
         /// </summary>
         string Block(string id, int depth, Row row)
         {

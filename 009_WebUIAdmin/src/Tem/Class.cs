@@ -233,6 +233,7 @@ namespace Web.UI.Admin.Tem
                                 }
                             }
                             Base.Log.Log.Add(3, Web.BLL.TablePrefix.GetTableName("Tem_Tem_Class"));
+                            outstr = "['1','模板组删除成功。']";
                         }
                     }
                     else
@@ -430,7 +431,7 @@ namespace Web.UI.Admin.Tem
                 string dir = Management.RealDirectory("/Template/" + classmod.Path);
                 // Default.yq names the default stylesheet; when it is empty, the first file's name
                 // up to its first dot becomes the default.
-                string CssDefault = Base.IO.File.ReadFile(dir + "/Default.yq");
+                string CssDefault = Base.IO.File.ReadFile(dir + "/default.yq");
 
                 List<string> list = Base.IO.Dir.ReadDirFile(dir, "", false, "*.css");
 
@@ -457,7 +458,7 @@ namespace Web.UI.Admin.Tem
                         // "main.v2" and name is "main".
                         read = list[i].ToString().Substring(0, list[i].ToString().LastIndexOf("."));
 
-                        builder.Append("{\"id\":\"" + (i + 1).ToString() + "\", \"cell\":[");
+                        builder.Append("{\"id\":\"" + JScript.htmltojavascriptNoD(read) + "\", \"cell\":[");
                         string name = list[i].ToString().Split('.')[0];
 
 

@@ -153,6 +153,7 @@ namespace Web.UI.Admin.Tem
                 {
                     DelCache(m.Id);
                     DelRelationship(m.Id);
+                    new Tem().ListDel(m.Id);
                 }
                 LDAL.UpdateListLinkOnClass(ClassID);
                 LDAL.DeleteOnClass(ClassID);
@@ -186,6 +187,7 @@ namespace Web.UI.Admin.Tem
             {
                 DelCache(m.Id);
                 DelRelationship(m.Id);
+                new Tem().ListDel(m.Id);
             }
             foreach (string d in dirs)
             {

@@ -155,6 +155,7 @@ namespace Web.UI.Admin.Tem
                     //删除页面
                     DelFile(id);
                     Log.Add(3, Web.BLL.TablePrefix.GetTableName("Tem_Tem_ListSpread"));
+                    mess = "['1','扩展样式删除成功。']";
                 }
             }
             return mess;

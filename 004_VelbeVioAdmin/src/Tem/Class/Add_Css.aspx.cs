@@ -43,7 +43,7 @@ namespace VelbeVio.Admin.Tem.Class
                         string path = model.Path;
                         Title = Base.IO.File.FileNameSpecial(Title);
                         string DiskPath = Management.RealDirectory("/Template/" + path + "/");
-                        Base.IO.File.createfile(csscontent, DiskPath + Title + ".Css");
+                        Base.IO.File.createfile(csscontent, DiskPath + Title + ".css");
                         if (Base.IO.Dir.ReadDirFileCount(DiskPath, "*.css") == 1)
                         {
                             Base.IO.File.createfile(Title, DiskPath + "default.yq");

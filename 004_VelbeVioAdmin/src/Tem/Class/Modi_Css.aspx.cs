@@ -71,10 +71,10 @@ namespace VelbeVio.Admin.Tem.Class
                                         WindowsReturn.WindowsReturnAlert("错误：名称已经存在。");
                                         Response.End();
                                     }
-                                    File.DelFileNoDir(classpathdir + FileName + ".Css");
+                                    File.DelFileNoDir(classpathdir + FileName + ".css");
                                 }
 
-                                File.createfile(csscontent, classpathdir + Title + ".Css");
+                                File.createfile(csscontent, classpathdir + Title + ".css");
 
                                 //读取默认样式文件
                                 string defaultkey = File.ReadFile(classpathdir + "default.yq");

@@ -42,7 +42,7 @@ namespace VelbeVio.Admin.Tem.List
                         file = export.ReadSortName(id);
 
                         WindowsReturn.WindowsReturnAlert(true, "成功：模板导出生成成功。");
-                        DownFile.DownUrlFileName("Tem/List/Operate_Export.aspx?action=down&id=" + id);
+                        Response.Write(DownFile.DownUrlFileName("Tem/List/Operate_Export.aspx?action=down&id=" + id));
                     }
                 }
                 else

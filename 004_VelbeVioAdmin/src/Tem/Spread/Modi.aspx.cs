@@ -48,7 +48,7 @@ namespace VelbeVio.Admin.Tem.Spread
                                 Web.UI.Admin.Tem.ListSpread.CssModiTime(id, CssContent);
                                 if (pspread.Modiy(mspread))
                                 {
-                                    Web.UI.Admin.Tem.List.CreateCss("2", ID);
+                                    Web.UI.Admin.Tem.List.CreateCss("2", id);
                                     WindowsReturn.WindowsReturnAlert(true, "扩展样式修改成功。");
 
                                     Response.Write(VelbeVio.Window.List.Grid.GridReload.flexReload("flex1", id, true));

@@ -548,8 +548,8 @@
     win.menuAdmin = { init: function () { var m = { add: function (el, menu, x, y) { $(el).on('mouseenter', function () { showMenu(this, menu.items, x, y); }); return m; } }; return m; } };
 
     // ---- 只作装饰的函数 ----
-    $.each(['FirefoxDisabled', 'CutPicFun', 'WdatePicker', 'TextClick', 'TextClickCss', 'SelectFieldSort', 'ChangeTextFunAdd', 'LoadSpreadView', 'LoadTemSpread',
-        'ListTimeSqlView', 'ItemViewFun', 'AddStyleModleSave', 'StyleModuleWHelpView', 'ContainersReadFun', 'ContainersCreateFun', 'ViewMemberListFun',
+    $.each(['FirefoxDisabled', 'CutPicFun', 'WdatePicker', 'SelectFieldSort', 'ChangeTextFunAdd', 'LoadSpreadView', 'LoadTemSpread',
+        'ItemViewFun', 'AddStyleModleSave', 'StyleModuleWHelpView', 'ContainersReadFun', 'ContainersCreateFun', 'ViewMemberListFun',
         'FileUploadHtmlView', 'ModuleOpenWinCloseButton', 'ArtiFunWin'], function (i, n) { if (!win[n]) win[n] = function () { }; });
     win.killErrors = function () { return true; };
     $.each(['sortable', 'autoSuggest'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
@@ -662,3 +662,50 @@
         '.l_nav{float:left;width:170px}.l_nav dt{font-weight:bold;margin-top:8px}.l_nav dd{margin-left:10px}.l_nav a.on{font-weight:bold}.Rnr{margin-left:180px;min-height:88vh}'
     ).appendTo(doc.head || doc.documentElement);
 })(window, document, jQuery);
+    // TextClick/TextClickCss(textarea)：代码框里 Tab 键写入制表符
+    win.TextClick = win.TextClickCss = function (el) {
+        if (!el || $(el).data('tab')) return;
+        $(el).data('tab', 1).on('keydown', function (e) {
+            if (e.which !== 9) return;
+            e.preventDefault();
+            var s = this.selectionStart, v = this.value;
+            this.value = v.slice(0, s) + '\t' + v.slice(this.selectionEnd);
+            this.selectionStart = this.selectionEnd = s + 1;
+        });
+    };
+    // 区块（Tem/Tem/Lists 的 #TemBlockForm，字段 xT0 名称、xT0_1 类型、xT1 HTML、xT3 CSS）：id 空为添加
+    win.TemBlockEdit = function (id) {
+        var f = $('#TemBlockForm').show();
+        f[0].reset();
+        $('#xID').val(id || '');
+        if (id) AjaxFun('Tem/Tem/Modi.aspx', 'id=' + id + '&objid=x', ' ', function () { $('#xT0_1').val($('#xT0_1').attr('value') || '0'); });
+    };
+    win.TemBlockSave = function (listId) {
+        var id = $('#xID').val(), q = ReadInputValue('TemBlockForm');
+        AjaxFun(id ? 'Tem/Tem/Modi.aspx' : 'Tem/Tem/Add.aspx', q + '&action=save&id=' + (id || listId) + '&Label=' + encodeURIComponent('<velbevio type="template"' + (id ? ' id="' + id + '"' : '') + '></velbevio>'), ' ',
+            function (t, a) { if (a && String(a[0]) !== '0') { $('#TemBlockForm').hide(); $('#flex1').flexReload(); } });
+    };
+    // 样式模块（Tem/StyleModule/Lists 的 #StyleModuleForm，字段 xTitle、xT11_0…xT11_7、xT14，同 Modi.aspx 回填的脚本）
+    win.StyleModuleEdit = function (id, mdbId) {
+        var f = $('#StyleModuleForm').show();
+        f[0].reset();
+        $('#xID').val(id || '');
+        if (mdbId) $('#xT11_0').val(mdbId);
+        if (id) AjaxFun('Tem/StyleModule/Modi.aspx', 'id=' + id + '&action=x', ' ', function () { $('#xT11_0').val($('#xT11_0').attr('value')); });
+    };
+    win.StyleModuleSave = function () {
+        var id = $('#xID').val();
+        AjaxFun('Tem/StyleModule/Add.aspx', ReadInputValue('StyleModuleForm') + '&action=string' + (id ? '&id=' + id : ''), ' ',
+            function (t, a) { if (a && String(a[0]) !== '0') { $('#StyleModuleForm').hide(); $('#flex1').flexReload(); } });
+    };
+    // LabelLoad(id)：标签生成的一条标签（Tem/Label/Lists_Load）插入模板 HTML 框的光标处；没有该框时显示出来供复制
+    win.LabelLoad = function (id) {
+        AjaxFun('Tem/Label/Lists_Load.aspx', 'id=' + id, ' ', function (t) {
+            var ta = $('#htmlcontent')[0];
+            if (ta) {
+                var s = ta.selectionStart || 0;
+                ta.value = ta.value.slice(0, s) + t + ta.value.slice(ta.selectionEnd || s);
+                ta.focus();
+            } else box('标签代码', $('<textarea style="width:100%;height:160px" readonly="readonly"/>').val(t), [['关闭', function (b) { b.close(); }]], 600);
+        });
+    };

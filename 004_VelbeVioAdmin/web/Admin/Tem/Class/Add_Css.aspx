@@ -4,7 +4,7 @@
 <body>
 <form id="form1" method="post" action="">
 <input type="hidden" name="ClassID" value="<%: ClassID %>" />
-<p><label>Title <input type="text" name="Title" value="" /></label></p>
-<p><label>csscontent <input type="text" name="csscontent" value="" /></label></p>
+<p><label>样式文件名 <input type="text" name="Title" value="" /></label>（保存为 文件名.css）</p>
+<p><label>样式内容<br /><textarea name="csscontent" rows="18" cols="80"></textarea></label></p>
 </form>
 </body></html>

@@ -3,7 +3,7 @@
 <html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>Title <input type="text" name="Title" value="<%: Title %>" /></label></p>
+<p><label>模板组名称 <input type="text" name="Title" value="<%: Title %>" /></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
 <input type="hidden" name="mdbid" value="<%: mdbid %>" />
 </form>

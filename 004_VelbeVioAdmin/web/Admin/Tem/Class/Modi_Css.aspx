@@ -4,8 +4,8 @@
 <body>
 <form id="form1" method="post" action="">
 <input type="hidden" name="ClassID" value="<%: ClassID %>" />
-<p><label>FileName <input type="text" name="FileName" value="<%: FileName %>" /></label></p>
-<p><label>Title <input type="text" name="Title" value="<%: Title %>" /></label></p>
-<p><label>csscontent <input type="text" name="csscontent" value="<%: csscontent %>" /></label></p>
+<input type="hidden" name="FileName" value="<%: FileName %>" />
+<p><label>样式文件名 <input type="text" name="Title" value="<%: Title.Length > 0 ? Title : FileName %>" /></label></p>
+<p><label>样式内容<br /><textarea name="csscontent" rows="18" cols="80"><%: csscontent %></textarea></label></p>
 </form>
 </body></html>

@@ -3,12 +3,10 @@
 <html><head><meta charset="utf-8" /><title>Add</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>FileName <input type="text" name="FileName" value="" /></label></p>
-<p><label>Listid <input type="text" name="Listid" value="" /></label></p>
-<p><label>Path <input type="text" name="Path" value="" /></label></p>
-<p><label>Title <input type="text" name="Title" value="" /></label></p>
+<p>模板组：<b><%: classname %></b></p>
+<p><label>模板名称 <input type="text" name="Title" value="" /></label></p>
+<p><label>目录 <input type="text" name="Path" value="" /></label></p>
+<p><label>生成文件名（单页，如 index.html） <input type="text" name="FileName" value="" /></label></p>
 <input type="hidden" name="classid" value="<%: classid %>" />
-<div id="v_classname"><%= classname %></div>
-<div id="v_mdbid"><%= mdbid %></div>
 </form>
 </body></html>

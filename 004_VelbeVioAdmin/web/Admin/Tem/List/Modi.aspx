@@ -3,11 +3,9 @@
 <html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>FileName <input type="text" name="FileName" value="<%: filename %>" /></label></p>
+<p><label>模板名称 <input type="text" name="Title" value="<%: Title %>" /></label></p>
+<p><label>生成文件名（单页） <input type="text" name="FileName" value="<%: filename %>" /></label></p>
 <input type="hidden" name="ListID" value="<%: listid %>" />
-<p><label>Title <input type="text" name="Title" value="<%: Title %>" /></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
-<div id="v_classid"><%= classid %></div>
-<div id="v_mdbid"><%= mdbid %></div>
 </form>
 </body></html>

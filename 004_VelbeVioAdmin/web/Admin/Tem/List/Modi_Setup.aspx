@@ -3,11 +3,10 @@
 <html><head><meta charset="utf-8" /><title>Modi_Setup</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<input type="hidden" name="artiid" value="<%: artiid %>" />
-<input type="hidden" name="classid" value="<%: classid %>" />
+<p>模板 <b><%: Title %></b>（Template/<%: path %>）预览时的参数：</p>
+<p><label>栏目/专题 ID <input type="text" name="classid" value="<%: classid %>" /></label></p>
+<p><label>内容 ID <input type="text" name="artiid" value="<%: artiid %>" /></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
-<p><label>otherform <input type="text" name="otherform" value="<%: otherform %>" /></label></p>
-<div id="v_path"><%= path %></div>
-<div id="v_Title"><%= Title %></div>
+<p><label>其它参数（a=1&amp;b=2） <input type="text" name="otherform" size="50" value="<%: otherform %>" /></label></p>
 </form>
 </body></html>

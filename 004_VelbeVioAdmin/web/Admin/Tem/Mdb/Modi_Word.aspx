@@ -3,8 +3,7 @@
 <html><head><meta charset="utf-8" /><title>Modiy_Word</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>RowsCount <input type="text" name="RowsCount" value="" /></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
-<div id="v_WordList"><%= WordList %></div>
+<table class="WordList" border="1" cellspacing="0" cellpadding="3"><%= WordList %></table>
 </form>
 </body></html>

@@ -3,11 +3,10 @@
 <html><head><meta charset="utf-8" /><title>Add</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>CssContent <input type="text" name="CssContent" value="" /></label></p>
-<p><label>CssName <input type="text" name="CssName" value="" /></label></p>
-<p><label>CssParent <input type="text" name="CssParent" value="" /></label></p>
-<p><label>Type <input type="text" name="Type" value="" /></label></p>
+<p><label>数据源 <select onchange="$('#CssParent').load('Tem/StyleModule/Lists_Option.aspx',{id:this.value})"><option value="">请选择</option><%= Web.UI.Admin.Tem.Mdb.ViewOption("") %></select></label>
+<label>样式模块 <select name="CssParent" id="CssParent"></select></label></p>
+<p><label>样式名（class） <input type="text" name="CssName" value="" /></label></p>
+<p><label>CSS<br /><textarea name="CssContent" rows="12" cols="80" style="width:98%" onfocus="TextClickCss(this)"></textarea></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
-<p><label>waction <input type="text" name="waction" value="" /></label></p>
 </form>
 </body></html>

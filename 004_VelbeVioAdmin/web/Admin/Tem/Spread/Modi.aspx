@@ -3,14 +3,10 @@
 <html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>CssContent <input type="text" name="CssContent" value="<%: CssContent %>" /></label></p>
-<p><label>CssName <input type="text" name="CssName" value="<%: CssName %>" /></label></p>
-<p><label>MoId <input type="text" name="MoId" value="" /></label></p>
+<p><label>样式模块 <select name="MoId"><option value="">请选择样式</option><%= new Web.UI.Admin.Tem.StyleModule().ViewOption(styleid, mdbid, "") %></select></label></p>
+<p><label>样式名（class） <input type="text" name="CssName" value="<%: CssName %>" /></label></p>
+<p><label>CSS<br /><textarea name="CssContent" rows="12" cols="80" style="width:98%" onfocus="TextClickCss(this)"><%: CssContent %></textarea></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
-<div id="v_Yhtml"><%= Yhtml %></div>
-<div id="v_bid"><%= bid %></div>
-<div id="v_listid"><%= listid %></div>
-<div id="v_styleid"><%= styleid %></div>
-<div id="v_mdbid"><%= mdbid %></div>
+<div><%= Yhtml %></div>
 </form>
 </body></html>
