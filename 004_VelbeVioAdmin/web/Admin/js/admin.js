@@ -605,21 +605,23 @@
         }
         t.val('<velbevio name="day" daycontent="' + num(d.val(), 1) + '" minute="time" minutecontent="' + esc($.trim(h.val()) || '03:00') + '"></velbevio>');
     };
-    // 数据库还原（上传 zip）：DataList 的链接 UploadFile('DataBaseFileZip',…,连接名,…) 记下连接名；
-    // 上传的文件存好、路径填入 #DataBaseFileZip（change）后交 Modi_Restore 还原
-    var uploadFile = win.UploadFile;
-    win.UploadFile = function (key, type, query, multi, extra) {
-        if (key === 'DataBaseFileZip') $('#DataBaseFileZip').attr('data-mdbname', extra || '');
-        return uploadFile.apply(this, arguments);
-    };
-    win.DataBaseRestoreZip = function (input) {
-        var f = $(input).val(), m = $(input).attr('data-mdbname');
-        if (!f || !m) return;
-        Dialog.confirm('警告：您确认要用上传的文件还原数据库 ' + esc(m) + ' 吗？', function () {
-            AjaxFun('System/DataBase/Modi_Restore.aspx', 'action=save&mdbname=' + encodeURIComponent(m) + '&FileName=' + encodeURIComponent(f), '正在还原数据库，请稍候......');
+    // 数据库还原（上传 zip）：DataList 的链接 UploadFile('DataBaseFileZip',…,连接名,…)，文件存好后交 Modi_Restore 还原
+    win.UploadFileFun = win.UploadFileFun || {};
+    UploadFileFun.DataBaseFileZip = function (path, mdbname) {
+        if (!path || !mdbname) return;
+        Dialog.confirm('警告：您确认要用上传的文件还原数据库 ' + esc(mdbname) + ' 吗？', function () {
+            AjaxFun('System/DataBase/Modi_Restore.aspx', 'action=save&mdbname=' + encodeURIComponent(mdbname) + '&FileName=' + encodeURIComponent(path), '正在还原数据库，请稍候......');
         });
-        $(input).val('');
     };
+    // 系统升级（上传升级包）：WebInstall 的 UploadFile('WebInstall',…)，文件存好后交 WebInstall action=zip 安装
+    UploadFileFun.WebInstall = function (path) {
+        if (!path) return;
+        Dialog.confirm('确定用上传的升级包升级网站程序吗？', function () {
+            AjaxFun('System/Update/WebInstall.aspx', 'action=zip&FileUrl=' + encodeURIComponent(path), '正在升级，请稍候......');
+        });
+    };
+    // 后台外壳打开时检查新版本（升级服务器的版本号、升级后的整理），有新版本时提示在线升级
+    $(function () { if (win === top && $('.Rnr').length) AjaxFun('System/Update/Version.aspx', '', ' ', function (t, a) { if (a && String(a[0]) === '1' && a[1]) Dialog.alert(a[1]); }); });
     // 采集导出设置：按所选模型读取字段对应表（Content/Add action=one）
     win.AcquisitionExportFields = function (sel, id) {
         var m = $(sel).val(), d = $('#AcquisitionExportFields');

@@ -8,6 +8,5 @@
 <tr><th>序号</th><th>连接名称</th><th>位置</th><th>大小</th><th>说明</th><th>操作</th></tr>
 <%= Web.UI.Admin.System.DataBase.DataList(IsAdd, IsModi, IsDel) %>
 </table>
-<input type="hidden" id="DataBaseFileZip" name="DataBaseFileZip" value="" onchange="DataBaseRestoreZip(this)" />
 <iframe id="DownFileWin" name="DownFileWin" style="display:none"></iframe>
 </body></html>
