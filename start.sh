@@ -26,11 +26,15 @@ cp -r 004_VelbeVioAdmin/web/. "$SITE/"
 for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
 # the admin's jQuery comes from the npm registry (004_VelbeVioAdmin/package.json)
 if [ -f 004_VelbeVioAdmin/package.json ]; then
-  [ -d 004_VelbeVioAdmin/node_modules/jquery ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
+  [ -d 004_VelbeVioAdmin/node_modules/jquery ] && [ -d 004_VelbeVioAdmin/node_modules/ckeditor4 ] && [ -d 004_VelbeVioAdmin/node_modules/flatpickr ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
   mkdir -p "$SITE/Admin/js" && cp 004_VelbeVioAdmin/node_modules/jquery/dist/jquery.min.js "$SITE/Admin/js/"
 fi
 [ -e "$SITE/Bin" ] || ln -s bin "$SITE/Bin"
 [ -d "$SITE/Admin/System" ] && { [ -e "$SITE/Admin/SysTem" ] || ln -s System "$SITE/Admin/SysTem"; }
+  # the date picker (WdatePicker) and the editor (CkeditorView); the settings page rewrites CkEditor/config.js: a site's own is kept
+  cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.js 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.css "$SITE/Admin/js/"
+  cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/l10n/zh.js "$SITE/Admin/js/flatpickr.zh.js"
+  mkdir -p "$SITE/Admin/CkEditor" && (cd 004_VelbeVioAdmin/node_modules/ckeditor4 && cp -rn ckeditor.js config.js contents.css styles.js adapters lang plugins skins vendor "$SITE/Admin/CkEditor/")
 mkdir -p "$SITE/Admin/js"; [ -e "$SITE/Admin/Js" ] || ln -s js "$SITE/Admin/Js"
 # database
 mysqladmin ping >/dev/null 2>&1 || STARTED_DB=1

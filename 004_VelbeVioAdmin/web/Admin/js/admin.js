@@ -154,6 +154,7 @@
     // 元素id(或选择器)内的输入值，查询串形式
     win.ReadInputValue = function (id) {
         var el = /^[.#]/.test(id) ? $(id) : $(doc.getElementById(id));
+        syncEditors(win);
         return el.find(':input').add(el.filter(':input')).not(':button,:submit,:reset').serialize();
     };
     win.getValueQuery = function (q) { return q == null ? '' : String(q); };
@@ -203,6 +204,7 @@
     // 窗口内表单的值：formName 为 id/name，没有时取第一个表单；有选中的文件时为 FormData
     function formOf(d, name) {
         var $d = $(d), f = name ? $d.find('[id="' + name + '"],form[name="' + name + '"]').first() : $();
+        syncEditors(d.defaultView);
         if (!f.length) f = $d.find('form').first();
         if (!f.length) f = $(d.body);
         var files = f.find('input[type=file]').filter(function () { return this.files && this.files.length; });
@@ -384,7 +386,7 @@
     win.FormListSearch = function (searchId, gridSel) {
         $(gridSel).each(function () { if (this.grid) { this.grid.search = ReadInputValue(searchId); this.grid.page = 1; this.grid.load(); } });
     };
-    win.ArtiSearch = function (searchId, suffix) { FormListSearch(searchId, '#flex' + suffix); };
+    win.ArtiSearch = function (searchId, suffix) { FormListSearch(searchId, $('#flex' + suffix).length ? '#flex' + suffix : 'table'); };
 
     // ---- 栏目树（.treeTable 的行 tr#node-深度-栏目ID）----
     // CategoryList(data,root,IsAdd,IsModi,IsDel,IsOperate,IsOrder,Arti1,Arti2,ArtiDel,WebPathUrl)：返回各栏目的行HTML
@@ -402,10 +404,13 @@
             if (can(c, isAdd, 'IsAdd') && c.Type == 0) ops.push(a('CategoryAdd(' + id + ')', '添加子栏目'));
             if (leaf && (arti1 == 1 || arti2 == 1)) ops.push(a('CategoryAddArti(' + id + ',0)', '添加内容'));
             if (can(c, isModi, 'IsModi')) ops.push(a('CategoryModi(' + id + ',' + c.Type + ')', '修改'));
+            if (can(c, isModi, 'IsModi')) ops.push(a('CategoryType(' + id + ')', '类型'), a('CategoryMove(' + id + ')', '移动'));
+            if (can(c, isOperate, 'IsOperate')) ops.push(a("CategoryOperate(" + id + ",'IsNavi',this)", '导航' + ShowTrueOrFalse(c.IsNavi)));
             if (can(c, isDel, 'IsDel')) ops.push(a('CategoryDel(' + id + ',' + c.Depth + ')', '删除'));
+            if (leaf && can(c, isDel, 'IsDel')) ops.push(a('CategoryClear(' + id + ')', '清空'));
             if (c.IsTem == 1) ops.push(a("CreateHtml('action=class&classid=" + id + "',1)", '生成'));
             if (webPath) ops.push('<a href="' + esc(webPath + '&ClassID=' + id) + '" target="_blank">预览</a>');
-            var order = can(c, isOrder, 'IsOrder') ? (c.OrderId > 1 ? a("AjaxFun('Category/Order.aspx','action=up&Classid=" + id + "',' ')", '↑') : '') + ' ' +
+            var order = can(c, isOrder, 'IsOrder') ? (c.OrderId > 0 ? a("AjaxFun('Category/Order.aspx','action=up&Classid=" + id + "',' ')", '↑') : '') + ' ' +
                 (c.OrderId < c.MaxOrderId ? a("AjaxFun('Category/Order.aspx','action=down&Classid=" + id + "',' ')", '↓') : '') : '';
             html.push('<tr id="node-' + c.Depth + '-' + id + '" data-depth="' + c.Depth + '"' + (c.Parentid ? ' class="child-of-node-' + (c.Depth - 1) + '-' + c.Parentid + '"' : '') + '>' +
                 '<td style="padding-left:' + (6 + 18 * c.Depth) + 'px">' + (c.Depth > 0 ? '└ ' : '') + name + '</td><td>' + id + '</td><td>' + esc(c.TypeName) + '</td><td>' + esc(c.ModelName) +
@@ -454,19 +459,22 @@
         var q = artiQuery(classId, type, fieldId);
         GridModiy(grid, 'Arti/Modi.aspx?' + q, '修改内容', 'Arti/Modi.aspx?action=save&' + q, w || 800, h || 500);
     };
-    win.ArtiOperate = function (query, el) { AjaxFun('Arti/Operate_Property.aspx', 'action=property&' + query, ' ', function () { reloadGrid($(el).closest('table')); }); };
-    // TSClass/TSSpecial/MoveClass(目录,type,classid,grid,modelid)：对选中内容推送/推送链接/移动
-    function pushWin(page, title) {
+    // ArtiOperate(query,el,url)：切换属性（url 默认 Arti/Operate_Property.aspx），回执为图标时换掉单元格内容
+    win.ArtiOperate = function (query, el, url) {
+        AjaxFun(url || 'Arti/Operate_Property.aspx', 'action=property&' + query, ' ', function (t, a) { if (!a && /\.png/i.test(t)) $(el).html(ShowTrueOrFalse(/true\.png/i.test(t))); else reloadGrid($(el).closest('table')); });
+    };
+    // TSClass/TSSpecial/MoveClass(目录,type,classid,grid,modelid)：对选中内容推送/推送链接/移动；没有 modelid 时为列表页的 ModelID
+    function pushWin(page, title, extra) {
         return function (dir, type, classId, grid, modelId) {
             var id = GridReadID(grid);
             if (!id) return;
-            var q = 'Type=' + type + '&ClassId=' + (classId || 0) + '&ModelId=' + (modelId || '') + '&Id=' + id;
+            var q = 'Type=' + type + '&ClassId=' + (classId || 0) + '&ModelId=' + (modelId || win.ModelID || '') + '&Id=' + id + (extra || '');
             CreateWindow(dir + '/' + page + '?' + q, title, dir + '/' + page + '?action=save&' + q, 400, 400);
         };
     }
     win.TSClass = pushWin('Push_CateTree.aspx', '推送到栏目');
     win.TSSpecial = pushWin('Push_SpeTree.aspx', '推送链接到专题');
-    win.MoveClass = pushWin('Modi_Move.aspx', '移动到栏目');
+    win.MoveClass = pushWin('Modi_Move.aspx', '移动到栏目', '&Move=true');
     win.Content_Arti_AddField = function (input, id) { var e = $('#' + input), v = e.val(); e.val(v ? v + ',' + id : String(id)); };
     win.Content_Arti_RemoveField = function (input, id) { var e = $('#' + input); e.val($.grep(String(e.val() || '').split(','), function (x) { return x && x !== String(id); }).join(',')); };
     win.AcquisitionContentReload = function () { reloadGrid(); };
@@ -496,23 +504,77 @@
         if (!f) f = $('<iframe id="DownFileWin" name="DownFileWin" style="display:none"/>').appendTo(doc.body)[0];
         f.src = abs(u);
     };
-    // UploadFile(inputId,type,query,multi,extra,title,ext,size)：输入框旁加同名文件框，随表单提交
-    win.UploadFile = function (key, type, query, multi, extra, title) {
-        var e = $id(key);
-        if (e && e.tagName === 'INPUT' && e.type !== 'file') {
-            if (!$(e).nextAll('input[type=file][name="' + e.name + '"]').length) $(e).after($('<input type="file"/>').attr('name', e.name || key));
-            toast('请选择文件，保存时一起上传。');
-        } else Dialog.alert((title || '上传') + '：没有上传处理页。');
+    // UploadFile(key,type,query,multi,extra,title,ext,size)：选择文件交上传处理页（存入网站设置的上传目录），
+    // 回执 ['1',msg,地址]；地址填入 id（或 name）为 key 的输入框并触发 change；有 UploadFile.fun[key] 时改交它 (地址,extra,key)
+    win.UploadFile = function (key, type, query, multi, extra, title, ext, size) {
+        var id = 'up' + new Date().getTime(), file = $('<input type="file" name="FileData"/>'), info = $('<div class="adm-msg"/>'), o, timer;
+        function done(a) {
+            var path = a[2] || '', f = UploadFileFun[key], e = $('[id="' + key + '"]');
+            if (!e.length) e = $('[name="' + key + '"]');
+            if (fn(f)) f(path, extra, key); else e.val(path).trigger('change');
+        }
+        function send() {
+            var fl = file[0].files, fd = new FormData(), q = 'UploadID=' + id + '&type=' + encodeURIComponent(type || '') + (ext ? '&FileExt=' + encodeURIComponent(ext) : '') + (num(size, 0) ? '&FileSize=' + num(size, 0) : '');
+            if (!fl || !fl.length) { Dialog.alert('请选择要上传的文件。'); return; }
+            fd.append('FileData', fl[0]);
+            timer = setInterval(function () {
+                $.get(abs('AdminFun/GetUploadProgressInfo.aspx'), { UploadID: id, r: Math.random() }, function (t) { var a = parse(t).arr; if (a) info.text('已上传 ' + a[1] + '%'); }, 'text');
+            }, 1000);
+            info.text('正在上传，请稍候...');
+            post(join(join(UPLOAD, q), query), fd, { box: o, onOk: done }, true).always(function () { clearInterval(timer); });
+        }
+        o = box(title || '上传文件', $('<div/>').append(file, info), [['上传', send], ['关闭', function (o) { o.close(); }]], 420);
+        return o;
     };
+    var UPLOAD = 'AdminFun/UpFile.aspx';
+    win.UploadFileFun = win.UploadFile.fun = {};
     // DirImgWin(input|fn,type,query,cutpic)：填写文件地址
     win.DirImgWin = function (target, type) {
         var old = target && !fn(target) ? $(target).val() : '', v = win.prompt('文件地址', old || '');
         if (v == null) return;
         if (fn(target)) target(v); else $(target).val(v);
     };
-    // imgFileDiv(div,inputName,inputId,size,ext,upType,value,isEdit,cutType,w,h,isInput,title,...)
-    win.imgFileDiv = function (div, name, id, size, ext, upType, value, isEdit) {
-        $(div).html('<input type="text" size="50" name="' + esc(name) + '" id="' + esc(id) + '" value="' + esc(value) + '" />' + (isEdit ? ' <input type="file" name="' + esc(name) + '" />' : ''));
+    // imgFileDiv(div,inputName,inputId,size,ext,upType,value,width,height,syscutpic,isEdit,isInput,cutType,title)（VelbeVio.Window.UpFile.upFileView）：
+    // 地址输入框（isInput 为空时隐藏）、图片预览，可编辑时有上传、裁剪、清除
+    win.imgFileDiv = function (div, name, id, size, ext, upType, value, w, h, cut, isEdit, isInput, cutType, title) {
+        var d = $(div), img = $('<img alt=""/>').css({ maxWidth: num(w, 160), maxHeight: num(h, 120), display: 'block', margin: '2px 0' }),
+            e = $('<input/>').attr({ type: isInput ? 'text' : 'hidden', name: name, id: id, size: 50 }).val(value || '');
+        function show() { var v = $.trim(e.val()); img.toggle(!!v && /\.(jpe?g|gif|png|bmp|webp)$/i.test(v)).attr('src', v); }
+        d.empty().append(e, img);
+        if (isEdit) d.append($('<input type="button" value="上传"/>').on('click', function () { UploadFile(id, upType || 'Pic', cut ? 'syscutpic=' + encodeURIComponent(cut) : '', null, null, title, ext, size); }), ' ',
+            $('<input type="button" value="裁剪"/>').on('click', function () { CutPicFun(id); }), ' ', $('<input type="button" value="清除"/>').on('click', function () { e.val('').trigger('change'); }));
+        e.on('change', show);
+        show();
+    };
+    // CutPicFun(inputId,value)：按所选方式与宽高缩放图片（AdminFun/ReadFileUrl.aspx action=cut，另存为 文件名_n），新地址填回输入框
+    win.CutPicFun = function (id, value) {
+        var e = $('[id="' + id + '"]'), v = value || e.val(), f;
+        if (!v) { Dialog.alert('请先上传图片。'); return; }
+        f = $('<div>方式 <select><option value="hw">按宽高</option><option value="w">按宽</option><option value="h">按高</option><option value="hwc">按宽高居中裁剪</option></select> 宽 <input type="text" size="4"/> 高 <input type="text" size="4"/></div>');
+        box('裁剪图片', f, [['确定', function (o) {
+            var c = f.find('select').val() + '||' + num(f.find('input').eq(0).val(), 0) + '|' + num(f.find('input').eq(1).val(), 0);
+            $.post(abs('AdminFun/ReadFileUrl.aspx'), { FileUrl: v, action: 'cut', syscutpic: c }, function (t) { o.close(); e.val($.trim(t).replace(/^\([^)]*\)/, '')).trigger('change'); }, 'text');
+        }], ['关闭', function (o) { o.close(); }]], 420);
+    };
+    // FileUploadHtmlView(,文件ID,,,名称,地址,字段名,模型ID)：附件加入字段的附件列表 #字段名_configView（与 ArtiFun.File.View 的行相同）
+    win.FileUploadHtmlView = function (a, id, b, c, title, url, field, modelId) {
+        $('[id="' + field + '_configView"]').append($('<li/>').attr('id', field + '_' + modelId + '_File_' + id).append($('<a target="_blank"/>').attr('href', url).text(title), ' ',
+            $('<input type="hidden"/>').attr('name', field + '_' + modelId).val(id), ' ', $('<a href="#">删除</a>').on('click', function () { $(this).parent().remove(); return false; })));
+    };
+    // FirefoxDisabled(id|元素)：停用按钮或其中的输入
+    win.FirefoxDisabled = function (x) { var e = typeof x === 'string' ? $('[id="' + x + '"]') : $(x); e.find(':input').addBack().filter(':input').prop('disabled', true); };
+    // WdatePicker({dateFmt,startDate,el})：在当前输入框上开日期选择（npm flatpickr，/Admin/js/）
+    win.WdatePicker = function (opt) {
+        var el = opt && opt.el ? (typeof opt.el === 'string' ? $id(opt.el) : opt.el) : win.event && win.event.target, fmt = (opt && opt.dateFmt) || 'yyyy-MM-dd';
+        if (!el || el.readOnly || el.disabled) return;
+        if (!$('link[href$="flatpickr.min.css"]').length) $('<link rel="stylesheet"/>').attr('href', ROOT + 'js/flatpickr.min.css').appendTo(doc.head);
+        loadScript(ROOT + 'js/flatpickr.min.js', function () { return !!win.flatpickr; }, function () {
+            loadScript(ROOT + 'js/flatpickr.zh.js', function () { return !!(flatpickr.l10ns && flatpickr.l10ns.zh); }, function () {
+                if (!el._flatpickr) flatpickr(el, { locale: 'zh', allowInput: true, enableTime: /H/.test(fmt), enableSeconds: /s/.test(fmt), time_24hr: true,
+                    dateFormat: fmt.replace('yyyy', 'Y').replace('MM', 'm').replace('dd', 'd').replace('HH', 'H').replace('mm', 'i').replace('ss', 'S') });
+                el._flatpickr.open();
+            });
+        });
     };
     win.FormAtHtmlFun = function (at, mdbId, saveUrl) {
         var ta = $('<textarea style="width:100%;height:200px"/>').val(decodeURIComponent(String(at || '').replace(/\+/g, ' ')));
@@ -548,9 +610,9 @@
     win.menuAdmin = { init: function () { var m = { add: function (el, menu, x, y) { $(el).on('mouseenter', function () { showMenu(this, menu.items, x, y); }); return m; } }; return m; } };
 
     // ---- 只作装饰的函数 ----
-    $.each(['FirefoxDisabled', 'CutPicFun', 'WdatePicker', 'SelectFieldSort', 'ChangeTextFunAdd', 'LoadSpreadView', 'LoadTemSpread',
+    $.each(['ChangeTextFunAdd', 'LoadSpreadView', 'LoadTemSpread',
         'ItemViewFun', 'AddStyleModleSave', 'StyleModuleWHelpView', 'ContainersReadFun', 'ContainersCreateFun', 'ViewMemberListFun',
-        'FileUploadHtmlView', 'ModuleOpenWinCloseButton', 'ArtiFunWin'], function (i, n) { if (!win[n]) win[n] = function () { }; });
+        'ModuleOpenWinCloseButton'], function (i, n) { if (!win[n]) win[n] = function () { }; });
     win.killErrors = function () { return true; };
     $.each(['sortable', 'autoSuggest'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
     $.fn.btn = function () { var s = this; return { enable: function () { return s.prop('disabled', false); }, disable: function () { return s.prop('disabled', true); } }; };
@@ -582,17 +644,291 @@
     // AltDiv(sel,offset,text,max)：输入框的字数提示
     win.AltDiv = function (sel, offset, text) { $(sel).attr('title', text); };
     $.fn.customInput = function () { return this; };
-    // CkeditorView(id,options)：编辑器不随程序提供，保留文本框
-    win.CkeditorView = function () { };
+    // CkeditorView(id,{skin,toolbar,height,width},pageNav,readOnly)：在文本框 id 上起 CKEditor 4（npm ckeditor4，/Admin/CkEditor/），提交前写回文本框
+    function syncEditors(w) { try { if (w && w.CKEDITOR) $.each(w.CKEDITOR.instances, function (k, e) { e.updateElement(); }); } catch (e) { } }
+    function loadScript(src, ready, cb) {
+        if (ready()) { cb(); return; }
+        var s = doc.createElement('script');
+        s.src = src;
+        s.onload = cb;
+        (doc.head || doc.documentElement).appendChild(s);
+    }
+    win.CkeditorView = function (id, opt, nav, readOnly) {
+        win.CKEDITOR_BASEPATH = ROOT + 'CkEditor/';
+        loadScript(ROOT + 'CkEditor/ckeditor.js', function () { return !!win.CKEDITOR; }, function () {
+            var ta = $id(id), o = { language: 'zh-cn', versionCheck: false, readOnly: !!readOnly };
+            opt = opt || {};
+            if (!ta || CKEDITOR.instances[id]) return;
+            if ($.inArray(opt.skin, ['kama', 'moono', 'moono-lisa']) >= 0) o.skin = opt.skin;
+            if (opt.toolbar && CKEDITOR.config['toolbar_' + opt.toolbar]) o.toolbar = opt.toolbar;
+            if (num(opt.height, 0)) o.height = num(opt.height, 0);
+            if (opt.width && /^\d+(px|%)?$/.test(opt.width)) o.width = opt.width;
+            o.filebrowserUploadUrl = abs(UPLOAD) + '?type=File';
+            o.filebrowserImageUploadUrl = abs(UPLOAD) + '?type=Pic';
+            CKEDITOR.replace(ta, o);
+        });
+    };
     // LoadChange(select,url,target)：按所选分类读取模板下拉项
     win.LoadChange = function (el, url, target) { $.post(abs(url), { id: $(el).val() }, function (h) { $(target).html(h); }); };
-    win.ChangeUrl = win.ChangeUrlRestore = win.AddOtherId = win.AddClassOtherId = function () { };
 
     // ---- [templates] ----
+    // TextClick/TextClickCss(textarea)：代码框里 Tab 键写入制表符
+    win.TextClick = win.TextClickCss = function (el) {
+        if (!el || $(el).data('tab')) return;
+        $(el).data('tab', 1).on('keydown', function (e) {
+            if (e.which !== 9) return;
+            e.preventDefault();
+            var s = this.selectionStart, v = this.value;
+            this.value = v.slice(0, s) + '\t' + v.slice(this.selectionEnd);
+            this.selectionStart = this.selectionEnd = s + 1;
+        });
+    };
+    // 区块（Tem/Tem/Lists 的 #TemBlockForm，字段 xT0 名称、xT0_1 类型、xT1 HTML、xT3 CSS）：id 空为添加
+    win.TemBlockEdit = function (id) {
+        var f = $('#TemBlockForm').show();
+        f[0].reset();
+        $('#xID').val(id || '');
+        if (id) AjaxFun('Tem/Tem/Modi.aspx', 'id=' + id + '&objid=x', ' ', function () { $('#xT0_1').val($('#xT0_1').attr('value') || '0'); });
+    };
+    win.TemBlockSave = function (listId) {
+        var id = $('#xID').val(), q = ReadInputValue('TemBlockForm');
+        AjaxFun(id ? 'Tem/Tem/Modi.aspx' : 'Tem/Tem/Add.aspx', q + '&action=save&id=' + (id || listId) + '&Label=' + encodeURIComponent('<velbevio type="template"' + (id ? ' id="' + id + '"' : '') + '></velbevio>'), ' ',
+            function (t, a) { if (a && String(a[0]) !== '0') { $('#TemBlockForm').hide(); $('#flex1').flexReload(); } });
+    };
+    // 样式模块（Tem/StyleModule/Lists 的 #StyleModuleForm，字段 xTitle、xT11_0…xT11_7、xT14，同 Modi.aspx 回填的脚本）
+    win.StyleModuleEdit = function (id, mdbId) {
+        var f = $('#StyleModuleForm').show();
+        f[0].reset();
+        $('#xID').val(id || '');
+        if (mdbId) $('#xT11_0').val(mdbId);
+        if (id) AjaxFun('Tem/StyleModule/Modi.aspx', 'id=' + id + '&action=x', ' ', function () { $('#xT11_0').val($('#xT11_0').attr('value')); });
+    };
+    win.StyleModuleSave = function () {
+        var id = $('#xID').val();
+        AjaxFun('Tem/StyleModule/Add.aspx', ReadInputValue('StyleModuleForm') + '&action=string' + (id ? '&id=' + id : ''), ' ',
+            function (t, a) { if (a && String(a[0]) !== '0') { $('#StyleModuleForm').hide(); $('#flex1').flexReload(); } });
+    };
+    // LabelLoad(id)：标签生成的一条标签（Tem/Label/Lists_Load）插入模板 HTML 框的光标处；没有该框时显示出来供复制
+    win.LabelLoad = function (id) {
+        AjaxFun('Tem/Label/Lists_Load.aspx', 'id=' + id, ' ', function (t) {
+            var ta = $('#htmlcontent')[0];
+            if (ta) {
+                var s = ta.selectionStart || 0;
+                ta.value = ta.value.slice(0, s) + t + ta.value.slice(ta.selectionEnd || s);
+                ta.focus();
+            } else box('标签代码', $('<textarea style="width:100%;height:160px" readonly="readonly"/>').val(t), [['关闭', function (b) { b.close(); }]], 600);
+        });
+    };
 
     // ---- [content] ----
+    // 栏目树的行操作：改类型、移动、导航属性、清空内容；工具栏：快速添加、合并
+    win.CategoryType = function (id) { CreateWindow('Category/Modi_Type.aspx?ClassID=' + id, '修改栏目类型', 'Category/Modi_Type.aspx?action=save&ClassID=' + id, 400, 200); };
+    win.CategoryMove = function (id) { CreateWindow('Category/Operate_Move.aspx?ClassId=' + id, '移动栏目', 'Category/Operate_Move.aspx?action=save&ClassId=' + id, 400, 200); };
+    win.CategoryOperate = function (id, word, el) {
+        AjaxFun('Category/Operate.aspx', 'action=property&wordtype=' + word + '&Classid=' + id, ' ', function (t, a) { if (!a) $(el).html('导航' + ShowTrueOrFalse(/true\.png/i.test(t))); });
+    };
+    win.CategoryClear = function (id) { Dialog.confirm('确定清空此栏目内的全部内容吗？', function () { AjaxFun('Category/Del_Clear.aspx', 'Classid=' + id, ' '); }); };
+    win.CategoryFast = function (parentId) { CreateWindow('Category/Add_Fast.aspx?parentid=' + parentId, '快速添加栏目', 'Category/Add_Fast.aspx?action=save&parentid=' + parentId, 500, 360); };
+    win.CategoryMerge = function () { CreateWindow('Category/Modi_Merge.aspx', '合并栏目', 'Category/Modi_Merge.aspx?action=save', 400, 200); };
+    // 专题列表（Special/Lists 的 #flex1）的列与行操作
+    win.SpecialNameFun = function (value, id, row) {
+        var js = row[6] == 0 && row[8] == 0 ? 'ArtiViewList(' + id + ',1)' : "AjaxFun('Special/Lists.aspx','action=view&parentid=" + id + "',' ','.Rnr')";
+        return '<a href="#" onclick="' + js + ';return false;">' + value + '</a>' + (row[8] > 0 ? '（' + row[8] + '）' : '');
+    };
+    win.SpecialOrderFun = function (value, id) { return '<input type="text" size="3" name="OrderID" value="' + esc(value) + '" /><input type="hidden" name="OrderID" value="' + esc(id) + '" />'; };
+    win.SpecialPropertyFun = function (value, id, row, i, c) {
+        return '<a href="#" onclick="ArtiOperate(\'wordtype=' + c.name + '&id=' + id + '\',this,\'Special/Operate.aspx\');return false;">' + ShowTrueOrFalse(value) + '</a>';
+    };
+    win.SpecialModi = function (id) { CreateWindow('Special/Modi.aspx?SpecialId=' + id, '修改专题', 'Special/Modi.aspx?action=save&SpecialId=' + id, 800, 500); };
+    win.SpecialMove = function (id) { CreateWindow('Special/Modi_Move.aspx?SpecialId=' + id, '移动专题', 'Special/Modi_Move.aspx?action=save&SpecialId=' + id, 400, 200); };
+    win.SpecialMerge = function () { CreateWindow('Special/Modi_Merge.aspx', '合并专题', 'Special/Modi_Merge.aspx?action=save', 400, 200); };
+    win.SpecialClear = function (id) { Dialog.confirm('确定清空此专题内的全部内容吗？', function () { AjaxFun('Special/Del_Clear.aspx', 'Specialid=' + id, ' '); }); };
+    // 内容列表的标题列：值为“缩略图|$|||||$|标题”，按模型列出时前有“｛所属栏目链接｝”
+    function artiTitle(value, js) {
+        var p = String(value == null ? '' : value).split('|$|||||$|'), pic = p.length > 1 ? p.shift() : '', t = p.join(''), i = t.indexOf('｝'), pre = '';
+        if (t.charAt(0) === '｛' && i > 0) { pre = t.slice(0, i + 1); t = t.slice(i + 1); }
+        return pre + (pic ? '<span title="' + esc(pic) + '">[图]</span>' : '') + '<a href="#" onclick="' + esc(js) + ';return false;">' + (t || '（无标题）') + '</a>';
+    }
+    // Arti_TitleFunList(值,id,栏目,Type,,,FieldID,图片域名,上传目录,宽,高,可移动)：点标题修改
+    win.Arti_TitleFunList = function (value, id, classId, type, x, y, fieldId, picDomain, upPath, w, h) {
+        return artiTitle(value, 'CategoryModiArti(' + classId + ",'" + id + "'," + (type || 0) + ',1,' + (fieldId || 0) + ',' + num(w, 0) + ',' + num(h, 0) + ')');
+    };
+    // Arti_TitleFunListView(值,id,模型,Type,,图片域名,上传目录,宽,高)：点标题查看
+    win.Arti_TitleFunListView = function (value, id, modelId, type, x, picDomain, upPath, w, h) {
+        return artiTitle(value, "GridModiy('" + id + "','ArtiList/Lists_View.aspx?Modelid=" + modelId + '&Type=' + (type || 0) + "','查看',null," + num(w, 600) + ',' + num(h, 400) + ')');
+    };
+    // ArtiList(Type,栏目,id)：按模型列出时，标题前的所属栏目链接打开该栏目的内容列表
+    win.ArtiList = function (type, classId) { ArtiViewList(classId, type); return false; };
+    // ArtiListFun(模型,{classId,type,modi,del,order,operate,recycle})：定义列定义（Template/System/Model/Field_模型View.yq）所指的列处理函数；
+    // 栏目内容列表（classId 有值）在本栏目修改，按模型列出时用所属栏目（操作列的值为“地址|$|||||$|栏目ID”）
+    win.ArtiListFun = function (m, o) {
+        var t = o.type || 0, dir = o.classId ? 'Arti' : 'ArtiList';
+        function cls(v) { return o.classId || String(v || '').split('|$|||||$|')[1] || 0; }
+        function prop(v, id, c, url) {
+            var q = 'wordtype=' + c.name + '&Type=' + t + '&id=' + id + (o.classId ? '&classid=' + o.classId : '&modelID=' + m);
+            return o.operate ? '<a href="#" onclick="ArtiOperate(\'' + q + '\',this' + (url ? ",'" + url + "'" : '') + ');return false;" title="修改属性">' + ShowTrueOrFalse(v) + '</a>' : ShowTrueOrFalse(v);
+        }
+        win['StartFunList_' + m] = function (v) { return v == '0' ? '正常' : parseInt(v, 10) >= 1000 ? '<font color="blue">转Flv中</font>' : '<font color="red">草稿</font>'; };
+        win['TitleFunList_' + m] = function (v, id) { return o.classId ? Arti_TitleFunList(v, id, o.classId, t, 1, 1, 0, '', '', o.w, o.h) : Arti_TitleFunListView(v, id, m, t, 1, '', '', o.w, o.h); };
+        win['OrderFunList_' + m] = function (v, id) {
+            return o.order ? '<input type="text" style="width:50px" name="OrderID_' + o.classId + '_' + t + '_" value="' + esc(v) + '" /><input type="hidden" name="OrderID_' + o.classId + '_' + t + '_" value="' + esc(id) + '" />' : v;
+        };
+        win['PropertyFun_' + m] = function (v, id, row, i, c) { return prop(v, id, c, o.classId ? '' : 'ArtiList/Operate_Property.aspx'); };
+        win['PropertyAuditFun_' + m] = function (v, id, row, i, c) { return prop(String(v).split('+')[0], id, c, o.classId ? 'Arti/Audit_Property.aspx' : 'ArtiList/Operate_Property.aspx'); };
+        win['PropertyFun_no_' + m] = win['PropertyAuditFun_no_' + m] = function (v) { return ShowTrueOrFalse(String(v).split('+')[0]); };
+        win['FieldFun_' + m] = function (v, id) {
+            var c = cls(v), ops = [], q = 'Type=' + t + (o.classId ? '&ClassID=' + c : '&modelID=' + m);
+            if (o.recycle) return '<a href="#" onclick="GridProperty(\'' + id + '\',\'' + dir + '/Restore.aspx?' + q + '\');return false;">还原</a> | <a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?' + q + '\');return false;">删除</a>';
+            if (o.modi && c) ops.push('<a href="#" onclick="CategoryModiArti(' + c + ",'" + id + "'," + t + ',1,0,' + num(o.w, 0) + ',' + num(o.h, 0) + ');return false;">修改</a>');
+            if (o.del) ops.push('<a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?action=recycle&' + q + '\');return false;">删除</a>');
+            return ops.join(' | ');
+        };
+    };
+    // ChangeUrl(模板下拉,原有地址,地址框)：填了跳转地址时不用内容模板（清空下拉并显示“还原”）；ChangeUrlRestore(下拉,链接)：还原模板
+    win.ChangeUrl = function (sel, had, el) {
+        $(sel).each(function () { if ($(this).data('old') == null) $(this).data('old', $(this).val() || ''); });
+        if ($.trim(el.value)) { $(sel).val(''); $('[id="' + sel.replace(/^[.#]/, '') + '_a"]').show(); }
+    };
+    win.ChangeUrlRestore = function (sel, a) { $(sel).each(function () { if ($(this).data('old') != null) $(this).val($(this).data('old')); }); $(a).hide(); };
+    // AddOtherId/AddClassOtherId(id,栏目,隐藏框,Type)：另选栏目或专题，同时添加到那里（选中的ID写入隐藏框）
+    function pickOther(page, name, title, classId, input, type) {
+        CreateWindow('Arti/' + page + '?Type=' + type + '&ClassId=' + classId + '&Pick=' + encodeURIComponent($id(input).value), title, function (o) {
+            $id(input).value = $(o.doc()).find('input[name="' + name + '"]:checked').map(function () { return this.value; }).get().join(',');
+            o.close();
+            toast($id(input).value ? '保存时同时添加到所选的' + (name === 'AddClassId' ? '栏目' : '专题') + '。' : '没有选择。');
+        }, 400, 360);
+    }
+    win.AddOtherId = function (id, classId, input, type) { pickOther('Push_CateTree.aspx', 'AddClassId', '添加到其他栏目', classId, input, type); };
+    win.AddClassOtherId = function (id, classId, input, type) { pickOther('Push_SpeTree.aspx', 'AddSpecialid', '添加到其他专题', classId, input, type); };
+    // ArtiFunWin(Type,栏目,字段,标题,选项所在元素,附加参数)：管理字段的选项（ArtiInfo），关窗后重读选项
+    win.ArtiFunWin = function (type, classId, field, title, target, query) {
+        var q = 'FieldType=' + encodeURIComponent(field) + '&Type=' + type + '&ClassID=' + classId + '&ObjName=' + encodeURIComponent(field) + (query || ''),
+            el = /^[.#]/.test(target) ? $(target) : $('[id="' + target + '"]');
+        CreateWindow('ArtiInfo/Lists.aspx?action=view&' + q, title, null, 600, 400, null, null, null, null, null, null, null, null, null, null, null, function () {
+            $.post(abs('ArtiInfo/Lists_View.aspx'), q, function (h) {
+                if ($.trim(h) === 'no') return;
+                if (el.is('select')) el.find('option').filter(function () { return !!this.value; }).remove().end().end().append(h); else el.html(h);
+            }, 'text');
+        });
+    };
 
     // ---- [models] ----
+    // ModelSubList(grid,url)：选中模型的字段、布局或索引列表在工作区打开；ModelBack(type)：回到模型列表（表单模型回到通用表单）
+    win.ModelSubList = function (grid, url) { var id = GridReadID(grid); if (id) AjaxFun(url, 'action=view&modelID=' + id.split(',')[0], ' ', '.Rnr'); };
+    win.ModelBack = function (type) {
+        if (type == 2) AjaxFun('System/UniversalFrom/Lists.aspx', 'action=view', ' ', '.Rnr'); else AjaxFun('Content/Model/Lists.aspx', 'action=view&type=' + (type || 0), ' ', '.Rnr');
+    };
+    // ModelFieldOperate(modelId,id,action,el)：切换字段的基本信息(baseinfo)/列表显示(list)/禁用(isdisable)
+    win.ModelFieldOperate = function (modelId, id, action, el) {
+        AjaxFun('Content/Model_Field/Operate.aspx', 'action=' + action + '&ModelID=' + modelId + '&id=' + id, ' ', function () { reloadGrid($(el).closest('table')); });
+    };
+    // 字段类型的参数说明；novalue 为本模型不能再加的类型（逗号分隔）
+    var fieldHelp = { text: '参数1 输入框宽度，参数2 默认值', textarea: '参数1 宽，参数2 高，参数3 默认值', number: '参数3 小数位数，参数4 默认值', intelligent: '参数1 默认值，参数2 提示内容，参数4 为1时存为数字',
+        options: '参数1 选项（每项 名称$值）', custom: '参数1 自定义选项组', openmodel: '参数1 关联的模型', datetime: '参数1 格式' };
+    win.ModelFieldTypeHelp = function (type, novalue) {
+        if (novalue) $('select[name=fieldType] option').each(function () { if (!this.selected && (',' + novalue + ',').indexOf(',' + this.value + ',') >= 0) $(this).remove(); });
+        $('#FieldTypeHelp').text(fieldHelp[type] || '');
+    };
+    // SelectFieldSort(字段ID,复选框,'1'|'2')：一列只能是索引键列或包含性列之一，勾选一边时隐藏另一边的同一字段
+    win.SelectFieldSort = function (id, el, n) {
+        $(doc.getElementById(String(n) === '2' ? 'View2_' + id : String(id))).toggle(!el.checked).find('input:checkbox').prop('checked', false);
+    };
+    // 布局编辑（Model_Layout/Add、Modi 的输出）：#TabListLayout 为分类标签，#DiagDivArray 为各分类的表格与“未使用”区；
+    // 点选字段，再点表格单元（放入）、表格下沿（新起一行）或“未使用”区
+    function ask(title, value, ok) {
+        var i = $('<input type="text" size="30"/>').val(value || '');
+        box(title, i, [['确定', function (o) { o.close(); if ($.trim(i.val())) ok($.trim(i.val())); }], ['取消', function (o) { o.close(); }]], 320);
+        i.trigger('focus');
+    }
+    function layoutTabs() { return $('#TabListLayout a[id^="itemLink_Layout_"]'); }
+    function layoutTables() { return $('#DiagDivArray td[id^="item_Layout_"]'); }
+    function layoutRenumber() {
+        var n = layoutTabs().length;
+        layoutTabs().each(function (i) { this.id = 'itemLink_Layout_' + i; $(this).find('span').first().attr('onclick', 'ShowArtiBar(' + i + ',' + n + ",'_Layout_');"); });
+        layoutTables().each(function (i) { this.id = 'item_Layout_' + i; });
+    }
+    win.ShowArtiBar = function (i, n, key) {
+        key = key || '_';
+        $('[id^="item' + key + '"]').each(function () { $(this).toggle(this.id === 'item' + key + i); });
+        $('[id^="itemLink' + key + '"]').each(function () { $(this).toggleClass('dq', this.id === 'itemLink' + key + i); });
+    };
+    win.diagTabCreate = function () {
+        ask('新分类名称', '', function (t) {
+            var td = layoutTables().last(), nt = td.clone();
+            $('<a href="" onclick="return false;"><img src="images/tab/modi.png" alt="修改" onclick="return diagTabModi(this);" /><span></span><img src="images/tab/Del.png" alt="删除" onclick="return diagTabDel(this);" /></a>')
+                .find('span').text(t).end().insertAfter(layoutTabs().last());
+            nt.find('tbody > tr').not('.top,.bottom').remove();
+            nt.find('tr.top,tr.bottom').each(function () { $(this).children('td').not('.left,.right').slice(1).remove().end().removeAttr('widthbfb'); });
+            nt.find('tr.top').after('<tr><td class="left">&nbsp;</td><td></td><td class="right">&nbsp;</td></tr>');
+            nt.insertAfter(td);
+            layoutRenumber();
+            ShowArtiBar(layoutTabs().length - 1, layoutTabs().length, '_Layout_');
+        });
+    };
+    win.diagTabModi = function (img) { var s = $(img).closest('a').find('span').first(); ask('分类名称', s.text(), function (t) { s.text(t); }); return false; };
+    win.diagTabDel = function (img) {
+        var a = $(img).closest('a'), i = layoutTabs().index(a);
+        if (layoutTabs().length < 2) { Dialog.alert('至少要有一个分类。'); return false; }
+        Dialog.confirm('删除此分类？其中的字段移到“未使用”。', function () {
+            var td = layoutTables().eq(i);
+            td.find('.DivDrag').appendTo('#DivDragRecycle');
+            td.remove(); a.remove();
+            layoutRenumber();
+            ShowArtiBar(0, layoutTabs().length, '_Layout_');
+        });
+        return false;
+    };
+    // diagTabSetup()：窗口宽、高与是否可移动（#winwidth、#winheight、#winmove）
+    win.diagTabSetup = function () {
+        var f = $('<div>宽 <input type="text" size="5" name="w"/> 高 <input type="text" size="5" name="h"/> <label><input type="checkbox" name="m"/>可移动</label></div>');
+        f.find('[name=w]').val($('#winwidth').val()); f.find('[name=h]').val($('#winheight').val()); f.find('[name=m]').prop('checked', $('#winmove').val() == '1');
+        box('窗口设置', f, [['确定', function (o) { $('#winwidth').val(num(f.find('[name=w]').val(), 0)); $('#winheight').val(num(f.find('[name=h]').val(), 0)); $('#winmove').val(f.find('[name=m]').prop('checked') ? 1 : 0); o.close(); }]], 320);
+    };
+    $(doc).on('click', '#DiagDivArray .DivDrag', function (e) {
+        e.stopPropagation();
+        $('#DiagDivArray .DivDrag.sel').not(this).removeClass('sel');
+        $(this).toggleClass('sel');
+    }).on('click', '#DiagDivArray .DiagTable td, #DiagDivArray .DivDragRecycle', function (e) {
+        var f = $('#DiagDivArray .DivDrag.sel'), tr = $(this).closest('tr'), cols;
+        if (!f.length) return;
+        e.stopPropagation();
+        if (!$(this).is('td')) $('#DivDragRecycle').append(f);
+        else if (tr.is('.bottom')) {
+            cols = tr.children('td').not('.left,.right').length;
+            tr.before($('<tr><td class="left">&nbsp;</td><td' + (cols > 1 ? ' colspan="' + cols + '"' : '') + '></td><td class="right">&nbsp;</td></tr>').children().eq(1).append(f).end().end());
+        } else if (!tr.is('.top') && !$(this).is('.left,.right')) $(this).append(f);
+        else return;
+        f.removeClass('sel');
+    });
+    // ModelLayoutSave()：把编辑结果写成 Num、Title_n、DiagTable_n（[{Tr:[{Colspan,Content:"字段ID|锁定,…"}]}]）、DiagTable_n_Width、Recycle；
+    // ModelLayoutPost(窗口)：布局窗口保存前在窗口文档里调用它
+    win.ModelLayoutSave = function () {
+        var tabs = layoutTabs(), v = $('#ModelLayoutValue');
+        if (!v.length) v = $('<div id="ModelLayoutValue" style="display:none"/>').appendTo(doc.body);
+        v.empty();
+        function put(n, x) { $('<input type="hidden"/>').attr('name', n).val(x).appendTo(v); }
+        function ids(el) { return $(el).find('.DivDrag').map(function () { return $(this).attr('field') + '|' + ($(this).attr('lock') || '0'); }).get().join(','); }
+        put('Num', tabs.length);
+        tabs.each(function (i) {
+            var t = $('#item_Layout_' + i).find('table.DiagTable').first(), rows = [], w = [];
+            put('Title_' + i, $.trim($(this).find('span').first().text()));
+            t.find('tr').not('.top,.bottom').each(function () {
+                var cells = $(this).children('td').not('.left,.right');
+                if (cells.length) rows.push({ Tr: cells.map(function () { return { Colspan: String(this.colSpan || 1), Content: ids(this) }; }).get() });
+            });
+            t.find('tr.top').children('td').not('.left,.right').each(function () { w.push($(this).attr('widthbfb') || ''); });
+            put('DiagTable_' + i, JSON.stringify(rows));
+            put('DiagTable_' + i + '_Width', $.grep(w, function (x) { return !!x; }).length ? w.join(',') : '100');
+        });
+        put('Recycle', $('#DivDragRecycle .DivDrag').map(function () { return $(this).attr('field'); }).get().join(','));
+    };
+    win.ModelLayoutPost = function (o) { o.frame[0].contentWindow.ModelLayoutSave(); };
+    $(function () {
+        $('#TabListLayout img[src$="example.png"]').attr({ alt: '窗口设置', title: '窗口设置' });
+        $('#TabListLayout img[src$="addNew.png"]').attr({ alt: '添加分类', title: '添加分类' });
+    });
+    $('<style/>').text('#TabListLayout a{margin-right:10px}#TabListLayout a.dq span{font-weight:bold}.DivDragRecycle{float:left;width:130px;min-height:200px;border:1px dashed #aaa;padding:4px;cursor:pointer}' +
+        '.DiagTable td{border:1px dashed #ccc;min-width:120px;height:24px;cursor:pointer}.DiagTable tr.top td,.DiagTable tr.bottom td{height:8px;background:#f4f4f4}.DivDrag{border:1px solid #9ab;background:#eef;margin:2px;padding:2px 4px;cursor:pointer}.DivDrag.sel{background:#fc6}').appendTo(doc.head || doc.documentElement);
 
     // ---- [system] ----
     // AutoTimeDay(id,init)：“每 N 天的 时:分”（#id_day、#id_time）与计划 XML（#id）互写；init 时从已存的计划填入
@@ -649,6 +985,41 @@
     };
 
     // ---- [users] ----
+    // FastBar(sel)：外壳顶部的快捷栏。列表与排序（OrderID=序号,ID,…）为 AdminFun/Lists_Comm.aspx，“＋”把工作区当前页交 AdminFun/Add_Comm.aspx
+    win.FastBar = function (sel) {
+        var bar = $(sel || '.fastbar'), rootPath = ROOT.replace(/^[a-z]+:\/\/[^\/]+/i, '');
+        if (!bar.length) bar = $('<div class="fastbar"/>').appendTo('.top');
+        function load(q) { $.ajax({ type: 'POST', url: ROOT + 'AdminFun/Lists_Comm.aspx', data: q || '', dataType: 'text' }).done(show); }
+        function show(t) {
+            var s = $.trim(t), rows;
+            if (s.charAt(0) !== '{') { reply(t, {}); return; }
+            try { rows = JSON.parse(s).rows || []; } catch (e) { return; }
+            bar.empty().append('快捷栏：');
+            $.each(rows, function (i, r) { // cell：ID, orderid, name, url
+                var sp = $('<span class="fb"/>').appendTo(bar);
+                if (i > 0) $('<a href="#" title="左移">‹</a>').on('click', function () { move(rows, i, i - 1); return false; }).appendTo(sp);
+                $('<a href="#"/>').text(r.cell[2]).on('click', function () { openWork(r.cell[3]); return false; }).appendTo(sp);
+                if (i < rows.length - 1) $('<a href="#" title="右移">›</a>').on('click', function () { move(rows, i, i + 1); return false; }).appendTo(sp);
+            });
+            $('<a href="#" title="把当前页加入快捷栏">＋</a>').on('click', function () { add(); return false; }).appendTo(bar);
+        }
+        function move(rows, from, to) {
+            var ids = $.map(rows, function (r) { return r.id; }), q = [];
+            ids.splice(to, 0, ids.splice(from, 1)[0]);
+            $.each(ids, function (i, id) { q.push(i + 1, id); });
+            load('OrderID=' + q.join(','));
+        }
+        function add() {
+            var url = workUrl.indexOf(ROOT) === 0 ? workUrl.slice(ROOT.length) : workUrl.indexOf(rootPath) === 0 ? workUrl.slice(rootPath.length) : workUrl,
+                f = $('<div><p>名称 <input type="text" name="Name" size="30" /></p><p>地址 <input type="text" name="Url" size="50" /></p></div>');
+            if (!url) { Dialog.alert('请先打开一个页面。'); return; }
+            f.find('[name=Name]').val($.trim($('.l_nav a.on').text()));
+            f.find('[name=Url]').val(url);
+            box('添加到快捷栏', f, [['保存', function (o) { post('AdminFun/Add_Comm.aspx', f.find(':input').serialize(), { box: o, doc: f, onOk: function () { load(); } }); }], ['关闭', function (o) { o.close(); }]], 460);
+        }
+        load();
+    };
+    $('<style/>').text('.fastbar{display:inline-block;margin:0 12px}.fastbar .fb{margin-right:8px}.fastbar a{margin:0 2px}').appendTo(doc.head || doc.documentElement);
 
     $('<style/>').text(
         '.adm-mask{position:fixed;left:0;top:0;right:0;bottom:0;background:rgba(0,0,0,.25);z-index:900}' +
@@ -664,50 +1035,3 @@
         '.l_nav{float:left;width:170px}.l_nav dt{font-weight:bold;margin-top:8px}.l_nav dd{margin-left:10px}.l_nav a.on{font-weight:bold}.Rnr{margin-left:180px;min-height:88vh}'
     ).appendTo(doc.head || doc.documentElement);
 })(window, document, jQuery);
-    // TextClick/TextClickCss(textarea)：代码框里 Tab 键写入制表符
-    win.TextClick = win.TextClickCss = function (el) {
-        if (!el || $(el).data('tab')) return;
-        $(el).data('tab', 1).on('keydown', function (e) {
-            if (e.which !== 9) return;
-            e.preventDefault();
-            var s = this.selectionStart, v = this.value;
-            this.value = v.slice(0, s) + '\t' + v.slice(this.selectionEnd);
-            this.selectionStart = this.selectionEnd = s + 1;
-        });
-    };
-    // 区块（Tem/Tem/Lists 的 #TemBlockForm，字段 xT0 名称、xT0_1 类型、xT1 HTML、xT3 CSS）：id 空为添加
-    win.TemBlockEdit = function (id) {
-        var f = $('#TemBlockForm').show();
-        f[0].reset();
-        $('#xID').val(id || '');
-        if (id) AjaxFun('Tem/Tem/Modi.aspx', 'id=' + id + '&objid=x', ' ', function () { $('#xT0_1').val($('#xT0_1').attr('value') || '0'); });
-    };
-    win.TemBlockSave = function (listId) {
-        var id = $('#xID').val(), q = ReadInputValue('TemBlockForm');
-        AjaxFun(id ? 'Tem/Tem/Modi.aspx' : 'Tem/Tem/Add.aspx', q + '&action=save&id=' + (id || listId) + '&Label=' + encodeURIComponent('<velbevio type="template"' + (id ? ' id="' + id + '"' : '') + '></velbevio>'), ' ',
-            function (t, a) { if (a && String(a[0]) !== '0') { $('#TemBlockForm').hide(); $('#flex1').flexReload(); } });
-    };
-    // 样式模块（Tem/StyleModule/Lists 的 #StyleModuleForm，字段 xTitle、xT11_0…xT11_7、xT14，同 Modi.aspx 回填的脚本）
-    win.StyleModuleEdit = function (id, mdbId) {
-        var f = $('#StyleModuleForm').show();
-        f[0].reset();
-        $('#xID').val(id || '');
-        if (mdbId) $('#xT11_0').val(mdbId);
-        if (id) AjaxFun('Tem/StyleModule/Modi.aspx', 'id=' + id + '&action=x', ' ', function () { $('#xT11_0').val($('#xT11_0').attr('value')); });
-    };
-    win.StyleModuleSave = function () {
-        var id = $('#xID').val();
-        AjaxFun('Tem/StyleModule/Add.aspx', ReadInputValue('StyleModuleForm') + '&action=string' + (id ? '&id=' + id : ''), ' ',
-            function (t, a) { if (a && String(a[0]) !== '0') { $('#StyleModuleForm').hide(); $('#flex1').flexReload(); } });
-    };
-    // LabelLoad(id)：标签生成的一条标签（Tem/Label/Lists_Load）插入模板 HTML 框的光标处；没有该框时显示出来供复制
-    win.LabelLoad = function (id) {
-        AjaxFun('Tem/Label/Lists_Load.aspx', 'id=' + id, ' ', function (t) {
-            var ta = $('#htmlcontent')[0];
-            if (ta) {
-                var s = ta.selectionStart || 0;
-                ta.value = ta.value.slice(0, s) + t + ta.value.slice(ta.selectionEnd || s);
-                ta.focus();
-            } else box('标签代码', $('<textarea style="width:100%;height:160px" readonly="readonly"/>').val(t), [['关闭', function (b) { b.close(); }]], 600);
-        });
-    };
