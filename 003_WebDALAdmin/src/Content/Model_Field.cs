@@ -80,10 +80,12 @@ namespace Web.DAL.Admin.Content
             // There is no WHERE clause, so every row of tableName gets the default value.
             Database mydb = new Database();
             // Any "]" in a name is doubled so it cannot end the bracketed identifier, and a null
-            // name becomes empty. A default with no single quote is sent as Int32. With a quote,
-            // the surrounding quotes are trimmed and it is sent as a string: "5" goes as 5,
+            // name becomes empty. A date default (the database's current time, e.g. NOW()) is sent
+            // as the current time. Another default with no single quote is sent as Int32. With a
+            // quote, the surrounding quotes are trimmed and it is sent as a string: "5" goes as 5,
             // "'abc'" goes as abc. A null FieldDefaultValue throws at Contains.
             mydb.ExeSql("Update [" + (tableName ?? "").Replace("]", "]]") + "] set [" + (fieldName ?? "").Replace("]", "]]") + "]=@fieldName", new DbParameter[1] {
+                arr.Type == Model_FieldTypeAndValue.FormGetType.FormDateTime ? mydb.CreateParameter("@fieldName", DateTime.Now, DbType.DateTime) :
                 (!arr.FieldDefaultValue.Contains("'")?
                  mydb.CreateParameter("@fieldName",arr.FieldDefaultValue, DbType.Int32):
                     mydb.CreateParameter("@fieldName",arr.FieldDefaultValue.Trim('\''), DbType.String))});

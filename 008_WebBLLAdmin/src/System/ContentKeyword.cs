@@ -47,7 +47,7 @@ namespace Web.BLL.Admin.System
             return ContentKeywordDAL.UpdateIsClose(Url, IsClose) > 0;
         }
 
-        public int SetOrder(string OrderID, string ID)
+        public int SetOrder(string ID, string OrderID)
         {
             return ContentKeywordDAL.SetOrder(OrderID, ID);
         }

@@ -65,5 +65,29 @@ namespace Web.UI.Admin.System
         {
             new Web.DAL.Admin.System.TaskMess().Delete(Type, ClassID, ArtiID);
         }
+
+        /// <summary>
+        /// 当前用户的任务消息（发给本人、本人的角色或所有人），新的在前，列表 JSON
+        /// </summary>
+        public static string View(string UserID, string UserRoles, int Page, int PageSize)
+        {
+            bool isCache = false;
+            List<Web.Model.Admin.System.TaskMess> list = new Web.DAL.Admin.System.TaskMess().ReadList("Sys_TaskMess", 0, ref isCache);
+            list = list.FindAll(m => m.UserID == UserID || (m.RoleID != "0" && ("," + UserRoles + ",").Contains("," + m.RoleID + ",")) || (m.UserID == "0" && m.RoleID == "0"));
+            list.Sort((a, b) => b.AddTime.CompareTo(a.AddTime));
+            global::System.Data.DataTable dt = new global::System.Data.DataTable();
+            foreach (string c in new string[] { "ID", "MessType", "Content", "ClassID", "AddTime" }) dt.Columns.Add(c);
+            string[] types = { "前台JS已更新", "待审核", "退稿" };
+            int i = 0;
+            foreach (Web.Model.Admin.System.TaskMess m in list.GetRange(global::System.Math.Min((Page - 1) * PageSize, list.Count), global::System.Math.Max(0, global::System.Math.Min(PageSize, list.Count - (Page - 1) * PageSize))))
+            {
+                bool arti = m.MessType != "0";
+                i = int.Parse(Base.Fun.fun.IsZero(m.MessType));
+                dt.Rows.Add(m.ID, i < types.Length ? types[i] : m.MessType,
+                    arti ? "<a href=\"#\" onclick=\"ArtiViewList(" + m.ClassID + "," + m.Type + ");return false;\">" + global::System.Web.HttpUtility.HtmlEncode(m.Content) + "</a>" : global::System.Web.HttpUtility.HtmlEncode(m.Content),
+                    arti ? (m.Type == "1" ? Special.GetSpecialBannerNoa(m.ClassID) : Category.GetClassBanner(m.ClassID)) : "", m.AddTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            }
+            return Base.Conn.Json.DataTable2Json(Page, list.Count, dt);
+        }
     }
 }

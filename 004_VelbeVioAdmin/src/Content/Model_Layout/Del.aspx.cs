@@ -19,7 +19,7 @@ namespace VelbeVio.Admin.Content.Model_Layout
             if (fun.pnumeric(id))
             {
                 Web.UI.Admin.Content.Model_Layout.LayoutDel(id);
-                WindowsReturn.WindowsReturnAlert("删除布局成功.");
+                WindowsReturn.WindowsReturnAlert(true, "删除布局成功.");
             }
             Response.End();
         }

@@ -233,7 +233,7 @@ namespace Base.DataBase.MySql
         public void CreateWordDefault(string tableName, string fieldName, string DefaultValue)
         {
             string Sql = "";
-            Sql = " alter table [" + tableName + "] alter column [" + fieldName + "] drop default; alter table [" + tableName + "] alter column [" + fieldName + "] set default '" + DefaultValue + "';";
+            Sql = " alter table [" + tableName + "] alter column [" + fieldName + "] drop default; alter table [" + tableName + "] alter column [" + fieldName + "] set default " + DefaultValue + ";";
             db.ExeSql(Sql);
         }
 
@@ -301,7 +301,7 @@ namespace Base.DataBase.MySql
             {
                 sql = " create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN " +
                 " ALTER TABLE [" + mname + "]  DROP COLUMN [" + wid + "]; END IF; " +
-               " ALTER TABLE [" + mname + "] ADD COLUMN [" + wid + "] " + dataType + (Default.Length > 0 ? " DEFAULT '" + Default + "'" : "") + ";" +
+               " ALTER TABLE [" + mname + "] ADD COLUMN [" + wid + "] " + dataType + (Default.Length > 0 ? " DEFAULT " + Default : "") + ";" +
                "END;call add_col_homework();drop procedure if exists add_col_homework;";
             }
             return db.ExeSql(sql);

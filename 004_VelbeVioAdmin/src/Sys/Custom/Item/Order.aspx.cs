@@ -28,6 +28,8 @@ namespace VelbeVio.Admin.Sys.Custom.Item
                     customItem.orderid = ids[i + 1];
                     customItems.Add(customItem);
                 }
+                myBll.SetOrderID(customItems);
+                Window.WindowsReturn.WindowsReturnAlert(true, "排序成功。");
                 Response.Write(GridReload.flexReload("flex1", true));
             }
             Response.End();

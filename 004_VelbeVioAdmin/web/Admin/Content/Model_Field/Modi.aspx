@@ -1,35 +1,16 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Modi" %>
-<!DOCTYPE html>
-<html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<% string[] pars = (parameters ?? "").Split('|'); string[] range = (longRange ?? "0|250").Split('|'); %><!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>修改字段</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>ID <input type="text" name="ID" value="" /></label></p>
-<p><label>IsSys <input type="text" name="IsSys" value="<%: IsSys %>" /></label></p>
-<p><label>description <input type="text" name="description" value="<%: description %>" /></label></p>
-<p><label>fieldName <input type="text" name="fieldName" value="<%: fieldName %>" /></label></p>
-<p><label>fieldName_old <input type="text" name="fieldName_old" value="<%: fieldName_old %>" /></label></p>
-<p><label>fieldType <input type="text" name="fieldType" value="<%: fieldType %>" /></label></p>
-<p><label>fieldType_Old <input type="text" name="fieldType_Old" value="" /></label></p>
-<p><label>longRange_1 <input type="text" name="longRange_1" value="" /></label></p>
-<p><label>longRange_2 <input type="text" name="longRange_2" value="" /></label></p>
-<input type="hidden" name="modelID" value="<%: modelID %>" />
-<p><label>parameters <input type="text" name="parameters" value="<%: parameters %>" /></label></p>
-<p><label>regular <input type="text" name="regular" value="<%: regular %>" /></label></p>
-<p><label>regularTips <input type="text" name="regularTips" value="<%: regularTips %>" /></label></p>
-<p><label>tips <input type="text" name="tips" value="<%: tips %>" /></label></p>
-<div id="v_LikeSearch1"><%= LikeSearch1 %></div>
-<div id="v_LikeSearch2"><%= LikeSearch2 %></div>
-<div id="v_ModelName"><%= ModelName %></div>
-<div id="v_FieldCall"><%= FieldCall %></div>
-<div id="v_PicFormat"><%= PicFormat %></div>
-<div id="v_VidelFieldList"><%= VidelFieldList %></div>
-<div id="v_novalue"><%= novalue %></div>
-<div id="v_fieldID"><%= fieldID %></div>
-<div id="v_longRange"><%= longRange %></div>
-<div id="v_regularuser"><%= regularuser %></div>
-<div id="v_isBaseInfo"><%= isBaseInfo %></div>
-<div id="v_isSearchCondition"><%= isSearchCondition %></div>
-<div id="v_IsAuto"><%= IsAuto %></div>
-<div id="v_CustomList"><%= CustomList %></div>
+<p><label>字段名 <input type="text" name="fieldName" value="<%: fieldName %>" /></label> <label>描述 <input type="text" name="description" value="<%: description %>" /></label></p>
+<p><label>类型 <select name="fieldType" onchange="ModelFieldTypeHelp(this.value)"><% if (!string.IsNullOrEmpty(fieldType) && ",text,textarea,editor,number,datetime,pic,filelist,video,options,custom,intelligent,classify,oneclassify,openmodel,fieldcall,keyword,author,comefrom,style,posid,isaudit,hits,order,url,template,title,googlemap,ip,htmlnojoin,".IndexOf("," + fieldType + ",") < 0) { %><option value="<%: fieldType %>" selected="selected"><%: fieldType %></option><% } %><option value="text"<%= fieldType == "text" ? " selected=\"selected\"" : "" %>>单行文本（text）</option><option value="textarea"<%= fieldType == "textarea" ? " selected=\"selected\"" : "" %>>多行文本（textarea）</option><option value="editor"<%= fieldType == "editor" ? " selected=\"selected\"" : "" %>>编辑器（editor）</option><option value="number"<%= fieldType == "number" ? " selected=\"selected\"" : "" %>>数字（number）</option><option value="datetime"<%= fieldType == "datetime" ? " selected=\"selected\"" : "" %>>日期时间（datetime）</option><option value="pic"<%= fieldType == "pic" ? " selected=\"selected\"" : "" %>>图片（pic）</option><option value="filelist"<%= fieldType == "filelist" ? " selected=\"selected\"" : "" %>>文件列表（filelist）</option><option value="video"<%= fieldType == "video" ? " selected=\"selected\"" : "" %>>视频（video）</option><option value="options"<%= fieldType == "options" ? " selected=\"selected\"" : "" %>>选项（options）</option><option value="custom"<%= fieldType == "custom" ? " selected=\"selected\"" : "" %>>自定义选项（custom）</option><option value="intelligent"<%= fieldType == "intelligent" ? " selected=\"selected\"" : "" %>>智能提示（intelligent）</option><option value="classify"<%= fieldType == "classify" ? " selected=\"selected\"" : "" %>>分类（classify）</option><option value="oneclassify"<%= fieldType == "oneclassify" ? " selected=\"selected\"" : "" %>>单选分类（oneclassify）</option><option value="openmodel"<%= fieldType == "openmodel" ? " selected=\"selected\"" : "" %>>关联模型（openmodel）</option><option value="fieldcall"<%= fieldType == "fieldcall" ? " selected=\"selected\"" : "" %>>字段调用（fieldcall）</option><option value="keyword"<%= fieldType == "keyword" ? " selected=\"selected\"" : "" %>>关键字（keyword）</option><option value="author"<%= fieldType == "author" ? " selected=\"selected\"" : "" %>>作者（author）</option><option value="comefrom"<%= fieldType == "comefrom" ? " selected=\"selected\"" : "" %>>来源（comefrom）</option><option value="style"<%= fieldType == "style" ? " selected=\"selected\"" : "" %>>样式（style）</option><option value="posid"<%= fieldType == "posid" ? " selected=\"selected\"" : "" %>>推荐位（posid）</option><option value="isaudit"<%= fieldType == "isaudit" ? " selected=\"selected\"" : "" %>>审核（isaudit）</option><option value="hits"<%= fieldType == "hits" ? " selected=\"selected\"" : "" %>>点击数（hits）</option><option value="order"<%= fieldType == "order" ? " selected=\"selected\"" : "" %>>排序（order）</option><option value="url"<%= fieldType == "url" ? " selected=\"selected\"" : "" %>>跳转地址（url）</option><option value="template"<%= fieldType == "template" ? " selected=\"selected\"" : "" %>>模板（template）</option><option value="title"<%= fieldType == "title" ? " selected=\"selected\"" : "" %>>标题（title）</option><option value="googlemap"<%= fieldType == "googlemap" ? " selected=\"selected\"" : "" %>>地图（googlemap）</option><option value="ip"<%= fieldType == "ip" ? " selected=\"selected\"" : "" %>>IP（ip）</option><option value="htmlnojoin"<%= fieldType == "htmlnojoin" ? " selected=\"selected\"" : "" %>>HTML代码（htmlnojoin）</option></select></label> <span id="FieldTypeHelp"></span></p>
+<p>参数：<% for (int i = 0; i < 6; i++) { %><input type="text" name="obj<%= i + 1 %>" id="obj<%= i + 1 %>" size="10" title="参数<%= i + 1 %>" value="<%: i < pars.Length ? pars[i] : "" %>" /><% } %></p>
+<p>参数1可选：<select onchange="if(this.value)$('#obj1').val(this.value)"><option value="">自定义选项组</option><%= CustomList %></select> <select onchange="if(this.value)$('#obj1').val(this.value)"><option value="">关联模型</option><%= ModelName %></select></p>
+<p><label>长度 <input type="text" name="longRange_1" size="5" value="<%: range[0] %>" /></label> - <input type="text" name="longRange_2" size="5" value="<%: range.Length > 1 ? range[1] : "" %>" /> （最小为0时可不填）</p>
+<p><label>提示 <input type="text" name="tips" value="<%: tips %>" size="50" /></label></p>
+<p><label>验证 <input type="text" name="regular" value="<%: regular %>" /></label> <label>验证提示 <input type="text" name="regularTips" value="<%: regularTips %>" /></label></p>
+<input type="hidden" name="fieldName_old" value="<%: fieldName %>" /><input type="hidden" name="fieldType_Old" value="<%: fieldType %>" /><input type="hidden" name="IsSys" value="<%= IsSys %>" /><input type="hidden" name="parameters" value="<%: parameters %>" />
 </form>
+<script type="text/javascript">ModelFieldTypeHelp($('select[name=fieldType]').val(), '<%= novalue %>');</script>
 </body></html>

@@ -1,2 +1,16 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Files.Lists_Log" %>
-<%= id %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>引用日志</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<body>
+<table class="treeTable" width="100%">
+<tr><th>内容</th><th>栏目/专题</th><th>内容表</th><th>ID</th></tr>
+<% var logs = new Web.BLL.Admin.Arti_Related_File_Log().ReadFieldList(id);
+   foreach (var l in logs) {
+     string type = l.TableName.EndsWith("_Special") ? "1" : "0";
+     string modelID = Web.UI.Admin.Content.Model.GetModelTableModelOnTableName(type == "1" ? l.TableName.Substring(0, l.TableName.Length - 8) : l.TableName).ModelID;
+     var arti = Web.UI.Admin.Arti.ArtiCreateUrl(modelID, l.TableName, type, l.ArtiID); %>
+<tr><td><a href="/TemResolve/ViewContent.aspx?ID=<%: l.ArtiID %>&amp;ClassID=<%: l.ClassID %>&amp;Type=<%: type %>&amp;ModelID=<%: modelID %>" target="_blank"><%: arti.Title.Length > 0 ? arti.Title : "(已删除)" %></a></td>
+<td><%: type == "1" ? Web.UI.Admin.Special.GetSpecialBannerNoa(l.ClassID) : Web.UI.Admin.Category.GetClassBanner(l.ClassID) %></td><td><%: l.TableName %></td><td><%: l.ArtiID %></td></tr>
+<% } if (logs.Count == 0) { %><tr><td colspan="4">没有内容引用此文件。</td></tr><% } %>
+</table>
+</body></html>
