@@ -855,7 +855,7 @@
     win.diagTabCreate = function () {
         ask('新分类名称', '', function (t) {
             var td = layoutTables().last(), nt = td.clone();
-            $('<a href="" onclick="return false;"><img src="images/tab/modi.png" alt="修改" onclick="return diagTabModi(this);" /><span></span><img src="images/tab/Del.png" alt="删除" onclick="return diagTabDel(this);" /></a>')
+            $('<a href="" id="itemLink_Layout_n" onclick="return false;"><img src="images/tab/modi.png" alt="修改" onclick="return diagTabModi(this);" /><span></span><img src="images/tab/Del.png" alt="删除" onclick="return diagTabDel(this);" /></a>')
                 .find('span').text(t).end().insertAfter(layoutTabs().last());
             nt.find('tbody > tr').not('.top,.bottom').remove();
             nt.find('tr.top,tr.bottom').each(function () { $(this).children('td').not('.left,.right').slice(1).remove().end().removeAttr('widthbfb'); });
