@@ -313,7 +313,7 @@ namespace Web.UI.Admin
                 Model_FieldTypeAndValue fs = Web.UI.Admin.Content.Model_Field.GetFiledStr(Base.DataBase.Difference.GetDataBaseType("VelbeVio"), f.FieldType, f.Parameters, f.LongRange);
                 if (string.IsNullOrEmpty(fs.FieldType) && f.FieldType != "openmodel") continue;
                 Web.Model.Admin.ReadFormTypeValue v = ReadFormValue(fs, f, domain, Table(ModelID, Type), ArtiID, ClassID, FieldID, Type, ref pics, ref videos, ref fun2, IsModi);
-                if (f.IsSys == 0 && v.FormValue.Trim().Length == 0 && !fun.IsZero(f.LongRange.Split('|')[0]).Equals("0")) Missing.Add(f.Description);
+                if (v.FormValue.Trim().Length == 0 && !fun.IsZero(f.LongRange.Split('|')[0]).Equals("0")) Missing.Add(f.Description);
                 if (f.FieldType.Equals("filelist") && fun.pnumeric(v.FormValue.Replace(",", ""))) Files.Add(new Web.Model.Admin.Arti_FieldValue(f.FieldID, f.FieldName, v.FormValue));
                 if (f.FieldType.Equals("openmodel")) Open.Add(new Web.Model.Admin.Arti_Openmodel(f.Parameters.Split('|')[0], v.FormValue, f.FieldID, f.FieldName));
                 Cols.Add(f.FieldName);
@@ -829,7 +829,7 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
-        /// 移动内容到其他栏目（ToType 0）或专题（1），返回刷新列表的脚本
+        /// 移动内容到其他栏目（ToType 0）或专题（1），返回刷新列表的脚本；没有移动时为空
         /// </summary>
         public string ArtiMove(string Type, string ClassID, string ModelID, string IDs, string ToClassIDs, string ToType)
         {
@@ -849,9 +849,9 @@ namespace Web.UI.Admin
                     Del(ClassID, IDs, Type, "", true, ref s);
                 }
                 Base.Log.Log.Add(5, Table(ModelID, Type), "ID=" + IDs + "&To=" + to);
-                break;
+                return "$('#flex" + to + "_" + ToType + "').flexReload();" + Web.UI.Admin.Content.Model_Field.ReloadFlex(ClassID, Type);
             }
-            return Web.UI.Admin.Content.Model_Field.ReloadFlex(ClassID, Type);
+            return "";
         }
 
         /// <summary>

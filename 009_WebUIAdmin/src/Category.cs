@@ -1191,7 +1191,7 @@ namespace Web.UI.Admin
                                         {
 
                                             Base.Log.Log.Add(6, "Category");
-                                            ViewOne(ref CategoryModel, Yid);
+                                            ViewOne(ref CategoryModel, Mid);
                                             bool ArtiIsAdd = Users.CheckPermission(Management.GetDirectory() + "Arti/Lists.aspx", 1);
                                             bool ArtiIsModi = Users.CheckPermission(Management.GetDirectory() + "Arti/Add.aspx", 4);
                                             bool ArtiIsDel = Users.CheckPermission(Management.GetDirectory() + "Arti/Del.aspx", 16);

@@ -22,6 +22,7 @@ namespace VelbeVio.Admin.Special
                 if (CatagroyPermissions.AddContent(ClassID, "1", false, ref IsOperate, ref IsAdd, ref IsModi, ref IsDel, ref IsAudit, ref IsOrder))
                 {
                     Web.UI.Admin.Special.SetOrder(OrderID);
+                    WindowsReturn.WindowsReturnAlert(true, "排序成功。");
                     if (Base.Fun.fun.pnumeric(ClassID))
                     {
                         string from = Web.UI.Admin.Content.Model.GetModelFileName("Special");

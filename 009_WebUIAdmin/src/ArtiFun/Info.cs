@@ -18,11 +18,8 @@ namespace Web.UI.Admin.ArtiFun
         public static List<Web.Model.Admin.ArtiFun.Info> ReadList(string FieldType, string Type, string ClassID)
         {
             Web.Model.Admin.ArtiFun.Info_Setup setup = Info_Setup.ReadWhereSetup(FieldType, Type, ClassID);
-            Web.Model.Admin.ArtiFun.Info m = new Web.Model.Admin.ArtiFun.Info();
-            m.FieldType = FieldType;
-            m.Type = fun.IsZero(setup.Type);
-            m.ClassID = fun.IsZero(setup.ClassID);
-            return new Web.BLL.Admin.ArtiFun.Info().ReadList(m) ?? new List<Web.Model.Admin.ArtiFun.Info>();
+            Web.Model.Admin.ArtiFun.Info_Setup m = new Web.Model.Admin.ArtiFun.Info_Setup(FieldType, fun.IsZero(setup.Type), fun.IsZero(setup.ClassID));
+            return new Web.BLL.Admin.ArtiFun.Info_Setup().ReadWriteSetup("0", m).ConvertAll<Web.Model.Admin.ArtiFun.Info>(c => c);
         }
 
         /// <summary>

@@ -3,9 +3,7 @@
 <html><head><meta charset="utf-8" /><title>Modi_AddUser</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>AddUserId <input type="text" name="AddUserId" value="" /></label></p>
-<p><label>ClassID <input type="text" name="ClassID" value="" /></label></p>
+<p><label>录入人 <select name="AddUserId"><% foreach (Web.Model.Admin.Manager.Users u in new Web.BLL.Admin.Manager.Users().Readlist()) { %><option value="<%= u.UserID %>"><%: u.UserName %></option><% } %></select></label></p>
 <input type="hidden" name="ID" value="<%: ID %>" />
-<p><label>Type <input type="text" name="Type" value="" /></label></p>
 </form>
 </body></html>

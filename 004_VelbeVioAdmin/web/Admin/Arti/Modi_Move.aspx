@@ -3,13 +3,11 @@
 <html><head><meta charset="utf-8" /><title>Modi_Move</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>AddClassId <input type="text" name="AddClassId" value="" /></label></p>
-<p><label>AddSpecialid <input type="text" name="AddSpecialid" value="" /></label></p>
 <input type="hidden" name="ClassId" value="<%: ClassId %>" />
-<p><label>Id <input type="text" name="Id" value="" /></label></p>
 <input type="hidden" name="ModelId" value="<%: ModelId %>" />
-<p><label>Move <input type="text" name="Move" value="<%: Move %>" /></label></p>
-<p><label>Type <input type="text" name="Type" value="" /></label></p>
-<div id="v_Action"><%= Action %></div>
+<p>栏目（同一模型的末级栏目）：</p>
+<table><%= new Web.UI.Admin.Category().PassCheckBoxView(Base.Fun.Fetch.getpost("Pick"), ModelId, false) %></table>
+<p>专题（同一模型的末级专题）：</p>
+<ul><% foreach (Web.Model.Admin.Special s in new Web.BLL.Admin.Special().ReadAllBasicList()) { if (s.Type == "0" && s.ChildNum == "0" && s.ModelId == ModelId) { %><li><label><input type="radio" name="AddSpecialid" value="<%= s.SpecialId %>" /> <%: s.SpecialName %></label></li><% } } %></ul>
 </form>
 </body></html>

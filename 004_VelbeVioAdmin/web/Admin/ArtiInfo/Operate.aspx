@@ -3,12 +3,8 @@
 <html><head><meta charset="utf-8" /><title>Operate</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>AdminAction <input type="text" name="AdminAction" value="" /></label></p>
-<input type="hidden" name="ClassID" value="<%: ClassID %>" />
-<p><label>FieldType <input type="text" name="FieldType" value="<%: FieldType %>" /></label></p>
-<p><label>IsAlone <input type="text" name="IsAlone" value="<%: IsAlone %>" /></label></p>
-<p><label>IsExpand <input type="text" name="IsExpand" value="<%: IsExpand %>" /></label></p>
-<input type="hidden" name="Type" value="<%: Type %>" />
-<p><label>View <input type="text" name="View" value="" /></label></p>
+<p><label><input type="checkbox" name="IsAlone" value="1"<%= IsAlone == "1" ? " checked=\"checked\"" : "" %> /> 本栏目使用独立的选项</label></p>
+<p><label><input type="checkbox" name="IsExpand" value="1"<%= IsExpand == "1" ? " checked=\"checked\"" : "" %> /> 下级栏目继承</label></p>
+<p><label><input type="checkbox" name="AdminAction" value="1" /> 删除本栏目的设置</label></p>
 </form>
 </body></html>

@@ -2,14 +2,18 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'ArtiList/Del.aspx?modelID=<%= modelID %>&Type=<%= Type %>')" /><% } %></div>
-<div id="v_UploadUrl"><%= UploadUrl %></div>
-<div id="v_UploadWebUrl"><%= UploadWebUrl %></div>
-<div id="v_WebPathUrl"><%= WebPathUrl %></div>
-<div id="v_MoreString"><%= MoreString %></div>
-<div id="v_SearchStr"><%= SearchStr %></div>
-<div id="v_TabA"><%= TabA %></div>
+<div><%= TabA %></div>
+<div id="SearchArti"><%= SearchStr %></div>
 <table id="flex1"></table>
-<script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?Type=<%= Server.UrlEncode(Type.ToString()) %>&modelID=<%= Server.UrlEncode(modelID.ToString()) %>',dataType:'json',colModel:[<%= Web.UI.Admin.Arti.ShowModelHeads(modelID, Type) %>],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>,sortname:'<%= sortname %>',sortorder:'<%= sortorder %>',<%= onrowchecked %>});</script>
+<script type="text/javascript">var ModelID = '<%= modelID %>', WebPathUrl = '<%= WebPathUrl %>', UploadUrl = '<%= UploadUrl %>', UploadWebUrl = '<%= UploadWebUrl %>';
+var MoreString = [<%= MoreString %>];
+ArtiListFun(ModelID, { type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, operate: <%= IsOperate ? 1 : 0 %> });
+function ArtiListButton(com, grid) {
+    if (com == 'Delete') GridDel($('#flex1'), 'ArtiList/Del.aspx?action=recycle&Type=<%= Type %>&modelID=<%= modelID %>');
+    else if (com == 'More') { var b = $(grid).find('span.more'); if (!b.data('menu')) menuAdmin.init().add(b.data('menu', 1)[0], new popUpMenu(MoreString)); b.trigger('mouseenter'); }
+}
+$('#flex1').flexigrid({url:'<%= Request.Path %>?Type=<%= Server.UrlEncode(Type.ToString()) %>&modelID=<%= Server.UrlEncode(modelID.ToString()) %>',dataType:'json',colModel:[<%= Web.UI.Admin.Arti.ShowModelHeads(modelID, Type) %>],
+buttons:[<% if (IsDel) { %>{name:'Delete',displayname:'删除',bclass:'delete',onpress:ArtiListButton},<% } %>{name:'More',displayname:'更多…',bclass:'more',onpress:ArtiListButton}],
+showcheckbox:true,usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>,sortname:'<%= sortname %>',sortorder:'<%= sortorder %>',<%= onrowchecked %>});</script>
 </body></html>
 <% } else { %><%= Web.UI.Admin.Arti.ShowModelLists(modelID, false, Type, sortname, sortorder, ref page) %><% } %>

@@ -8,7 +8,7 @@
 <p><label>ClassName <input type="text" name="ClassName" value="" /></label></p>
 <p><label>ClassPic <input type="file" name="ClassPic" /></label></p>
 <p><label>ClassUrl <input type="text" name="ClassUrl" value="" /></label></p>
-<p><label>Content <input type="text" name="Content" value="" /></label></p>
+<p><label>Content <textarea name="Content<%: Type %>" rows="6" cols="60"></textarea></label></p>
 <p><label>Content_Tem_Classid <input type="text" name="Content_Tem_Classid" value="<%: Content_Tem_Classid %>" /></label></p>
 <p><label>Content_Tem_Listid <input type="text" name="Content_Tem_Listid" value="<%: Content_Tem_Listid %>" /></label></p>
 <p><label>Content_Url <input type="text" name="Content_Url" value="<%: Content_Url %>" /></label></p>
@@ -30,7 +30,7 @@
 <p><label>Property_Bold <input type="text" name="Property_Bold" value="" /></label></p>
 <p><label>Property_Color <input type="text" name="Property_Color" value="" /></label></p>
 <p><label>SchemeClassID <input type="text" name="SchemeClassID" value="<%: SchemeClassID %>" /></label></p>
-<p><label>Summary <input type="text" name="Summary" value="" /></label></p>
+<p><label>Summary <textarea name="Summary<%: Type %>" rows="3" cols="60"></textarea></label></p>
 <input type="hidden" name="Type" value="<%: Type %>" />
 <p><label>WinHeight <input type="text" name="WinHeight" value="" /></label></p>
 <p><label>WinMove <input type="text" name="WinMove" value="" /></label></p>

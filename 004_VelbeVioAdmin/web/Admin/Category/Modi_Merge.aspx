@@ -3,7 +3,7 @@
 <html><head><meta charset="utf-8" /><title>Modi_Merge</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>MClassid <input type="text" name="MClassid" value="" /></label></p>
-<p><label>YClassid <input type="text" name="YClassid" value="" /></label></p>
+<p><label>源栏目（合并后删除） <select name="YClassid"><%= cat.ViewOption(Base.Fun.Fetch.getpost("ClassID")) %></select></label></p>
+<p><label>目标栏目 <select name="MClassid"><%= cat.ViewOption("") %></select></label></p>
 </form>
 </body></html>

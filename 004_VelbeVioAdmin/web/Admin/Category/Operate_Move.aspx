@@ -4,6 +4,6 @@
 <body>
 <form id="form1" method="post" action="">
 <input type="hidden" name="ClassId" value="<%: ClassId %>" />
-<p><label>Moveid <input type="text" name="Moveid" value="" /></label></p>
+<p><label>移到 <select name="Moveid"><option value="0">（根栏目）</option><%= new Web.UI.Admin.Category().ViewOption("") %></select></label></p>
 </form>
 </body></html>

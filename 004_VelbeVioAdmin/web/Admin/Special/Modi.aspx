@@ -6,7 +6,7 @@
 <p><label>ClassCompetence <input type="text" name="ClassCompetence" value="" /></label></p>
 <p><label>ClassName <input type="text" name="ClassName" value="<%: classname %>" /></label></p>
 <p><label>ClassUrl <input type="text" name="ClassUrl" value="<%: classurl %>" /></label></p>
-<p><label>Content <input type="text" name="Content" value="<%: content %>" /></label></p>
+<p><label>Content <textarea name="Content<%: Type %>" rows="6" cols="60"><%: content %></textarea></label></p>
 <p><label>Content_Tem_Classid <input type="text" name="Content_Tem_Classid" value="" /></label></p>
 <p><label>Content_Tem_Listid <input type="text" name="Content_Tem_Listid" value="" /></label></p>
 <p><label>Content_Url <input type="text" name="Content_Url" value="<%: content_url %>" /></label></p>
@@ -29,7 +29,7 @@
 <p><label>Property_Color <input type="text" name="Property_Color" value="<%: property_color %>" /></label></p>
 <input type="hidden" name="SpecialId" value="<%: SpecialId %>" />
 <p><label>SpecialPic <input type="text" name="SpecialPic" value="" /></label></p>
-<p><label>Summary <input type="text" name="Summary" value="<%: summary %>" /></label></p>
+<p><label>Summary <textarea name="Summary<%: Type %>" rows="3" cols="60"><%: summary %></textarea></label></p>
 <input type="hidden" name="Type" value="<%: Type %>" />
 <p><label>WinHeight <input type="text" name="WinHeight" value="<%: WinHeight %>" /></label></p>
 <p><label>WinMove <input type="text" name="WinMove" value="<%: WinMove %>" /></label></p>
