@@ -207,6 +207,7 @@ namespace Web.UI.Admin.Tem
         public string ViewOption(string Type, string ClassID, string SelectID)
         {
             StringBuilder sb = new StringBuilder();
+            if (!fun.pnumeric(ClassID)) return "";
             foreach (Web.Model.Admin.Tem.List m in LDAL.ReadClassList(ClassID))
             {
                 if (!Type.Equals("1") && fun.pnumeric(m.ListID) && !m.ListID.Equals("0")) continue;
