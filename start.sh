@@ -12,7 +12,7 @@ export MONO_IOMAP=all
 exec 3>&- # a caller's lock (flock keeps it on fd 3) must not pass to the servers started below
 alive() { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }
 if [ "$1" = "stop" ]; then
-  for p in nginx fastcgi smtp vendor; do alive $p && kill "$(cat "$RUN/$p.pid")"; rm -f "$RUN/$p.pid"; done
+  for p in nginx fastcgi smtp three vendor; do alive $p && kill "$(cat "$RUN/$p.pid")"; rm -f "$RUN/$p.pid"; done
   if [ -f "$RUN/mysqld.pid" ]; then mysqladmin shutdown 2>/dev/null || kill "$(cat "$RUN/mysqld.pid")"; rm -f "$RUN/mysqld.pid"; fi
   echo "stopped"; exit 0
 fi
@@ -42,6 +42,8 @@ bash tools/mariadb.sh || exit 1
 [ -n "$STARTED_DB" ] && pgrep -o mysqld > "$RUN/mysqld.pid"
 # the local mail sink (the site's SMTP server 127.0.0.1:2525): each mail lands in $RUN/mail
 alive smtp || { mkdir -p "$RUN/mail"; nohup /usr/bin/python3 tools/smtp_sink.py --host 127.0.0.1 --port ${SMTP_PORT:-2525} --dir "$RUN/mail" > "$RUN/smtp.log" 2>&1 & echo $! > "$RUN/smtp.pid"; }
+# the QQ/Sina sign-in stand-in (appSettings ThreeLoginUrl, http://127.0.0.1:8072/)
+alive three || { nohup /usr/bin/python3 stubs/WebLogin/three_login.py --host 127.0.0.1 --port ${THREE_PORT:-8072} > "$RUN/three.log" 2>&1 & echo $! > "$RUN/three.pid"; }
 # the vendor's servers' stand-in (upgrade, plugins, style modules, keywords; appSettings VendorServer, http://127.0.0.1:8071/)
 alive vendor || { nohup /usr/bin/python3 stubs/VendorServer/vendor_server.py --host 127.0.0.1 --port ${VENDOR_PORT:-8071} > "$RUN/vendor.log" 2>&1 & echo $! > "$RUN/vendor.pid"; }
 # application server and web server

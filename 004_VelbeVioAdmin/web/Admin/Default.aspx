@@ -21,7 +21,7 @@
 <div class="l_nav"></div>
 <div class="Rnr"></div>
 <iframe id="DownFileWin" name="DownFileWin" style="display:none"></iframe>
-<script type="text/javascript">AdminShell();</script>
+<script type="text/javascript">AdminShell();FastBar();</script>
 <% } %>
 </body>
 </html>

@@ -1,5 +1,5 @@
 // Stand-in for the QQ / Sina sign-in services: WebLogin.Three.* talk only to a sign-in endpoint on
-// this machine, named by appSettings "ThreeLoginUrl" (e.g. http://127.0.0.1:8080/ThreeLogin/).
+// this machine, named by appSettings "ThreeLoginUrl" (http://127.0.0.1:8072/: ../three_login.py, started by start.sh).
 // A missing setting or a host that is not loopback means no call at all (empty results, no redirect).
 // Paths under it: qq/authorize, qq/me, qq/{api}, sina/authorize, sina/access_token,
 // sina/get_token_info, sina/users/show.json; replies are JSON objects.

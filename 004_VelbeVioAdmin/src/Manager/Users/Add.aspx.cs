@@ -43,10 +43,14 @@ namespace VelbeVio.Admin.Manager.Users
                     {
                         WindowsReturn.WindowsReturnAlert("请至少选择一个角色！");
                     }
+                    else if (!userPass.Equals(userCPass))
+                    {
+                        WindowsReturn.WindowsReturnAlert("两者密码不一致！");
+                    }
                     else
                     {
                         Web.UI.Admin.Manager.Users user = new Web.UI.Admin.Manager.Users();
-                        Web.Model.Admin.Manager.Users userinfo = new Web.Model.Admin.Manager.Users(0,DepartmentID,AdminDepartmentID,userName, userPass,email, roleIds, 0, 0, DateTime.Now.ToString(), Fetch.UserIp, DateTime.Now.ToString(), 0);
+                        Web.Model.Admin.Manager.Users userinfo = new Web.Model.Admin.Manager.Users(0,DepartmentID,AdminDepartmentID,userName, userPass,email, roleIds, int.Parse(isLock), 0, DateTime.Now.ToString(), Fetch.UserIp, DateTime.Now.ToString(), 0);
 
                         if (user.Add(ref userinfo))
                         {
