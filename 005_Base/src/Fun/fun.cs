@@ -114,15 +114,14 @@ namespace Base.Fun
         public static string StripHtmlClearScript(string str)
         {
             if (string.IsNullOrEmpty(str)) return "";
-            str = Regex.Replace(str, @"<(script|style)[^>]*?>[\s\S]*?</\1\s*>", "", RegexOptions.IgnoreCase);
-            return StripHtml(str);
+            return Regex.Replace(str, @"<(script|style)[^>]*?>[\s\S]*?</\1\s*>", "", RegexOptions.IgnoreCase);
         }
 
-        /// <summary>存储内容转为显示文本（换行转 br）</summary>
+        /// <summary>存储的编辑器内容转为文本框中的文本（HTML 编码，调用方按 &amp;lt;Contentnavigation&amp;gt; 查找分页导航）</summary>
         public static string ViewContent(string str)
         {
             if (string.IsNullOrEmpty(str)) return "";
-            return str.Replace("\r\n", "<br />").Replace("\n", "<br />");
+            return HttpUtility.HtmlEncode(str);
         }
         #endregion
 

@@ -26,7 +26,7 @@ namespace VelbeVio.Admin.Sys.Acquisition.Content
             {
                 IsExist = Web.UI.Admin.System.Acquisition.GetExport(AcqID);
             }
-            else
+            else if (AcqID.Length > 0)
             {
                 WindowsReturn.WindowsReturnAlert("错误：参数传递错误。");
                 Response.End();
