@@ -31,7 +31,7 @@ namespace VelbeVio.Admin.Plus.Management
 						FileContent = Fetch.getpost("FileContent");
 						Base.IO.File.createfile(FileContent, File);
 						WindowsReturn.WindowsReturnAlert(true, "成功：文件内容修改成功。");
-						return;
+						Response.End();
 					}
 					FileContent = Base.IO.File.ReadFile(File);
 				}

@@ -1,2 +1,2 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Plus.Management.Lists_Help" %>
-<%= content %>
+<pre style="white-space:pre-wrap"><%: content %></pre>
