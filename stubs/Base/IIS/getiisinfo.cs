@@ -1,7 +1,8 @@
 // Stand-in for the Windows-only IIS management (IIS metabase/WMI and Windows logon impersonation)
 // that Base.IIS.getiisinfo and Base.IIS.imp wrap. This host runs nginx + fastcgi-mono-server, so
-// there is no IIS: impersonation always fails (beginIMP returns false), no IIS version is found
-// (GetIISVersion returns 0), site lookups find nothing and changes are not made.
+// there is no IIS and no Windows logon: the code runs on as the current user (beginIMP succeeds,
+// there is nothing to impersonate), no IIS version is found (GetIISVersion returns 0), site lookups
+// find nothing and IIS changes are not made.
 namespace Base.IIS
 {
     public class getiisinfo
@@ -66,7 +67,7 @@ namespace Base.IIS
 
         public bool beginIMP()
         {
-            return false;
+            return true;
         }
 
         public void endIMP()

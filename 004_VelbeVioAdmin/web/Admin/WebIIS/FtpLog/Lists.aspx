@@ -2,7 +2,7 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar"><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'WebIIS/FtpLog/Del.aspx')" /><% } %></div>
+<div class="toolbar"><input type="button" value="返回站点列表" onclick="AjaxFun('WebIIS/Lists.aspx','action=view',' ','.Rnr')" /><input type="button" value="查看" onclick="GridModiy($('#flex1'),'WebIIS/FtpLog/Lists_View.aspx','同步内容',null,700,400)" /><% if (IsAdd) { %><input type="button" value="重新同步" onclick="var i=GridReadID($('#flex1'));if(i)AjaxFun('WebIIS/FtpLog/Add.aspx','id='+i,' ')" /><input type="button" value="全部重新同步" onclick="AjaxFun('WebIIS/FtpLog/Add_All.aspx','',' ')" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'WebIIS/FtpLog/Del.aspx')" /><% } %></div>
 <table id="flex1"></table>
 <script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?FileUrl=<%= Server.UrlEncode(FileUrl.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'IsDir',name:'IsDir',width:120,sortable:true,align:'left'},{display:'IsCreate',name:'IsCreate',width:120,sortable:true,align:'left'},{display:'Name',name:'Name',width:120,sortable:true,align:'left'},{display:'AddTime',name:'AddTime',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>
