@@ -116,6 +116,7 @@ namespace Web.UI.Admin.NoTable
             {
                 try
                 {
+                    Dir.CheckDir(WebPath + WebFileDir);
                     ZipClass zip = new ZipClass();
                     if (!zip.Compress(list, os))
                     {
