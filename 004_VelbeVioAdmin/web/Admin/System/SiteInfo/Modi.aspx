@@ -2,7 +2,8 @@
 <!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<form id="form1" method="post" action="">
+<form id="form1" method="post" action="System/SiteInfo/Modi.aspx?action=save">
+<p><input type="submit" value="保存" /> <input type="button" value="编辑前台JS" onclick="CreateWindow('System/SiteInfo/Modi_Js.aspx','前台JS','System/SiteInfo/Modi_Js.aspx?action=save',700,400)" /> <input type="button" value="清除缓存" onclick="AjaxFun('System/SiteInfo/Modi_Clear.aspx','','正在清除缓存...')" /> <input type="button" value="桌面快捷方式" onclick="DownFile('System/SiteInfo/Link.aspx')" /></p>
 <p><label>AppErrorLog <input type="text" name="AppErrorLog" value="<%: AppErrorLog %>" /></label></p>
 <p><label>AutoTimePlay <input type="text" name="AutoTimePlay" value="<%: AutoTimePlay %>" /></label></p>
 <p><label>AutoTimePlayUrl <input type="text" name="AutoTimePlayUrl" value="<%: AutoTimePlayUrl %>" /></label></p>
@@ -15,7 +16,7 @@
 <p><label>DhtmlCacheTime <input type="text" name="DhtmlCacheTime" value="<%: DhtmlCacheTime %>" /></label></p>
 <p><label>DhtmlErrorFileUrl <input type="text" name="DhtmlErrorFileUrl" value="<%: DhtmlErrorFileUrl %>" /></label></p>
 <p><label>DhtmlNoFileUrl <input type="text" name="DhtmlNoFileUrl" value="<%: DhtmlNoFileUrl %>" /></label></p>
-<p><label>EditorStyle <input type="text" name="EditorStyle" value="<%: EditorStyle %>" /></label></p>
+<p>EditorStyle <% if (EditorStyle.Length > 0) { %><%= EditorStyle %><% } else { %><input type="text" name="EditorStyle" value="<%: new Web.UI.Admin.System.SiteInfo().GetInfo().EditorStyle %>" /><% } %></p>
 <p><label>FlvNum <input type="text" name="FlvNum" value="<%: FlvNum %>" /></label></p>
 <p><label>FlvTime <input type="text" name="FlvTime" value="<%: FlvTime %>" /></label></p>
 <p><label>GifOpen <input type="text" name="GifOpen" value="<%: GifOpen %>" /></label></p>
@@ -26,9 +27,9 @@
 <p><label>IsZipHtml <input type="text" name="IsZipHtml" value="<%: IsZipHtml %>" /></label></p>
 <p><label>LogoUrl <input type="text" name="LogoUrl" value="<%: LogoUrl %>" /></label></p>
 <p><label>MediaToFlv <input type="text" name="MediaToFlv" value="<%: MediaToFlv %>" /></label></p>
-<p><label>OldImgProtectHadler <input type="text" name="OldImgProtectHadler" value="" /></label></p>
-<p><label>OldVelbeVioRunCount <input type="text" name="OldVelbeVioRunCount" value="" /></label></p>
-<p><label>Old_UploadFileType <input type="text" name="Old_UploadFileType" value="" /></label></p>
+<input type="hidden" name="OldImgProtectHadler" value="<%: ImgProtectHadler %>" />
+<input type="hidden" name="OldVelbeVioRunCount" value="<%: VelbeVioRunCount %>" />
+<input type="hidden" name="Old_UploadFileType" value="<%: UploadFileType %>" />
 <p><label>PageSize <input type="text" name="PageSize" value="<%: PageSize %>" /></label></p>
 <p><label>UploadFileType <input type="text" name="UploadFileType" value="<%: UploadFileType %>" /></label></p>
 <p><label>VelbeVioRunCount <input type="text" name="VelbeVioRunCount" value="<%: VelbeVioRunCount %>" /></label></p>
@@ -36,9 +37,9 @@
 <p><label>Watermark_websiteurl <input type="text" name="Watermark_websiteurl" value="<%: Watermark_websiteurl %>" /></label></p>
 <p><label>adminLoginErrorTimes <input type="text" name="adminLoginErrorTimes" value="<%: adminLoginErrorTimes %>" /></label></p>
 <p><label>allowAdminIP <input type="text" name="allowAdminIP" value="<%: allowAdminIP %>" /></label></p>
-<p><label>badWords <input type="text" name="badWords" value="<%: badWords %>" /></label></p>
+<p><label>badWords <textarea name="badWords" rows="3" cols="60"><%: badWords %></textarea></label></p>
 <p><label>cacheName <input type="text" name="cacheName" value="<%: cacheName %>" /></label></p>
-<p><label>copyRight <input type="text" name="copyRight" value="" /></label></p>
+<p><label>copyRight <textarea name="copyRight" rows="3" cols="60"><%: _copyRight %></textarea></label></p>
 <p><label>cutPicPath <input type="text" name="cutPicPath" value="<%: cutPicPath %>" /></label></p>
 <p><label>editorfont <input type="text" name="editorfont" value="<%: editorfont %>" /></label></p>
 <p><label>emailCnName <input type="text" name="emailCnName" value="<%: emailCnName %>" /></label></p>
@@ -64,16 +65,16 @@
 <p><label>waterMark_Pic_1 <input type="text" name="waterMark_Pic_1" value="<%: waterMark_Pic_1 %>" /></label></p>
 <p><label>waterMark_WH <input type="text" name="waterMark_WH" value="<%: waterMark_WH %>" /></label></p>
 <p><label>waterMark_Word <input type="text" name="waterMark_Word" value="<%: waterMark_Word %>" /></label></p>
-<p><label>webDescription <input type="text" name="webDescription" value="<%: webDescription %>" /></label></p>
+<p><label>webDescription <textarea name="webDescription" rows="3" cols="60"><%: webDescription %></textarea></label></p>
 <p><label>webKeywords <input type="text" name="webKeywords" value="<%: webKeywords %>" /></label></p>
 <p><label>webName <input type="text" name="webName" value="<%: webName %>" /></label></p>
 <p><label>webTitle <input type="text" name="webTitle" value="<%: webTitle %>" /></label></p>
 <p><label>webUrl <input type="text" name="webUrl" value="<%: webUrl %>" /></label></p>
 <p><label>widthSize <input type="text" name="widthSize" value="<%: widthSize %>" /></label></p>
-<div id="v__copyRight"><%= _copyRight %></div>
 <div id="v_CreateSiteBo"><%= CreateSiteBo %></div>
 <div id="v_GlobalIsExist"><%= GlobalIsExist %></div>
 <div id="v_IsMediaToFlv"><%= IsMediaToFlv %></div>
 <div id="v_CreateSiteMapStr"><%= CreateSiteMapStr %></div>
+<p><input type="submit" value="保存" /></p>
 </form>
 </body></html>
