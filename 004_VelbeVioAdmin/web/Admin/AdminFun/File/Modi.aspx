@@ -1,9 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.AdminFun.File.Modi" %>
 <!DOCTYPE html>
-<html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<html><head><meta charset="utf-8" /><title>修改文件</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>FileContent <input type="text" name="FileContent" value="<%: FileContent %>" /></label></p>
-<p><label>FileName <input type="text" name="FileName" value="" /></label></p>
+<p>文件：<%: Base.Fun.Fetch.getpost("FileName") %><input type="hidden" name="FileName" value="<%: Base.Fun.Fetch.getpost("FileName") %>" /></p>
+<textarea name="FileContent" rows="24" style="width:98%;font-family:monospace"><%: FileContent %></textarea>
 </form>
 </body></html>
