@@ -534,9 +534,9 @@
         if (v == null) return;
         if (fn(target)) target(v); else $(target).val(v);
     };
-    // imgFileDiv(div,inputName,inputId,size,ext,upType,value,width,height,syscutpic,isEdit,isInput,cutType,title)（VelbeVio.Window.UpFile.upFileView）：
+    // imgFileDiv(div,inputName,inputId,size,ext,upType,syscutpic,width,height,value,isEdit,isInput,cutType,title)（VelbeVio.Window.UpFile.upFileView）：
     // 地址输入框（isInput 为空时隐藏）、图片预览，可编辑时有上传、裁剪、清除
-    win.imgFileDiv = function (div, name, id, size, ext, upType, value, w, h, cut, isEdit, isInput, cutType, title) {
+    win.imgFileDiv = function (div, name, id, size, ext, upType, cut, w, h, value, isEdit, isInput, cutType, title) {
         var d = $(div), img = $('<img alt=""/>').css({ maxWidth: num(w, 160), maxHeight: num(h, 120), display: 'block', margin: '2px 0' }),
             e = $('<input/>').attr({ type: isInput ? 'text' : 'hidden', name: name, id: id, size: 50 }).val(value || '');
         function show() { var v = $.trim(e.val()); img.toggle(!!v && /\.(jpe?g|gif|png|bmp|webp)$/i.test(v)).attr('src', v); }
@@ -656,7 +656,7 @@
     win.CkeditorView = function (id, opt, nav, readOnly) {
         win.CKEDITOR_BASEPATH = ROOT + 'CkEditor/';
         loadScript(ROOT + 'CkEditor/ckeditor.js', function () { return !!win.CKEDITOR; }, function () {
-            var ta = $id(id), o = { language: 'zh-cn', versionCheck: false, readOnly: !!readOnly };
+            var ta = $id(id), o = { language: 'zh-cn', versionCheck: false, clipboard_handleImages: false, readOnly: !!readOnly };
             opt = opt || {};
             if (!ta || CKEDITOR.instances[id]) return;
             if ($.inArray(opt.skin, ['kama', 'moono', 'moono-lisa']) >= 0) o.skin = opt.skin;
