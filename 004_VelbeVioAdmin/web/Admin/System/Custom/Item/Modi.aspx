@@ -1,11 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Custom.Item.Modi" %>
 <!DOCTYPE html>
-<html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<html><head><meta charset="utf-8" /><title>自定义选项</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>OrderID <input type="text" name="OrderID" value="<%: OrderID %>" /></label></p>
-<p><label>Title <input type="text" name="Title" value="<%: Title %>" /></label></p>
-<p><label>id <input type="text" name="id" value="" /></label></p>
-<div id="v_ParentName"><%= ParentName %></div>
+<p>上级：<%= ParentName %></p>
+<p><label>名称 <input type="text" name="Title" value="<%: Title %>" /></label> <label>排序 <input type="text" name="OrderID" value="<%: OrderID %>" size="4" /></label></p>
 </form>
 </body></html>
