@@ -114,7 +114,7 @@ namespace Tests
         /// <summary>
         /// 新请求(新Session)，返回输出
         /// </summary>
-        private static StringWriter NewRequest(string path)
+        internal static StringWriter NewRequest(string path)
         {
             StringWriter output = new StringWriter();
             HttpContext context = new HttpContext(new Request(path, output));
@@ -123,7 +123,7 @@ namespace Tests
             return output;
         }
 
-        private static string Login(string name, string password)
+        internal static string Login(string name, string password)
         {
             Base.Fun.Session.AddSession("CmsGetCode", "AB12");
             return Users.Login(name, password, "ab12");
@@ -132,7 +132,7 @@ namespace Tests
         /// <summary>
         /// 在同一Session里请求下一页
         /// </summary>
-        private static StringWriter NextRequest(string path, string form = null)
+        internal static StringWriter NextRequest(string path, string form = null)
         {
             IHttpSessionState session = SessionStateUtility.GetHttpSessionStateFromContext(HttpContext.Current);
             StringWriter output = new StringWriter();
@@ -200,7 +200,7 @@ namespace Tests
             Assert.Contains("TopMenu_1", (string)typeof(VelbeVio.Admin.Banner).GetField("str", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(banner));
         }
 
-        private static string Post(System.Web.UI.Page page, string path, string form)
+        internal static string Post(System.Web.UI.Page page, string path, string form)
         {
             StringWriter output = NextRequest(path, form);
             try
