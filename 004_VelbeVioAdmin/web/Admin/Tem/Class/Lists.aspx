@@ -4,7 +4,7 @@
 <body>
 <div class="toolbar"><% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Tem/Class/Add.aspx?mdbid=<%= MdbId %>','添加模板组','Tem/Class/Add.aspx?action=save&mdbid=<%= MdbId %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy($('#flex1'),'Tem/Class/Modi.aspx?mdbid=<%= MdbId %>','修改模板组','Tem/Class/Modi.aspx?action=save&mdbid=<%= MdbId %>',600,400)" /><% } %><% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'Tem/Class/Del.aspx?mdbid=<%= MdbId %>')" /><% } %>
 <input type="button" value="模板" onclick="var i=GridReadID('#flex1');if(i)AjaxFun('Tem/List/Lists.aspx','action=view&amp;id='+i.split(',')[0],' ','.Rnr')" />
-<input type="button" value="全局样式" onclick="var i=GridReadID('#flex1');if(i)AjaxFun('Tem/Class/Lists_Css.aspx','action=view&amp;ClassID='+i.split(',')[0],' ','.Rnr')" />
+<input type="button" value="全局样式" onclick="var i=GridReadID('#flex1');if(i)AjaxFun('Tem/Class/Lists_Css.aspx','action=view&amp;ID='+i.split(',')[0],' ','.Rnr')" />
 <% if (IsModi) { %><input type="button" value="设为默认" onclick="var i=GridReadID('#flex1');if(i)AjaxFun('Tem/Class/Operate.aspx','action=isyes&amp;id='+i.split(',')[0],' ',function(){$('#flex1').flexReload();})" /><% } %>
 <input type="button" value="导出" onclick="var i=GridReadID('#flex1');if(i)AjaxFun('Tem/Class/Operate_Export.aspx','id='+i.split(',')[0],'正在导出，请稍候...')" />
 <% if (IsAdd) { %><input type="button" value="导入" onclick="CreateWindow('Tem/Class/Operate_Import.aspx','导入模板组','Tem/Class/Operate_Import.aspx?action=three',600,400)" /><% } %></div>

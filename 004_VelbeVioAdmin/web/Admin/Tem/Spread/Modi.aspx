@@ -4,8 +4,6 @@
 <body>
 <form id="form1" method="post" action="">
 <p><label>样式模块 <select name="MoId"><option value="">请选择样式</option><%= new Web.UI.Admin.Tem.StyleModule().ViewOption(styleid, mdbid, "") %></select></label></p>
-<p><label>样式名（class） <input type="text" name="CssName" value="<%: CssName %>" /></label></p>
-<p><label>CSS<br /><textarea name="CssContent" rows="12" cols="80" style="width:98%" onfocus="TextClickCss(this)"><%: CssContent %></textarea></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
 <div><%= Yhtml %></div>
 </form>

@@ -2,14 +2,14 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div class="toolbar">数据源 <select onchange="AjaxFun('Tem/StyleModule/Lists.aspx','action=view&MdbId='+this.value,' ','.Rnr')"><%= Web.UI.Admin.Tem.Mdb.ViewOption(MdbId) %></select>
+<div class="toolbar">数据源 <select onchange="AjaxFun('Tem/StyleModule/Lists.aspx','action=view&MdbId='+this.value,' ','.Rnr')"><% foreach (Web.Model.Admin.Tem.Mdb m in new Web.DAL.Admin.Tem.Mdb().ReadlistAll()) { %><option value="<%= m.Id %>"<%= m.Id == MdbId ? " selected=\"selected\"" : "" %>><%: m.Title %>（<%: m.Shortname %>）</option><% } %></select>
 <% if (IsAdd) { %><input type="button" value="添加" onclick="StyleModuleEdit('','<%= MdbId %>')" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="var i=GridReadID('#flex1');if(i)StyleModuleEdit(i.split(',')[0])" /><% } %>
 <input type="button" value="查看" onclick="var i=GridReadID('#flex1');if(i)CreateWindow('Tem/StyleModule/Lists_View.aspx?id='+i.split(',')[0],'样式模块',null,700,450)" />
 <% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'Tem/StyleModule/Del.aspx')" /><% } %></div>
 <form id="StyleModuleForm" style="display:none;border:1px solid #ccc;padding:6px;margin:6px 0" onsubmit="StyleModuleSave();return false;">
 <input type="hidden" id="xID" value="" />
 <p><label>名称 <input type="text" id="xTitle" name="title" size="40" /></label>
-<label>数据源 <select id="xT11_0" name="Mdbid"><%= Web.UI.Admin.Tem.Mdb.ViewOption(MdbId) %></select></label>
+<label>数据源 <select id="xT11_0" name="Mdbid"><% foreach (Web.Model.Admin.Tem.Mdb m in new Web.DAL.Admin.Tem.Mdb().ReadlistAll()) { %><option value="<%= m.Id %>"<%= m.Id == MdbId ? " selected=\"selected\"" : "" %>><%: m.Title %>（<%: m.Shortname %>）</option><% } %></select></label>
 <label><input type="checkbox" id="xT11_1" name="istem" value="1" /> 模板专用</label></p>
 <p>字段写作 &lt;velbevio type="word" name="简称.字段"/&gt;</p>
 <p><label>头部（HeaderItem）<br /><textarea id="xT11_6" name="Header" rows="2" cols="100" style="width:98%" onfocus="TextClick(this)"></textarea></label></p>
