@@ -855,7 +855,7 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
-        /// 推送（复制）内容到其他栏目或专题，返回结果说明
+        /// 推送（复制）内容到其他栏目或专题，返回说明结果的脚本（调用页放进 script）
         /// </summary>
         public string ArtiPush(string Type, string ClassID, string ModelID, string IDs, string ToClassIDs, string ToType, string UserID, string UserRoles)
         {
@@ -903,7 +903,7 @@ namespace Web.UI.Admin
                 }
             }
             Base.Log.Log.Add(1, Table(ModelID, ToType), "Push=" + IDs);
-            return "<script type=\"text/javascript\">Dialog.alert('已推送" + n + "条内容。');</script>";
+            return "Dialog.alert('已推送" + n + "条内容。');";
         }
         #endregion
 

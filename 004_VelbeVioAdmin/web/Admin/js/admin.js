@@ -732,8 +732,8 @@
     win.CategoryMerge = function () { CreateWindow('Category/Modi_Merge.aspx', '合并栏目', 'Category/Modi_Merge.aspx?action=save', 400, 200); };
     // 专题列表（Special/Lists 的 #flex1）的列与行操作
     win.SpecialNameFun = function (value, id, row) {
-        var js = row[6] == 0 && row[8] == 0 ? 'ArtiViewList(' + id + ',1)' : "AjaxFun('Special/Lists.aspx','action=view&parentid=" + id + "',' ','.Rnr')";
-        return '<a href="#" onclick="' + js + ';return false;">' + value + '</a>' + (row[8] > 0 ? '（' + row[8] + '）' : '');
+        var sub = "AjaxFun('Special/Lists.aspx','action=view&parentid=" + id + "',' ','.Rnr')", js = row[6] == 0 && row[8] == 0 ? 'ArtiViewList(' + id + ',1)' : sub;
+        return '<a href="#" onclick="' + js + ';return false;">' + value + '</a>' + (row[6] == 0 ? ' <a href="#" onclick="' + sub + ';return false;">[下级' + (row[8] > 0 ? row[8] : '') + ']</a>' : '');
     };
     win.SpecialOrderFun = function (value, id) { return '<input type="text" size="3" name="OrderID" value="' + esc(value) + '" /><input type="hidden" name="OrderID" value="' + esc(id) + '" />'; };
     win.SpecialPropertyFun = function (value, id, row, i, c) {
@@ -741,7 +741,7 @@
     };
     win.SpecialModi = function (id) { CreateWindow('Special/Modi.aspx?SpecialId=' + id, '修改专题', 'Special/Modi.aspx?action=save&SpecialId=' + id, 800, 500); };
     win.SpecialMove = function (id) { CreateWindow('Special/Modi_Move.aspx?SpecialId=' + id, '移动专题', 'Special/Modi_Move.aspx?action=save&SpecialId=' + id, 400, 200); };
-    win.SpecialMerge = function () { CreateWindow('Special/Modi_Merge.aspx', '合并专题', 'Special/Modi_Merge.aspx?action=save', 400, 200); };
+    win.SpecialMerge = function () { CreateWindow('Special/Modi_Merge.aspx', '合并专题', 'Special/Modi_Merge.aspx?action=save', 400, 200, null, null, null, null, null, null, function () { $('#flex1').flexReload(); }); };
     win.SpecialClear = function (id) { Dialog.confirm('确定清空此专题内的全部内容吗？', function () { AjaxFun('Special/Del_Clear.aspx', 'Specialid=' + id, ' '); }); };
     // 内容列表的标题列：值为“缩略图|$|||||$|标题”，按模型列出时前有“｛所属栏目链接｝”
     function artiTitle(value, js) {
