@@ -24,6 +24,8 @@ dotnet build CMS.slnx -nologo -v q || exit 1
 cp -r 004_VelbeVioAdmin/web/. "$SITE/"
 [ -f "$RUN/web.config.keep" ] && mv "$RUN/web.config.keep" "$SITE/web.config"
 for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
+# the keyword segmenter's dictionaries (NuGet jieba.NET, copied to the build output) under the site folder
+cp -ru 009_WebUIAdmin/bin/Debug/Resources "$SITE/"
 # the admin's jQuery comes from the npm registry (004_VelbeVioAdmin/package.json)
 if [ -f 004_VelbeVioAdmin/package.json ]; then
   [ -d 004_VelbeVioAdmin/node_modules/jquery ] && [ -d 004_VelbeVioAdmin/node_modules/ckeditor4 ] && [ -d 004_VelbeVioAdmin/node_modules/flatpickr ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
