@@ -233,6 +233,7 @@ namespace Web.UI.Admin
                 case "ip": if (!IsModi) value = fun.GetRealIP(); break;
                 case "pic": if (value.Length > 0) PicFileList.Add(UrlDoMain(value, DoMain)); break;
                 case "video": if (value.Length > 0) VideoFileList.Add(value); break;
+                case "template": if (!posted && req.Form[name + "_2"] != null) { value = req.Form[name + "_1"] + "|" + req.Form[name + "_2"]; posted = true; } break;
                 case "editor":
                 case "textarea": Arti_Pic.ValueFile(value, ref PicFileList); break;
             }
@@ -371,7 +372,7 @@ namespace Web.UI.Admin
             Model = ArtiCreateUrl(ModelID, table, Type, newid);
             if (AddType.Equals("0") && Model.IsAudit == false && !fun.pnumeric(FieldID))
             {
-                Web.UI.Admin.System.Workflow.AddAuditMess(Type, ClassID, newid, Model.Title, 1);
+                Web.UI.Admin.System.Workflow.AddAuditMess(Type, ClassID, newid, Model.Title, 0);
             }
             Base.Log.Log.Add(1, table, "ID=" + newid);
             return newid;
@@ -508,6 +509,12 @@ namespace Web.UI.Admin
                 Web.UI.Admin.NoTable.Domain.GetDomain(m.DoMainID, ref m.DoMainName, ref m.DoMainPath);
             }
             string temid = m.TemPlate.Contains("|") ? m.TemPlate.Split('|')[1] : "";
+            if (!fun.pnumeric(temid) && fun.pnumeric(m.ClassID))
+            {
+                //没有自己模板的内容用栏目的内容页模板
+                m.TemPlate = ContentTem(m.ClassID, Type);
+                temid = m.TemPlate.Split('|')[1];
+            }
             m.IsCreate = new Web.UI.Admin.System.SiteInfo().GetInfo().IsCreateHtml.Equals(1) && m.IsAudit && m.IsStatus && !m.IsDel && fun.pnumeric(temid) && m.Url.Length > 0 && !m.Url.Contains("://");
             return m;
         }
@@ -1242,7 +1249,7 @@ namespace Web.UI.Admin
             Database db = new Database();
             DataTable dt = db.GetData(sql);
             db.Dispose();
-            string classTem = Regxp.RegExpValue(ClassType.Equals("1") ? Special.GetSpecialContent_Tem(ClassID, "List") : Category.GetClassContent_Tem(ClassID, "List"), "List");
+            string classTem = ClassType.Equals("1") ? Special.GetSpecialContent_Tem(ClassID, "List") : Category.GetClassContent_Tem(ClassID, "List");
             html.IsTwoWebpath = DoMainName.Length > 0;
             int i = 0;
             foreach (DataRow dr in dt.Rows)

@@ -923,6 +923,8 @@
         put('Recycle', $('#DivDragRecycle .DivDrag').map(function () { return $(this).attr('field'); }).get().join(','));
     };
     win.ModelLayoutPost = function (o) { o.frame[0].contentWindow.ModelLayoutSave(); };
+    // WorkFlowLevel(n)：工作流表单只显示前 n 级审核（tr.audit_1…audit_9）
+    win.WorkFlowLevel = function (n) { for (var i = 1; i <= 9; i++) $('tr.audit_' + i).toggle(i <= num(n, 1)); };
     $(function () {
         $('#TabListLayout img[src$="example.png"]').attr({ alt: '窗口设置', title: '窗口设置' });
         $('#TabListLayout img[src$="addNew.png"]').attr({ alt: '添加分类', title: '添加分类' });

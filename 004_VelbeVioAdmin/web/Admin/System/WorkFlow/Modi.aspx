@@ -1,15 +1,15 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.WorkFlow.Modi" %>
-<!DOCTYPE html>
-<html><head><meta charset="utf-8" /><title>Modi</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<% int level = int.Parse(Base.Fun.fun.IsZero(AuditLevel)); if (level < 1) level = 1; %><!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>工作流</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>AuditLevel <input type="text" name="AuditLevel" value="<%: AuditLevel %>" /></label></p>
-<p><label>AuditType <input type="text" name="AuditType" value="<%: AuditType %>" /></label></p>
-<p><label>Content <input type="text" name="Content" value="<%: Content %>" /></label></p>
-<p><label>IsOpen <input type="text" name="IsOpen" value="<%: IsOpen %>" /></label></p>
-<p><label>RoleID_1 <input type="text" name="RoleID_1" value="" /></label></p>
-<p><label>Title <input type="text" name="Title" value="<%: Title %>" /></label></p>
-<p><label>UsersID_1 <input type="text" name="UsersID_1" value="" /></label></p>
-<input type="hidden" name="id" value="<%: id %>" />
+<table>
+<tr><th align="right">名称：</th><td><input type="text" name="Title" value="<%: Title %>" size="40" /></td></tr>
+<tr><th align="right">说明：</th><td><textarea name="Content" rows="3" cols="50"><%: Content %></textarea></td></tr>
+<tr><th align="right">审核级数：</th><td><select name="AuditLevel" onchange="WorkFlowLevel(this.value)"><% for (int i = 1; i <= 9; i++) { %><option value="<%= i %>"<%= i == level ? " selected=\"selected\"" : "" %>><%= i %>级</option><% } %></select>
+<label><input type="radio" name="AuditType" value="1"<%= AuditType != "0" ? " checked=\"checked\"" : "" %> />逐级审核</label> <label><input type="radio" name="AuditType" value="0"<%= AuditType == "0" ? " checked=\"checked\"" : "" %> />任一审核人审核</label>
+<label><input type="checkbox" name="IsOpen" value="1"<%= IsOpen != "0" ? " checked=\"checked\"" : "" %> />启用</label></td></tr>
+<%= Web.UI.Admin.System.Workflow.ViewRoleUser(id, level) %>
+</table>
 </form>
 </body></html>
