@@ -1,0 +1,217 @@
+using System;
+using System.IO;
+using System.Web;
+using System.Web.SessionState;
+using Base.Conn;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// 模板的工作（18–24、5、39）：模板组与全局样式、模板、区块、数据源关联、样式模块、扩展样式、标签生成、静态生成，
+    /// 以及 MySQL 上的 T-SQL “top N”。网站目录是测试程序集所在目录（UiTests 备好的 Web.config），模板文件写在其 Template/ 下；
+    /// 表按安装表定义建立（已有的不动），数据源与标签按安装数据写入
+    /// </summary>
+    [Collection("velbevio_test")]
+    public class TemplateJobTests
+    {
+        static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(TemplateJobTests).Assembly.CodeBase).LocalPath).Replace("\\", "/") + "/";
+        static readonly string Install;
+
+        static TemplateJobTests()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            DirectoryInfo root = new DirectoryInfo(AppDir);
+            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
+            Install = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL");
+            using (Database db = new Database())
+            {
+                foreach (string table in new[] { "Tem_Tem_Class", "Tem_Tem_List", "Tem_Tem_Tem", "Tem_Tem_Relationship", "Tem_Tem_StyleModule", "Tem_Tem_ListSpread", "Tem_Tem_Label", "Tem_Mdb_List", "Tem_Mdb_Word", "Tem_Mdb_Relation", "Category", "Manager_Page" })
+                {
+                    Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(Install, "Table", table + ".xml"))), table);
+                }
+            }
+            using (Database db = new Database())
+            {
+                foreach (string sql in new[] { "DELETE FROM Tem_Mdb_Word WHERE MdbID<=4", "DELETE FROM Tem_Mdb_List WHERE ID<=4", "DELETE FROM Tem_Tem_Label", "DELETE FROM Category WHERE ClassId=7101", "DELETE FROM Tem_Mdb_Relation WHERE MdbID=3" })
+                    Assert.True(db.ExeSql(sql), db.ErrMessage);
+            }
+            Base.DataBase.DataWordType.XmlToDataBaseValue("VelbeVio", File.ReadAllText(Path.Combine(Install, "Value", "Tem_Mdb.xml")));
+            Base.DataBase.DataWordType.XmlToDataBaseValue("VelbeVio", File.ReadAllText(Path.Combine(Install, "Value", "Tem_StyleModule.xml")));
+            using (Database db = new Database())
+            {
+                Assert.True(db.ExeSql("INSERT INTO Category (ClassId, ClassName, ParentId, ParentPath, Depth, Type, OrderId, ClassUrl, DoMainID) VALUES (7101, 'Tem news', 0, '0', 0, 0, 7101, '/temnews/index.html', '0')"), db.ErrMessage);
+            }
+            ClearCache();
+            if (Directory.Exists(AppDir + "Template"))
+                foreach (string d in Directory.GetDirectories(AppDir + "Template", "job*")) Directory.Delete(d, true);
+        }
+
+        /// <summary>一个带 Session 的请求（路径、日志经 HttpContext）</summary>
+        static void NewRequest()
+        {
+            HttpContext context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("s", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 10, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+        }
+
+        static void ClearCache()
+        {
+            Base.Cache.Cache cache = new Base.Cache.Cache();
+            cache.clear("Category_List");
+            cache.Dispose();
+        }
+
+        static string Group(string path)
+        {
+            NewRequest();
+            Web.Model.Admin.Tem.Class c = new Web.BLL.Admin.Tem.Class().Insert(new Web.Model.Admin.Tem.Class { Title = path, Path = path, MdbId = "1", Isyes = "0" });
+            Directory.CreateDirectory(AppDir + "Template/" + path);
+            return c.Id;
+        }
+
+        static string Template(string classId, string path, string fileName = "")
+        {
+            Web.Model.Admin.Tem.List l = new Web.Model.Admin.Tem.List { Title = path, Path = path, Classid = classId, FileName = fileName, ListID = "0" };
+            Assert.True(new Web.UI.Admin.Tem.List().Add(ref l));
+            return l.Id;
+        }
+
+        static string Block(string listId, string title, string html)
+        {
+            Web.Model.Admin.Tem.Tem t = new Web.Model.Admin.Tem.Tem { Listid = listId, Title = title, Html = html, Css = "", Label = "<velbevio type=\"template\"></velbevio>", IsJs = "0" };
+            Assert.True(new Web.UI.Admin.Tem.Tem().Add(ref t));
+            return t.Id;
+        }
+
+        static string Render(string text, string query)
+        {
+            NewRequest();
+            CmsHtml.Html html = new CmsHtml.Html(AppDir) { TemContent = text, SetQuerystring = query, IsDemo = 1 };
+            string s = html.CreateHtml();
+            html.Dispose();
+            return s;
+        }
+
+        /// <summary>MySQL 没有 T-SQL 的 top：给出的 SQL（子查询里的也一样）照样执行，字面量里的 “top 1” 不动</summary>
+        [Fact]
+        public void TopNRunsOnMySql()
+        {
+            using (Database db = new Database())
+            {
+                Assert.Equal("2", db.GetValue("select top 1 [ID] from [Tem_Tem_Label] where [ID]>1 order by [ID]").ToString());
+                Assert.Equal("9", db.GetValue("select (select top 1 [ID] from [Tem_Tem_Label] order by [ID] desc) from [Tem_Tem_Label] where [Title]<>'select top 1' and [ID]=1").ToString());
+                Assert.Equal("", db.ErrMessage);
+            }
+        }
+
+        /// <summary>18 模板组：全局样式列表以文件名为行、default.yq 定默认；删除组答成功并删去其模板的区块</summary>
+        [Fact]
+        public void GroupCssListAndDelete()
+        {
+            string id = Group("jobgroup");
+            string dir = AppDir + "Template/jobgroup/";
+            File.WriteAllText(dir + "main.css", "a{}");
+            File.WriteAllText(dir + "alt.css", "b{}");
+            File.WriteAllText(dir + "default.yq", "alt");
+            string json = new Web.UI.Admin.Tem.Class().ViewCssList(id);
+            Assert.Contains("{\"id\":\"alt\", \"cell\":[\"1\",\"alt\",\"1\"]}", json);
+            Assert.Contains("{\"id\":\"main\", \"cell\":[\"2\",\"main\",\"0\"]}", json);
+
+            string block = Block(Template(id, "page"), "组内区块", "<p>x</p>");
+            Assert.Equal("['1','模板组删除成功。']", new Web.UI.Admin.Tem.Class().Del("", id));
+            Assert.Null(new Web.UI.Admin.Tem.Tem().View(block));
+        }
+
+        /// <summary>39 全局样式的默认一份合成 Style/all.Css（去注释、缩短颜色）</summary>
+        [Fact]
+        public void DefaultGroupCssIsMergedIntoAllCss()
+        {
+            Directory.CreateDirectory(AppDir + "Template/jobcss/Style");
+            Web.UI.Admin.Tem.Class.CreateClassCss("/* c */ body{color:#FF0000}", "jobcss");
+            string all = File.ReadAllText(AppDir + "Template/jobcss/Style/all.Css");
+            Assert.DoesNotContain("/* c */", all);
+            Assert.Contains("#F00", all);
+        }
+
+        /// <summary>19 模板：删除模板答成功并删去其区块（引用检查的 SQL 在 MySQL 上执行）</summary>
+        [Fact]
+        public void TemplateDeleteDropsItsBlocks()
+        {
+            string list = Template(Group("joblist"), "cat");
+            string block = Block(list, "模板区块", "<p>y</p>");
+            Assert.Equal("['1','模板删除成功。']", new Web.UI.Admin.Tem.List().Del("", list));
+            Assert.Null(new Web.UI.Admin.Tem.Tem().View(block));
+        }
+
+        /// <summary>20/22 区块与样式模块：写到引擎读的目录，template、BasicTem 标签照样显示</summary>
+        [Fact]
+        public void BlockAndStyleModuleRenderInTheEngine()
+        {
+            string block = Block(Template(Group("jobblock"), "p"), "区块甲", "<div id=\"jb\">Block</div>");
+            Web.Model.Admin.Tem.StyleModule m = new Web.Model.Admin.Tem.StyleModule { Title = "模块甲", Mdbid = "3", IsTem = "0", HeaderItem = "<ul>", Item = "<li>i</li>", FooterItem = "</ul>", NoItem = "", SeparItem = "", AlterItem = "", Css = "", Path = "", IsSysid = "0" };
+            Assert.True(new Web.UI.Admin.Tem.StyleModule().Add(ref m));
+            string s = Render("<velbevio type=\"template\" id=\"" + block + "\"/>|<velbevio type=\"BasicTem\" id=\"" + m.Id + "\"/>", "");
+            Assert.Equal("<div id=\"jb\">Block</div>|<ul><li>i</li></ul>", s);
+        }
+
+        /// <summary>21 数据源关联：保存时重用的一行取自关联表（Tem_Mdb_Relation）</summary>
+        [Fact]
+        public void RelationReuseReadsTheRelationTable()
+        {
+            using (Database db = new Database())
+            {
+                Assert.True(db.ExeSql("INSERT INTO Tem_Mdb_Relation (MdbID, RelationID, MdbWordID, RelationWordID, IsJoin, IsBeing) VALUES (3, 1, 31, 1, 0, 1)"), db.ErrMessage);
+                string id = db.GetValue("select max(ID) from Tem_Mdb_Relation").ToString();
+                Assert.Equal(id, new Web.BLL.Admin.Tem.Relation().ReadIsBeingTrueValue("3"));
+            }
+        }
+
+        /// <summary>23 扩展样式：删除答成功</summary>
+        [Fact]
+        public void SpreadDeleteAnswersSuccess()
+        {
+            Web.Model.Admin.Tem.ListSpread s = new Web.Model.Admin.Tem.ListSpread { ListId = Template(Group("jobspread"), "p"), StyleModuleId = "1", CssName = "sp", Css = ".sp{}" };
+            Assert.True(new Web.UI.Admin.Tem.ListSpread().Add(ref s));
+            Assert.Equal("['1','扩展样式删除成功。']", new Web.UI.Admin.Tem.ListSpread().Del("del", s.Id));
+        }
+
+        /// <summary>24 标签生成：安装的标签按类列出，点选调入 LabelLoad</summary>
+        [Fact]
+        public void LabelGeneratorListsSeededLabels()
+        {
+            string view = Web.UI.Admin.Tem.Label.ReadView(true, true, true, true, true, true);
+            foreach (string t in new[] { "列表", "导航", "SEO", "条件", "循环", "或" })
+                Assert.Contains("<h3>" + t + "</h3><ul><li>", view);
+            Assert.Contains("onclick=\"LabelLoad(3);return false;\"", view);
+            Assert.DoesNotContain("LabelType_2", Web.UI.Admin.Tem.Label.ReadView(true, false, false, false, false, false));
+        }
+
+        /// <summary>标签 navigate、seo、if（| 为或）、for、Plus 按其选项显示</summary>
+        [Fact]
+        public void NewLabelTypesRender()
+        {
+            string q = "?ClassID=7101&x=b";
+            Assert.Equal("<a href=\"/\">Home</a> / <a href=\"/temnews/index.html\">Tem news</a>", Render("<velbevio type=\"navigate\" home=\"Home\" separ=\" / \"/>", q));
+            Assert.StartsWith("Tem news - ", Render("<velbevio type=\"seo\" name=\"title\"/>", q));
+            Assert.Equal("yes||no", Render("<velbevio type=\"if\" name=\"x\" value=\"a|b\">yes</velbevio>|<velbevio type=\"if\" name=\"x\" value=\"a\">A</velbevio>|<velbevio type=\"if\" name=\"x\" value=\"a\" op=\"&lt;&gt;\">no</velbevio>", q));
+            Assert.Equal("[1][3][5]", Render("<velbevio type=\"for\" from=\"1\" to=\"5\" step=\"2\">[<velbevio type=\"var\" name=\"i\"/>]</velbevio>", q));
+            Assert.Equal("<iframe src=\"/Plus/BaiduMap/Default.aspx?zoom=12&amp;width=300\" width=\"300\" height=\"300\" frameborder=\"0\" scrolling=\"no\"></iframe>",
+                Render("<velbevio type=\"Plus\" name=\"地图\" plusname=\"BaiduMap\"><item value=\"zoom\">12</item><item value=\"width\">300</item></velbevio>", q));
+            Assert.Equal("", Render("<velbevio type=\"Plus\" plusname=\"../a/x\"></velbevio>", q));
+        }
+
+        /// <summary>5 静态生成：栏目页（“?Classid=N”）的栏目标签取该栏目；单页模板（首页）生成到它的文件名</summary>
+        [Fact]
+        public void StaticBuildFillsCategoryLabelsAndWritesTheHomePage()
+        {
+            string list = Template(Group("jobbuild"), "index", "jobhome.html");
+            File.WriteAllText(AppDir + "Template/jobbuild/index/Index.Html", "<h1><velbevio type=\"word\" name=\"C.ClassName\"/></h1>");
+            Assert.Equal("<h1>Tem news</h1>", Render("<h1><velbevio type=\"word\" name=\"C.ClassName\"/></h1>", "?Classid=7101"));
+
+            File.Delete(AppDir + "jobhome.html");
+            Web.UI.Admin.CreateArti.Create("action=index&id=" + list, "", AppDir);
+            Assert.Equal("<h1></h1>", File.ReadAllText(AppDir + "jobhome.html"));
+        }
+    }
+}
