@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Base.Conn;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// [content]的作业(6 栏目、7 专题、8 栏目内容、9 按模型的内容、10 附加信息选项)：经页面类在进程内运行。
+    /// 内容表与数据由安装程序的测试数据还原(Web.UI.Admin.System.DataBase.Restore，与安装程序一样)，管理表与管理员admin由UiTests备好
+    /// </summary>
+    [Collection("velbevio_test")]
+    public class ContentJobTests
+    {
+        private static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(ContentJobTests).Assembly.CodeBase).LocalPath) + "/";
+
+        /// <summary>还原前已读入缓存的模型名单，与还原后读到的</summary>
+        private static readonly string ModelsBefore, ModelsAfter;
+
+        static ContentJobTests()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            DirectoryInfo root = new DirectoryInfo(AppDir);
+            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
+            using (Database db = new Database())
+            {
+                db.ExeSql("DROP TABLE IF EXISTS `Content_Model`");
+            }
+            Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table", "Content_Model.xml"))));
+            UiTests.NewRequest("/Default.aspx");
+            Base.Cache.Cache.RemoveAllCache();
+            ModelsBefore = Web.UI.Admin.Content.Model.ViewJavaScript();
+
+            // 安装程序的测试数据：解出备份，还原内容部分(管理员、角色、菜单、模板等表不动)
+            if (Directory.Exists(AppDir + "DbBack")) Directory.Delete(AppDir + "DbBack", true);
+            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
+            string[] backup = Directory.GetFiles(AppDir + "DbBack", "*.zip");
+            Assert.Single(backup);
+            string keep = "Manager_Users,Manager_Roles,Manager_FilePermissions,Manager_MenuClass,Manager_MenuFiles,Manager_Page,Manager_Fast_Bar,Manager_Department,WebSiteInfo,"
+                + "All_Users,All_UserRank,All_UserMenu,All_UserSetup,All_RankJurisdiction,All_UserThreeLogin,Plus_Management,System_AutoTak,Sys_Acquisition,Sys_Acquisition_Content,WebIIS_DoMain,WebIIS_Setup,"
+                + "Tem_Mdb_List,Tem_Mdb_Relation,Tem_Mdb_Word,Tem_Tem_Class,Tem_Tem_Label,Tem_Tem_List,Tem_Tem_ListSpread,Tem_Tem_Relationship,Tem_Tem_StyleModule,Tem_Tem_Tem,Tem_Tem_WebSiteInfo";
+            Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));
+            ModelsAfter = Web.UI.Admin.Content.Model.ViewJavaScript();
+        }
+
+        private static string Value(string sql)
+        {
+            using (Database db = new Database())
+            {
+                return Convert.ToString(db.GetValue(sql));
+            }
+        }
+
+        private static void AdminLogin()
+        {
+            UiTests.NewRequest("/Default.aspx");
+            Assert.Equal("", UiTests.Login("admin", "secret"));
+        }
+
+        /// <summary>
+        /// 还原数据库后不读旧缓存：还原前缓存的是空的模型名单，还原后读到测试数据的模型“新闻”
+        /// </summary>
+        [Fact]
+        public void RestoredModelsAreReadWithoutStaleCache()
+        {
+            Assert.DoesNotContain("新闻", ModelsBefore);
+            Assert.Contains("ModelID_1:'新闻'", ModelsAfter);
+        }
+
+        /// <summary>
+        /// 作业6：两个末级栏目合并，源栏目的内容移到目标栏目，源栏目删除，回答合并成功(而不是读已删除的源栏目出错)
+        /// </summary>
+        [Fact]
+        public void CategoryMergeMovesTheContentAndAnswers()
+        {
+            AdminLogin();
+            using (Database db = new Database())
+            {
+                db.ExeSql("INSERT INTO VelbeVio_News (Title, ClassID, IsDel, StatusValue, IsAudit) VALUES ('merge source doc', 4, 0, 0, 1)");
+            }
+            string text = UiTests.Post(new VelbeVio.Admin.Category.Modi_Merge(), "/Category/Modi_Merge.aspx", "action=save&YClassid=4&MClassid=3");
+            Assert.StartsWith("['1','栏目合并成功。']", text);
+            Assert.Contains("#node-1-3", text);
+            Assert.Equal("0", Value("SELECT COUNT(*) FROM Category WHERE ClassID=4"));
+            Assert.Equal("3", Value("SELECT ClassID FROM VelbeVio_News WHERE Title='merge source doc'"));
+            Assert.StartsWith("['0'", UiTests.Post(new VelbeVio.Admin.Category.Modi_Merge(), "/Category/Modi_Merge.aspx", "action=save&YClassid=3&MClassid=3"));
+        }
+
+        /// <summary>
+        /// 作业7：专题列表按上级列出下级专题；排序页写入序号并回答
+        /// </summary>
+        [Fact]
+        public void SpecialChildrenListUnderTheirParentAndOrderAnswers()
+        {
+            AdminLogin();
+            using (Database db = new Database())
+            {
+                db.ExeSql("DELETE FROM Special");
+                db.ExeSql("INSERT INTO Special (SpecialID, SpecialName, ParentID, ParentPath, Depth, Type, ModelID, OrderID, ChildNum) VALUES (71, 'Parent 71', 0, '0', 0, 0, 1, 0, 1), (72, 'Child 72', 71, '0,71', 1, 0, 1, 0, 0)");
+            }
+            string children = new Web.UI.Admin.Special().View("71", "");
+            Assert.Contains("Child 72", children);
+            Assert.DoesNotContain("Parent 71", children);
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Special.Order(), "/Special/Order.aspx", "OrderID=5&OrderID=72&Specialid=71"));
+            Assert.Equal("5", Value("SELECT OrderID FROM Special WHERE SpecialID=72"));
+        }
+
+        /// <summary>
+        /// 作业8：添加表单的空标题被拒绝；有标题的内容写入，删除进回收站，再还原
+        /// </summary>
+        [Fact]
+        public void DocumentWithoutTitleIsRefusedAndDeleteGoesToTheRecycleBin()
+        {
+            AdminLogin();
+            string count = Value("SELECT COUNT(*) FROM VelbeVio_News");
+            string text = UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=&Content_1=body");
+            Assert.Contains("标题必须填写", text);
+            Assert.Equal(count, Value("SELECT COUNT(*) FROM VelbeVio_News"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job8+doc&Content_1=job8+body"));
+            string id = Value("SELECT ID FROM VelbeVio_News WHERE Title='job8 doc'");
+            Assert.Equal("job8 body", Value("SELECT Content FROM VelbeVio_News WHERE ID=" + id));
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "action=recycle&Type=0&classID=1&id=" + id));
+            Assert.Equal("1", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Restore(), "/Arti/Restore.aspx", "Type=0&classID=1&id=" + id));
+            Assert.Equal("0", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
+        }
+
+        /// <summary>
+        /// 作业9：按模型列出的内容移到另一栏目，回答移动成功(此处没有要刷新的本栏目列表)
+        /// </summary>
+        [Fact]
+        public void ModelListMoveAnswersSuccess()
+        {
+            AdminLogin();
+            using (Database db = new Database())
+            {
+                db.ExeSql("INSERT INTO VelbeVio_News (Title, ClassID, IsDel, StatusValue, IsAudit) VALUES ('job9 doc', 1, 0, 0, 1)");
+            }
+            string id = Value("SELECT ID FROM VelbeVio_News WHERE Title='job9 doc'");
+            string text = UiTests.Post(new VelbeVio.Admin.ArtiList.Modi_Move(), "/ArtiList/Modi_Move.aspx", "action=save&Type=0&ClassId=0&ModelId=1&Move=true&Id=" + id + "&AddClassId=2");
+            Assert.StartsWith("['1'", text);
+            Assert.Equal("2", Value("SELECT ClassID FROM VelbeVio_News WHERE ID=" + id));
+        }
+
+        /// <summary>
+        /// 作业10：字段的两个选项按排序列在内容表单的下拉里
+        /// </summary>
+        [Fact]
+        public void InfoEntriesAreTheFieldOptionsInTheirOrder()
+        {
+            AdminLogin();
+            using (Database db = new Database())
+            {
+                db.ExeSql("DELETE FROM Sys_Arti_Info WHERE FieldType='Job10_1'");
+            }
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.ArtiInfo.Add(), "/ArtiInfo/Add.aspx", "action=save&FieldType=Job10_1&Type=0&ClassID=0&View=0&Title=Xinhua"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.ArtiInfo.Add(), "/ArtiInfo/Add.aspx", "action=save&FieldType=Job10_1&Type=0&ClassID=0&View=0&Title=Reuters"));
+            string xinhua = Value("SELECT ID FROM Sys_Arti_Info WHERE FieldType='Job10_1' AND Title='Xinhua'"), reuters = Value("SELECT ID FROM Sys_Arti_Info WHERE FieldType='Job10_1' AND Title='Reuters'");
+            UiTests.Post(new VelbeVio.Admin.ArtiInfo.Order(), "/ArtiInfo/Order.aspx", "FieldType=Job10_1&view=0&orderid=" + reuters + "," + xinhua);
+            string options = Web.UI.Admin.ArtiFun.Info.ViewOption("Job10_1", "Job10_1", "0", "1", "", Web.Model.Admin.ArtiFun.InfoView.InfoViewSelect.Select, "");
+            Assert.Equal("<option value=\"" + reuters + "\">Reuters</option><option value=\"" + xinhua + "\">Xinhua</option>", options);
+        }
+    }
+}
