@@ -4,6 +4,7 @@
 <head>
 <meta charset="utf-8" />
 <title>后台管理</title>
+<link rel="icon" href="images/favicon.ico" />
 <script src="js/jquery.min.js"></script>
 <script src="js/admin.js"></script>
 </head>

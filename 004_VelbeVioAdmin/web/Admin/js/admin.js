@@ -108,7 +108,7 @@
         var href = abs(url);
         try { if (top !== win && top.AdminOpenWork) return top.AdminOpenWork(href, data); } catch (e) { }
         if (!$('.Rnr').length) { location.href = join(href, data); return; }
-        $.ajax({ type: 'POST', url: href, data: data || '', dataType: 'text' }).done(function (t) { showWork(t, href); }).fail(function (x) {
+        $.ajax({ type: 'POST', url: href, data: data || '', dataType: 'text' }).done(function (t) { showWork(t, typeof data === 'string' ? join(href, data) : href); }).fail(function (x) {
             Dialog.alert('请求失败（' + x.status + ' ' + (x.statusText || '') + '）：' + esc(url));
         });
     }
