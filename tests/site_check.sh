@@ -16,7 +16,7 @@ while read -r dir pages; do
   done
 done <<'URLS'
 Admin/AdminFun/File: Modi
-Admin/AdminFun: CreateHtml FromSubmitLanguage GetUploadProgressInfo HouTaiRun Lists_Comm ReadFieldMessage ReadFileUrl Read_Mdb WordToHtml intelligent
+Admin/AdminFun: CreateHtml FromSubmitLanguage GetUploadProgressInfo HouTaiRun Lists_Comm ReadFieldMessage ReadFileUrl Read_Mdb WordToHtml UpFile intelligent
 Admin/Arti: Add Add_KeyWords Add_One Audit_Property Del Lists Lists_AuditWorkFlow Lists_FileList Lists_GetUrl Lists_IsExist Lists_Search Modi Modi_AddUser Modi_Move Operate Operate_Property Operate_Visible Order Push_CateTree Push_CategoryTree Push_SpeTree Push_SpecialTree Recycle Restore
 Admin/ArtiInfo: Add Del Lists Lists_View Modi Operate Order
 Admin/ArtiList: Add_KeyWords Del Lists Lists_AuditWorkFlow Lists_Search Lists_View Modi_Move Operate_Property Push_CateTree Push_SpeTree Recycle Restore
