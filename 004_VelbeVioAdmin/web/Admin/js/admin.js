@@ -610,9 +610,7 @@
     win.menuAdmin = { init: function () { var m = { add: function (el, menu, x, y) { $(el).on('mouseenter', function () { showMenu(this, menu.items, x, y); }); return m; } }; return m; } };
 
     // ---- 只作装饰的函数 ----
-    $.each(['ChangeTextFunAdd', 'LoadSpreadView', 'LoadTemSpread',
-        'ItemViewFun', 'AddStyleModleSave', 'StyleModuleWHelpView', 'ContainersReadFun', 'ContainersCreateFun', 'ViewMemberListFun',
-        'ModuleOpenWinCloseButton'], function (i, n) { if (!win[n]) win[n] = function () { }; });
+    $.each(['ContainersReadFun', 'ContainersCreateFun', 'ViewMemberListFun'], function (i, n) { if (!win[n]) win[n] = function () { }; });
     win.killErrors = function () { return true; };
     $.each(['sortable', 'autoSuggest'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
     $.fn.btn = function () { var s = this; return { enable: function () { return s.prop('disabled', false); }, disable: function () { return s.prop('disabled', true); } }; };
@@ -708,6 +706,35 @@
         AjaxFun('Tem/StyleModule/Add.aspx', ReadInputValue('StyleModuleForm') + '&action=string' + (id ? '&id=' + id : ''), ' ',
             function (t, a) { if (a && String(a[0]) !== '0') { $('#StyleModuleForm').hide(); $('#flex1').flexReload(); } });
     };
+    // ItemViewFun(样式模块ID,,保存后回调)：在窗口中打开样式模块列表并编辑该模块
+    win.ItemViewFun = function (id, x, saved) {
+        CreateWindow('Tem/StyleModule/Lists.aspx?action=view', '修改样式模块', null, 900, 560, null, null, null, null, null, function (o) {
+            var w = o.frame[0].contentWindow;
+            if (w.StyleModuleEdit) w.StyleModuleEdit(id);
+        }, null, null, null, null, null, function () { if (fn(saved)) saved(); });
+    };
+    // AddStyleModleSave()/ChangeTextFunAdd(id)：样式模块存好（或下载安装）后刷新列表
+    win.AddStyleModleSave = win.ChangeTextFunAdd = function () { reloadGrid(); };
+    // StyleModuleWHelpView(目录)：网络样式模块的说明（Tem/StyleModule/Lists_Help）
+    win.StyleModuleWHelpView = function (path) { CreateWindow('Tem/StyleModule/Lists_Help.aspx?action=' + encodeURIComponent(path), '样式模块说明', null, 600, 400); };
+    // LoadTemSpread(下拉框,模板ID)：模板的扩展样式选项（Tem/Spread/Lists_Option）
+    win.LoadTemSpread = function (sel, listId) { $.post(abs('Tem/Spread/Lists_Option.aspx'), { id: listId }, function (h) { $(sel).html(h); }, 'text'); };
+    // LoadSpreadView(名称框,模板ID,CSS框)：选模板已有的一个扩展样式，调入其名称与 CSS（读自 Tem/Spread/Modi）
+    win.LoadSpreadView = function (nameId, listId, cssId) {
+        var s = $('<select/>');
+        LoadTemSpread(s, listId);
+        box('调入扩展样式信息', s, [['调入', function (b) {
+            if (!s.val()) return;
+            $.post(abs('Tem/Spread/Modi.aspx'), { id: s.val() }, function (h) {
+                var d = $('<div/>').html(h);
+                $('#' + nameId).val(d.find('[name=CssName]').val());
+                $('#' + cssId).val(d.find('[name=CssContent]').val());
+                b.close();
+            }, 'text');
+        }], ['关闭', function (b) { b.close(); }]], 400);
+    };
+    // ModuleOpenWinCloseButton()：模板不能可视化显示时关掉打开它的窗口
+    win.ModuleOpenWinCloseButton = function () { closediv(); };
     // LabelLoad(id)：标签生成的一条标签（Tem/Label/Lists_Load）插入模板 HTML 框的光标处；没有该框时显示出来供复制
     win.LabelLoad = function (id) {
         AjaxFun('Tem/Label/Lists_Load.aspx', 'id=' + id, ' ', function (t) {
