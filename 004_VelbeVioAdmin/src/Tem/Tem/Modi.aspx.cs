@@ -86,7 +86,7 @@ namespace VelbeVio.Admin.Tem.Tem
 											string sysvar = File.ReadFile(m_Webpath + "Template/" + path + "/VarValue.yq");
 											html.SetQuerystring = File.ReadFile(m_Webpath + "Template/" + path + "/Parameter.yq");
 											html.TemContentPath = temcl.ReadParentPath(cl.Id);
-											html.TemContent = sysvar + model.Label;
+											html.TemContent = sysvar + label;
 											html.IsDemo = 1;
 											html.IsNoGoUrl = true;
 											string tmphtml = html.CreateHtml();
