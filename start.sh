@@ -21,6 +21,7 @@ dotnet build CMS.slnx -nologo -v q || exit 1
 # the site: views and install data as they lie under 004_VelbeVioAdmin/web, plus every built assembly in bin/
 # (the installer rewrites web.config: an existing one is kept)
 [ -f "$SITE/web.config" ] && cp "$SITE/web.config" "$RUN/web.config.keep"
+[ -f "$SITE/Admin/CkEditor/config.js" ] && cp "$SITE/Admin/CkEditor/config.js" "$RUN/CkEditor.config.js.keep"
 cp -r 004_VelbeVioAdmin/web/. "$SITE/"
 [ -f "$RUN/web.config.keep" ] && mv "$RUN/web.config.keep" "$SITE/web.config"
 for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
@@ -30,13 +31,14 @@ cp -ru 009_WebUIAdmin/bin/Debug/Resources "$SITE/"
 if [ -f 004_VelbeVioAdmin/package.json ]; then
   [ -d 004_VelbeVioAdmin/node_modules/jquery ] && [ -d 004_VelbeVioAdmin/node_modules/ckeditor4 ] && [ -d 004_VelbeVioAdmin/node_modules/flatpickr ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
   mkdir -p "$SITE/Admin/js" && cp 004_VelbeVioAdmin/node_modules/jquery/dist/jquery.min.js "$SITE/Admin/js/"
-fi
-[ -e "$SITE/Bin" ] || ln -s bin "$SITE/Bin"
-[ -d "$SITE/Admin/System" ] && { [ -e "$SITE/Admin/SysTem" ] || ln -s System "$SITE/Admin/SysTem"; }
   # the date picker (WdatePicker) and the editor (CkeditorView); the settings page rewrites CkEditor/config.js: a site's own is kept
   cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.js 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.css "$SITE/Admin/js/"
   cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/l10n/zh.js "$SITE/Admin/js/flatpickr.zh.js"
   mkdir -p "$SITE/Admin/CkEditor" && (cd 004_VelbeVioAdmin/node_modules/ckeditor4 && cp -rn ckeditor.js config.js contents.css styles.js adapters lang plugins skins vendor "$SITE/Admin/CkEditor/")
+  [ -f "$RUN/CkEditor.config.js.keep" ] && mv "$RUN/CkEditor.config.js.keep" "$SITE/Admin/CkEditor/config.js"
+fi
+[ -e "$SITE/Bin" ] || ln -s bin "$SITE/Bin"
+[ -d "$SITE/Admin/System" ] && { [ -e "$SITE/Admin/SysTem" ] || ln -s System "$SITE/Admin/SysTem"; }
 mkdir -p "$SITE/Admin/js"; [ -e "$SITE/Admin/Js" ] || ln -s js "$SITE/Admin/Js"
 # database
 mysqladmin ping >/dev/null 2>&1 || STARTED_DB=1
