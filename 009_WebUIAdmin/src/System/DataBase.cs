@@ -195,6 +195,8 @@ namespace Web.UI.Admin.System
                 }
                 dt.Dispose();
                 blret = true;
+                //上面按模型读过字段(缓存了模型名单)，还原后不能留下旧缓存
+                Base.Cache.Cache.RemoveAllCache();
             }
             catch (Exception ex)
             {
