@@ -3,8 +3,6 @@
 <html><head><meta charset="utf-8" /><title>Lists_Search</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>ModelID <input type="text" name="ModelID" value="" /></label></p>
-<p><label>Type <input type="text" name="Type" value="" /></label></p>
 <div id="v_SearchStrAll"><%= SearchStrAll %></div>
 </form>
 </body></html>
