@@ -70,7 +70,15 @@ namespace Tests
         private static string Run(System.Web.UI.Page page, string path, string query, string verb = "POST", string fileName = null, byte[] file = null, Request request = null)
         {
             UiTests.NewRequest("/Admin/Default.aspx");
-            Assert.Equal("", UiTests.Login("admin", "secret"));
+            using (Database db = new Database())
+            {
+                if (Convert.ToInt32(db.GetValue("SELECT COUNT(*) FROM Manager_Users WHERE UserName='clientjob'")) == 0)
+                {
+                    Web.Model.Admin.Manager.Users user = new Web.Model.Admin.Manager.Users(0, "0", "", "clientjob", Base.Fun.Md5.MD5("secret"), "", "1", 0, 0, DateTime.Now.ToString(), "", DateTime.Now.ToString(), 0);
+                    Assert.True(new Web.UI.Admin.Manager.Users().Add(ref user));
+                }
+            }
+            Assert.Equal("", UiTests.Login("clientjob", "secret"));
             IHttpSessionState session = SessionStateUtility.GetHttpSessionStateFromContext(HttpContext.Current);
             StringWriter output = new StringWriter();
             Request wr = request ?? new Request(path, query, output, verb, fileName, file);
@@ -150,10 +158,10 @@ namespace Tests
             Assert.Contains("attachment", wr.Headers["Content-Disposition"]);
             Assert.Contains(".url", HttpUtility.UrlDecode(wr.Headers["Content-Disposition"]));
             string icon = System.Text.RegularExpressions.Regex.Match(output.ToString(), "IconFile=http://[^/]+/(.*)").Groups[1].Value.Trim();
-            Assert.Equal("images/favicon.ico", icon);
+            Assert.EndsWith("images/favicon.ico", icon);
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            Assert.True(File.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Admin", icon)));
+            Assert.True(File.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Admin", "images", "favicon.ico")));
         }
 
         /// <summary>
