@@ -134,8 +134,6 @@ namespace CmsHtml
                     return ListLabel(l, temId, depth, row);
                 case "word":
                     return WordValue(l["name"], row, temId, depth);
-            }
-            return l.LabelString;
                 case "navigate":
                     return WriteDemo == 1 ? l.LabelString : Navigate(l);
                 case "seo":
@@ -148,10 +146,10 @@ namespace CmsHtml
                     return For(l, temId, depth, row);
                 case "plus":
                     return WriteDemo == 1 ? l.LabelString : Plus(l);
+            }
+            return l.LabelString;
         }
 
-        /// <summary>
-        /// 区块：Template/Velbevio_Tem/Html_ID.yq，样式 Css_ID.yq；IsJs_ID.yq 为 2（动态）的计入 DhtmlWebRunTime
         /// <summary>
         /// for：from..to（step，默认 1，最多 1000 次）重复内容，变量 name（默认 i）为当前值
         /// </summary>
@@ -235,6 +233,9 @@ namespace CmsHtml
             return "<iframe src=\"" + WebUtility.HtmlEncode("/Plus/" + dir + "/Default.aspx" + (q.Count > 0 ? "?" + string.Join("&", q) : "")) + "\" width=\"" + w + "\" height=\"" + h + "\" frameborder=\"0\" scrolling=\"no\"></iframe>";
         }
 
+
+        /// <summary>
+        /// 区块：Template/Velbevio_Tem/Html_ID.yq，样式 Css_ID.yq；IsJs_ID.yq 为 2（动态）的计入 DhtmlWebRunTime
         /// </summary>
         string Block(string id, int depth, Row row)
         {
