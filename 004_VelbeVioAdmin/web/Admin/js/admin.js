@@ -429,9 +429,16 @@
         if (node) t.find(node).remove();
         if (p.length) p.last().after(rows); else (t.find('tbody').length ? t.find('tbody').first() : t).append(rows);
     };
+    // TreeGridModi(table,parent,rows,node)：换掉 node 行，并把它连同下级放到 parent 行（前一行；' tbody' 为最前）之后
     win.TreeGridModi = function (table, parent, rows, node) {
-        var tr = $(table).find(node).first();
-        if (tr.length) tr.replaceWith(rows); else TreeGridAdd(table, parent, rows);
+        var t = $(table).first(), tr = t.find(node).first(), sub, nr, p;
+        if (!tr.length) { TreeGridAdd(table, parent, rows); return; }
+        sub = treeRows(t, node).not(tr);
+        tr.replaceWith(rows);
+        nr = t.find(node).first().add(sub);
+        p = /^\s*tbody$/.test(parent || '') ? t.find('tr').not(nr).first() : t.find(parent).first();
+        if (!p.length || nr.is(p)) return;
+        if (/^\s*tbody$/.test(parent || '')) p.before(nr); else p.after(nr);
     };
     win.TreeGridDel = function (table, node) { treeRows(table, node).remove(); };
     win.CategoryAdd = function (parentId) { CreateWindow('Category/Add.aspx?parentid=' + parentId, '添加栏目', 'Category/Add_Two.aspx?parentid=' + parentId, 500, 260); };
