@@ -292,14 +292,14 @@ namespace Base.DataBase.MySql
             string sql = "";
             if (dataType.Contains("int") || dataType.Contains("decimal") || dataType.Contains("datetime") || dataType.Contains("bit"))
             {
-                sql = " create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN " +
+                sql = " drop procedure if exists add_col_homework; create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN " +
                 " ALTER TABLE [" + mname + "]  DROP COLUMN [" + wid + "]; END IF; " +
                 " ALTER TABLE [" + mname + "] ADD COLUMN [" + wid + "] " + dataType + (Default.Length > 0 ? " DEFAULT " + Default : "") + ";" +
                 "END;call add_col_homework();drop procedure if exists add_col_homework;";
             }
             else
             {
-                sql = " create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN " +
+                sql = " drop procedure if exists add_col_homework; create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN " +
                 " ALTER TABLE [" + mname + "]  DROP COLUMN [" + wid + "]; END IF; " +
                " ALTER TABLE [" + mname + "] ADD COLUMN [" + wid + "] " + dataType + (Default.Length > 0 ? " DEFAULT " + Default : "") + ";" +
                "END;call add_col_homework();drop procedure if exists add_col_homework;";

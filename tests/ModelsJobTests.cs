@@ -1,0 +1,193 @@
+using System;
+using System.IO;
+using Base.Conn;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// [models]的作业(11 内容模型、12 通用表单、13 上传文件、14 内容关键字、15 自定义选项、16 工作流与任务消息、33 编辑辅助)：
+    /// 经页面类在进程内运行，表单值按各页视图提交的名称。内容表与数据是 ContentJobTests 还原的安装测试数据，管理员 admin 由 UiTests 备好
+    /// </summary>
+    [Collection("velbevio_test")]
+    public class ModelsJobTests
+    {
+        private static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(ModelsJobTests).Assembly.CodeBase).LocalPath) + "/";
+
+        static ModelsJobTests()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ContentJobTests).TypeHandle);
+            // 上次运行留下的(还原不删的)字段、表单、关键字、用户与内容
+            foreach (string sql in new[] {
+                "DELETE FROM Content_Model_Field WHERE ModelID=1 AND FieldName IN ('JobBrand','JobTime')",
+                "ALTER TABLE VelbeVio_News DROP COLUMN IF EXISTS JobBrand, DROP COLUMN IF EXISTS JobTime",
+                "ALTER TABLE VelbeVio_News_Special DROP COLUMN IF EXISTS JobBrand, DROP COLUMN IF EXISTS JobTime",
+                "DELETE FROM Content_Model_Field WHERE ModelID IN (SELECT ModelID FROM Content_Model WHERE TableName='VelbeVio_Form_JobGuest')",
+                "DELETE FROM Content_Model WHERE TableName='VelbeVio_Form_JobGuest'",
+                "DROP TABLE IF EXISTS VelbeVio_Form_JobGuest, VelbeVio_Form_JobGuest_Special",
+                "DELETE FROM System_ContentKeyword WHERE Title='job14 one'",
+                "DELETE FROM Manager_Users WHERE UserName='job16'",
+                "DELETE FROM VelbeVio_News WHERE Title IN ('job13 doc','job16 doc')" })
+            {
+                Exe(sql);
+            }
+            Base.Cache.Cache.RemoveAllCache();
+            Web.UI.Admin.Content.Model_Field.Dispose("1");
+            // 测试库每次还原，新表单会用回上次运行的模型ID：清掉那个ID留下的字段缓存
+            Web.UI.Admin.Content.Model_Field.Dispose(Value("SELECT AUTO_INCREMENT FROM information_schema.TABLES WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME='Content_Model'"));
+        }
+
+        private static string Value(string sql)
+        {
+            using (Database db = new Database())
+            {
+                return Convert.ToString(db.GetValue(sql));
+            }
+        }
+
+        private static void Exe(string sql)
+        {
+            using (Database db = new Database())
+            {
+                Assert.True(db.ExeSql(sql), db.ErrMessage + " : " + sql);
+            }
+        }
+
+        private static void Login(string name)
+        {
+            UiTests.NewRequest("/Default.aspx");
+            Assert.Equal("", UiTests.Login(name, "secret"));
+        }
+
+        /// <summary>
+        /// 作业11：文本字段的默认值在MySQL上只加一层引号，添加时间字段的默认值(NOW())给已有内容写入当前时间；字段修改带着原名、原类型
+        /// </summary>
+        [Fact]
+        public void FieldWithDefaultIsAddedAndModified()
+        {
+            Login("admin");
+            string column = "SELECT {0} FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME='VelbeVio_News' AND COLUMN_NAME='{1}'";
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=1&fieldName=JobBrand&description=brand&fieldType=text&obj1=30&obj2=none&longRange_1=0&longRange_2=40"));
+            Assert.Equal("'none'", Value(string.Format(column, "COLUMN_DEFAULT", "JobBrand")));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=1&fieldName=JobTime&description=time&fieldType=addtime&obj1=1"));
+            Assert.Equal("0", Value("SELECT COUNT(*) FROM VelbeVio_News WHERE JobTime IS NULL"));
+
+            string id = Value("SELECT FieldID FROM Content_Model_Field WHERE ModelID=1 AND FieldName='JobBrand'");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Modi(), "/Content/Model_Field/Modi.aspx", "action=save&modelID=1&ID=" + id
+                + "&fieldName=JobBrand&fieldName_old=JobBrand&fieldType=text&fieldType_Old=text&IsSys=0&obj1=30&obj2=none&longRange_1=0&longRange_2=60&description=brand+name"));
+            Assert.Equal("brand name", Value("SELECT Description FROM Content_Model_Field WHERE FieldID=" + id));
+            Assert.Equal("'none'", Value(string.Format(column, "COLUMN_DEFAULT", "JobBrand")));
+        }
+
+        /// <summary>
+        /// 作业12：通用表单的字段经模型字段页加在表单表上，表单数据按所选字段导出
+        /// </summary>
+        [Fact]
+        public void FormFieldIsAddedAndEntriesExport()
+        {
+            Login("admin");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.Add(), "/System/UniversalFrom/Add.aspx", "action=save&modelName=JobGuest&tableName=JobGuest&description=guest&Mess_OK=ok"));
+            string model = Value("SELECT ModelID FROM Content_Model WHERE TableName='VelbeVio_Form_JobGuest'");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=" + model + "&fieldName=Message&description=message&fieldType=textarea&obj1=40&obj2=5"));
+            Exe("INSERT INTO VelbeVio_Form_JobGuest (Title, Message) VALUES ('entry one', 'hello form')");
+            string fields = Value("SELECT GROUP_CONCAT(FieldID) FROM Content_Model_Field WHERE ModelID=" + model + " AND FieldName IN ('Title','Message')");
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists_Export(), "/System/UniversalFrom/FormControl/Lists_Export.aspx", "action=save&modelID=" + model + "&ExportType=0&page=1&FormField=" + fields));
+            string file = Directory.GetFiles(AppDir, "Form_" + model + "_0.xls", SearchOption.AllDirectories)[0];
+            Assert.Contains("hello form", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));
+        }
+
+        /// <summary>
+        /// 作业13：内容里用到的上传文件登记在文件表，其日志列出用它的内容(文件日志页所列)
+        /// </summary>
+        [Fact]
+        public void FileLogListsTheDocumentUsingIt()
+        {
+            Login("admin");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job13+doc&Content_1=body"));
+            string arti = Value("SELECT ID FROM VelbeVio_News WHERE Title='job13 doc'");
+            Web.UI.Admin.Arti_Pic.UpdatePic("VelbeVio_News", "1", arti, new System.Collections.Generic.List<string> { "/UpLoadFile/job13.gif" }, 0);
+            string file = Value("SELECT FileID FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job13.gif'");
+            Assert.Contains(new Web.BLL.Admin.Arti_Related_File_Log().ReadFieldList(file), l => l.ArtiID == arti && l.TableName == "VelbeVio_News");
+        }
+
+        /// <summary>
+        /// 作业14：关键字排序页按(ID,排序)对保存
+        /// </summary>
+        [Fact]
+        public void KeywordOrderIsSaved()
+        {
+            Login("admin");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.ContentKeywords.Add(), "/System/ContentKeywords/Add.aspx", "action=save&Title=job14+one&Url=http://example.com/&ReplaceCount=1&Target=1&Type=0"));
+            string id = Value("SELECT ID FROM System_ContentKeyword WHERE Title='job14 one'");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.ContentKeywords.Order(), "/System/ContentKeywords/Order.aspx", "OrderID=" + id + ",7"));
+            Assert.Equal("7", Value("SELECT OrderID FROM System_ContentKeyword WHERE ID=" + id));
+        }
+
+        /// <summary>
+        /// 作业15：批量添加的选项按(ID,排序)对保存排序；导出的文件覆盖导入同一组时不重复添加
+        /// </summary>
+        [Fact]
+        public void CustomItemsOrderAndCoverImport()
+        {
+            Login("admin");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Add(), "/System/Custom/Add.aspx", "action=save&Title=job15&UserRoleID=0"));
+            string group = Value("SELECT MAX(ID) FROM Sys_Custom WHERE Title='job15'");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Add_all(), "/System/Custom/Item/Add_all.aspx", "action=save&GroupID=" + group + "&ParentID=0&TitleList=red%0D%0Agreen"));
+            string red = Value("SELECT ID FROM Sys_Custom_Item WHERE CustomID=" + group + " AND Title='red'");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Order(), "/System/Custom/Item/Order.aspx", "OrderID=" + red + ",9"));
+            Assert.Equal("9", Value("SELECT OrderID FROM Sys_Custom_Item WHERE ID=" + red));
+
+            File.WriteAllText(AppDir + "job15.txt", red + "\tred\t0\t0\r\n");
+            UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Lists_Import(), "/System/Custom/Item/Lists_Import.aspx", "action=save&GroupID=" + group + "&FileUrl=/job15.txt&IsCover=1");
+            Assert.Equal("2", Value("SELECT COUNT(*) FROM Sys_Custom_Item WHERE CustomID=" + group));
+        }
+
+        /// <summary>
+        /// 作业16：工作流的修改表单带出各级审核人；栏目用工作流时，非免审用户添加的内容为未审，第一级审核角色收到任务消息并在其任务列表里
+        /// </summary>
+        [Fact]
+        public void WorkflowDocumentNotifiesTheFirstStep()
+        {
+            Login("admin");
+            Exe("INSERT INTO Manager_Roles (RoleName) VALUES ('job16')");
+            string role = Value("SELECT MAX(ID) FROM Manager_Roles WHERE RoleName='job16'");
+            Web.Model.Admin.Manager.Users user = new Web.Model.Admin.Manager.Users(0, "0", "", "job16", Base.Fun.Md5.MD5("secret"), "", role, 0, 0, DateTime.Now.ToString(), "", DateTime.Now.ToString(), 0);
+            Assert.True(new Web.UI.Admin.Manager.Users().Add(ref user));
+            Exe("INSERT INTO Manager_FilePermissions (RoleID, FileID, Pvalue) VALUES (" + role + ", 1, 1 | 4)");
+            Exe("INSERT INTO Manager_CatagroyPermissions (Type, ClassID, RoleID, Pvalue, PArtiValue) VALUES (0, 1, " + role + ", 0, 0)");
+
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.WorkFlow.Add(), "/System/WorkFlow/Add.aspx", "action=save&Title=job16&AuditLevel=2&AuditType=1&IsOpen=1&RoleID_0_1=" + role + "&UsersID_0_2=1"));
+            string wf = Value("SELECT MAX(ID) FROM Sys_WorkFlow WHERE Title='job16'");
+            Assert.Contains("checked=\"checked\" name=\"RoleID_0_1\" value=\"" + role + "\"", Web.UI.Admin.System.Workflow.ViewRoleUser(wf, 2));
+            Exe("UPDATE Category SET WorkFlowID=" + wf + " WHERE ClassId=1");
+            Base.Cache.Cache.RemoveAllCache();
+            try
+            {
+                Login("job16");
+                Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job16+doc&Content_1=body&IsAudit_1=1"));
+                string arti = Value("SELECT ID FROM VelbeVio_News WHERE Title='job16 doc'");
+                Assert.Equal("0", Value("SELECT IsAudit FROM VelbeVio_News WHERE ID=" + arti));
+                Assert.Equal("1", Value("SELECT COUNT(*) FROM Sys_TaskMess WHERE MessType=1 AND ArtiID=" + arti + " AND RoleID=" + role));
+                Assert.Contains("job16 doc", Web.UI.Admin.System.TaskMess.View(Value("SELECT UserID FROM Manager_Users WHERE UserName='job16'"), role, 1, 15));
+            }
+            finally
+            {
+                Exe("UPDATE Category SET WorkFlowID=0 WHERE ClassId=1");
+                Base.Cache.Cache.RemoveAllCache();
+            }
+        }
+
+        /// <summary>
+        /// 作业33：编辑文件页把多行内容写回文件；网站根目录以外的文件不改
+        /// </summary>
+        [Fact]
+        public void FileEditSavesMultiLineContent()
+        {
+            Login("admin");
+            File.WriteAllText(AppDir + "job33.css", "a{}");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.AdminFun.File.Modi(), "/AdminFun/File/Modi.aspx", "action=save&FileName=/job33.css&FileContent=" + Uri.EscapeDataString("a{color:red}\nb{margin:0}")));
+            Assert.Equal("a{color:red}\nb{margin:0}", File.ReadAllText(AppDir + "job33.css").TrimStart('\uFEFF'));
+            Assert.StartsWith("['0'", UiTests.Post(new VelbeVio.Admin.AdminFun.File.Modi(), "/AdminFun/File/Modi.aspx", "action=save&FileName=/../job33.css&FileContent=x"));
+        }
+    }
+}
