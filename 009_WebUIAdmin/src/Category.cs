@@ -1058,7 +1058,7 @@ namespace Web.UI.Admin
                             MoveMaxOrderID = (int.Parse(MoveMaxOrderID) - int.Parse(ChildNum)).ToString();
                             MoveMaxInsideOrderID = (int.Parse(MoveMaxOrderID) - int.Parse(ChildNum)).ToString();
                         }
-                        if (fun.pnumeric(MoveMaxInsideOrderID))
+                        if (fun.pnumeric(MoveMaxInsideOrderID) || MoveMaxInsideOrderID.Equals("0"))
                         {
                             MoveMaxInsideOrderID = (int.Parse(MoveMaxInsideOrderID) + 1).ToString();
                         }
