@@ -3,8 +3,8 @@
 <html><head><meta charset="utf-8" /><title>Lists_User</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>ID <input type="text" name="ID" value="" /></label></p>
-<input type="hidden" name="modelID" value="<%: modelID %>" />
+
+
 <div id="v_FieldID"><%= FieldID %></div>
 </form>
 </body></html>

@@ -3,8 +3,8 @@
 <html><head><meta charset="utf-8" /><title>Operate_FullText</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>columnsID <input type="text" name="columnsID" value="" /></label></p>
-<p><label>modelID <input type="text" name="modelID" value="" /></label></p>
+
+
 <div id="v_str"><%= str %></div>
 </form>
 </body></html>
