@@ -59,9 +59,9 @@ namespace VelbeVio.Admin.Tem.List
                     CssContent = CssContent.Replace("{$Path$}", pathvalue + ParentPath).Replace("[$Path$]", pathvalue + ParentPath);
                     string html = t.CreateHtml();
                     CssContent += "\r\n" + t.Css();
-                    if (!CssContent.Contains(pathvalue + ParentPath + "/Style/All.css") && !C.IsNoClassCss.Equals("1")) {
-                        if (Base.IO.File.isexist(RealDir + "Template/" + ParentPath + "/Style/All.css")) {
-                            CssContent = "@import url(" + pathvalue + ParentPath + "/Style/All.css);\r\n" + CssContent;
+                    if (!CssContent.Contains(pathvalue + ParentPath + "/Style/all.Css") && !C.IsNoClassCss.Equals("1")) {
+                        if (Base.IO.File.isexist(RealDir + "Template/" + ParentPath + "/Style/all.Css")) {
+                            CssContent = "@import url(" + pathvalue + ParentPath + "/Style/all.Css);\r\n" + CssContent;
                         }
                     }
                     Response.Write(html);

@@ -530,9 +530,9 @@ namespace VelbeVio.Admin.Tem.List
                         }
                         if (!cl.IsNoClassCss.Equals("1"))
                         {
-                            if (Base.IO.File.isexist(RealDirectory + "Template/" + t.TemContentPath + "/Style/All.css"))
+                            if (Base.IO.File.isexist(RealDirectory + "Template/" + t.TemContentPath + "/Style/all.Css"))
                             {
-                                style = "@import url(" + pathvalue + t.TemContentPath + "/Style/All.css);\r\n" + style;
+                                style = "@import url(" + pathvalue + t.TemContentPath + "/Style/all.Css);\r\n" + style;
                             }
                         }
                         style = style.Replace("{$Path$}", pathvalue + t.TemContentPath).Replace("[$Path$]", pathvalue + t.TemContentPath);
@@ -665,9 +665,9 @@ namespace VelbeVio.Admin.Tem.List
                             if (Html.Length <= 0)
                             {
                                 Html = Base.IO.File.ReadFile(RealDirectory+"Template/Basic.html");
-                                Base.IO.File.createfile(Base.IO.File.ReadFile(RealDirectory+"Template/Basic.css"), RealDirectory+"Template/" + path + "/Style/All.css");
+                                Base.IO.File.createfile(Base.IO.File.ReadFile(RealDirectory+"Template/Basic.css"), RealDirectory+"Template/" + path + "/Style/all.Css");
                             }
-                            string style = Base.IO.File.ReadFile(RealDirectory + "Template/" + path + "/Style/All.css");
+                            string style = Base.IO.File.ReadFile(RealDirectory + "Template/" + path + "/Style/all.Css");
                             Web.Model.Admin.System.SiteInfo modp = new Web.UI.Admin.System.SiteInfo().GetInfo();
                             string pathvalue = "/Template/";
                             if (modp.IsOpenSecondDomain.Equals(1))
@@ -676,9 +676,9 @@ namespace VelbeVio.Admin.Tem.List
                             }
                             if (!cl.IsNoClassCss.Equals("1"))
                             {
-                                if (Base.IO.File.isexist(RealDirectory + "Template/" + parentpath + "/Style/All.css"))
+                                if (Base.IO.File.isexist(RealDirectory + "Template/" + parentpath + "/Style/all.Css"))
                                 {
-                                    style = "@import url(" + pathvalue + parentpath + "/Style/All.css);\r\n" + style;
+                                    style = "@import url(" + pathvalue + parentpath + "/Style/all.Css);\r\n" + style;
                                 }
                             }
                             style = style.Replace("{$Path$}", pathvalue + parentpath).Replace("[$Path$]", pathvalue + parentpath);

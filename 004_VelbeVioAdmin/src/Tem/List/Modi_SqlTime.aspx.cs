@@ -127,9 +127,9 @@ namespace VelbeVio.Admin.Tem.List
                         {
                             domainurl = info.ModelDomainUrl;
                         }
-                        if (!css.Contains(domainurl + cssParentPath + "/Style/All.css") && (!Model.IsNoClassCss.Equals("1")) && File.isexist(download + "Template/" + cssParentPath + "/Style/All.css"))
+                        if (!css.Contains(domainurl + cssParentPath + "/Style/all.Css") && (!Model.IsNoClassCss.Equals("1")) && File.isexist(download + "Template/" + cssParentPath + "/Style/all.Css"))
                         {
-                            css = "@import url(" + domainurl + cssParentPath + "/Style/All.css);\r\n" + css;
+                            css = "@import url(" + domainurl + cssParentPath + "/Style/all.Css);\r\n" + css;
                         }
                         myvalue = fun.Replace(myvalue, "</body>", "<script src=\"../../js/Module.js\" type=\"text/javascript\"></script><script type=\"text/javascript\">" + (sbsql.Length > 0 ? "ListTimeSqlView(" + Listid + ",\"" + JScript.htmltojavascriptNoD(sbgetpost.ToString()) + "\",\"" + JScript.htmltojavascriptNoD(sbsql.ToString().Replace("#sqltime#", SqlTime.ToString()).Replace("#sqlcount#", SqlCount.ToString())) + "\");" : "") + "</script>\r\n</body>");
                         if (!string.IsNullOrEmpty(css.Trim()))

@@ -88,9 +88,9 @@ namespace VelbeVio.Admin.Tem.Tem
 					string csscontent = "";
 					if (!cl.IsNoClassCss.Equals("1"))
 					{
-						if (File.isexist(Management.RealDirectory("Template/" + parentpath + "/Style/All.css")))
+						if (File.isexist(Management.RealDirectory("Template/" + parentpath + "/Style/all.Css")))
 						{
-							csscontent = "@import url(/Template/" + parentpath + "/Style/All.css);\r\n";
+							csscontent = "@import url(/Template/" + parentpath + "/Style/all.Css);\r\n";
 						}
 					}
 					if (action.Equals("install"))
@@ -101,7 +101,7 @@ namespace VelbeVio.Admin.Tem.Tem
 					}
 					else
 					{
-						string col = File.ReadFile(Management.RealDirectory("Template/" + path + "/Style/All.css"));
+						string col = File.ReadFile(Management.RealDirectory("Template/" + path + "/Style/all.Css"));
 						csscontent = csscontent + col + "\r\n" + model.Css + "\r\n" + html.Css();
 						csscontent = csscontent.Replace("{$Path$}", ((DomainFlag.Length > 0) ? DomainFlag : UrlPath) + parentpath).Replace("[$Path$]", ((DomainFlag.Length > 0) ? DomainFlag : UrlPath) + parentpath);
 						Response.Write("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Transitional//EN\" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd\"><HTML xmlns=\"http://www.w3.org/1999/xhtml\"><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" /><script type=\"text/javascript\">function killErrors() {return true;};//window.onerror = killErrors;</script><style type=\"text/css\" >" + csscontent + "</style><script type=\"text/javascript\" src=\"/Js/FrontJS.js\"></script>" + strjs.ToString() + "</head><body>" + tmphtml + "</body></html>");
