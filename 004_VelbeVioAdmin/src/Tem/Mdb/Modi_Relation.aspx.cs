@@ -56,7 +56,7 @@ namespace VelbeVio.Admin.Tem.Mdb
                     {
                         flag = false;
                     }
-                    bll.Add2(model);
+                    if (flag) bll.Add2(model);
                     if (flag)
                     {
                         Web.UI.Admin.Tem.Mdb.Create(id);
