@@ -3,7 +3,7 @@
 <html><head><meta charset="utf-8" /><title>Modi_System</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>ID <input type="text" name="ID" value="" /></label></p>
+
 <p><label>filename <input type="text" name="filename" value="<%: filename %>" /></label></p>
 <div id="v_modelID"><%= modelID %></div>
 </form>

@@ -7,7 +7,7 @@
 <p><label>Code_Error <input type="text" name="Code_Error" value="<%: Code_Error %>" /></label></p>
 <p><label>Code_ReLoad <input type="text" name="Code_ReLoad" value="<%: Code_ReLoad %>" /></label></p>
 <p><label>Code_Title <input type="text" name="Code_Title" value="<%: Code_Title %>" /></label></p>
-<p><label>ID <input type="text" name="ID" value="" /></label></p>
+
 <p><label>Ip_Error <input type="text" name="Ip_Error" value="<%: Ip_Error %>" /></label></p>
 <p><label>Mess <input type="text" name="Mess" value="<%: Mess %>" /></label></p>
 <p><label>Mess_Can <input type="text" name="Mess_Can" value="<%: Mess_Can %>" /></label></p>

@@ -1,11 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.UniversalFrom.Layout.Lists_Search" %>
 <!DOCTYPE html>
-<html><head><meta charset="utf-8" /><title>Lists_Search</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
+<html><head><meta charset="utf-8" /><title>搜索字段</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
-<p><label>ObjSelect <input type="text" name="ObjSelect" value="" /></label></p>
-<p><label>modelID <input type="text" name="modelID" value="" /></label></p>
-<div id="v_str"><%= str %></div>
-<div id="v_strn"><%= strn %></div>
+<p>选中的字段可在内容列表中搜索（按住 Ctrl 多选）：</p>
+<select name="ObjSelect" multiple="multiple" size="14" style="width:100%"><optgroup label="搜索字段" id="SearchOn"><%= str %></optgroup><optgroup label="其它字段"><%= strn %></optgroup></select>
 </form>
+<script type="text/javascript">$('#SearchOn option').prop('selected', true);</script>
 </body></html>
