@@ -19,11 +19,14 @@ fi
 mkdir -p "$RUN" "$SITE/bin"
 dotnet build CMS.slnx -nologo -v q || exit 1
 # the site: views and install data as they lie under 004_VelbeVioAdmin/web, plus every built assembly in bin/
-# (the installer rewrites web.config: an existing one is kept)
+# (the installer rewrites web.config and the settings page js/FrontJS.js: a site's own is kept)
 [ -f "$SITE/web.config" ] && cp "$SITE/web.config" "$RUN/web.config.keep"
 [ -f "$SITE/Admin/CkEditor/config.js" ] && cp "$SITE/Admin/CkEditor/config.js" "$RUN/CkEditor.config.js.keep"
+[ -f "$SITE/js/FrontJS.js" ] && cp "$SITE/js/FrontJS.js" "$RUN/FrontJS.js.keep"
 cp -r 004_VelbeVioAdmin/web/. "$SITE/"
 [ -f "$RUN/web.config.keep" ] && mv "$RUN/web.config.keep" "$SITE/web.config"
+[ -f "$RUN/FrontJS.js.keep" ] && mv "$RUN/FrontJS.js.keep" "$SITE/js/FrontJS.js"
+[ -e "$SITE/Js" ] || ln -s js "$SITE/Js"
 for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
 # the keyword segmenter's dictionaries (NuGet jieba.NET, copied to the build output) under the site folder
 cp -ru 009_WebUIAdmin/bin/Debug/Resources "$SITE/"

@@ -6,6 +6,7 @@ using System.Security;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Net;
+using System.Web;
 using Base.Fun;
 using CmsHtml.Model;
 
@@ -65,7 +66,8 @@ namespace CmsHtml
             }
             writing = IsDemo == 0 && !IsPreview && IsWebCreate && !string.IsNullOrEmpty(FileName);
             string p;
-            page = writing || !query.TryGetValue("page", out p) || !fun.pnumeric(p) ? 1 : int.Parse(p);
+            if (!query.TryGetValue("page", out p) && HttpContext.Current != null) p = HttpContext.Current.Request.QueryString["page"];
+            page = writing || !fun.pnumeric(p) ? 1 : int.Parse(p);
             string html = RenderPage(text);
             Match cs = Regex.Match(html, "<meta[^>]+charset\\s*=\\s*[\"']?([\\w-]+)", RegexOptions.IgnoreCase);
             FileCode = cs.Success ? cs.Groups[1].Value.ToLower() : "utf-8";
@@ -232,7 +234,6 @@ namespace CmsHtml
             }
             return "<iframe src=\"" + WebUtility.HtmlEncode("/Plus/" + dir + "/Default.aspx" + (q.Count > 0 ? "?" + string.Join("&", q) : "")) + "\" width=\"" + w + "\" height=\"" + h + "\" frameborder=\"0\" scrolling=\"no\"></iframe>";
         }
-
 
         /// <summary>
         /// 区块：Template/Velbevio_Tem/Html_ID.yq，样式 Css_ID.yq；IsJs_ID.yq 为 2（动态）的计入 DhtmlWebRunTime
