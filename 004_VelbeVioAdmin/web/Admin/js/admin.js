@@ -948,7 +948,7 @@
             put('Title_' + i, $.trim($(this).find('span').first().text()));
             t.find('tr').not('.top,.bottom').each(function () {
                 var cells = $(this).children('td').not('.left,.right');
-                if (cells.length) rows.push({ Tr: cells.map(function () { return { Colspan: String(this.colSpan || 1), Content: ids(this) }; }).get() });
+                if (cells.find('.DivDrag').length) rows.push({ Tr: cells.map(function () { return { Colspan: String(this.colSpan || 1), Content: ids(this) }; }).get() });
             });
             t.find('tr.top').children('td').not('.left,.right').each(function () { w.push($(this).attr('widthbfb') || ''); });
             put('DiagTable_' + i, JSON.stringify(rows));
