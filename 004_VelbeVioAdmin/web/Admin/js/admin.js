@@ -589,7 +589,8 @@
     };
     win.TemExportFile = function (id) {
         var u = lastUrl;
-        Dialog.confirm('导出文件已存在。', function () { DownFile(u + '?action=down&id=' + id); }, function () { AjaxFun(u, 'action=create&id=' + id, '正在导出，请稍候...'); }, 360, 0, '下载', '重新生成');
+        // 模板组的导出文件由 Tem/Class/Operate_Down.aspx 下载，模板的由导出页 action=down
+        Dialog.confirm('导出文件已存在。', function () { DownFile(/Tem\/Class\//i.test(u) ? 'Tem/Class/Operate_Down.aspx?id=' + id : u + '?action=down&id=' + id); }, function () { AjaxFun(u, 'action=create&id=' + id, '正在导出，请稍候...'); }, 360, 0, '下载', '重新生成');
     };
     win.IISSiteIf = function (id) { Dialog.confirm('站点不存在，要重新建立吗？', function () { AjaxFun('WebIIS/Operate_Detection.aspx', 'action=create&id=' + id, ' '); }); };
     win.StyleModuleIsExit = function (action, dir, mdbId) {
