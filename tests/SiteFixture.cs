@@ -21,7 +21,7 @@ namespace Tests
             string assembly = new Uri(typeof(SiteFixture).Assembly.CodeBase).LocalPath;
             string dir = Path.GetDirectoryName(assembly) + "/";
             string config = File.ReadAllText(assembly + ".config");
-            File.WriteAllText(dir + "Web.config", config.Replace("<connectionStrings>", "<appSettings><add key=\"VelbeVio_RunKey\" value=\"Free Version\" /></appSettings><connectionStrings>"));
+            File.WriteAllText(dir + "Web.config", config.Replace("<connectionStrings>", "<appSettings><add key=\"VelbeVio_RunKey\" value=\"Free Version\" /><add key=\"VendorServer\" value=\"http://127.0.0.1:8071/\" /></appSettings><connectionStrings>"));
             AppDomain.CurrentDomain.SetData(".appPath", dir);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".hostingVirtualPath", "/");

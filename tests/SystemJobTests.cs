@@ -1,0 +1,229 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Web;
+using System.Web.SessionState;
+using Base.Conn;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// 系统管理的工作：数据库连接、网站文件备份还原、多站点、插件、程序升级、网页采集。
+    /// 网站目录是测试程序集所在目录(UiTests备好的Web.config)；厂商服务器是本机替身 stubs/VendorServer（test.sh 在 127.0.0.1:8071 启动）
+    /// </summary>
+    [Collection("velbevio_test")]
+    public class SystemJobTests
+    {
+        private static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(SystemJobTests).Assembly.CodeBase).LocalPath) + "/";
+
+        static SystemJobTests()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            DirectoryInfo root = new DirectoryInfo(AppDir);
+            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
+            string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table");
+            using (Database db = new Database())
+            {
+                foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup" })
+                {
+                    db.ExeSql("DROP TABLE IF EXISTS `" + table + "`");
+                    Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(sql, table + ".xml"))), table);
+                }
+            }
+        }
+
+        /// <summary>一个带Session的请求，query 为请求参数</summary>
+        private static void NewRequest(string query = "")
+        {
+            HttpContext context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", query), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("s", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 10, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+        }
+
+        private static void SetVersion(string version)
+        {
+            Web.UI.Admin.System.SiteInfo.UpdateVersion(version, version);
+        }
+
+        /// <summary>
+        /// 数据库连接：连不上的服务器不写入(答“测试不成功”而不是抛出)；代码为MySQL写的提供程序名按MySQL连接与处理
+        /// (写入web.config的一步不在进程内测：它清掉配置缓存，之后本进程读不到配置)
+        /// </summary>
+        [Fact]
+        public void MySqlLinkIsTestedBeforeItIsAdded()
+        {
+            NewRequest();
+            Assert.False(Web.UI.Admin.System.DataBase.AddWebConfigDataBase("JobExtra", "2", "Server=127.0.0.1;Port=1;Database=x;Uid=a;Pwd=b;Connect Timeout=3;"));
+            Assert.DoesNotContain("JobExtra", File.ReadAllText(AppDir + "Web.config"));
+
+            string link = System.Configuration.ConfigurationManager.ConnectionStrings["VelbeVio"].ConnectionString;
+            Database db = new Database(link, "System.Data.MySqlClient");
+            Assert.True(db.Open());
+            db.Close();
+            Assert.Equal(Base.DataBase.Difference.DataBaseType.MySql, Base.DataBase.Difference.GetDataBaseType("System.Data.MySqlClient"));
+        }
+
+        /// <summary>
+        /// 网站文件：两个目录备份成zip(备份目录已被删除时重建)，改动后由还原第一步恢复
+        /// </summary>
+        [Fact]
+        public void WebFileBackupOfTwoFoldersRestoresChangedFile()
+        {
+            NewRequest("nodel=1");
+            foreach (string d in new[] { "JobFilesA", "JobFilesB", "SystemWebZip" }) if (Directory.Exists(AppDir + d)) Directory.Delete(AppDir + d, true);
+            Directory.CreateDirectory(AppDir + "JobFilesA");
+            Directory.CreateDirectory(AppDir + "JobFilesB");
+            File.WriteAllText(AppDir + "JobFilesA/a.txt", "original A");
+            File.WriteAllText(AppDir + "JobFilesB/b.txt", "original B");
+
+            Assert.True(Web.UI.Admin.NoTable.WebFile.WebBakWeb("JobFilesA,JobFilesB", AppDir));
+            string[] zips = Directory.GetFiles(AppDir + "SystemWebZip", "*.zip");
+            Assert.Single(zips);
+
+            File.WriteAllText(AppDir + "JobFilesA/a.txt", "changed");
+            File.Delete(AppDir + "JobFilesB/b.txt");
+            Assert.True(Web.UI.Admin.NoTable.WebFile.WebFileReduction("/SystemWebZip/" + Path.GetFileName(zips[0])), "reduction");
+            Assert.Equal("original A", File.ReadAllText(AppDir + "JobFilesA/a.txt"));
+            Assert.Equal("original B", File.ReadAllText(AppDir + "JobFilesB/b.txt"));
+        }
+
+        /// <summary>
+        /// 多站点：删除子站点时(本机无IIS可切换)删除记录并清理子站点复制的Bin与配置
+        /// (加入子站点会改写配置文件，不在进程内测)
+        /// </summary>
+        [Fact]
+        public void SubSiteDeleteRemovesRowAndCleansItsFolder()
+        {
+            NewRequest();
+            Web.Model.Admin.WebIIS.DoMain model = new Web.BLL.Admin.WebIIS.DoMain().Insert(new Web.Model.Admin.WebIIS.DoMain { WebName = "JobSite", DoMainName = "jobsite.local", Path = "/jobsite/", FtpPassive = "0", FtpPort = "21", FtpPath = "/", DelSourceFile = "0", IsDoMain = "0" });
+            Assert.True(Base.Fun.fun.pnumeric(model.ID));
+            Directory.CreateDirectory(AppDir + "jobsite/Bin");
+            File.WriteAllText(AppDir + "jobsite/Bin/x.dll", "");
+            File.WriteAllText(AppDir + "jobsite/Web.Config", "<configuration/>");
+
+            Assert.True(new Web.UI.Admin.WebIIS.DoMain().Del(model.ID));
+            Assert.Null(new Web.BLL.Admin.WebIIS.DoMain().Read(model.ID));
+            Assert.False(File.Exists(AppDir + "jobsite/Web.Config"));
+            Assert.False(Directory.Exists(AppDir + "jobsite/Bin"));
+        }
+
+        /// <summary>
+        /// 插件：厂商服务器(替身)的插件列表给出可安装的插件；上传的插件包安装后登记、带帮助文件与样式，卸载后登记消失
+        /// </summary>
+        [Fact]
+        public void PluginFromVendorListAndUploadedZipInstallsAndUninstalls()
+        {
+            NewRequest();
+            SetVersion("1.0");
+            Web.UI.Admin.Plus.Management plus = new Web.UI.Admin.Plus.Management();
+            Assert.Contains("NoticeBoard,NoticeBoard_1.0.zip,1.0", plus.View("", "www"));
+
+            if (Directory.Exists(AppDir + "Plus/NoticeBoard")) Directory.Delete(AppDir + "Plus/NoticeBoard", true);
+            string zip = "UpLoadFile/Temp/jobplus.zip";
+            Directory.CreateDirectory(AppDir + "UpLoadFile/Temp");
+            using (WebClient wc = new WebClient())
+            {
+                wc.DownloadFile(Base.Network.Down.VendorUrl("http://plugins.example/cms/NoticeBoard_1.0.zip"), AppDir + zip);
+            }
+            string error = "";
+            Assert.True(plus.Install(zip, ref error), error);
+            Web.Model.Admin.Plus.Management row = new Web.Model.Admin.Plus.Management { PlusID = "NoticeBoard" };
+            Web.BLL.Admin.Plus.Management bll = new Web.BLL.Admin.Plus.Management();
+            Assert.True(bll.isexist(ref row), "row");
+            Assert.True(File.Exists(Base.Fun.Management.RealManagementDirectory() + "Plus/NoticeBoard/Help/ReadHelp.txt"), Base.Fun.Management.RealManagementDirectory());
+            Assert.True(File.Exists(AppDir + "Plus/NoticeBoard/Css/blue/Style.css"), "css");
+            Assert.Contains("plusname=\"NoticeBoard\"", HttpUtility.UrlDecode(Web.UI.Admin.Plus.Management.ReadJavascript("NoticeBoard", "CssStyle", "")));
+
+            plus.UnInstall(row.ID);
+            Assert.False(bll.ExistPlusID("NoticeBoard"));
+        }
+
+        /// <summary>
+        /// 升级：升级服务器(替身)答出新版本并给出在线升级；在线升级下载升级包、解压到网站目录、记下新版本；没有此版本的包时答“下载升级包失败”
+        /// </summary>
+        [Fact]
+        public void VersionCheckOffersUpgradeAndOnlineUpgradeInstallsIt()
+        {
+            NewRequest();
+            SetVersion("1.0");
+            string answer = "";
+            string offer = Web.Install.Update.Live("VelbeVio", ref answer);
+            Assert.Equal("1.1", answer);
+            Assert.Contains("最新版本 1.1", offer);
+
+            string error = "";
+            if (File.Exists(AppDir + "Template/UpdateLog/1.1.txt")) File.Delete(AppDir + "Template/UpdateLog/1.1.txt");
+            NewRequest("NewVerSion=9.9&OldVerSion=1.0");
+            Assert.False(Web.Install.Update.Upgrade("Velbevio", ref error));
+            Assert.Equal("错误：下载升级包失败。", error);
+
+            NewRequest("NewVerSion=1.1&OldVerSion=1.0");
+            Assert.True(Web.Install.Update.Upgrade("Velbevio", ref error), error);
+            Assert.True(File.Exists(AppDir + "Template/UpdateLog/1.1.txt"));
+            Assert.Equal("1.1", new Web.UI.Admin.System.SiteInfo().GetInfo().VerSion);
+            SetVersion("1.0");
+        }
+
+        /// <summary>
+        /// 网页采集：本机列表页的两条链接被采到，各自的标题(h1)与正文(div class="body")按规则截取(脚本去掉，标签保留)
+        /// </summary>
+        [Fact]
+        public void CrawlOfLocalPagesKeepsTitlesAndBodies()
+        {
+            NewRequest();
+            HttpListener http = new HttpListener();
+            int port = 18000 + new Random().Next(1000);
+            string site = "http://127.0.0.1:" + port + "/";
+            http.Prefixes.Add(site);
+            http.Start();
+            Thread server = new Thread(() =>
+            {
+                while (http.IsListening)
+                {
+                    HttpListenerContext c;
+                    try { c = http.GetContext(); } catch (Exception) { return; }
+                    string page = c.Request.Url.AbsolutePath.Trim('/');
+                    string html = page == "list.html"
+                        ? "<html><body><a href=\"/about.html\">About</a><ul class=\"news\"><li><a href=\"" + site + "a1.html\">1</a></li><li><a href=\"a2.html\">2</a></li></ul></body></html>"
+                        : "<html><head><script>var x = '<h1>no</h1>';</script></head><body><h1>Title " + page + "</h1><div class=\"body\"><p>Body <b>" + page + "</b></p></div></body></html>";
+                    byte[] b = Encoding.UTF8.GetBytes(html);
+                    c.Response.ContentType = "text/html; charset=utf-8";
+                    c.Response.OutputStream.Write(b, 0, b.Length);
+                    c.Response.Close();
+                }
+            });
+            server.IsBackground = true;
+            server.Start();
+            try
+            {
+                Web.Model.Admin.System.Acquisition rule = new Web.Model.Admin.System.Acquisition
+                {
+                    Title = "Job crawl", Url = site + "list.html", DoMainCode = "utf-8",
+                    Content = "<list><option tagname=\"ul\">class=\"news\"</option></list>"
+                        + "<content><option tagname=\"h1\"></option><value name=\"title\" delall=\"1\"></value></content>"
+                        + "<content><option tagname=\"div\">class=\"body\"</option><value name=\"content\"></value></content>"
+                };
+                Web.UI.Admin.System.Acquisition acq = new Web.UI.Admin.System.Acquisition();
+                Assert.True(acq.Add(rule));
+                acq.Crawl(rule.ID, false);
+
+                string all = "";
+                foreach (string id in new Web.BLL.Admin.System.Acquisition_Content().ReadDown(rule.ID))
+                {
+                    all += File.ReadAllText(AppDir + "Template/Acquisition/List/" + id + ".xml");
+                }
+                Assert.Contains("<![CDATA[Title a1.html]]>", all);
+                Assert.Contains("<![CDATA[Title a2.html]]>", all);
+                Assert.Contains("<p>Body <b>a1.html</b></p>", all);
+                Assert.DoesNotContain("About", all);
+            }
+            finally
+            {
+                http.Stop();
+            }
+        }
+    }
+}
