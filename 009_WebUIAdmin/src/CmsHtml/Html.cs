@@ -6,7 +6,6 @@ using System.Security;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Net;
-using System.Web;
 using Base.Fun;
 using CmsHtml.Model;
 
@@ -66,7 +65,7 @@ namespace CmsHtml
             }
             writing = IsDemo == 0 && !IsPreview && IsWebCreate && !string.IsNullOrEmpty(FileName);
             string p;
-            if (!query.TryGetValue("page", out p) && HttpContext.Current != null) p = HttpContext.Current.Request.QueryString["page"];
+            if (!query.TryGetValue("page", out p)) p = Fetch.getpost("page");
             page = writing || !fun.pnumeric(p) ? 1 : int.Parse(p);
             string html = RenderPage(text);
             Match cs = Regex.Match(html, "<meta[^>]+charset\\s*=\\s*[\"']?([\\w-]+)", RegexOptions.IgnoreCase);

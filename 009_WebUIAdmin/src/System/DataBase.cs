@@ -133,6 +133,8 @@ namespace Web.UI.Admin.System
                 string pstr = "";
                 foreach (DataRow dr in dt.Rows)
                 {
+                    //还原的模板可能属于别的模板组：不读旧的路径缓存
+                    Base.IO.File.DelFile(path + "Template/Velbevio_List/ParentPath_" + dr[0].ToString() + ".yq");
                     pstr = mlist.ReadParentPath(dr[0].ToString());
                     Base.IO.File.createfile(pstr, path + "Template/Velbevio_List/ParentPath_" + dr[0].ToString() + ".yq");
                     Base.IO.File.createfile(pstr + "/" + dr[1].ToString(), path + "Template/Velbevio_List/Path_" + dr[0].ToString() + ".yq");
