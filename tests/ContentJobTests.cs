@@ -32,7 +32,17 @@ namespace Tests
             Base.Cache.Cache.RemoveAllCache();
             ModelsBefore = Web.UI.Admin.Content.Model.ViewJavaScript();
 
-            // 安装程序的测试数据：解出备份，还原内容部分(管理员、角色、菜单、模板等表不动)
+            RestoreTestData();
+            ModelsAfter = Web.UI.Admin.Content.Model.ViewJavaScript();
+        }
+
+        /// <summary>
+        /// 安装程序的测试数据：解出备份，还原内容部分(管理员、角色、菜单、模板等表不动)
+        /// </summary>
+        internal static void RestoreTestData()
+        {
+            DirectoryInfo root = new DirectoryInfo(AppDir);
+            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
             if (Directory.Exists(AppDir + "DbBack")) Directory.Delete(AppDir + "DbBack", true);
             Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
             string[] backup = Directory.GetFiles(AppDir + "DbBack", "*.zip");
@@ -41,7 +51,6 @@ namespace Tests
                 + "All_Users,All_UserRank,All_UserMenu,All_UserSetup,All_RankJurisdiction,All_UserThreeLogin,Plus_Management,System_AutoTak,Sys_Acquisition,Sys_Acquisition_Content,WebIIS_DoMain,WebIIS_Setup,"
                 + "Tem_Mdb_List,Tem_Mdb_Relation,Tem_Mdb_Word,Tem_Tem_Class,Tem_Tem_Label,Tem_Tem_List,Tem_Tem_ListSpread,Tem_Tem_Relationship,Tem_Tem_StyleModule,Tem_Tem_Tem,Tem_Tem_WebSiteInfo";
             Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));
-            ModelsAfter = Web.UI.Admin.Content.Model.ViewJavaScript();
         }
 
         private static string Value(string sql)

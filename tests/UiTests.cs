@@ -73,7 +73,7 @@ namespace Tests
         /// <summary>
         /// 按安装程序的表结构(004_VelbeVioAdmin/web/Install/SQL/Table)建表，写入角色、菜单与权限
         /// </summary>
-        private static void CreateTables()
+        internal static void CreateTables()
         {
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
