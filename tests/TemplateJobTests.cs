@@ -155,6 +155,19 @@ namespace Tests
             Assert.Equal("<div id=\"jb\">Block</div>|<ul><li>i</li></ul>", s);
         }
 
+        /// <summary>20 可视化编辑（IsNoGoUrl）：最外层标签的输出前后带注释（内有标签本身），页面存回模板时换回标签；预览不带</summary>
+        [Fact]
+        public void VisualEditMarksOuterLabelsWithTheLabel()
+        {
+            string label = "<velbevio type=\"template\" id=\"" + Block(Template(Group("jobvisual"), "p"), "区块乙", "<div>B<velbevio type=\"var\" name=\"v\"/></div>") + "\"/>";
+            string text = "<velbevio type=\"varvalue\" name=\"v\">1</velbevio>" + label;
+            NewRequest();
+            CmsHtml.Html html = new CmsHtml.Html(AppDir) { TemContent = text, IsDemo = 1, IsNoGoUrl = true };
+            Assert.Equal("<!--velbevio:" + Uri.EscapeDataString(label) + "--><div>B1</div><!--/velbevio-->", html.CreateHtml());
+            html.Dispose();
+            Assert.Equal("<div>B1</div>", Render(text, ""));
+        }
+
         /// <summary>21 数据源关联：保存时重用的一行取自关联表（Tem_Mdb_Relation）</summary>
         [Fact]
         public void RelationReuseReadsTheRelationTable()

@@ -107,7 +107,10 @@ namespace CmsHtml
             int pos = 0;
             foreach (HtmlLabel l in labels)
             {
-                sb.Append(text, pos, l.Start - pos).Append(Label(l, temId, depth, row));
+                string o = Label(l, temId, depth, row);
+                // 可视化编辑（IsNoGoUrl）：最外层标签的输出前后加注释，注释里是标签本身，编辑后由 Module.js 换回标签
+                if (IsNoGoUrl && depth == 0 && l["type"].ToLower() != "varvalue") o = "<!--velbevio:" + Uri.EscapeDataString(l.LabelString) + "-->" + o + "<!--/velbevio-->";
+                sb.Append(text, pos, l.Start - pos).Append(o);
                 pos = l.End;
             }
             return sb.Append(text, pos, text.Length - pos).ToString();

@@ -464,6 +464,7 @@ namespace VelbeVio.Admin.Tem.List
                         t.SetQuerystring = setup;
                         t.TemId = id;
                         t.IsDemo = 1;
+                        t.IsNoGoUrl = true;
                         Html = t.CreateHtml();
                         Html = fun.Replace(Html, "</head>", "<link type=\"text/css\" name=\"VelbeVioDemo\" rel=\"stylesheet\" href=\"Modi_Module_Css.aspx?ID=" + id + "\">\r\n" + "<style type=\"text/css\" id=\"TemModuleStyle\">.Container{min-height:25px;min-width:25px;"+(Html.Contains("class=\"sycmspage\"")==true?"background-color:#E8F6FD;":"")+"}</style>\r\n</head>");
                         Html = fun.Replace(Html, "</body>", "<div Id=\"ScriptViewJs\">" + "<div id=\"ViewQueryDiv\" style=\"display:none;width:0px;height:0px;\"></div>" + "<script src=\"../../js/Module.js\" type=\"text/javascript\"></script>" + "<script type=\"text/javascript\">ViewMemberListFun('"+varval+"');$(document).ready(function(){document.oncontextmenu = function() {return false;};document.onselectstart = function() {return false;};ContainersReadFun(" + id + ");});" + (setup.Length == 0 ? "Dialog.alert('您可以先设置“可视化参数”，这样就能达到更好的可视化显示效果。<br/>模板右键-->可视化编辑-->可视化参数。');" : "") + "</script></div>\r\n" + "</body>");

@@ -618,7 +618,6 @@
     win.menuAdmin = { init: function () { var m = { add: function (el, menu, x, y) { $(el).on('mouseenter', function () { showMenu(this, menu.items, x, y); }); return m; } }; return m; } };
 
     // ---- 只作装饰的函数 ----
-    $.each(['ContainersReadFun', 'ContainersCreateFun', 'ViewMemberListFun'], function (i, n) { if (!win[n]) win[n] = function () { }; });
     win.killErrors = function () { return true; };
     $.each(['sortable', 'autoSuggest'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
     $.fn.btn = function () { var s = this; return { enable: function () { return s.prop('disabled', false); }, disable: function () { return s.prop('disabled', true); } }; };
@@ -741,8 +740,15 @@
             }, 'text');
         }], ['关闭', function (b) { b.close(); }]], 400);
     };
-    // ModuleOpenWinCloseButton()：模板不能可视化显示时关掉打开它的窗口
-    win.ModuleOpenWinCloseButton = function () { closediv(); };
+    // TemFrameEdit(地址,标题)：可视化编辑（Tem/List/Modiy_Module.aspx?listid=）与布局编辑（Tem/List/Modi_shape.aspx?id=）在大窗口的 iframe 中按其地址打开（页面按自身地址载入 Module.js、shape.js）
+    win.TemFrameEdit = function (url, title) {
+        box(title, $('<iframe frameborder="0"/>').attr('src', abs(url)).css({ width: '100%', height: $(win).height() - 130, border: 0, display: 'block' }), null, $(win).width() - 40);
+    };
+    // ModuleOpenWinCloseButton()：模板不能可视化显示时，打开它的窗口（TemFrameEdit）留着原因，下面加上“关闭”按钮
+    win.ModuleOpenWinCloseButton = function () {
+        var o = boxes[boxes.length - 1];
+        if (o && !o.el.children('.f').length) $('<div class="f"/>').append($('<input type="button" value="关闭"/>').on('click', o.close)).appendTo(o.el);
+    };
     // LabelLoad(id)：标签生成的一条标签（Tem/Label/Lists_Load）插入模板 HTML 框的光标处；没有该框时显示出来供复制
     win.LabelLoad = function (id) {
         AjaxFun('Tem/Label/Lists_Load.aspx', 'id=' + id, ' ', function (t) {

@@ -5,7 +5,9 @@
 <div class="toolbar"><b><%: classname %></b> 的模板：<% if (IsAdd) { %><input type="button" value="添加" onclick="CreateWindow('Tem/List/Add.aspx?classid=<%= classid %>','添加模板','Tem/List/Add.aspx?action=save&classid=<%= classid %>',600,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="GridModiy($('#flex1'),'Tem/List/Modi.aspx','修改模板','Tem/List/Modi.aspx?action=save',600,400)" />
 <input type="button" value="HTML" onclick="GridModiy($('#flex1'),'Tem/List/Modiy_Html.aspx','模板 HTML','Tem/List/Modiy_Html.aspx?action=save',900,560)" />
 <input type="button" value="CSS" onclick="GridModiy($('#flex1'),'Tem/List/Modi_Css.aspx','模板样式','Tem/List/Modi_Css.aspx?action=save',800,500)" />
-<input type="button" value="预览参数" onclick="GridModiy($('#flex1'),'Tem/List/Modi_Setup.aspx','预览参数','Tem/List/Modi_Setup.aspx?action=save',500,260)" /><% } %>
+<input type="button" value="预览参数" onclick="GridModiy($('#flex1'),'Tem/List/Modi_Setup.aspx','预览参数','Tem/List/Modi_Setup.aspx?action=save',500,260)" />
+<input type="button" value="可视化编辑" onclick="var i=GridReadID('#flex1');if(i)TemFrameEdit('Tem/List/Modiy_Module.aspx?listid='+i.split(',')[0],'可视化编辑')" />
+<input type="button" value="布局编辑" onclick="var i=GridReadID('#flex1');if(i)TemFrameEdit('Tem/List/Modi_shape.aspx?id='+i.split(',')[0],'布局编辑')" /><% } %>
 <input type="button" value="预览" onclick="var i=GridReadID('#flex1');if(i)window.open('Tem/List/Lists_View.aspx?listid='+i.split(',')[0])" />
 <input type="button" value="生成单页" title="有生成文件名的模板（如首页 index.html）生成到网站根目录" onclick="var i=GridReadID('#flex1');if(i)CreateHtml('action=index&id='+i.split(',')[0],1)" />
 <input type="button" value="SQL时间" onclick="var i=GridReadID('#flex1');if(i)window.open('Tem/List/Modi_SqlTime.aspx?listid='+i.split(',')[0])" />
