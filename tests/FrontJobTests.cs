@@ -47,7 +47,7 @@ namespace Tests
         {
             UiTests.NewRequest(path);
             UiTests.NextRequest(path, form);
-            Capture capture = new Capture();
+            MemoryStream capture = new MemoryStream();
             System.Web.HttpContext.Current.Response.Filter = capture;
             try
             {
@@ -59,10 +59,6 @@ namespace Tests
             }
             System.Web.HttpContext.Current.Response.Flush();
             return System.Text.Encoding.UTF8.GetString(capture.ToArray());
-        }
-
-        private class Capture : MemoryStream
-        {
         }
 
         /// <summary>
