@@ -97,6 +97,35 @@ namespace Tests
         }
 
         /// <summary>
+        /// 作业6：修改栏目的表单交回它读出的模板组/模板与显示设置，只改名称和内容：模板绑定与地址不变，内容与显示名称照改
+        /// </summary>
+        [Fact]
+        public void CategoryModifyKeepsItsTemplateBindings()
+        {
+            AdminLogin();
+            using (Database db = new Database())
+            {
+                db.ExeSql("UPDATE WebSiteInfo SET UpFileSize='2097152' WHERE UpFileSize IS NULL OR UpFileSize=''");
+            }
+            typeof(Web.UI.Admin.System.SiteInfo).GetMethod("ClearCache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            string before = Value("SELECT CONCAT(Index_Tem, List_Tem, Content_Tem, Content_Url) FROM Category WHERE ClassID=1");
+            VelbeVio.Admin.Category.Modi view = new VelbeVio.Admin.Category.Modi();
+            Assert.Equal("", UiTests.Post(view, "/Category/Modi.aspx", "ClassId=1&Type=0"));
+            Func<string, string> field = n => (string)typeof(VelbeVio.Admin.Category.Modi).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+            string form = "ClassId=1&Type=0&ClassName=job6+renamed&Content0=job6+text&IsNavi=1&Category_FieldName_-1=job6+name"
+                + "&Index_Tem_Classid=" + field("index_tem_class") + "&Index_Tem_Listid=" + field("index_tem_list")
+                + "&List_Tem_Classid=" + field("list_tem_class") + "&List_Tem_Listid=" + field("list_tem_list")
+                + "&Content_Tem_Classid=" + field("content_tem_class") + "&Content_Tem_Listid=" + field("content_tem_list")
+                + "&ClassUrl=" + Uri.EscapeDataString(field("classurl")) + "&ListUrl=" + Uri.EscapeDataString(field("listurl")) + "&Content_Url=" + Uri.EscapeDataString(field("content_url"));
+            Assert.Contains("栏目修改成功", UiTests.Post(new VelbeVio.Admin.Category.Modi(), "/Category/Modi.aspx", "action=save&" + form));
+            Assert.Equal(before, Value("SELECT CONCAT(Index_Tem, List_Tem, Content_Tem, Content_Url) FROM Category WHERE ClassID=1"));
+            Assert.Equal("job6 renamed|job6 text", Value("SELECT CONCAT(ClassName, '|', Content) FROM Category WHERE ClassID=1"));
+            view = new VelbeVio.Admin.Category.Modi();
+            UiTests.Post(view, "/Category/Modi.aspx", "ClassId=1&Type=0");
+            Assert.Equal("job6 name", field("Category_FieldName_1"));
+        }
+
+        /// <summary>
         /// 作业7：专题列表按上级列出下级专题；排序页写入序号并回答
         /// </summary>
         [Fact]
