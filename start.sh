@@ -37,6 +37,8 @@ if [ -f 004_VelbeVioAdmin/package.json ]; then
   # the date picker (WdatePicker) and the editor (CkeditorView); the settings page rewrites CkEditor/config.js: a site's own is kept
   cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.js 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.css "$SITE/Admin/js/"
   cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/l10n/zh.js "$SITE/Admin/js/flatpickr.zh.js"
+  # the front forms' script (js/Form/FormJScript.js) loads jQuery and the date picker from /js/
+  (cd "$SITE/Admin/js" && cp jquery.min.js flatpickr.min.js flatpickr.min.css flatpickr.zh.js "$SITE/js/")
   mkdir -p "$SITE/Admin/CkEditor" && (cd 004_VelbeVioAdmin/node_modules/ckeditor4 && cp -rn ckeditor.js config.js contents.css styles.js adapters lang plugins skins vendor "$SITE/Admin/CkEditor/")
   [ -f "$RUN/CkEditor.config.js.keep" ] && mv "$RUN/CkEditor.config.js.keep" "$SITE/Admin/CkEditor/config.js"
 fi
