@@ -426,6 +426,7 @@ namespace VelbeVio.Admin.Special
 						model.SpecialPic = Fetch.post("ClassPic").fun_NoCon();
 					}
 
+					IsOpreate = Web.UI.Admin.Manager.Users.CheckPermission(Server.UrlDecode(Fetch.CurrentUrl), 2);
 					if (info.Add(ref model, IsOpreate))
 					{
 						Web.UI.Admin.System.AutoTask.CategorySpecialAutoTask(1, model.SpecialId);
