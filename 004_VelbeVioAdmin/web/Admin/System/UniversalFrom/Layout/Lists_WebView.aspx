@@ -4,6 +4,8 @@
 <body>
 <form id="form1" method="post" action="">
 <input type="hidden" name="ID" value="<%: ID %>" />
-<div id="v_content"><%= content %></div>
+<p>把下面的代码放进前台页面（模板）：</p>
+<textarea readonly="readonly" rows="8" style="width:100%;" onfocus="this.select()"><%: content %></textarea>
 </form>
+<div id="v_content"><%= content %></div>
 </body></html>
