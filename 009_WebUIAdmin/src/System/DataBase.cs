@@ -125,6 +125,15 @@ namespace Web.UI.Admin.System
                     {
                         Base.IO.File.DelFile(path + "Template/Velbevio_StyleModule/AlterItem_" + dr[0].ToString() + ".yq");
                     }
+                    mstr = dr[7].ToString();//样式
+                    if (mstr.Length > 0)
+                    {
+                        Base.IO.File.createfile(mstr, path + "Template/Velbevio_StyleModule/Css_" + dr[0].ToString() + ".yq");
+                    }
+                    else
+                    {
+                        Base.IO.File.DelFile(path + "Template/Velbevio_StyleModule/Css_" + dr[0].ToString() + ".yq");
+                    }
                 }
                 dt.Dispose();
                 //列表
