@@ -51,6 +51,14 @@ namespace Tests
                 + "All_Users,All_UserRank,All_UserMenu,All_UserSetup,All_RankJurisdiction,All_UserThreeLogin,Plus_Management,System_AutoTak,Sys_Acquisition,Sys_Acquisition_Content,WebIIS_DoMain,WebIIS_Setup,"
                 + "Tem_Mdb_List,Tem_Mdb_Relation,Tem_Mdb_Word,Tem_Tem_Class,Tem_Tem_Label,Tem_Tem_List,Tem_Tem_ListSpread,Tem_Tem_Relationship,Tem_Tem_StyleModule,Tem_Tem_Tem,Tem_Tem_WebSiteInfo";
             Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));
+            // 模型字段的文件缓存按还原的表重写(同安装程序的 RestoreVelbeVio)，不留上次运行加的字段
+            using (Database db = new Database())
+            {
+                foreach (System.Data.DataRow dr in db.GetData("SELECT ModelID FROM Content_Model").Rows)
+                {
+                    Web.UI.Admin.Content.Model_Field.Dispose(dr[0].ToString());
+                }
+            }
         }
 
         private static string Value(string sql)
