@@ -630,7 +630,7 @@ namespace VelbeVio.Admin.Category
 
                         #region 自动生成页面
 
-                        Web.UI.Admin.System.AutoTask.CategorySpecialAutoTask(0, NewClassID);
+                        Web.UI.Admin.System.AutoTask.SaveCategorySpecialAutoTask(0, NewClassID);
 
                         #endregion
 

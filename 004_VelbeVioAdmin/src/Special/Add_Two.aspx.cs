@@ -429,7 +429,7 @@ namespace VelbeVio.Admin.Special
 					IsOpreate = Web.UI.Admin.Manager.Users.CheckPermission(Server.UrlDecode(Fetch.CurrentUrl), 2);
 					if (info.Add(ref model, IsOpreate))
 					{
-						Web.UI.Admin.System.AutoTask.CategorySpecialAutoTask(1, model.SpecialId);
+						Web.UI.Admin.System.AutoTask.SaveCategorySpecialAutoTask(1, model.SpecialId);
 						Web.UI.Admin.CategorySpecial_AssociateCreate.Save(model.SpecialId, "1");
 						if (!SuperAdmin)
 						{

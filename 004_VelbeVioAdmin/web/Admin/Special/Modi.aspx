@@ -57,6 +57,13 @@ string Hide(bool show) { return show ? "" : " style=\"display:none\""; }
 <%= Web.UI.Admin.Manager.CatagroyPermissions.ViewList(SpecialId, "1") %>
 <p><label><input type="checkbox" name="ClassCompetence" value="1" /> 子专题使用同样的权限</label></p>
 </fieldset>
+<fieldset<%= Hide(is7) %>><legend>扩展属性</legend>
+<table><%= Web.UI.Admin.Content.Model_Field.CategorySpecialView(ParentID, SpecialId, "1", IsOperate) %></table>
+</fieldset>
+<fieldset<%= Hide(is8) %>><legend>自动生成</legend>
+<%= Web.UI.Admin.System.AutoTask.CategorySpecialAutoTask(1, SpecialId) %>
+<%= Web.UI.Admin.CategorySpecial_AssociateCreate.WriteView(SpecialId, Modelid, "1") %>
+</fieldset>
 <% if (SuperAdmin) { %>
 <fieldset><legend>专题显示设置</legend>
 <p>隐藏分组：<label><input type="checkbox" name="View_2" value="1"<%= is2 ? "" : " checked=\"checked\"" %> />栏目内容</label> <label><input type="checkbox" name="View_3" value="1"<%= is3 ? "" : " checked=\"checked\"" %> />网页优化</label> <label><input type="checkbox" name="View_4" value="1"<%= is4 ? "" : " checked=\"checked\"" %> />模板设置</label> <label><input type="checkbox" name="View_5" value="1"<%= is5 ? "" : " checked=\"checked\"" %> />模型参数</label> <label><input type="checkbox" name="View_6" value="1"<%= is6 ? "" : " checked=\"checked\"" %> />权限设置</label> <label><input type="checkbox" name="View_7" value="1"<%= is7 ? "" : " checked=\"checked\"" %> />扩展属性</label> <label><input type="checkbox" name="View_8" value="1"<%= is8 ? "" : " checked=\"checked\"" %> />自动生成</label></p>
@@ -66,6 +73,7 @@ string Hide(bool show) { return show ? "" : " style=\"display:none\""; }
 <tr><td><%: f[1] %></td><td><input type="text" name="Category_FieldName_-<%: f[0] %>" value="<%: f[3] %>" /></td><td><% if (f[0] != "1") { %><input type="checkbox" name="Category_Field_-<%: f[0] %>" value="1"<%= f[2] == "1" ? " checked=\"checked\"" : "" %> /><% } %></td></tr>
 <% } %>
 </table>
+<table><%= Web.UI.Admin.Content.Model_Field.WebSiteField(SpecialId, "1") %></table>
 <%= Web.UI.Admin.CategorySpecial_ViewScheme.ReadData("1", SpecialId, ParentID) %>
 </fieldset>
 <% } %>

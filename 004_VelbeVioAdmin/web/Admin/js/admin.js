@@ -853,6 +853,78 @@
         });
     };
 
+    // 栏目/专题的自动生成计划（AutoTask.CategorySpecialAutoTask）：隐藏的 textarea#AutoTime 存计划 XML，保存时交 SaveCategorySpecialAutoTask，
+    // 格式 <velbevio name="week|day" daycontent="星期数字1-7|天数" minute="time|loop" minutecontent="时:分|分钟"><item value="起时-止时">分钟</item></velbevio>
+    var WEEK = ['', '一', '二', '三', '四', '五', '六', '日'];
+    function taskOf(v) { try { return $($.parseXML('<r>' + (v || '') + '</r>')).find('velbevio').first(); } catch (e) { return $(); } }
+    // ViewTaskTime(textarea)：在 #id_View 写出计划的说明，有计划时可取消（#id_Button）
+    win.ViewTaskTime = function (ta) {
+        var x = taskOf($(ta).val()), d = x.attr('daycontent') || '', m = x.attr('minutecontent') || '', t = '';
+        if (x.length) {
+            t = x.attr('name') === 'day' ? '每 ' + esc(d) + ' 天' : '每周' + $.map(d.split(''), function (c) { return WEEK[c] ? '星期' + WEEK[c] : null; }).join('、');
+            if (x.attr('minute') === 'loop') {
+                t += '，每 ' + esc(m) + ' 分钟生成一次';
+                x.find('item').each(function () { t += '<br />' + esc($(this).attr('value')) + ' 时：每 ' + esc($(this).text()) + ' 分钟'; });
+            } else t += '的 ' + esc(m) + ' 生成';
+        }
+        $('[id="' + ta.id + '_View"]').html(t || '没有自动生成计划。');
+        $('[id="' + ta.id + '_Button"]').prop('disabled', !x.length);
+    };
+    // AutoTaskFun(textarea,自动执行间隔分钟,窗口宽)：设置计划并写回 textarea
+    win.AutoTaskFun = function (ta, play, w) {
+        var x = taskOf($(ta).val()), f = $('<div/>'), i, days = x.attr('name') === 'week' ? x.attr('daycontent') || '' : '1234567';
+        f.append('<p><label><input type="radio" name="at_name" value="week" />每周</label> ');
+        for (i = 1; i <= 7; i++) f.find('p').last().append('<label><input type="checkbox" name="at_week" value="' + i + '"' + (days.indexOf(String(i)) >= 0 ? ' checked="checked"' : '') + ' />' + WEEK[i] + '</label> ');
+        f.append('<p><label><input type="radio" name="at_name" value="day" />每隔 <input type="text" name="at_day" size="3" /> 天</label></p>',
+            '<p><label><input type="radio" name="at_minute" value="time" />在 <input type="text" name="at_time" size="5" /> 时:分</label> ' +
+            '<label><input type="radio" name="at_minute" value="loop" />每 <input type="text" name="at_loop" size="4" /> 分钟（只用于每周，不小于自动执行间隔 ' + num(play, 1) + ' 分钟）</label></p>',
+            '<p>循环的时段（每行“起时-止时=分钟”，如 8-17=30；空为全天）：<br /><textarea name="at_items" rows="3" cols="30"></textarea></p>');
+        f.find('[name=at_name][value=' + (x.attr('name') === 'day' ? 'day' : 'week') + ']').prop('checked', true);
+        f.find('[name=at_minute][value=' + (x.attr('minute') === 'loop' ? 'loop' : 'time') + ']').prop('checked', true);
+        f.find('[name=at_day]').val(x.attr('name') === 'day' ? x.attr('daycontent') : '1');
+        f.find('[name=at_time]').val(x.attr('minute') === 'loop' ? '03:00' : x.attr('minutecontent') || '03:00');
+        f.find('[name=at_loop]').val(x.attr('minute') === 'loop' ? x.attr('minutecontent') : Math.max(num(play, 1), 60));
+        f.find('[name=at_items]').val(x.find('item').map(function () { return $(this).attr('value') + '=' + $(this).text(); }).get().join('\n'));
+        box('设置自动生成计划', f, [['确定', function (o) {
+            var name = f.find('[name=at_name]:checked').val(), minute = f.find('[name=at_minute]:checked').val(), time = $.trim(f.find('[name=at_time]').val()),
+                day = name === 'day' ? String(num(f.find('[name=at_day]').val(), 1)) : f.find('[name=at_week]:checked').map(function () { return this.value; }).get().join(''), items = '', bad = '';
+            if (name === 'day' && minute === 'loop') bad = '每隔几天的计划只能定时生成。';
+            else if (!day) bad = '请选择星期。';
+            else if (minute === 'time' && !/^([01]?\d|2[0-3]):[0-5]\d$/.test(time)) bad = '时间的格式为 时:分，如 03:00。';
+            else if (minute === 'loop' && num(f.find('[name=at_loop]').val(), 0) < num(play, 1)) bad = '循环的分钟数不能小于自动执行间隔 ' + num(play, 1) + ' 分钟。';
+            $.each(minute === 'loop' ? f.find('[name=at_items]').val().split(/\r?\n/) : [], function (k, l) {
+                var a = /^\s*(\d{1,2})\s*-\s*(\d{1,2})\s*=\s*(\d+)\s*$/.exec(l);
+                if (a) items += '<item value="' + num(a[1], 0) + '-' + num(a[2], 0) + '">' + a[3] + '</item>'; else if ($.trim(l)) bad = '时段的格式为 起时-止时=分钟，如 8-17=30。';
+            });
+            if (bad) { Dialog.alert(bad); return; }
+            if (time.length === 4) time = '0' + time;
+            $(ta).val('<velbevio name="' + name + '" daycontent="' + day + '" minute="' + minute + '" minutecontent="' + (minute === 'loop' ? num(f.find('[name=at_loop]').val(), 1) : time) + '">' + items + '</velbevio>');
+            ViewTaskTime(ta);
+            o.close();
+        }], ['关闭', function (o) { o.close(); }]], num(w, 600));
+    };
+    // DelAutoTaskFun(id)：清掉计划，保存时删除
+    win.DelAutoTaskFun = function (id) { Dialog.confirm('确定取消自动生成计划吗？（保存后生效）', function () { $('[id="' + id + '"]').val(''); ViewTaskTime($id(id)); }); };
+    // AssociateClassID(页面,参数)：把 #CategorySpecialAssociateClassID 填的栏目ID（可用逗号分开）读成关联行，加到 #CategorySpecialAssociate
+    win.AssociateClassID = function (url, query) {
+        var had = $('#CategorySpecialAssociate input[name=AssociateID]').map(function () { return this.value; }).get(),
+            ids = $.grep($.trim($('#CategorySpecialAssociateClassID').val()).split(/\s*,\s*/), function (v) { return /^\d+$/.test(v) && $.inArray(v, had) < 0; });
+        if (!ids.length) { Dialog.alert('请填写要关联的栏目ID（已关联的不再添加）。'); return; }
+        $.post(abs(url), String(query || '') + '&ClassID=' + ids.join(','), function (h) {
+            if (!$.trim(h)) { Dialog.alert('没有此栏目。'); return; }
+            $('#CategorySpecialAssociate').append(h);
+            $('#CategorySpecialAssociateClassID').val('');
+        }, 'text');
+    };
+    // CategoryViewField(框,'#View_7',行,,字段数,'.tabList_B7',字段ID)：显示设置里隐藏扩展属性的一个字段；全部隐藏时勾上隐藏分组 View_7
+    win.CategoryViewField = function (el, view, rows, x, count, prefix, id) {
+        $(prefix + '_' + id).toggle(!el.checked);
+        $(el).closest('tr').children('td').toggleClass('disabled', el.checked).find(':input').prop('disabled', el.checked);
+        if ($(rows).find(':checkbox:checked').length >= num(count, 1)) $('[id="' + view.replace(/^#/, '') + '"],[name="' + view.replace(/^#/, '') + '"]').prop('checked', true);
+    };
+    // CategoryViewFileName(框,'.tabList_B7',字段ID,默认名)：显示名称改后，扩展属性里该字段的名称随之改变
+    win.CategoryViewFileName = function (el, prefix, id, name) { $(prefix + '_' + id).find('th').first().text(($.trim(el.value) || name) + '：'); };
+
     // ---- [models] ----
     // ModelSubList(grid,url)：选中模型的字段、布局或索引列表在工作区打开；ModelBack(type)：回到模型列表（表单模型回到通用表单）
     win.ModelSubList = function (grid, url) { var id = GridReadID(grid); if (id) AjaxFun(url, 'action=view&modelID=' + id.split(',')[0], ' ', '.Rnr'); };
