@@ -15,6 +15,14 @@ namespace Tests
     {
         private static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(ContentJobTests).Assembly.CodeBase).LocalPath) + "/";
 
+        /// <summary>测试数据还原时不动的表：UiTests 等备好的管理员、角色、菜单、网站设置与会员表</summary>
+        internal const string AdminTables = "Manager_Users,Manager_Roles,Manager_FilePermissions,Manager_MenuClass,Manager_MenuFiles,Manager_Page,Manager_Fast_Bar,Manager_Department,WebSiteInfo,"
+            + "All_Users,All_UserRank,All_UserMenu,All_UserSetup,All_RankJurisdiction,All_UserThreeLogin";
+
+        /// <summary>内容作业还原的只是内容部分：另外不动插件、计划任务、采集、站点与模板各表</summary>
+        internal const string ContentTables = AdminTables + ",Plus_Management,System_AutoTak,Sys_Acquisition,Sys_Acquisition_Content,WebIIS_DoMain,WebIIS_Setup,"
+            + "Tem_Mdb_List,Tem_Mdb_Relation,Tem_Mdb_Word,Tem_Tem_Class,Tem_Tem_Label,Tem_Tem_List,Tem_Tem_ListSpread,Tem_Tem_Relationship,Tem_Tem_StyleModule,Tem_Tem_Tem,Tem_Tem_WebSiteInfo";
+
         /// <summary>还原前已读入缓存的模型名单，与还原后读到的</summary>
         private static readonly string ModelsBefore, ModelsAfter;
 
@@ -32,14 +40,14 @@ namespace Tests
             Base.Cache.Cache.RemoveAllCache();
             ModelsBefore = Web.UI.Admin.Content.Model.ViewJavaScript();
 
-            RestoreTestData();
+            RestoreTestData(ContentTables);
             ModelsAfter = Web.UI.Admin.Content.Model.ViewJavaScript();
         }
 
         /// <summary>
-        /// 安装程序的测试数据：解出备份，还原内容部分(管理员、角色、菜单、模板等表不动)
+        /// 安装程序的测试数据：解出备份，还原 keep 以外的表(UiTests 等备好的管理员、角色、菜单、网站设置与会员表总不动)
         /// </summary>
-        internal static void RestoreTestData()
+        internal static void RestoreTestData(string keep)
         {
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
@@ -47,9 +55,6 @@ namespace Tests
             Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
             string[] backup = Directory.GetFiles(AppDir + "DbBack", "*.zip");
             Assert.Single(backup);
-            string keep = "Manager_Users,Manager_Roles,Manager_FilePermissions,Manager_MenuClass,Manager_MenuFiles,Manager_Page,Manager_Fast_Bar,Manager_Department,WebSiteInfo,"
-                + "All_Users,All_UserRank,All_UserMenu,All_UserSetup,All_RankJurisdiction,All_UserThreeLogin,Plus_Management,System_AutoTak,Sys_Acquisition,Sys_Acquisition_Content,WebIIS_DoMain,WebIIS_Setup,"
-                + "Tem_Mdb_List,Tem_Mdb_Relation,Tem_Mdb_Word,Tem_Tem_Class,Tem_Tem_Label,Tem_Tem_List,Tem_Tem_ListSpread,Tem_Tem_Relationship,Tem_Tem_StyleModule,Tem_Tem_Tem,Tem_Tem_WebSiteInfo";
             Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));
             // 模型字段的文件缓存按还原的表重写(同安装程序的 RestoreVelbeVio)，不留上次运行加的字段
             using (Database db = new Database())

@@ -69,7 +69,7 @@ namespace Tests
 
             // 上面重建了全部表：其余测试类所用的管理表与安装测试数据按它们的准备再建
             UiTests.CreateTables();
-            ContentJobTests.RestoreTestData();
+            ContentJobTests.RestoreTestData(ContentJobTests.ContentTables);
             Base.Cache.Cache.RemoveAllCache();
         }
     }

@@ -17,17 +17,9 @@ namespace Tests
         static FrontJobTests()
         {
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
-            DirectoryInfo root = new DirectoryInfo(AppDir);
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
             UiTests.NewRequest("/Default.aspx");
-            if (Directory.Exists(AppDir + "DbBack")) Directory.Delete(AppDir + "DbBack", true);
-            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
-            string[] backup = Directory.GetFiles(AppDir + "DbBack", "*.zip");
-            Assert.Single(backup);
             // 安装程序还原时不动菜单与网站设置；这里另外不动UiTests等备好的管理员、角色与会员表
-            string keep = "Manager_Users,Manager_Roles,Manager_FilePermissions,Manager_MenuClass,Manager_MenuFiles,Manager_Page,Manager_Fast_Bar,Manager_Department,WebSiteInfo,"
-                + "All_Users,All_UserRank,All_UserMenu,All_UserSetup,All_RankJurisdiction,All_UserThreeLogin";
-            Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));
+            ContentJobTests.RestoreTestData(ContentJobTests.AdminTables);
             string message = "";
             Assert.True(Web.UI.Admin.System.DataBase.RestoreVelbeVio(AppDir, "VelbeVio", ref message), message);
         }
