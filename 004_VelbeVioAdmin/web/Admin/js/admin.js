@@ -563,9 +563,9 @@
             $.post(abs('AdminFun/ReadFileUrl.aspx'), { FileUrl: v, action: 'cut', syscutpic: c }, function (t) { o.close(); e.val($.trim(t).replace(/^\([^)]*\)/, '')).trigger('change'); }, 'text');
         }], ['关闭', function (o) { o.close(); }]], 420);
     };
-    // FileUploadHtmlView(,文件ID,,,名称,地址,字段名,模型ID)：附件加入字段的附件列表 #字段名_configView（与 ArtiFun.File.View 的行相同）
+    // FileUploadHtmlView(,文件ID,,,名称,地址,字段名,模型ID)：附件加入字段的附件列表 #字段名_模型ID_configView（与 ArtiFun.File.View 的行相同）
     win.FileUploadHtmlView = function (a, id, b, c, title, url, field, modelId) {
-        $('[id="' + field + '_configView"]').append($('<li/>').attr('id', field + '_' + modelId + '_File_' + id).append($('<a target="_blank"/>').attr('href', url).text(title), ' ',
+        $('[id="' + field + '_' + modelId + '_configView"]').append($('<li/>').attr('id', field + '_' + modelId + '_File_' + id).append($('<a target="_blank"/>').attr('href', url).text(title), ' ',
             $('<input type="hidden"/>').attr('name', field + '_' + modelId).val(id), ' ', $('<a href="#">删除</a>').on('click', function () { $(this).parent().remove(); return false; })));
     };
     // FirefoxDisabled(id|元素)：停用按钮或其中的输入
@@ -677,6 +677,8 @@
     win.LoadChange = function (el, url, target) { $.post(abs(url), { id: $(el).val() }, function (h) { $(target).html(h); }); };
 
     // ---- [templates] ----
+    // InstallPlus(插件名,…)：模板用到未安装的插件时，提示并打开插件列表去安装
+    win.InstallPlus = function (names) { Dialog.confirm('模板用到了未安装的插件：' + esc(names) + '。要打开插件列表安装吗？', function () { AjaxFun('Plus/Management/Lists.aspx', 'action=view', ' ', '.Rnr'); }); };
     // TextClick/TextClickCss(textarea)：代码框里 Tab 键写入制表符
     win.TextClick = win.TextClickCss = function (el) {
         if (!el || $(el).data('tab')) return;
@@ -853,6 +855,68 @@
         });
     };
 
+    // 附件列表字段（filelist，Model_Field_View）：列表 #字段名_模型ID_configView 中每个附件有名为 字段名_模型ID 的隐藏附件ID，保存时 Arti 把它们归到内容
+    // fileListAdd(字段名,模型ID,地址,名称,类型)：登记文件（AdminFun/ArtiFile.aspx action=add 得到附件ID），附件加入列表
+    function fileListAdd(field, modelId, url, title, type) {
+        title = title || String(url).replace(/^.*\//, '').replace(/\.[^.]*$/, '');
+        AjaxFun('AdminFun/ArtiFile.aspx', { action: 'add', FileUrl: url, FileName: title, FileType: type || 0 }, ' ', function (t, a) {
+            if (a && a[0] == '1') FileUploadHtmlView('', a[2], '', '', title, url, field, modelId);
+        });
+    }
+    // fileListSend(文件,扩展名,大小,裁剪,done(地址,文件名))：逐个交上传处理页
+    function fileListSend(files, ext, size, cut, done) {
+        $.each(files, function (i, f) {
+            var fd = new FormData(), q = 'type=File' + (ext ? '&FileExt=' + encodeURIComponent(ext) : '') + (num(size, 0) ? '&FileSize=' + num(size, 0) : '') + (cut ? '&syscutpic=' + encodeURIComponent(cut) : '');
+            fd.append('FileData', f);
+            post(join(UPLOAD, q), fd, { onOk: function (a) { if (a[2]) done(a[2], f.name); } }, true);
+        });
+    }
+    function fileListType(field, modelId) { return $('[id="' + field + '_' + modelId + '_Select"]').val() || 0; }
+    // FileUpload(字段名,,模型ID)：“确定”：所填地址（上传或选择的文件）以所选类型和所填名称加入附件列表
+    win.FileUpload = function (field, x, modelId) {
+        var p = field + '_' + modelId, u = $('[id="' + p + '_config"]'), n = $('[id="' + p + '_name"]');
+        if (!$.trim(u.val())) { Dialog.alert('请先上传或选择文件。', function () { u.trigger('focus'); }); return; }
+        fileListAdd(field, modelId, $.trim(u.val()), $.trim(n.val()), fileListType(field, modelId));
+        u.val(''); n.val('');
+    };
+    // Content_Arti_FileUpdate(令牌,类型,字段名,模型ID,扩展名,大小,裁剪)：批量上传，每个文件以文件名加入附件列表
+    win.Content_Arti_FileUpdate = function (token, type, field, modelId, ext, size, cut) {
+        var file = $('<input type="file" multiple="multiple"/>');
+        box('批量上传', $('<div/>').append(file), [['上传', function (o) {
+            var fl = $.makeArray(file[0].files);
+            if (!fl.length) { Dialog.alert('请选择要上传的文件。'); return; }
+            o.close();
+            fileListSend(fl, ext, size, cut, function (url, name) { fileListAdd(field, modelId, url, name.replace(/\.[^.]*$/, ''), fileListType(field, modelId) || type); });
+        }], ['关闭', function (o) { o.close(); }]], 420);
+    };
+    // Content_Arti_FileAll(字段名,模型ID,扩展名,大小,裁剪)：批量选择已有文件（每行一个地址）加入附件列表
+    win.Content_Arti_FileAll = function (field, modelId) {
+        var ta = $('<textarea style="width:100%;height:120px"/>');
+        box('批量选择文件（每行一个地址）', ta, [['确定', function (o) {
+            o.close();
+            $.each(ta.val().split(/\r?\n/), function (i, u) { if ($.trim(u)) fileListAdd(field, modelId, $.trim(u), '', fileListType(field, modelId)); });
+        }], ['关闭', function (o) { o.close(); }]], 420);
+    };
+    // 上传压缩包(zip)：UploadFile('ArtiContentFileListZip',…,'objname:字段名;modelid:模型ID;…')，存好后交 Arti/Lists_FileList 解压登记，回执的 FileUploadHtmlView 把各文件加入列表
+    UploadFileFun.ArtiContentFileListZip = function (path, para) { AjaxFun('Arti/Lists_FileList.aspx', { FileUrl: path, FunPara: para || '' }, '正在解压，请稍候...'); };
+    // imgFileDivList(列表,字段名_模型ID,完整ID,大小,扩展名,类型,裁剪,宽,高,可编辑,多个,裁剪方式,[{id,name,url,size,ext}],类型选项)：
+    // 列出附件（ArtiFun.File.ViewH5），可编辑时每个可删除，列表下有上传条（类型、名称、上传文件、填写地址）
+    win.imgFileDivList = function (div, name, id, size, ext, check, cut, w, h, isEdit, multi, cutType, files, options) {
+        var d = $('[id="' + div + '"]'), i = name.lastIndexOf('_'), field = name.slice(0, i), modelId = name.slice(i + 1),
+            type = $('<select/>').attr('id', name + '_Select').addClass(name + '_Select').html(options || ''), title = $('<input type="text" size="20"/>'),
+            file = $('<input type="file"/>').prop('multiple', !!multi);
+        $.each(files || [], function (k, f) { FileUploadHtmlView('', f.id, '', '', f.name, f.url, field, modelId); });
+        if (!isEdit) { d.find('input,a[href="#"]').remove(); return; }
+        d.after($('<div style="clear:both;padding:3px 0"/>').append('类型：', type, ' 名称：', title, ' ', file, ' ',
+            $('<input type="button" value="上传"/>').on('click', function () {
+                var fl = $.makeArray(file[0].files), t = $.trim(title.val());
+                if (!fl.length) { Dialog.alert('请选择要上传的文件。'); return; }
+                fileListSend(fl, ext, size, cut, function (url, n) { fileListAdd(field, modelId, url, fl.length == 1 && t || n.replace(/\.[^.]*$/, ''), type.val()); });
+                file.val(''); title.val('');
+            }), ' ',
+            $('<input type="button" value="填写地址"/>').on('click', function () { DirImgWin(function (u) { if ($.trim(u)) fileListAdd(field, modelId, $.trim(u), $.trim(title.val()), type.val()); }); })));
+    };
+
     // 栏目/专题的自动生成计划（AutoTask.CategorySpecialAutoTask）：隐藏的 textarea#AutoTime 存计划 XML，保存时交 SaveCategorySpecialAutoTask，
     // 格式 <velbevio name="week|day" daycontent="星期数字1-7|天数" minute="time|loop" minutecontent="时:分|分钟"><item value="起时-止时">分钟</item></velbevio>
     var WEEK = ['', '一', '二', '三', '四', '五', '六', '日'];
@@ -924,6 +988,37 @@
     };
     // CategoryViewFileName(框,'.tabList_B7',字段ID,默认名)：显示名称改后，扩展属性里该字段的名称随之改变
     win.CategoryViewFileName = function (el, prefix, id, name) { $(prefix + '_' + id).find('th').first().text(($.trim(el.value) || name) + '：'); };
+    // SpecialList(专题ID)：专题列表上方的上级专题导航，打开该专题的下级列表
+    win.SpecialList = function (id) { AjaxFun('Special/Lists.aspx', 'action=view&parentid=' + id, ' ', '.Rnr'); };
+    // GetNewUrl(地址框,栏目,Type)：“生成链接地址”：按栏目/专题的内容页规则（Arti/Lists_GetUrl.aspx）重填地址，可“还原链接地址”
+    win.GetNewUrl = function (el, classId, type) {
+        $.post(abs('Arti/Lists_GetUrl.aspx'), { ClassID: classId, Type: type || 0 }, function (t) {
+            if (!$.trim(t)) { Dialog.alert('此栏目没有内容页规则。'); return; }
+            $(el).val($.trim(t));
+            $(el + '_aLink').show();
+        }, 'text');
+    };
+    // getEvent()：内容表单的文件框在 onkeydown 里取当前事件
+    win.getEvent = function () { return win.event || {}; };
+    // 颜色字段：DisplayClrDlg('框ID-view') 用浏览器的取色框选色，写入 #框ID 并作为 -view 的底色；changecolor(框ID) 按所填颜色改底色
+    win.changecolor = function (id) { $('[id="' + id + '-view"]').css('background', $.trim($id(id).value)); };
+    win.DisplayClrDlg = function (view) {
+        var id = view.replace(/-view$/, ''), e = $('[id="' + id + '"]'), c = $('<input type="color"/>').css({ position: 'absolute', opacity: 0 }).insertAfter(e);
+        if (/^#[0-9a-f]{6}$/i.test($.trim(e.val()))) c.val($.trim(e.val()));
+        e.off('.clr').on('input.clr change.clr', function () { changecolor(id); });
+        c.on('input change', function () { e.val(this.value); changecolor(id); }).on('change', function () { c.remove(); });
+        c[0].click();
+    };
+    // MapsFunction(值,隐藏框)：地图字段填坐标（经度,纬度）、地图框架代码或地图图片地址，说明写在 框_ViewSpan
+    win.MapsFunction = function (value, el) {
+        var ta = $('<textarea rows="4" style="width:100%"/>').val(value || '');
+        box('地图', $('<div>坐标（经度,纬度）、地图框架代码（iframe）或地图图片地址：</div>').append(ta), [['确定', function (o) {
+            var v = $.trim(ta.val());
+            $(el).val(v);
+            $(el + '_ViewSpan').text(!v ? '' : /^[\d.,]+$/.test(v) ? '地图坐标' : /iframe/i.test(v) ? '框架地图' : '地图图片');
+            o.close();
+        }], ['关闭', function (o) { o.close(); }]], 500);
+    };
 
     // ---- [models] ----
     // ModelSubList(grid,url)：选中模型的字段、布局或索引列表在工作区打开；ModelBack(type)：回到模型列表（表单模型回到通用表单）
@@ -1071,8 +1166,8 @@
             AjaxFun('System/Update/WebInstall.aspx', 'action=zip&FileUrl=' + encodeURIComponent(path), '正在升级，请稍候......');
         });
     };
-    // 后台外壳打开时检查新版本（升级服务器的版本号、升级后的整理），有新版本时提示在线升级
-    $(function () { if (win === top && $('.Rnr').length) AjaxFun('System/Update/Version.aspx', '', ' ', function (t, a) { if (a && String(a[0]) === '1' && a[1]) Dialog.alert(a[1]); }); });
+    // 后台外壳打开时检查新版本（升级服务器的版本号、升级后的整理），有新版本时在顶栏提示在线升级
+    $(function () { if (win === top && $('.Rnr').length) AjaxFun('System/Update/Version.aspx', '', ' ', function (t, a) { if (a && String(a[0]) === '1' && a[1]) $('<span class="adm-update"/>').html(' ' + a[1]).appendTo('.top'); }); });
     // 采集导出设置：按所选模型读取字段对应表（Content/Add action=one）
     win.AcquisitionExportFields = function (sel, id) {
         var m = $(sel).val(), d = $('#AcquisitionExportFields');
