@@ -14,6 +14,8 @@ mkdir -p .run/mail
 /usr/bin/python3 stubs/VendorServer/vendor_server.py --host 127.0.0.1 --port 8071 > /dev/null 2>&1 & VENDOR_PID=$!
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 rm -f tests/bin/Debug/results.xml
+# the test assembly's folder is the tests' web folder: /Js is /js there as in the site start.sh lays out
+mkdir -p tests/bin/Debug/js; [ -L tests/bin/Debug/Js ] || { rm -rf tests/bin/Debug/Js; ln -s js tests/bin/Debug/Js; }
 (cd tests/bin/Debug && mono "$RUNNER" Tests.dll -parallel none -xml results.xml "$@")
 kill $SMTP_PID $VENDOR_PID 2>/dev/null
 # the site checks: a fresh site on its own port, installed over HTTP, then every page requested
