@@ -122,6 +122,8 @@ namespace Tests
             Assert.Contains("NoticeBoard,NoticeBoard_1.0.zip,1.0", plus.View("", "www"));
 
             if (Directory.Exists(AppDir + "Plus/NoticeBoard")) Directory.Delete(AppDir + "Plus/NoticeBoard", true);
+            // 网站的后台目录(插件的后台页面装在其中)，如 start.sh 摆出的网站
+            Directory.CreateDirectory(AppDir + "Admin");
             string zip = "UpLoadFile/Temp/jobplus.zip";
             Directory.CreateDirectory(AppDir + "UpLoadFile/Temp");
             using (WebClient wc = new WebClient())
