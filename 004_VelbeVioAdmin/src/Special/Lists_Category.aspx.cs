@@ -21,7 +21,7 @@ namespace VelbeVio.Admin.Special
 				string[] arrClass = ClassID.Split(',');
 				for (int i = 0; i < arrClass.Length; i++)
 				{
-					Response.Write(Web.UI.Admin.CategorySpecial_AssociateCreate.WriteLi("0", YClassID, ModelID, arrClass[i], "", "", ""));
+					Response.Write(Web.UI.Admin.CategorySpecial_AssociateCreate.WriteLi("1", YClassID, ModelID, arrClass[i], "", "", ""));
 				}
 			}
 			Response.End();
