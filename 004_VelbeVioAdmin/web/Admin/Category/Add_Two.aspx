@@ -60,10 +60,10 @@ string Hide(bool show) { return show ? "" : " style=\"display:none\""; }
 <%= Web.UI.Admin.Manager.CatagroyPermissions.ViewList("0", "0") %>
 </fieldset>
 <fieldset<%= Hide(is7) %>><legend>扩展属性</legend>
-<table><%= Web.UI.Admin.Content.Model_Field.CategorySpecialView(ParentId, "", "0", IsOperate) %></table>
+<table><%= Web.UI.Admin.Content.Model_Field.CategorySpecialView(ParentId, "0", "0", IsOperate) %></table>
 </fieldset>
 <fieldset<%= Hide(is8) %>><legend>自动生成</legend>
-<%= Web.UI.Admin.System.AutoTask.CategorySpecialAutoTask(0, "") %>
+<%= Web.UI.Admin.System.AutoTask.CategorySpecialAutoTask(0, "0") %>
 <%= Web.UI.Admin.CategorySpecial_AssociateCreate.WriteView("", Modelid, "0") %>
 </fieldset>
 <% if (SuperAdmin) { %>
@@ -75,7 +75,7 @@ string Hide(bool show) { return show ? "" : " style=\"display:none\""; }
 <tr><td><%: f[1] %></td><td><input type="text" name="Category_FieldName_-<%: f[0] %>" value="<%: f[3] %>" /></td><td><% if (f[0] != "1") { %><input type="checkbox" name="Category_Field_-<%: f[0] %>" value="1"<%= f[2] == "1" ? " checked=\"checked\"" : "" %> /><% } %></td></tr>
 <% } %>
 </table>
-<table><%= Web.UI.Admin.Content.Model_Field.WebSiteField("", "0") %></table>
+<table><%= Web.UI.Admin.Content.Model_Field.WebSiteField("0", "0") %></table>
 <%= Web.UI.Admin.CategorySpecial_ViewScheme.ReadData("0", "", ParentId) %>
 </fieldset>
 <% } %>
