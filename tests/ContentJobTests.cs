@@ -175,6 +175,9 @@ namespace Tests
             Assert.Equal("1", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Restore(), "/Arti/Restore.aspx", "Type=0&classID=1&id=" + id));
             Assert.Equal("0", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
+            // 修改时的地址规则像添加时一样换成本篇的地址
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Modi(), "/Arti/Modi.aspx", "action=save&classid=1&Type=0&id=" + id + "&Title_1=job8+doc&Content_1=job8+body&Url_1=" + Uri.EscapeDataString("/company/[ID].html")));
+            Assert.Equal("/company/" + id + ".html", Value("SELECT Url FROM VelbeVio_News WHERE ID=" + id));
         }
 
         /// <summary>

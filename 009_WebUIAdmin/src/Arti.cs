@@ -464,6 +464,14 @@ namespace Web.UI.Admin
             bool ok = db.ExeSql_List(sql + " Where [ID]=@VelbeVioID", ps);
             db.Dispose();
             if (!ok) return Alert("错误：修改失败。");
+            // 地址规则（如 [ID].html）像添加时一样换成本篇的地址
+            string url = Col(ModelID, "url");
+            if (url.Length > 0 && !fun.pnumeric(FieldID))
+            {
+                Database db2 = new Database();
+                ContentUrl.ContentUrlFormat(db2, Type, FieldParam(ps, cols, url), url, ClassID, ModelID, table, ID);
+                db2.Dispose();
+            }
             AfterSave(table, ModelID, Type, ClassID, ID, pics, videos, new List<Web.Model.Admin.Arti_FieldValue>(), open, 1);
             string fileIds = "";
             foreach (Web.Model.Admin.Arti_FieldValue f in files) fileIds += (fileIds.Length > 0 ? "," : "") + f.FieldValue;
