@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Web;
 using Base.Conn;
 using Xunit;
@@ -15,6 +16,14 @@ namespace Tests
         static CategoryPlanJobTests()
         {
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ContentJobTests).TypeHandle);
+            // 计划任务表不在内容还原之列：按安装程序的表结构建好
+            DirectoryInfo root = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
+            using (Database db = new Database())
+            {
+                db.ExeSql("DROP TABLE IF EXISTS `System_AutoTak`");
+            }
+            Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table", "System_AutoTak.xml"))));
         }
 
         private static string Value(string sql)
