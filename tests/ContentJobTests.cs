@@ -139,6 +139,18 @@ namespace Tests
         }
 
         /// <summary>
+        /// 作业6：快速添加的文本框交来 CRLF 分行，每行存为一个栏目，名称不带回车，“-”行在上一行之下
+        /// </summary>
+        [Fact]
+        public void CategoryFastAddStoresEachLineWithoutCarriageReturn()
+        {
+            AdminLogin();
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Category.Add_Fast(), "/Category/Add_Fast.aspx", "action=save&modelID=1&CategoryName=" + Uri.EscapeDataString("job6 A\r\n-job6 A1\r\njob6 B")));
+            Assert.Equal("3", Value("SELECT COUNT(*) FROM Category WHERE ClassName IN ('job6 A','job6 A1','job6 B')"));
+            Assert.Equal(Value("SELECT ClassID FROM Category WHERE ClassName='job6 A'"), Value("SELECT ParentID FROM Category WHERE ClassName='job6 A1'"));
+        }
+
+        /// <summary>
         /// 作业7：专题列表按上级列出下级专题；排序页写入序号并回答
         /// </summary>
         [Fact]

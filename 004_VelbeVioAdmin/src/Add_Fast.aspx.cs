@@ -28,7 +28,7 @@ using Web.UI.Admin.System; namespace VelbeVio.Admin.Category {
                     string SchemeClassID = Fetch.getpost("SchemeClassID");
                     if (!string.IsNullOrEmpty(Tree)) {
                         Tree = Tree.Trim();
-                        string[] substring = Regex.Split(Tree, "\n");
+                        string[] substring = Regex.Split(Tree, "\r?\n");
                         if (Tree.StartsWith("-")) {
                             Response.Write("['0','错误：【" + substring[0] + "】前面有-不对。','',0]");
                             Response.End();
