@@ -170,7 +170,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业8：添加表单的空标题被拒绝；有标题的内容写入，删除进回收站，再还原
+        /// 作业8：添加与修改表单的空标题被拒绝；有标题的内容写入，删除进回收站，再还原
         /// </summary>
         [Fact]
         public void DocumentWithoutTitleIsRefusedAndDeleteGoesToTheRecycleBin()
@@ -187,6 +187,9 @@ namespace Tests
             Assert.Equal("1", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Restore(), "/Arti/Restore.aspx", "Type=0&classID=1&id=" + id));
             Assert.Equal("0", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
+            // 修改时的空标题像添加时一样被拒绝，标题不变
+            Assert.Contains("标题必须填写", UiTests.Post(new VelbeVio.Admin.Arti.Modi(), "/Arti/Modi.aspx", "action=save&classid=1&Type=0&id=" + id + "&Title_1=&Content_1=job8+body"));
+            Assert.Equal("job8 doc", Value("SELECT Title FROM VelbeVio_News WHERE ID=" + id));
             // 修改时的地址规则像添加时一样换成本篇的地址
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Modi(), "/Arti/Modi.aspx", "action=save&classid=1&Type=0&id=" + id + "&Title_1=job8+doc&Content_1=job8+body&Url_1=" + Uri.EscapeDataString("/company/[ID].html")));
             Assert.Equal("/company/" + id + ".html", Value("SELECT Url FROM VelbeVio_News WHERE ID=" + id));

@@ -288,16 +288,7 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
-        /// 读出表单全部字段，得到列名、参数与附带信息
-        /// </summary>
-        static List<DbParameter> ReadForm(Database db, string ModelID, string ClassID, string Type, string FieldID, string ArtiID, bool IsModi, bool IsOperate, List<string> Cols, List<string> Pics, List<string> Videos, List<Web.Model.Admin.Arti_FieldValue> Files, List<Web.Model.Admin.Arti_Openmodel> Open)
-        {
-            List<string> missing = new List<string>();
-            return ReadForm(db, ModelID, ClassID, Type, FieldID, ArtiID, IsModi, IsOperate, Cols, Pics, Videos, Files, Open, missing);
-        }
-
-        /// <summary>
-        /// 同上，Missing 收集必填（长度设置首项不为0）却为空的字段说明
+        /// 读出表单全部字段，得到列名、参数与附带信息；Missing 收集必填（长度设置首项不为0）却为空的字段说明
         /// </summary>
         static List<DbParameter> ReadForm(Database db, string ModelID, string ClassID, string Type, string FieldID, string ArtiID, bool IsModi, bool IsOperate, List<string> Cols, List<string> Pics, List<string> Videos, List<Web.Model.Admin.Arti_FieldValue> Files, List<Web.Model.Admin.Arti_Openmodel> Open, List<string> Missing)
         {
@@ -456,7 +447,9 @@ namespace Web.UI.Admin
             List<Web.Model.Admin.Arti_FieldValue> files = new List<Web.Model.Admin.Arti_FieldValue>();
             List<Web.Model.Admin.Arti_Openmodel> open = new List<Web.Model.Admin.Arti_Openmodel>();
             Database db = new Database();
-            List<DbParameter> ps = ReadForm(db, ModelID, ClassID, Type, FieldID, "", true, IsOperate, cols, pics, videos, files, open);
+            List<string> missing = new List<string>();
+            List<DbParameter> ps = ReadForm(db, ModelID, ClassID, Type, FieldID, "", true, IsOperate, cols, pics, videos, files, open, missing);
+            if (missing.Count > 0) { db.Dispose(); return Alert("错误：" + string.Join("、", missing.ToArray()) + "必须填写。"); }
             if (cols.Count == 0) { db.Dispose(); return ""; }
             StringBuilder sql = new StringBuilder("Update [" + table + "] Set ");
             for (int i = 0; i < cols.Count; i++) sql.Append((i > 0 ? "," : "") + "[" + cols[i] + "]=" + ps[i].ParameterName);
