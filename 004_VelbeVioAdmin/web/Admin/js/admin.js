@@ -1195,7 +1195,8 @@
     };
 
     // ---- [users] ----
-    // FastBar(sel)：外壳顶部的快捷栏。列表与排序（OrderID=序号,ID,…）为 AdminFun/Lists_Comm.aspx，“＋”把工作区当前页交 AdminFun/Add_Comm.aspx
+    // FastBar(sel)：外壳顶部的快捷栏。列表与排序（OrderID=序号,ID,…）为 AdminFun/Lists_Comm.aspx，“＋”把工作区当前页交 AdminFun/Add_Comm.aspx，
+    // 各项的“×”交 AdminFun/Del_Comm.aspx（ID）删除
     win.FastBar = function (sel) {
         var bar = $(sel || '.fastbar'), rootPath = ROOT.replace(/^[a-z]+:\/\/[^\/]+/i, '');
         if (!bar.length) bar = $('<div class="fastbar"/>').appendTo('.top');
@@ -1210,6 +1211,7 @@
                 if (i > 0) $('<a href="#" title="左移">‹</a>').on('click', function () { move(rows, i, i - 1); return false; }).appendTo(sp);
                 $('<a href="#"/>').text(r.cell[2]).on('click', function () { openWork(r.cell[3]); return false; }).appendTo(sp);
                 if (i < rows.length - 1) $('<a href="#" title="右移">›</a>').on('click', function () { move(rows, i, i + 1); return false; }).appendTo(sp);
+                $('<a href="#" title="删除">×</a>').on('click', function () { del(r); return false; }).appendTo(sp);
             });
             $('<a href="#" title="把当前页加入快捷栏">＋</a>').on('click', function () { add(); return false; }).appendTo(bar);
         }
@@ -1218,6 +1220,9 @@
             ids.splice(to, 0, ids.splice(from, 1)[0]);
             $.each(ids, function (i, id) { q.push(i + 1, id); });
             load('OrderID=' + q.join(','));
+        }
+        function del(r) {
+            Dialog.confirm('从快捷栏删除“' + esc(r.cell[2]) + '”吗？', function () { post('AdminFun/Del_Comm.aspx', 'ID=' + encodeURIComponent(r.id), { onOk: function () { load(); } }); });
         }
         function add() {
             var url = workUrl.indexOf(ROOT) === 0 ? workUrl.slice(ROOT.length) : workUrl.indexOf(rootPath) === 0 ? workUrl.slice(rootPath.length) : workUrl,
