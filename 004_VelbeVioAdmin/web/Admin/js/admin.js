@@ -668,8 +668,8 @@
             if (opt.toolbar && CKEDITOR.config['toolbar_' + opt.toolbar]) o.toolbar = opt.toolbar;
             if (num(opt.height, 0)) o.height = num(opt.height, 0);
             if (opt.width && /^\d+(px|%)?$/.test(opt.width)) o.width = opt.width;
-            o.filebrowserUploadUrl = abs(UPLOAD) + '?type=File';
-            o.filebrowserImageUploadUrl = abs(UPLOAD) + '?type=Pic';
+            o.filebrowserUploadUrl = abs(UPLOAD) + '?type=File&responseType=json';
+            o.filebrowserImageUploadUrl = abs(UPLOAD) + '?type=Pic&responseType=json';
             CKEDITOR.replace(ta, o);
         });
     };
