@@ -461,22 +461,24 @@
         var q = artiQuery(classId, type, fieldId, artiId) + (query || '');
         CreateWindow('Arti/Add.aspx?' + q, '添加内容', 'Arti/Add.aspx?action=save&' + q, w || 800, h || 500);
     };
-    // CategoryModiArti(classid,id|grid,type,,fieldid,w,h,move)
+    // CategoryModiArti(classid,id|grid,type,,fieldid,w,h,move)：回执刷新本栏目列表 #flex栏目_Type；按模型列出时没有它，保存后刷新按模型的列表 #flex1
     win.CategoryModiArti = function (classId, grid, type, x, fieldId, w, h) {
         var q = artiQuery(classId, type, fieldId);
-        GridModiy(grid, 'Arti/Modi.aspx?' + q, '修改内容', 'Arti/Modi.aspx?action=save&' + q, w || 800, h || 500);
+        GridModiy(grid, 'Arti/Modi.aspx?' + q, '修改内容', 'Arti/Modi.aspx?action=save&' + q, w || 800, h || 500, null, null, null, null, null, null, function () {
+            if (!$('#flex' + classId + '_' + (type || 0)).length) reloadGrid($('#flex1'));
+        });
     };
     // ArtiOperate(query,el,url)：切换属性（url 默认 Arti/Operate_Property.aspx），回执为图标时换掉单元格内容
     win.ArtiOperate = function (query, el, url) {
         AjaxFun(url || 'Arti/Operate_Property.aspx', 'action=property&' + query, ' ', function (t, a) { if (!a && /\.png/i.test(t)) $(el).html(ShowTrueOrFalse(/true\.png/i.test(t))); else reloadGrid($(el).closest('table')); });
     };
-    // TSClass/TSSpecial/MoveClass(目录,type,classid,grid,modelid)：对选中内容推送/推送链接/移动；没有 modelid 时为列表页的 ModelID
+    // TSClass/TSSpecial/MoveClass(目录,type,classid,grid,modelid)：对选中内容推送/推送链接/移动；没有 modelid 时为列表页的 ModelID；按模型列出（ArtiList）时保存后刷新列表
     function pushWin(page, title, extra) {
         return function (dir, type, classId, grid, modelId) {
             var id = GridReadID(grid);
             if (!id) return;
             var q = 'Type=' + type + '&ClassId=' + (classId || 0) + '&ModelId=' + (modelId || win.ModelID || '') + '&Id=' + id + (extra || '');
-            CreateWindow(dir + '/' + page + '?' + q, title, dir + '/' + page + '?action=save&' + q, 400, 400);
+            CreateWindow(dir + '/' + page + '?' + q, title, dir + '/' + page + '?action=save&' + q, 400, 400, null, null, null, null, null, null, function () { if (dir === 'ArtiList') reloadGrid(grid); });
         };
     }
     win.TSClass = pushWin('Push_CateTree.aspx', '推送到栏目');
