@@ -3,12 +3,16 @@
 <!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>栏目文档</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div id="v_CategoryMenu"><%= CategoryMenu %></div>
+<div id="v_CategoryMenu"><b><%: Type == "1" ? Web.UI.Admin.Special.GetSpecialName(classID) : Web.UI.Admin.Category.GetClassName(classID) %></b></div>
 <div id="SearchArti"><%= SearchStr %></div>
 <% if (SearchStrAll.Length > 0) { %><div><a href="#" onclick="$('#SearchAll_<%= grid %>').toggle();return false;">高级搜索</a></div><div id="SearchAll_<%= grid %>" style="display:none"><%= SearchStrAll %><input type="button" value="搜索" onclick="FormListSearch('SearchAll_<%= grid %>','#<%= grid %>');" /></div><% } %>
 <table id="<%= grid %>"></table>
 <script type="text/javascript">var WebPathUrl = '<%= WebPathUrl %>', UploadUrl = '<%= UploadUrl %>', UploadWebUrl = '<%= UploadWebUrl %>', ModelID = '<%= ModelID %>', WorkFlowID = '<%= WorkFlowID %>', IsCreateHtml = '<%= IsCreateHtml %>', OrderID = <%= OrderID ? 1 : 0 %>, IsPrivileges = '<%= IsPrivileges %>', TableName = '<%= TableName %>';
 var MoreString = [<%= MoreString %>];
+// 所属栏目：CategoryMenu 的上级栏目/专题 {ClassID,ClassName,Depth} 自上而下列在本栏目前，各链到其下级列表
+$.each([<%= CategoryMenu %>].sort(function (a, b) { return a.Depth - b.Depth; }), function (i, c) {
+    $('#v_CategoryMenu b').before($('<a href="#"/>').html(c.ClassName).on('click', function () { AjaxFun(<%= Type == "1" ? "'Special/Lists.aspx', 'action=view&parentid='" : "'Category/Lists.aspx', 'action=view&NoTreeList=1&classid='" %> + c.ClassID, ' ', '.Rnr'); return false; }), ' &gt; ');
+});
 <%= FieldModelStr %>
 ArtiListFun(ModelID, { classId: <%= classID %>, type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, order: OrderID, operate: <%= IsOperate ? 1 : 0 %>, w: <%= wz["modi"].WinWidth %>, h: <%= wz["modi"].WinHeight %> });
 function ArtiButton_<%= grid %>(com, grid) {
