@@ -80,6 +80,22 @@ namespace Tests
         }
 
         /// <summary>
+        /// 作业11：布局修改时，放在“未使用”里的字段仍在未使用区，不回到表格里
+        /// </summary>
+        [Fact]
+        public void LayoutModifyKeepsUnusedFields()
+        {
+            Login("admin");
+            string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"2|0\"}]}]");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=2&Num=1&Title_0=base&DiagTable_0=" + cells + "&Recycle=8,13"));
+            string html = UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Modi(), "/Content/Model_Layout/Modi.aspx", "layoutid=" + Value("SELECT MAX(ID) FROM Content_Model_Layout WHERE ModelID=1 AND Type=2"));
+            // 未使用区在各页表格之前
+            string unused = html.Substring(0, html.IndexOf("DiagTable"));
+            Assert.Contains("field=\"8\"", unused);
+            Assert.Contains("field=\"13\"", unused);
+        }
+
+        /// <summary>
         /// 作业12：通用表单的字段经模型字段页加在表单表上，表单数据按所选字段导出
         /// </summary>
         [Fact]

@@ -1460,7 +1460,7 @@ namespace Web.UI.Admin.Content
 
                             if (SysFieldString.Length <= 2 && temp_recycle.Length > 0)
                             {
-                                SysFieldString = SysFieldString + temp_recycle + ",";
+                                SysFieldString = "," + temp_recycle + ",";
                             }
 
                             int nodeTableWidth = xml.GetNodeListLength("ModelLayout/DiagTableWidth");
