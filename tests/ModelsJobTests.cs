@@ -27,7 +27,8 @@ namespace Tests
                 "DROP TABLE IF EXISTS VelbeVio_Form_JobGuest, VelbeVio_Form_JobGuest_Special",
                 "DELETE FROM System_ContentKeyword WHERE Title='job14 one'",
                 "DELETE FROM Manager_Users WHERE UserName='job16'",
-                "DELETE FROM VelbeVio_News WHERE Title IN ('job13 doc','job16 doc')" })
+                "DELETE FROM VelbeVio_News WHERE Title IN ('job13 doc','job16 doc')",
+                "DROP TABLE IF EXISTS VelbeVio_JobCopy, VelbeVio_JobCopy_Special" })
             {
                 Exe(sql);
             }
@@ -93,6 +94,34 @@ namespace Tests
             string unused = html.Substring(0, html.IndexOf("DiagTable"));
             Assert.Contains("field=\"8\"", unused);
             Assert.Contains("field=\"13\"", unused);
+        }
+
+        /// <summary>
+        /// 作业11：导出的模型导入为新表时带着索引(建在新表上)，布局里共用单元格与未使用区的字段换成新字段
+        /// </summary>
+        [Fact]
+        public void ImportedModelKeepsIndexAndLayout()
+        {
+            Login("admin");
+            Web.Model.Admin.Content.Model_Sort sort = new Web.Model.Admin.Content.Model_Sort();
+            sort.ModelID = "1";
+            sort.Name = "job11";
+            sort.Column1 = "13 desc,8 asc";
+            sort.Column2 = "2";
+            Assert.True(new Web.UI.Admin.Content.Model_Sort().Add(sort));
+            string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"2|0,15|1\"}]}]");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=1&Title_0=base&DiagTable_0=" + cells + "&Recycle=8"));
+            string zip = Web.UI.Admin.Content.Model_Field.Export_Model("1");
+            zip = zip.Substring(zip.IndexOf("/Template/"));
+            // 导入的模型同样用回上次运行的模型ID
+            Web.UI.Admin.Content.Model_Field.Dispose(Value("SELECT AUTO_INCREMENT FROM information_schema.TABLES WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME='Content_Model'"));
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model.Add_Import(), "/Content/Model/Add_Import.aspx", "action=save&type=0&tableName=JobCopy&ModelFile=" + Uri.EscapeDataString(zip)));
+            string model = Value("SELECT ModelID FROM Content_Model WHERE TableName='VelbeVio_JobCopy'");
+            Func<string, string> field = name => Value("SELECT FieldID FROM Content_Model_Field WHERE ModelID=" + model + " AND FieldName='" + name + "'");
+            Assert.Equal("AddTime,Hits", Value("SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY SEQ_IN_INDEX) FROM information_schema.STATISTICS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME='VelbeVio_JobCopy' AND INDEX_NAME=CONCAT('VelbeVio_JobCopy_', (SELECT ID FROM Content_Model_Sort WHERE ModelID=" + model + "))"));
+            string layout = Value("SELECT Content FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model);
+            Assert.Contains("\"Content\":\"" + field("Title") + "|0," + field("Content") + "|1\"", layout);
+            Assert.Contains("<Recycle>" + field("Hits") + "</Recycle>", layout);
         }
 
         /// <summary>

@@ -371,14 +371,14 @@ namespace Web.UI.Admin.Content
                                         for (int i = 0; i < list_ml.Count; i++)
                                         {
                                             list_ml[i].ModelID = ModelID;
+                                            // Every field of a JSON "Content":"key|lock,key|lock" cell and
+                                            // of <Recycle>key,key</Recycle> is rewritten at once.
+                                            list_ml[i].Content = Regex.Replace(list_ml[i].Content, "(?<=Content\":\"|<Recycle>)[^\"<]*", cell => NewFieldIDs(cell.Value, dic_filed));
                                             foreach (string key in dic_filed.Keys)
                                             {
-                                                // Layout content names fields in two forms, as a
-                                                // JSON "Content":"key|..." entry and as
-                                                // <field>key</field>. Both are rewritten from each
-                                                // package key to its value from
-                                                // CreateFieldFromModel.
-                                                list_ml[i].Content = list_ml[i].Content.Replace("Content\":\"" + key + "|", "Content\":\"" + dic_filed[key] + "|");
+                                                // Layout content also names fields as
+                                                // <field>key</field>, rewritten from each package key
+                                                // to its value from CreateFieldFromModel.
                                                 list_ml[i].Content = list_ml[i].Content.Replace(">" + key + "</field>", ">" + dic_filed[key] + "</field>");
                                             }
                                             Model_Layout.SaveLayoutOnModel(list_ml[i]);
@@ -388,25 +388,13 @@ namespace Web.UI.Admin.Content
                                     {
                                         Web.BLL.Admin.Content.Model_Sort bllms = new Web.BLL.Admin.Content.Model_Sort();
                                         List<Web.Model.Admin.Content.Model_Sort> list_ms = bllms.ReadTableFileNameToModel(TemPath + "Sort_Schema.xml", TemPath + "Sort.xml");
-                                        string Column1 = "";
-                                        string Column2 = "";
                                         Model_Sort ms = new Model_Sort();
                                         for (int i = 0; i < list_ms.Count; i++)
                                         {
                                             list_ms[i].ModelID = ModelID;
-                                            // The column lists are wrapped in commas so only whole
-                                            // entries are replaced. For example, key "5" rewrites
-                                            // ",5," but not ",15,". The wrapping commas are
-                                            // trimmed off again before saving.
-                                            Column1 = "," + list_ms[i].Column1 + ",";
-                                            Column2 = "," + list_ms[i].Column2 + ",";
-                                            foreach (string key in dic_filed.Keys)
-                                            {
-                                                Column1 = Column1.Replace("," + key + ",", "," + dic_filed[key] + ",");
-                                                Column2 = Column2.Replace("," + key + ",", "," + dic_filed[key] + ",");
-                                            }
-                                            list_ms[i].Column1 = Column1.Trim(',');
-                                            list_ms[i].Column2 = Column2.Trim(',');
+                                            // Column1 entries carry a direction ("59 asc,58 desc").
+                                            list_ms[i].Column1 = NewFieldIDs(list_ms[i].Column1, dic_filed);
+                                            list_ms[i].Column2 = NewFieldIDs(list_ms[i].Column2, dic_filed);
                                             ms.Add(list_ms[i]);
                                         }
                                     }
@@ -434,6 +422,14 @@ namespace Web.UI.Admin.Content
                 Base.IO.Dir.DelDir(TemPath);
             }
             return ModelID;
+        }
+
+        /// <summary>
+        /// 逗号分隔的各项（"59 asc"、"74|0"）开头的字段ID换成导入后的新ID
+        /// </summary>
+        static string NewFieldIDs(string IDs, Dictionary<string, string> dic_filed)
+        {
+            return Regex.Replace(IDs ?? "", "(?<=^|,)\\d+", m => dic_filed.ContainsKey(m.Value) ? dic_filed[m.Value] : m.Value);
         }
 
         /// <summary>
