@@ -27,7 +27,7 @@ namespace Tests
                 "DROP TABLE IF EXISTS VelbeVio_Form_JobGuest, VelbeVio_Form_JobGuest_Special",
                 "DELETE FROM System_ContentKeyword WHERE Title='job14 one'",
                 "DELETE FROM Manager_Users WHERE UserName='job16'",
-                "DELETE FROM VelbeVio_News WHERE Title IN ('job13 doc','job16 doc')",
+                "DELETE FROM VelbeVio_News WHERE Title IN ('job13 doc','job16 doc','job24 doc')",
                 "DROP TABLE IF EXISTS VelbeVio_JobCopy, VelbeVio_JobCopy_Special" })
             {
                 Exe(sql);
@@ -153,6 +153,31 @@ namespace Tests
             Web.UI.Admin.Arti_Pic.UpdatePic("VelbeVio_News", "1", arti, new System.Collections.Generic.List<string> { "/UpLoadFile/job13.gif" }, 0);
             string file = Value("SELECT FileID FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job13.gif'");
             Assert.Contains(new Web.BLL.Admin.Arti_Related_File_Log().ReadFieldList(file), l => l.ArtiID == arti && l.TableName == "VelbeVio_News");
+        }
+
+        /// <summary>
+        /// 作业13：开了“没有内容引用的文件自动删除”，彻底删除内容时不再被引用的图片连记录带文件删掉
+        /// </summary>
+        [Fact]
+        public void AutoDeleteRemovesUnreferencedPicture()
+        {
+            Login("admin");
+            Directory.CreateDirectory(AppDir + "UpLoadFile");
+            File.WriteAllText(AppDir + "UpLoadFile/job24.png", "png");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job24+doc&Content_1=" + Uri.EscapeDataString("<img src=\"/UpLoadFile/job24.png\">")));
+            string arti = Value("SELECT ID FROM VelbeVio_News WHERE Title='job24 doc'");
+            Assert.Equal("1", Value("SELECT Num FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job24.png'"));
+            Web.UI.Admin.System.SiteInfo.SetIsAutoDel("1");
+            try
+            {
+                Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "Type=0&classID=1&id=" + arti));
+            }
+            finally
+            {
+                Web.UI.Admin.System.SiteInfo.SetIsAutoDel("0");
+            }
+            Assert.Equal("0", Value("SELECT COUNT(*) FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job24.png'"));
+            Assert.False(File.Exists(AppDir + "UpLoadFile/job24.png"));
         }
 
         /// <summary>

@@ -46,16 +46,20 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
-        /// 更新内容的图片引用：Mode 0 添加，1 修改（未再引用的减去引用数），2 删除
+        /// 更新内容的图片引用：Mode 0 添加，1 修改（未再引用的减去引用数），2 删除；
+        /// 开了“没有内容引用的文件自动删除”时，引用数减到 0 的文件连记录删掉
         /// </summary>
         public static void UpdatePic(string TableName, string ClassID, string ArtiID, List<string> FileList, int Mode)
         {
             Web.BLL.Admin.Arti_Related_File bll = new Web.BLL.Admin.Arti_Related_File();
             Web.BLL.Admin.Arti_Related_File_Log log = new Web.BLL.Admin.Arti_Related_File_Log();
+            // 自动删除时记下本内容原先引用的文件，引用数减完后再看
+            List<Web.Model.Admin.Arti_Related_File> used = Mode == 0 || Web.UI.Admin.System.SiteInfo.GetIsAutoDel() != "1" ? new List<Web.Model.Admin.Arti_Related_File>() : bll.ReadList(TableName, ClassID, ArtiID);
             if (Mode == 2)
             {
                 bll.SetNumRemove(TableName, ClassID, ArtiID);
                 log.Delete(TableName, ClassID, ArtiID);
+                AutoDel(used);
                 return;
             }
             if (Mode == 1) log.SetIsOper(TableName, ClassID, ArtiID);
@@ -73,6 +77,20 @@ namespace Web.UI.Admin
                 db.Dispose();
                 foreach (global::System.Data.DataRow dr in dt.Rows) bll.SetNumRemove(dr[0].ToString());
                 log.DeleteIsOper(TableName, ClassID, ArtiID);
+                AutoDel(used);
+            }
+        }
+
+        static void AutoDel(List<Web.Model.Admin.Arti_Related_File> Files)
+        {
+            Web.BLL.Admin.Arti_Related_File bll = new Web.BLL.Admin.Arti_Related_File();
+            foreach (Web.Model.Admin.Arti_Related_File f in Files)
+            {
+                if (!fun.pnumeric(f.FileID)) continue;
+                foreach (Web.Model.Admin.Arti_Related_File now in bll.ReadList(f.FileID))
+                {
+                    if (int.Parse(fun.IsZero(now.Num)) <= 0) Del(now.FileID);
+                }
             }
         }
 
