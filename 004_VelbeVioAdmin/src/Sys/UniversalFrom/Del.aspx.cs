@@ -28,9 +28,9 @@ namespace VelbeVio.Admin.Sys.UniversalFrom {
 
                 if (!string.IsNullOrEmpty(FormName)) {
                     //删除前台文件目录
-                    string Path = Dir.Combine(Management.RealManagementDirectory(), "/Plus/", new string[] { "VelbeVio_From_" + id });
+                    string Path = Dir.Combine(Management.RealManagementDirectory(), "/Plus/", new string[] { "VelbeVio_Form_" + id });
                     Dir.DelDir(Path);
-                    Path = Dir.Combine(Management.RealDirectory("/Plus/"), "VelbeVio_From_" + id);
+                    Path = Dir.Combine(Management.RealDirectory("/Plus/"), "VelbeVio_Form_" + id);
                     Dir.DelDir(Path);
                     //菜单管理中删除
                     MenuClass mc = new MenuClass();
