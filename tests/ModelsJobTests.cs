@@ -27,7 +27,8 @@ namespace Tests
                 "DROP TABLE IF EXISTS VelbeVio_Form_JobGuest, VelbeVio_Form_JobGuest_Special",
                 "DELETE FROM System_ContentKeyword WHERE Title='job14 one'",
                 "DELETE FROM Manager_Users WHERE UserName='job16'",
-                "DELETE FROM VelbeVio_News WHERE Title IN ('job13 doc','job16 doc')" })
+                "DELETE FROM VelbeVio_News WHERE Title IN ('job13 doc','job16 doc','job24 doc')",
+                "DROP TABLE IF EXISTS VelbeVio_JobCopy, VelbeVio_JobCopy_Special" })
             {
                 Exe(sql);
             }
@@ -80,6 +81,50 @@ namespace Tests
         }
 
         /// <summary>
+        /// 作业11：布局修改时，放在“未使用”里的字段仍在未使用区，不回到表格里
+        /// </summary>
+        [Fact]
+        public void LayoutModifyKeepsUnusedFields()
+        {
+            Login("admin");
+            string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"2|0\"}]}]");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=2&Num=1&Title_0=base&DiagTable_0=" + cells + "&Recycle=8,13"));
+            string html = UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Modi(), "/Content/Model_Layout/Modi.aspx", "layoutid=" + Value("SELECT MAX(ID) FROM Content_Model_Layout WHERE ModelID=1 AND Type=2"));
+            // 未使用区在各页表格之前
+            string unused = html.Substring(0, html.IndexOf("DiagTable"));
+            Assert.Contains("field=\"8\"", unused);
+            Assert.Contains("field=\"13\"", unused);
+        }
+
+        /// <summary>
+        /// 作业11：导出的模型导入为新表时带着索引(建在新表上)，布局里共用单元格与未使用区的字段换成新字段
+        /// </summary>
+        [Fact]
+        public void ImportedModelKeepsIndexAndLayout()
+        {
+            Login("admin");
+            Web.Model.Admin.Content.Model_Sort sort = new Web.Model.Admin.Content.Model_Sort();
+            sort.ModelID = "1";
+            sort.Name = "job11";
+            sort.Column1 = "13 desc,8 asc";
+            sort.Column2 = "2";
+            Assert.True(new Web.UI.Admin.Content.Model_Sort().Add(sort));
+            string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"2|0,15|1\"}]}]");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=1&Title_0=base&DiagTable_0=" + cells + "&Recycle=8"));
+            string zip = Web.UI.Admin.Content.Model_Field.Export_Model("1");
+            zip = zip.Substring(zip.IndexOf("/Template/"));
+            // 导入的模型同样用回上次运行的模型ID
+            Web.UI.Admin.Content.Model_Field.Dispose(Value("SELECT AUTO_INCREMENT FROM information_schema.TABLES WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME='Content_Model'"));
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model.Add_Import(), "/Content/Model/Add_Import.aspx", "action=save&type=0&tableName=JobCopy&ModelFile=" + Uri.EscapeDataString(zip)));
+            string model = Value("SELECT ModelID FROM Content_Model WHERE TableName='VelbeVio_JobCopy'");
+            Func<string, string> field = name => Value("SELECT FieldID FROM Content_Model_Field WHERE ModelID=" + model + " AND FieldName='" + name + "'");
+            Assert.Equal("AddTime,Hits", Value("SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY SEQ_IN_INDEX) FROM information_schema.STATISTICS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME='VelbeVio_JobCopy' AND INDEX_NAME=CONCAT('VelbeVio_JobCopy_', (SELECT ID FROM Content_Model_Sort WHERE ModelID=" + model + "))"));
+            string layout = Value("SELECT Content FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model);
+            Assert.Contains("\"Content\":\"" + field("Title") + "|0," + field("Content") + "|1\"", layout);
+            Assert.Contains("<Recycle>" + field("Hits") + "</Recycle>", layout);
+        }
+
+        /// <summary>
         /// 作业12：通用表单的字段经模型字段页加在表单表上，表单数据按所选字段导出
         /// </summary>
         [Fact]
@@ -108,6 +153,31 @@ namespace Tests
             Web.UI.Admin.Arti_Pic.UpdatePic("VelbeVio_News", "1", arti, new System.Collections.Generic.List<string> { "/UpLoadFile/job13.gif" }, 0);
             string file = Value("SELECT FileID FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job13.gif'");
             Assert.Contains(new Web.BLL.Admin.Arti_Related_File_Log().ReadFieldList(file), l => l.ArtiID == arti && l.TableName == "VelbeVio_News");
+        }
+
+        /// <summary>
+        /// 作业13：开了“没有内容引用的文件自动删除”，彻底删除内容时不再被引用的图片连记录带文件删掉
+        /// </summary>
+        [Fact]
+        public void AutoDeleteRemovesUnreferencedPicture()
+        {
+            Login("admin");
+            Directory.CreateDirectory(AppDir + "UpLoadFile");
+            File.WriteAllText(AppDir + "UpLoadFile/job24.png", "png");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job24+doc&Content_1=" + Uri.EscapeDataString("<img src=\"/UpLoadFile/job24.png\">")));
+            string arti = Value("SELECT ID FROM VelbeVio_News WHERE Title='job24 doc'");
+            Assert.Equal("1", Value("SELECT Num FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job24.png'"));
+            Web.UI.Admin.System.SiteInfo.SetIsAutoDel("1");
+            try
+            {
+                Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "Type=0&classID=1&id=" + arti));
+            }
+            finally
+            {
+                Web.UI.Admin.System.SiteInfo.SetIsAutoDel("0");
+            }
+            Assert.Equal("0", Value("SELECT COUNT(*) FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job24.png'"));
+            Assert.False(File.Exists(AppDir + "UpLoadFile/job24.png"));
         }
 
         /// <summary>
