@@ -222,7 +222,7 @@ namespace Web.DAL.Admin.Tem
             // Same cross-boundary search as ReadList_Class but scoped by list ids. A template
             // counts when its own list is in ListID, and the using list must not be in ListID. No
             // class title is selected for the owning side.
-            DataTable Dt = Conn.GetData(String.Format("select e.[title] as ListName,d.[Title] as TemName,b.[title] as MbClassName,a.[title] as MbListName from ((["
+            DataTable Dt = Conn.GetData(String.Format("select e.[title] as ListName,d.[Title] as TemName,b.[title] as MbClassName,a.[title] as MbListName from (((["
                 + TablePrefix.GetTableName("Tem_Tem_List") + "] as a left join [" + TablePrefix.GetTableName("Tem_Tem_Class") + "] as b on a.[Classid]=b.[id]) left join ["
                 + TablePrefix.GetTableName("Tem_Tem_Relationship") + "] as c on a.[Id]=c.[ListID]) left join [" + TablePrefix.GetTableName("Tem_Tem_Tem") + "] as d on d.[Id]=c.[ID]) left join [" + TablePrefix.GetTableName("Tem_Tem_List") + "] as e on e.[Id]=d.[ListId] where c.[ListID] not in({0}) and c.[Type]=0 and c.[ID] in(select [id] From [" + TablePrefix.GetTableName("Tem_Tem_Tem") + "] Where [Listid] in ({0})) order by e.[id],d.[id]", ListID));
             Conn.Dispose();
