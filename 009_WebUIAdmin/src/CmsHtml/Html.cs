@@ -324,6 +324,11 @@ namespace CmsHtml
             else
             {
                 StringBuilder q = new StringBuilder("?");
+                // 请求自身的参数（如预览的 action=cate）在前，SetQuerystring 里同名的以它为准
+                System.Web.HttpContext c = System.Web.HttpContext.Current;
+                if (c != null)
+                    foreach (string k in c.Request.QueryString.AllKeys)
+                        if (k != null && !k.Equals("page", StringComparison.OrdinalIgnoreCase) && !query.ContainsKey(k)) q.Append(WebUtility.UrlEncode(k)).Append('=').Append(WebUtility.UrlEncode(c.Request.QueryString[k])).Append('&');
                 foreach (KeyValuePair<string, string> kv in query)
                     if (!kv.Key.Equals("page", StringComparison.OrdinalIgnoreCase)) q.Append(WebUtility.UrlEncode(kv.Key)).Append('=').Append(WebUtility.UrlEncode(kv.Value)).Append('&');
                 url = q.Append("page=").Append(p).ToString();
