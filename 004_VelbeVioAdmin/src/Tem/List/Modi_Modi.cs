@@ -647,6 +647,7 @@ namespace VelbeVio.Admin.Tem.List
                         if (action.Equals("save")) {
                             if (fun.ispost()) {
                                 Html = Base.Fun.Fetch.post("html");
+                                Html = Html.Replace("/Template/" + path + "/", "[$TemPath$]/");
                                 Html = Html.Replace("/Template/"+parentpath+"/","[$Path$]/");
                                 string sitepath=Server.UrlDecode(Base.Fun.Fetch.GetUrl());
 			Html = Html.Replace(sitepath+"{$Path$}/", "[$Path$]/").Replace(sitepath+"[$Path$]/", "[$Path$]/");
@@ -684,6 +685,7 @@ namespace VelbeVio.Admin.Tem.List
                             }
                             style = style.Replace("{$Path$}", pathvalue + parentpath).Replace("[$Path$]", pathvalue + parentpath);
                             Html = Html.Replace("{$Path$}", pathvalue + parentpath).Replace("[$Path$]", pathvalue + parentpath);
+                            Html = Html.Replace("{$TemPath$}", pathvalue + path).Replace("[$TemPath$]", pathvalue + path);
                             Html = fun.Replace(Html, "</head>", "<style type=\"text/css\" id=\"TemModuleStyle\">" + style + "</style>\r\n</head>");
                             Html = fun.Replace(Html, "</body>", "<div Id=\"ScriptViewJs\">" + "<script src=\"../../js/shape.js\" type=\"text/javascript\"></script>" + "<script type=\"text/javascript\">$(document).ready(function(){/*document.oncontextmenu = function() {return false;};document.onselectstart = function() {return false;};*/ContainersCreateFun();});</script></div>\r\n" + "</body>");
                             Response.Write(Web.UI.Html.VelbeVioHtml.SetHtml(Html));
