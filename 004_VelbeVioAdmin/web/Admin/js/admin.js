@@ -726,6 +726,17 @@
     win.AddStyleModleSave = win.ChangeTextFunAdd = function () { reloadGrid(); };
     // StyleModuleWHelpView(目录)：网络样式模块的说明（Tem/StyleModule/Lists_Help）
     win.StyleModuleWHelpView = function (path) { CreateWindow('Tem/StyleModule/Lists_Help.aspx?action=' + encodeURIComponent(path), '样式模块说明', null, 600, 400); };
+    // 在线样式模块（Tem/StyleModule/Add_Lists 的行，读自 StyleModule.WwwReadStyle）：样式列“图片|$|||||$|名称”，操作列“样式||||目录”；安装经 Add_Down，装好后刷新样式模块列表
+    win.StyleModuleWwwName = function (v) { var p = String(v || '').split('|$|||||$|'); return (p.length > 1 && p[0] ? '<img src="' + esc(p[0]) + '" height="40" alt="" style="vertical-align:middle" /> ' : '') + esc(p[p.length - 1]); };
+    win.StyleModuleWwwOp = function (v) {
+        var p = String(v || '').split('||||'), a = esc(JSON.stringify(p[0])), d = esc(JSON.stringify(p.length > 1 ? p[1] : p[0]));
+        return '<a href="#" onclick="StyleModuleDown(' + a + ',' + d + ');return false;">安装</a> <a href="#" onclick="StyleModuleWHelpView(' + d + ');return false;">说明</a>';
+    };
+    win.StyleModuleDown = function (action, dir) {
+        var o = win.StyleModuleWww || {};
+        AjaxFun('Tem/StyleModule/Add_Down.aspx', 'action=' + encodeURIComponent(action) + '&Dir=' + encodeURIComponent(dir) + '&MdbId=' + encodeURIComponent(o.MdbId || '') + '&iswin=' + encodeURIComponent(o.iswin || '') + '&objid=' + encodeURIComponent(o.objid || ''), '正在下载安装，请稍候...',
+            function (t, a) { if (a && String(a[0]) === '1') { try { if (parent !== win && parent.jQuery) parent.jQuery('#flex1').flexReload(); } catch (e) { } } });
+    };
     // LoadTemSpread(下拉框,模板ID)：模板的扩展样式选项（Tem/Spread/Lists_Option）
     win.LoadTemSpread = function (sel, listId) { $.post(abs('Tem/Spread/Lists_Option.aspx'), { id: listId }, function (h) { $(sel).html(h); }, 'text'); };
     // LoadSpreadView(名称框,模板ID,CSS框)：选模板已有的一个扩展样式，调入其名称与 CSS（读自 Tem/Spread/Modi）

@@ -2,8 +2,9 @@
 <% if (action == "view") { %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>Add_Lists</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
-<div id="v_MdbName"><%= MdbName %></div>
+<p>在线样式模块，安装到数据源：<%= MdbName %></p>
 <table id="flex1"></table>
-<script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?MdbId=<%= Server.UrlEncode(MdbId.ToString()) %>&iswin=<%= Server.UrlEncode(iswin.ToString()) %>&objid=<%= Server.UrlEncode(objid.ToString()) %>',dataType:'json',colModel:[{display:'Id',name:'Id',width:120,sortable:true,align:'left'},{display:'Title',name:'Title',width:120,sortable:true,align:'left'},{display:'isuser',name:'isuser',width:120,sortable:true,align:'left'},{display:'IsTem',name:'IsTem',width:120,sortable:true,align:'left'},{display:'Path',name:'Path',width:120,sortable:true,align:'left'},{display:'IsSysID',name:'IsSysID',width:120,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
+<script type="text/javascript">var StyleModuleWww = { MdbId: '<%= Base.Fun.JScript.htmltojavascriptNoS(MdbId) %>', iswin: '<%= Base.Fun.JScript.htmltojavascriptNoS(iswin) %>', objid: '<%= Base.Fun.JScript.htmltojavascriptNoS(objid) %>' };
+$('#flex1').flexigrid({url:'<%= Request.Path %>?MdbId=<%= Server.UrlEncode(MdbId.ToString()) %>',dataType:'json',colModel:[{display:'ID',name:'id',width:40,align:'left'},{display:'样式',name:'name',width:260,align:'left',process:StyleModuleWwwName},{display:'简介',name:'summary',width:260,align:'left'},{display:'操作',name:'op',width:110,align:'left',process:StyleModuleWwwOp}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>
-<% } else { %><%= new Web.UI.Admin.Tem.StyleModule().ViewList(MdbId) %><% } %>
+<% } else { %><%= Web.UI.Admin.Tem.StyleModule.WwwReadStyle() %><% } %>
