@@ -597,7 +597,20 @@
         Dialog.confirm('样式模块已存在，要覆盖吗？', function () { AjaxFun('Tem/StyleModule/Add_Down.aspx', 'action=' + action + '&Dir=' + encodeURIComponent(dir) + '&MdbId=' + mdbId + '&create=1&newcreate=1', ' '); });
     };
     win.StyleModuleWHelpDemo = function (u) { win.open(u); };
-    win.SpreadView = function (styleId, listId) { win.open(abs('Tem/StyleModule/Lists_View.aspx?id=' + styleId + '&listid=' + listId)); };
+    win.SpreadView = function (styleId, listId) { win.open(abs('Tem/StyleModule/Lists_View.aspx?yid=' + styleId + '&listid=' + listId)); };
+    // 样式模块效果（Tem/StyleModule/Lists_View）：所选模板中显示样式模块 yid（或所选扩展样式）的列表，经模板预览 Tem/List/Lists_View（Type=0）；
+    // 打开时没有模板则选第一个模板组的第一个模板
+    win.StyleModuleViewShow = function (first) {
+        var f = $('#form1'), v = function (n) { return f.find('[name=' + n + ']').val() || ''; }, list = v('listid');
+        if (!list) {
+            if (first !== true) { Dialog.alert('请选择模板。'); return; }
+            var c = $('#ClassId option[value!=""]').first().val();
+            if (c) $.post(abs('Tem/List/Lists_Option.aspx?ListType=1'), { id: c }, function (h) { $('#ClassId').val(c); $('#ListId').html(h).find('option[value!=""]').first().prop('selected', true); if ($('#ListId').val()) { LoadTemSpread('.ListViewTem #SpId', $('#ListId').val()); StyleModuleViewShow(); } });
+            return;
+        }
+        var label = '<velbevio type="list" name="' + v('ShortName') + '" style="' + (v('spid') || 0) + '" stylemoduleid="' + v('yid') + '" top="5"></velbevio>';
+        $('#StyleModuleViewFrame').attr('src', abs('Tem/List/Lists_View.aspx?listid=' + encodeURIComponent(list) + '&Type=0&Content=' + encodeURIComponent(label)));
+    };
     win.Cateondblclick = function (el, name) { $('input[name="' + name + '"]').prop('checked', el.checked); };
 
     // ---- 小菜单 ----

@@ -4,7 +4,7 @@
 <body>
 <div class="toolbar">数据源 <select onchange="AjaxFun('Tem/StyleModule/Lists.aspx','action=view&MdbId='+this.value,' ','.Rnr')"><% foreach (Web.Model.Admin.Tem.Mdb m in new Web.DAL.Admin.Tem.Mdb().ReadlistAll()) { %><option value="<%= m.Id %>"<%= m.Id == MdbId ? " selected=\"selected\"" : "" %>><%: m.Title %>（<%: m.Shortname %>）</option><% } %></select>
 <% if (IsAdd) { %><input type="button" value="添加" onclick="StyleModuleEdit('','<%= MdbId %>')" /><input type="button" value="在线样式" onclick="CreateWindow('Tem/StyleModule/Add_Lists.aspx?action=view&MdbId=<%= MdbId %>','在线样式模块',null,720,400)" /><% } %><% if (IsModi) { %><input type="button" value="修改" onclick="var i=GridReadID('#flex1');if(i)StyleModuleEdit(i.split(',')[0])" /><% } %>
-<input type="button" value="查看" onclick="var i=GridReadID('#flex1');if(i)CreateWindow('Tem/StyleModule/Lists_View.aspx?id='+i.split(',')[0],'样式模块',null,700,450)" />
+<input type="button" value="查看" onclick="var i=GridReadID('#flex1');if(i)CreateWindow('Tem/StyleModule/Lists_View.aspx?yid='+i.split(',')[0],'样式模块',null,760,450)" />
 <% if (IsDel) { %><input type="button" value="删除" onclick="GridDel($('#flex1'),'Tem/StyleModule/Del.aspx')" /><% } %></div>
 <form id="StyleModuleForm" style="display:none;border:1px solid #ccc;padding:6px;margin:6px 0" onsubmit="StyleModuleSave();return false;">
 <input type="hidden" id="xID" value="" />
