@@ -144,6 +144,20 @@ namespace Tests
             Assert.Null(new Web.UI.Admin.Tem.Tem().View(block));
         }
 
+        /// <summary>19 模板删除：区块被别的模板引用时（MySQL 上的引用查询）先列出引用，模板不删</summary>
+        [Fact]
+        public void TemplateDeleteListsBlocksUsedElsewhere()
+        {
+            string group = Group("jobuse");
+            string owner = Template(group, "owner"), user = Template(group, "user");
+            string block = Block(owner, "共用区块", "<p>u</p>");
+            new Web.UI.Admin.Tem.Relationship().Update("<velbevio type=\"template\" id=\"" + block + "\"></velbevio>", user);
+            string answer = new Web.UI.Admin.Tem.List().Del("", owner);
+            Assert.Contains("模板下区块在以下模板中引用", answer);
+            Assert.Contains("jobuse&nbsp;—>>&nbsp;user", answer);
+            Assert.NotNull(new Web.UI.Admin.Tem.List().View(owner));
+        }
+
         /// <summary>20/22 区块与样式模块：写到引擎读的目录，template、BasicTem 标签照样显示</summary>
         [Fact]
         public void BlockAndStyleModuleRenderInTheEngine()
@@ -187,6 +201,17 @@ namespace Tests
             Web.Model.Admin.Tem.ListSpread s = new Web.Model.Admin.Tem.ListSpread { ListId = Template(Group("jobspread"), "p"), StyleModuleId = "1", CssName = "sp", Css = ".sp{}" };
             Assert.True(new Web.UI.Admin.Tem.ListSpread().Add(ref s));
             Assert.Equal("['1','扩展样式删除成功。']", new Web.UI.Admin.Tem.ListSpread().Del("del", s.Id));
+        }
+
+        /// <summary>23 扩展样式：新加的扩展写在引擎读的 Template/Velbevio_Spread/ 下，list 标签的 style 不经修改就套用</summary>
+        [Fact]
+        public void NewSpreadRendersAtOnce()
+        {
+            Web.Model.Admin.Tem.StyleModule m = new Web.Model.Admin.Tem.StyleModule { Title = "模块乙", Mdbid = "3", IsTem = "0", HeaderItem = "", Item = "<li>i</li>", FooterItem = "", NoItem = "<p>none</p>", SeparItem = "", AlterItem = "", Css = "", Path = "", IsSysid = "0" };
+            Assert.True(new Web.UI.Admin.Tem.StyleModule().Add(ref m));
+            Web.Model.Admin.Tem.ListSpread s = new Web.Model.Admin.Tem.ListSpread { ListId = Template(Group("jobspreadnew"), "p"), StyleModuleId = m.Id, CssName = "spnew", Css = ".spnew{}" };
+            Assert.True(new Web.UI.Admin.Tem.ListSpread().Add(ref s));
+            Assert.Equal("<div class=\"spnew\"><p>none</p></div>", Render("<velbevio type=\"list\" style=\"" + s.Id + "\"/>", ""));
         }
 
         /// <summary>24 标签生成：安装的标签按类列出，点选调入 LabelLoad</summary>
