@@ -599,7 +599,20 @@
         Dialog.confirm('样式模块已存在，要覆盖吗？', function () { AjaxFun('Tem/StyleModule/Add_Down.aspx', 'action=' + action + '&Dir=' + encodeURIComponent(dir) + '&MdbId=' + mdbId + '&create=1&newcreate=1', ' '); });
     };
     win.StyleModuleWHelpDemo = function (u) { win.open(u); };
-    win.SpreadView = function (styleId, listId) { win.open(abs('Tem/StyleModule/Lists_View.aspx?id=' + styleId + '&listid=' + listId)); };
+    win.SpreadView = function (styleId, listId) { win.open(abs('Tem/StyleModule/Lists_View.aspx?yid=' + styleId + '&listid=' + listId)); };
+    // 样式模块效果（Tem/StyleModule/Lists_View）：所选模板中显示样式模块 yid（或所选扩展样式）的列表，经模板预览 Tem/List/Lists_View（Type=0）；
+    // 打开时没有模板则选第一个模板组的第一个模板
+    win.StyleModuleViewShow = function (first) {
+        var f = $('#form1'), v = function (n) { return f.find('[name=' + n + ']').val() || ''; }, list = v('listid');
+        if (!list) {
+            if (first !== true) { Dialog.alert('请选择模板。'); return; }
+            var c = $('#ClassId option[value!=""]').first().val();
+            if (c) $.post(abs('Tem/List/Lists_Option.aspx?ListType=1'), { id: c }, function (h) { $('#ClassId').val(c); $('#ListId').html(h).find('option[value!=""]').first().prop('selected', true); if ($('#ListId').val()) { LoadTemSpread('.ListViewTem #SpId', $('#ListId').val()); StyleModuleViewShow(); } });
+            return;
+        }
+        var label = '<velbevio type="list" name="' + v('ShortName') + '" style="' + (v('spid') || 0) + '" stylemoduleid="' + v('yid') + '" top="5"></velbevio>';
+        $('#StyleModuleViewFrame').attr('src', abs('Tem/List/Lists_View.aspx?listid=' + encodeURIComponent(list) + '&Type=0&Content=' + encodeURIComponent(label)));
+    };
     win.Cateondblclick = function (el, name) { $('input[name="' + name + '"]').prop('checked', el.checked); };
 
     // ---- 小菜单 ----
@@ -728,6 +741,17 @@
     win.AddStyleModleSave = win.ChangeTextFunAdd = function () { reloadGrid(); };
     // StyleModuleWHelpView(目录)：网络样式模块的说明（Tem/StyleModule/Lists_Help）
     win.StyleModuleWHelpView = function (path) { CreateWindow('Tem/StyleModule/Lists_Help.aspx?action=' + encodeURIComponent(path), '样式模块说明', null, 600, 400); };
+    // 在线样式模块（Tem/StyleModule/Add_Lists 的行，读自 StyleModule.WwwReadStyle）：样式列“图片|$|||||$|名称”，操作列“样式||||目录”；安装经 Add_Down，装好后刷新样式模块列表
+    win.StyleModuleWwwName = function (v) { var p = String(v || '').split('|$|||||$|'); return (p.length > 1 && p[0] ? '<img src="' + esc(p[0]) + '" height="40" alt="" style="vertical-align:middle" /> ' : '') + esc(p[p.length - 1]); };
+    win.StyleModuleWwwOp = function (v) {
+        var p = String(v || '').split('||||'), a = esc(JSON.stringify(p[0])), d = esc(JSON.stringify(p.length > 1 ? p[1] : p[0]));
+        return '<a href="#" onclick="StyleModuleDown(' + a + ',' + d + ');return false;">安装</a> <a href="#" onclick="StyleModuleWHelpView(' + d + ');return false;">说明</a>';
+    };
+    win.StyleModuleDown = function (action, dir) {
+        var o = win.StyleModuleWww || {};
+        AjaxFun('Tem/StyleModule/Add_Down.aspx', 'action=' + encodeURIComponent(action) + '&Dir=' + encodeURIComponent(dir) + '&MdbId=' + encodeURIComponent(o.MdbId || '') + '&iswin=' + encodeURIComponent(o.iswin || '') + '&objid=' + encodeURIComponent(o.objid || ''), '正在下载安装，请稍候...',
+            function (t, a) { if (a && String(a[0]) === '1') { try { if (parent !== win && parent.jQuery) parent.jQuery('#flex1').flexReload(); } catch (e) { } } });
+    };
     // LoadTemSpread(下拉框,模板ID)：模板的扩展样式选项（Tem/Spread/Lists_Option）
     win.LoadTemSpread = function (sel, listId) { $.post(abs('Tem/Spread/Lists_Option.aspx'), { id: listId }, function (h) { $(sel).html(h); }, 'text'); };
     // LoadSpreadView(名称框,模板ID,CSS框)：选模板已有的一个扩展样式，调入其名称与 CSS（读自 Tem/Spread/Modi）
