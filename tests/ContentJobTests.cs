@@ -198,6 +198,17 @@ namespace Tests
         }
 
         /// <summary>
+        /// 作业8、9：推送链接没有选择专题时回答失败(窗口留着)，栏目内容列表与按模型的列表一样
+        /// </summary>
+        [Fact]
+        public void PushLinkWithNothingChosenIsRefused()
+        {
+            AdminLogin();
+            Assert.StartsWith("['0','错误：没有选择任何推送栏目。']", UiTests.Post(new VelbeVio.Admin.Arti.Push_SpeTree(), "/Arti/Push_SpeTree.aspx", "action=save&Type=0&ClassId=1&Id=1"));
+            Assert.StartsWith("['0','错误：没有选择任何推送栏目。']", UiTests.Post(new VelbeVio.Admin.ArtiList.Push_SpeTree(), "/ArtiList/Push_SpeTree.aspx", "action=save&Type=0&ClassId=0&ModelId=1&Id=1"));
+        }
+
+        /// <summary>
         /// 作业10：字段的两个选项按排序列在内容表单的下拉里
         /// </summary>
         [Fact]

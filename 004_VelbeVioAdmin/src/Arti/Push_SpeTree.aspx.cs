@@ -64,7 +64,7 @@ namespace VelbeVio.Admin.Arti
                             }
                             else
                             {
-                                WindowsReturn.WindowsReturnAlert(true, "错误：没有选择任何推送栏目。");
+                                WindowsReturn.WindowsReturnAlert(false, "错误：没有选择任何推送栏目。");
                             }
                         }
                         else

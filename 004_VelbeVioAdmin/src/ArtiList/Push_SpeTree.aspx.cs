@@ -59,7 +59,7 @@ namespace VelbeVio.Admin.ArtiList
                             }
                             else
                             {
-                                Window.WindowsReturn.WindowsReturnAlert(true, "错误：没有选择任何推送栏目。");
+                                Window.WindowsReturn.WindowsReturnAlert(false, "错误：没有选择任何推送栏目。");
                                 Response.End();
                             }
                         }
