@@ -10,7 +10,7 @@
 <script type="text/javascript">var WebPathUrl = '<%= WebPathUrl %>', UploadUrl = '<%= UploadUrl %>', UploadWebUrl = '<%= UploadWebUrl %>', ModelID = '<%= ModelID %>', WorkFlowID = '<%= WorkFlowID %>', IsCreateHtml = '<%= IsCreateHtml %>', OrderID = <%= OrderID ? 1 : 0 %>, IsPrivileges = '<%= IsPrivileges %>', TableName = '<%= TableName %>';
 var MoreString = [<%= MoreString %>];
 <%= FieldModelStr %>
-ArtiListFun(ModelID, { classId: <%= classID %>, type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, order: OrderID, operate: <%= IsOperate ? 1 : 0 %>, w: <%= wz["modi"].WinWidth %>, h: <%= wz["modi"].WinHeight %> });
+ArtiListFun(ModelID, { classId: <%= classID %>, type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, order: OrderID, operate: <%= IsOperate ? 1 : 0 %>, w: <%= wz["modi"].WinWidth %>, h: <%= wz["modi"].WinHeight %>, view: WebPathUrl });
 function ArtiButton_<%= grid %>(com, grid) {
     var g = $('#<%= grid %>');
     if (com == 'Add') CategoryAddArti(<%= classID %>, <%= Type %>, '', '', null, <%= wz["add"].WinWidth %>, <%= wz["add"].WinHeight %>);

@@ -824,6 +824,7 @@
             if (o.recycle) return '<a href="#" onclick="GridProperty(\'' + id + '\',\'' + dir + '/Restore.aspx?' + q + '\');return false;">还原</a> | <a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?' + q + '\');return false;">删除</a>';
             if (o.modi && c) ops.push('<a href="#" onclick="CategoryModiArti(' + c + ",'" + id + "'," + t + ',1,0,' + num(o.w, 0) + ',' + num(o.h, 0) + ');return false;">修改</a>');
             if (o.del) ops.push('<a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?action=recycle&' + q + '\');return false;">删除</a>');
+            if (o.view && c) ops.push('<a href="' + esc(o.view + '?Url=' + encodeURIComponent(String(v || '').split('|$|||||$|')[0]) + '&Type=' + t + '&ClassID=' + c + '&ModelID=' + m + '&ID=' + id) + '" target="_blank">预览</a>');
             return ops.join(' | ');
         };
     };
