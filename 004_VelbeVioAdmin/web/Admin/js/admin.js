@@ -257,11 +257,11 @@
         var q = id ? 'id=' + encodeURIComponent(id) : '';
         return CreateWindow(join(url, q), title, typeof ret === 'string' && ret ? join(ret, q) : ret, w, h, formName, null, parentName, messageTitle, message, showFn, postReturnFn, null, null, postFn, drag, cancelEvent);
     };
-    // GridDel(grid|id,url,parentName,classID)
+    // GridDel(grid|id,url,parentName,classID)：删除后刷新列表（回执不是拒绝时；有的删除页什么也不回答，或只回答脚本）
     win.GridDel = function (grid, url, parentName, classID) {
         var id = idsOf(grid);
         if (!id) return;
-        Dialog.confirm('确定要删除选中的记录吗？', function () { AjaxFun(url, 'id=' + encodeURIComponent(id), ' ', function (t, a) { if (a && String(a[0]) !== '0') reloadGrid(grid, classID); }); });
+        Dialog.confirm('确定要删除选中的记录吗？', function () { AjaxFun(url, 'id=' + encodeURIComponent(id), ' ', function (t, a) { if (!a || String(a[0]) !== '0') reloadGrid(grid, classID); }); });
     };
     win.GridProperty = function (grid, url, parentName, classID) {
         var id = idsOf(grid);
