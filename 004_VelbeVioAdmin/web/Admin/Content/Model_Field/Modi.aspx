@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Modi" %>
-<% string[] pars = (parameters ?? "").Split('|'); string[] range = (longRange ?? "0|250").Split('|'); %><!DOCTYPE html>
+<% string[] pars = Array.ConvertAll((parameters ?? "").Split('|'), Base.Fun.fun.FNoSql); string[] range = (longRange ?? "0|250").Split('|'); %><!DOCTYPE html>
 <html><head><meta charset="utf-8" /><title>修改字段</title><script src="/Admin/js/jquery.min.js"></script><script src="/Admin/js/admin.js"></script></head>
 <body>
 <form id="form1" method="post" action="">
