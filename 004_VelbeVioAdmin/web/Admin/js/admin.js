@@ -619,7 +619,7 @@
 
     // ---- 只作装饰的函数 ----
     win.killErrors = function () { return true; };
-    $.each(['sortable', 'autoSuggest'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
+    $.each(['sortable'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
     $.fn.btn = function () { var s = this; return { enable: function () { return s.prop('disabled', false); }, disable: function () { return s.prop('disabled', true); } }; };
 
     // ---- 后台外壳（/Admin/Default.aspx）：顶部菜单、用户信息、左侧菜单，左侧链接在工作区 .Rnr 打开 ----
@@ -1020,6 +1020,78 @@
             o.close();
         }], ['关闭', function (o) { o.close(); }]], 500);
     };
+    // 智能提示字段（intelligent，Model_Field_View）：$(输入框).autoSuggest(数据,{asHtmlID,asHtmlName,selectedItemProp,searchObjProps,maxLength,prePopulate,queryName,queryInputName})。
+    // 数据为项 [{value,name},…]（在本页按 searchObjProps 查找），或地址（AdminFun/intelligent.aspx：POST q=所填文字，v=已有的值，另带 queryName=输入框 queryInputName 的值；回答“{…},{…}”）。
+    // 选中的项列在输入框前，其值以“,值1,值2,”写入隐藏框（id asHtmlID，name asHtmlName）并触发 change；maxLength 大于0时最多选这么多项；prePopulate 为已有的值
+    $.fn.autoSuggest = function (data, opt) {
+        opt = $.extend({ selectedItemProp: 'name', searchObjProps: 'name', maxLength: 0, prePopulate: [] }, opt);
+        return this.each(function () {
+            var input = $(this).removeAttr('name').attr('autocomplete', 'off'), remote = typeof data === 'string', max = num(opt.maxLength, 0), picked = [], hits = [], cur = -1, timer,
+                hidden = $('<input type="hidden"/>').attr({ id: opt.asHtmlID || '', name: opt.asHtmlName || '' }), sel = $('<ul class="as-selections"/>'), res = $('<ul class="as-results"/>').hide();
+            function text(it) { return String(it[opt.selectedItemProp] != null ? it[opt.selectedItemProp] : it.value); }
+            function val(it) { return String(it.value != null && it.value !== '' ? it.value : text(it)); }
+            function items(t) { try { return $.grep(evalJs('[' + $.trim(t).replace(/,$/, '') + ']') || [], function (it) { return !!it && typeof it === 'object'; }); } catch (e) { return []; } }
+            function query(d, cb) {
+                if (!remote) {
+                    var q = String(d.q || '').toLowerCase();
+                    cb($.grep(data || [], function (it) { return !!$.grep(String(opt.searchObjProps).split(','), function (k) { return String(it[$.trim(k)] == null ? '' : it[$.trim(k)]).toLowerCase().indexOf(q) >= 0; }).length; }));
+                    return;
+                }
+                if (opt.queryName) d[opt.queryName] = $('[name="' + (opt.queryInputName || opt.queryName) + '"]').val() || '';
+                $.ajax({ type: 'POST', url: abs(data), data: d, dataType: 'text' }).done(function (t) { cb(items(t)); });
+            }
+            function draw() {
+                sel.empty();
+                $.each(picked, function (i, it) {
+                    $('<li class="as-selection-item"/>').text(text(it)).append($('<a href="#" title="删除">×</a>').on('click', function () { picked.splice(i, 1); draw(); hidden.trigger('change'); return false; })).appendTo(sel);
+                });
+                hidden.val(picked.length ? ',' + $.map(picked, val).join(',') + ',' : '');
+                input.toggle(!max || picked.length < max);
+            }
+            function add(it) {
+                if ((max && picked.length >= max) || $.grep(picked, function (p) { return val(p) === val(it); }).length) return;
+                picked.push(it);
+                input.val('');
+                res.hide();
+                draw();
+                hidden.trigger('change');
+            }
+            function show(list) {
+                hits = $.grep(list, function (it) { return !$.grep(picked, function (p) { return val(p) === val(it); }).length; });
+                cur = hits.length ? 0 : -1;
+                res.empty().toggle(hits.length > 0);
+                $.each(hits, function (i, it) { $('<li/>').text(text(it)).toggleClass('on', i === cur).on('mousedown', function (e) { e.preventDefault(); add(it); }).appendTo(res); });
+            }
+            input.wrap('<span class="as-wrap"/>').before(sel).after(hidden, res).on('keydown', function (e) {
+                var k = e.which, v = $.trim(input.val());
+                if ((k === 38 || k === 40) && hits.length && res.is(':visible')) {
+                    cur = (cur + (k === 40 ? 1 : hits.length - 1)) % hits.length;
+                    res.children().removeClass('on').eq(cur).addClass('on');
+                    e.preventDefault();
+                } else if (k === 13 || k === 188) {
+                    e.preventDefault();
+                    if (cur >= 0 && res.is(':visible')) add(hits[cur]); else if (v) add({ value: v, name: v });
+                } else if (k === 8 && !input.val() && picked.length) { picked.pop(); draw(); hidden.trigger('change'); }
+                else if (k === 27) res.hide();
+            }).on('input', function () {
+                var q = $.trim(input.val());
+                clearTimeout(timer);
+                if (!q) { res.hide(); return; }
+                timer = setTimeout(function () { query({ q: q }, function (list) { if ($.trim(input.val()) === q) show(list); }); }, remote ? 300 : 0);
+            }).on('blur', function () { setTimeout(function () { res.hide(); }, 150); });
+            var pre = $.grep($.makeArray(opt.prePopulate), function (v) { return typeof v === 'object' ? !!v : $.trim(v) !== ''; });
+            if (pre.length && typeof pre[0] === 'object') { $.each(pre, function (i, it) { picked.push(it); }); draw(); }
+            else if (pre.length) {
+                draw();
+                query(remote ? { v: pre.join(',') } : {}, function (list) {
+                    $.each(pre, function (i, v) { var f = $.grep(list, function (it) { return val(it) === String(v); }); picked.push(f.length ? f[0] : { value: v, name: v }); });
+                    draw();
+                });
+            } else draw();
+        });
+    };
+    $('<style/>').text('.as-wrap{position:relative;display:inline-block}.as-selections{display:inline;margin:0;padding:0;list-style:none}.as-selection-item{display:inline-block;background:#def;border:1px solid #9ab;margin:1px 3px 1px 0;padding:0 4px}' +
+        '.as-selection-item a{margin-left:4px;text-decoration:none}.as-results{position:absolute;left:0;top:100%;z-index:960;background:#fff;border:1px solid #999;list-style:none;margin:0;padding:0;min-width:160px}.as-results li{padding:2px 8px;cursor:pointer}.as-results li.on,.as-results li:hover{background:#def}').appendTo(doc.head || doc.documentElement);
 
     // ---- [models] ----
     // ModelSubList(grid,url)：选中模型的字段、布局或索引列表在工作区打开；ModelBack(type)：回到模型列表（表单模型回到通用表单）
