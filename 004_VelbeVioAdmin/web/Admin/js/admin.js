@@ -675,6 +675,19 @@
     };
     // LoadChange(select,url,target)：按所选分类读取模板下拉项
     win.LoadChange = function (el, url, target) { $.post(abs(url), { id: $(el).val() }, function (h) { $(target).html(h); }); };
+    // EditorWordImport(编辑器id)（Editor.AddFunction 的“导入Word”）：上传 Word 文件（存入上传目录），交 AdminFun/WordToHtml.aspx（POST WordFileUrl）转为 HTML，
+    // 插入编辑器（没有编辑器时加到文本框）；转换出错时回答 ['0',错误]，照常提示
+    win.EditorWordImport = function (id) {
+        UploadFileFun['EditorWord_' + id] = function (path) {
+            AjaxFun('AdminFun/WordToHtml.aspx', { WordFileUrl: path }, '正在导入Word，请稍候...', function (t, a) {
+                var b = /<body\b[^>]*>([\s\S]*?)(<\/body>|$)/i.exec(t || ''), e = win.CKEDITOR && CKEDITOR.instances[id];
+                if (a || !t) return;
+                if (b) t = b[1];
+                if (e) e.insertHtml(t); else $('[id="' + id + '"]').val(function (i, v) { return v + t; });
+            });
+        };
+        UploadFile('EditorWord_' + id, 'File', '', null, null, '导入Word', 'doc|docx');
+    };
 
     // ---- [templates] ----
     // InstallPlus(插件名,…)：模板用到未安装的插件时，提示并打开插件列表去安装
