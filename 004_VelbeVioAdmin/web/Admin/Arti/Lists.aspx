@@ -14,7 +14,7 @@ $.each([<%= CategoryMenu %>].sort(function (a, b) { return a.Depth - b.Depth; })
     $('#v_CategoryMenu b').before($('<a href="#"/>').html(c.ClassName).on('click', function () { AjaxFun(<%= Type == "1" ? "'Special/Lists.aspx', 'action=view&parentid='" : "'Category/Lists.aspx', 'action=view&NoTreeList=1&classid='" %> + c.ClassID, ' ', '.Rnr'); return false; }), ' &gt; ');
 });
 <%= FieldModelStr %>
-ArtiListFun(ModelID, { classId: <%= classID %>, type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, order: OrderID, operate: <%= IsOperate ? 1 : 0 %>, w: <%= wz["modi"].WinWidth %>, h: <%= wz["modi"].WinHeight %> });
+ArtiListFun(ModelID, { classId: <%= classID %>, type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, order: OrderID, operate: <%= IsOperate ? 1 : 0 %>, w: <%= wz["modi"].WinWidth %>, h: <%= wz["modi"].WinHeight %>, view: WebPathUrl });
 function ArtiButton_<%= grid %>(com, grid) {
     var g = $('#<%= grid %>');
     if (com == 'Add') CategoryAddArti(<%= classID %>, <%= Type %>, '', '', null, <%= wz["add"].WinWidth %>, <%= wz["add"].WinHeight %>);
