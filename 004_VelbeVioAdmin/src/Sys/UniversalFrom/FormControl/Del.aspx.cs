@@ -22,8 +22,8 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl {
                 string f = "";
                 bool IsExec = Web.UI.Admin.Arti.Del(modelID, strid, "", ref f, true, false);
                 if (IsExec) {
-                    WindowsReturn.WindowsReturnAlert(true, "删除成功。");
                     Response.Write(GridReload.flexReload("flex_" + modelID, true));
+                    WindowsReturn.WindowsReturnAlert(true, "删除成功。");
                 }
                 else {
                     WindowsReturn.WindowsReturnAlert("错误：删除失败。");

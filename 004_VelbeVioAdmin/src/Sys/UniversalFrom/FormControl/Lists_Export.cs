@@ -308,8 +308,8 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                                     #endregion
 
 
-                                    WindowsReturn.WindowsReturnAlert(true, "导出成功，正在准备下载。");
                                     HttpContext.Current.Response.Write(DownFile.DownFileName(path));
+                                    WindowsReturn.WindowsReturnAlert(true, "导出成功，正在准备下载。");
                                     dt.Dispose();
                                 }
                                 else

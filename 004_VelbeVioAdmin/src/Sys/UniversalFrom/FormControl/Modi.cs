@@ -48,16 +48,16 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                     {
                         string returnstr = Web.UI.Admin.Arti.ModiModel(modelID, ID, IsOperate, Web.Model.Admin.Content.Model_Layout.TypeLayout.Modify, UserRoles);
                         // A non-empty result from ModiModel is written out unchanged as the reply.
-                        // An empty result means the save worked: the success reply comes first,
-                        // then the script that reloads that row of grid "flex_"+modelID.
+                        // An empty result means the save worked, so grid "flex_"+modelID reloads
+                        // that row and a success alert follows.
                         if (returnstr.Length > 0)
                         {
                             Response.Write(returnstr);
                         }
                         else
                         {
-                            WindowsReturn.WindowsReturnAlert(true, "修改成功！");
                             Response.Write(GridReload.flexReload("flex_" + modelID, ID, true));
+                            WindowsReturn.WindowsReturnAlert(true, "修改成功！");
                         }
                     }
                     else
