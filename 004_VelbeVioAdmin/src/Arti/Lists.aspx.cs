@@ -177,7 +177,7 @@ namespace VelbeVio.Admin.Arti
                             onrowchecked.Append("onrowchecked:\"");
                             if (SuperAdmin)
                             {
-                                onrowchecked.Append("<a href=\\\"\\\" onclick=\\\"GridDel($('#flex" + classID + "_" + Type + "'),'Arti/Del.aspx?action=recycle&Type=" + Type + "&ClassID=" + classID + "');return false;\\\">删除</a>");
+                                onrowchecked.Append("<a href=\\\"\\\" onclick=\\\"GridDel($('#flex" + classID + "_" + Type + "'),'Arti/Del.aspx?Type=" + Type + "&ClassID=" + classID + "');return false;\\\">删除</a>");
                                 if (MoreString.Length > 0)
                                 {
                                     onrowchecked.Append(" | <a href=\\\"\\\" onclick=\\\"GridModiy($('#flex" + classID + "_" + Type + "'), 'Arti/Operate.aspx?Type=" + Type + "&classid=" + classID + "', '属性设置', 'Arti/Operate.aspx?action=save&Type=" + Type + "&classid=" + classID + "', 300, 200, 'ArtiOperate', null, null, null, null, null, null,'1');return false;\\\">设置属性</a>");

@@ -85,7 +85,7 @@ namespace VelbeVio.Admin.ArtiList
 
                 if (IsDel)
                 {
-                    onrowchecked.Append("<a href=\\\"\\\" onclick=\\\"GridDel($('#flex1'),'ArtiList/Del.aspx?action=recycle&Type=" + Type + "&ModelID=" + modelID + "');return false;\\\">删除</a>");
+                    onrowchecked.Append("<a href=\\\"\\\" onclick=\\\"GridDel($('#flex1'),'ArtiList/Del.aspx?Type=" + Type + "&ModelID=" + modelID + "');return false;\\\">删除</a>");
                 }
                 if (IsPush)
                 {
