@@ -18,7 +18,6 @@ using Base.Conn;
 using static Base.Conn.Json;
 using Base.DataBase;
 using System.Collections;
-using System.Text.RegularExpressions;
 using Web.BLL;
 using Lucene.Net.Analysis.PanGu;
 
@@ -615,29 +614,11 @@ namespace Web.UI.Admin.System
                // Each keyword works on the text already changed by the keywords before it, so list
                // order decides precedence. The last flag is true only for Type "1" content
                // combined with a Type 0 keyword.
-               Content = KeywordLink(Content, CKModel.Title, "/Plus/ContentKeywords/?ID=" + CKModel.ID + "", CKModel.Target.Equals("1") ? true : false, "", CKModel.ReplaceCount, Type.Equals("1") ? (CKModel.Type.Equals(0) ? true : false) : false);
+               Content = Base.Fun.Html.Replace(Content, CKModel.Title, "/Plus/ContentKeywords/?ID=" + CKModel.ID + "", CKModel.Target.Equals("1") ? true : false, "", CKModel.ReplaceCount, Type.Equals("1") ? (CKModel.Type.Equals(0) ? true : false) : false);
             }
          }
          return Content;
 
-      }
-      /// <summary>
-      /// 关键字加链接(addLink)或去掉该链接；只换标签与已有链接以外的文字，maxCount不大于0为不限
-      /// </summary>
-      private static string KeywordLink(string content, string keyword, string url, bool newWindow, string cssClass, int maxCount, bool addLink)
-      {
-         if (string.IsNullOrEmpty(keyword)) return content;
-         string word = Regex.Escape(keyword);
-         if (!addLink)
-            return Regex.Replace(content, "<a [^>]*href=\"" + Regex.Escape(url) + "\"[^>]*>(" + word + ")</a>", "$1", RegexOptions.IgnoreCase);
-         int count = 0;
-         string link = "<a href=\"" + url + "\"" + (newWindow ? " target=\"_blank\"" : "") + (cssClass.Length > 0 ? " class=\"" + cssClass + "\"" : "") + ">" + keyword + "</a>";
-         return Regex.Replace(content, "<a\\b[^>]*>.*?</a>|<[^>]+>|" + word, m =>
-         {
-            if (m.Value.StartsWith("<") || (maxCount > 0 && count >= maxCount)) return m.Value;
-            count++;
-            return link;
-         }, RegexOptions.IgnoreCase | RegexOptions.Singleline);
       }
       /// <summary>
       /// 读取页面关键字
