@@ -555,6 +555,15 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
+        /// 同上，Script 只带出（Arti/Del.aspx 以 out 调用）；末参数只使它与上面的 ref 形式可以并存
+        /// </summary>
+        public static bool Del(string ClassID, string IDs, string Type, string FieldID, bool IsDel, out string Script, bool Out = true)
+        {
+            Script = "";
+            return Del(ClassID, IDs, Type, FieldID, IsDel, ref Script);
+        }
+
+        /// <summary>
         /// 表单模型内容删除
         /// </summary>
         public static bool Del(string ModelID, string IDs, string Type, ref string Script, bool IsDel, bool IsCategory)

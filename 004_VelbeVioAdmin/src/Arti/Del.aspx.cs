@@ -35,7 +35,7 @@ namespace VelbeVio.Admin.Arti
                             Web.UI.Admin.CategorySpecial_AssociateCreate.CreateClass(classID, Type, "125", id);
                         }
                         string parentscript = "";
-                        bool result = Web.UI.Admin.Arti.Del(classID, id, Type, FieldID, (action.Equals("recycle") ? false : true), ref parentscript);
+                        bool result = Web.UI.Admin.Arti.Del(classID, id, Type, FieldID, (action.Equals("recycle") ? false : true), out parentscript);
                         if (result) //删除成功
                         {
                             string addpagename = Model.GetModelFileName(Web.UI.Admin.Arti.ContentModelID(Type, classID, FieldID));
