@@ -98,7 +98,8 @@ namespace Web.UI.Admin.Tem
                 Base.IO.Dir.CheckDir(dir + "Style/");
                 if (!Base.IO.File.isexist(dir + "Index.Html"))
                 {
-                    Base.IO.File.createfile(" ", dir + "Index.Html");
+                    // An empty Index.Html (createfile writes no empty text): the layout editor starts it from Template/Basic.html
+                    global::System.IO.File.WriteAllText(dir + "Index.Html", "");
                 }
             }
             Base.Log.Log.Add(1, Web.BLL.TablePrefix.GetTableName("Tem_Tem_List"), "ID=" + LModel.Id);

@@ -663,7 +663,7 @@ namespace VelbeVio.Admin.Tem.List
                         } else {
                             string RealDirectory = Base.Fun.Management.RealDirectory();
                             Html = Base.IO.File.ReadFile(RealDirectory+"Template/" + path + "/Index.Html");
-                            if (Html.Trim().Length <= 0)
+                            if (Html.Length <= 0)
                             {
                                 Html = Base.IO.File.ReadFile(RealDirectory+"Template/Basic.html");
                                 Base.IO.File.createfile(Base.IO.File.ReadFile(RealDirectory+"Template/Basic.css"), RealDirectory+"Template/" + path + "/Style/all.Css");
