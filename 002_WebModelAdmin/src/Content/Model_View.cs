@@ -8,7 +8,7 @@ namespace Web.Model.Admin.Content
         public string ClassID { get; set; } = "0";
         public string ListType { get; set; } = "0";
         public string IsType { get; set; } = "0";
-        public string Field { get; set; } = "0";
+        public string Field { get; set; } = "";
         public string UserID { get; set; } = "0";
         public string Width { get; set; } = "";
     }

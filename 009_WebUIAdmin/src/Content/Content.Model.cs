@@ -65,7 +65,6 @@ namespace Web.UI.Admin.Content
         /// <returns></returns>
         public Web.Model.Admin.Content.Model_View View(Web.Model.Admin.Content.Model_View ViewModel)
         {
-            ViewModel.Field = ViewModel.Width = "";
             return ViewBLL.ReadList(ViewModel);
         }
         #endregion
