@@ -313,7 +313,8 @@ namespace Web.UI.Admin.Tem
         }
         /// <summary>
         /// Picks a default table id. It returns "0" when no table is visible; otherwise it takes
-        /// the first visible table that has category entries, else the first visible table.
+        /// the first visible table that has category entries. If the id held at the end fails
+        /// pnumeric, the first visible table is used instead.
         /// </summary>
         public static string ViewListOne()
         {
@@ -331,7 +332,7 @@ namespace Web.UI.Admin.Tem
                         break;
                     }
                 }
-                if(mdbid.Equals("0")){
+                if(!Base.Fun.fun.pnumeric(mdbid)){
                     mdbid = ls[0].Id;
                 }
             }
