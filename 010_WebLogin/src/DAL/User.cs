@@ -492,7 +492,7 @@ namespace WebLogin.DAL
 
             Login Model = new Login();
             Database DataBaseConn = new Database();
-            DataTable dtResult = DataBaseConn.GetData("select [UserID],[UserName],[Name],[UserEmail],[UserFaceUrl],[UserRank],[UserType],[UserPassWord],[ThreeLogin] from [All_Users] where [UserID]=@UserID", DataBaseConn.CreateParameter("@UserID", UserID, DbType.Int32));
+            DataTable dtResult = DataBaseConn.GetData("select top 1 [UserID],[UserName],[Name],[UserEmail],[UserFaceUrl],[UserRank],[UserType],[UserPassWord],[ThreeLogin] from [All_Users] where [UserID]=@UserID", DataBaseConn.CreateParameter("@UserID", UserID, DbType.Int32));
             DataBaseConn.Dispose();
             if (dtResult.Rows.Count > 0)
             {

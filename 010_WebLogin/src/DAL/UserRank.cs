@@ -82,9 +82,9 @@ namespace WebLogin.DAL {
         public Model.UserRank ReadOnDef() {
             Base.Conn.Database db = new Base.Conn.Database();
 
-            // Only the first row is used even if several ranks carry IsDef=1; when none
+            // top 1 limits the result to one row even if several ranks carry IsDef=1; when none
             // do, the fields stay unset, as in Read.
-            DataTable dt = db.GetData("SELECT [ID],[RankName],[RankPic],[IsDef]" +
+            DataTable dt = db.GetData("SELECT top 1 [ID],[RankName],[RankPic],[IsDef]" +
                                   " FROM [All_UserRank] Where [IsDef]=1");
             db.Dispose();
             Model.UserRank result = new Model.UserRank();
