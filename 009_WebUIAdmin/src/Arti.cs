@@ -235,6 +235,9 @@ namespace Web.UI.Admin
                 case "video": if (value.Length > 0) VideoFileList.Add(value); break;
                 case "template": if (!posted && req.Form[name + "_2"] != null) { value = req.Form[name + "_1"] + "|" + req.Form[name + "_2"]; posted = true; } break;
                 case "editor":
+                    // 关键字链接：表单的 _Link（1 增加、0 移除、2 不使用）
+                    if (req.Form[name + "_Link"] != null) value = new Web.UI.Admin.System.ContentKeyword().ContentAddLink(value, req.Form[name + "_Link"]);
+                    Arti_Pic.ValueFile(value, ref PicFileList); break;
                 case "textarea": Arti_Pic.ValueFile(value, ref PicFileList); break;
             }
             if (!posted && !IsModi && value.Length == 0)
