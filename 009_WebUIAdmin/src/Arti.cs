@@ -235,6 +235,9 @@ namespace Web.UI.Admin
                 case "video": if (value.Length > 0) VideoFileList.Add(value); break;
                 case "template": if (!posted && req.Form[name + "_2"] != null) { value = req.Form[name + "_1"] + "|" + req.Form[name + "_2"]; posted = true; } break;
                 case "editor":
+                    // 关键字链接：表单的 _Link（1 增加、0 移除、2 不使用）
+                    if (req.Form[name + "_Link"] != null) value = new Web.UI.Admin.System.ContentKeyword().ContentAddLink(value, req.Form[name + "_Link"]);
+                    Arti_Pic.ValueFile(value, ref PicFileList); break;
                 case "textarea": Arti_Pic.ValueFile(value, ref PicFileList); break;
             }
             if (!posted && !IsModi && value.Length == 0)
@@ -545,6 +548,15 @@ namespace Web.UI.Admin
             bool ok = DelWhere(table, ModelID, Type, where, IsDel);
             if (ok && !fun.pnumeric(FieldID) && IDs.Length > 0) Script = Web.UI.Admin.Content.Model_Field.ReloadFlex(ClassID, Type);
             return ok;
+        }
+
+        /// <summary>
+        /// 同上，Script 只带出（Arti/Del.aspx 以 out 调用）；末参数只使它与上面的 ref 形式可以并存
+        /// </summary>
+        public static bool Del(string ClassID, string IDs, string Type, string FieldID, bool IsDel, out string Script, bool Out = true)
+        {
+            Script = "";
+            return Del(ClassID, IDs, Type, FieldID, IsDel, ref Script);
         }
 
         /// <summary>
