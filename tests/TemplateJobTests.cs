@@ -180,13 +180,20 @@ namespace Tests
             }
         }
 
-        /// <summary>23 扩展样式：删除答成功</summary>
+        /// <summary>23 扩展样式：删除答成功，行与它的文件(CssName_、Css_、StyleModule_N.yq)都不在了</summary>
         [Fact]
         public void SpreadDeleteAnswersSuccess()
         {
             Web.Model.Admin.Tem.ListSpread s = new Web.Model.Admin.Tem.ListSpread { ListId = Template(Group("jobspread"), "p"), StyleModuleId = "1", CssName = "sp", Css = ".sp{}" };
             Assert.True(new Web.UI.Admin.Tem.ListSpread().Add(ref s));
+            string[] files = { "CssName_", "Css_", "StyleModule_" };
+            foreach (string f in files) Assert.True(File.Exists(AppDir + "Template/Velbevio_Spread/" + f + s.Id + ".yq"), f);
             Assert.Equal("['1','扩展样式删除成功。']", new Web.UI.Admin.Tem.ListSpread().Del("del", s.Id));
+            using (Database db = new Database())
+            {
+                Assert.Equal("0", db.GetValue("SELECT COUNT(*) FROM Tem_Tem_ListSpread WHERE ID=" + s.Id).ToString());
+            }
+            foreach (string f in files) Assert.False(File.Exists(AppDir + "Template/Velbevio_Spread/" + f + s.Id + ".yq"), f);
         }
 
         /// <summary>24 标签生成：安装的标签按类列出，点选调入 LabelLoad</summary>

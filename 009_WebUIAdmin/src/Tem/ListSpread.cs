@@ -58,13 +58,13 @@ namespace Web.UI.Admin.Tem
                 // style module file is always written.
                 if (LSModel.CssName.Length > 0)
                 {
-                    File.createfile(LSModel.CssName, "/Velbevio_Spread/CssName_" + LSModel.Id + ".yq");
+                    File.createfile(LSModel.CssName, "/Template/Velbevio_Spread/CssName_" + LSModel.Id + ".yq");
                 }
                 if (LSModel.Css.Length > 0)
                 {
-                    File.createfile(LSModel.Css, "/Velbevio_Spread/Css_" + LSModel.Id + ".yq");
+                    File.createfile(LSModel.Css, "/Template/Velbevio_Spread/Css_" + LSModel.Id + ".yq");
                 }
-                File.createfile(LSModel.StyleModuleId, "/Velbevio_Spread/StyleModule_" + LSModel.Id + ".yq");
+                File.createfile(LSModel.StyleModuleId, "/Template/Velbevio_Spread/StyleModule_" + LSModel.Id + ".yq");
                 Log.Add(1, Web.BLL.TablePrefix.GetTableName("Tem_Tem_ListSpread"), "ID=" + LSModel.Id);
             }
             return BZ;
