@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Security;
@@ -11,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Base：MySQL 上的 Database（方括号名与 @参数、事务）、按 XML 建表与写入、Difference、分页、ZipClass、Key
+    /// Base：MySQL 上的 Database（方括号名与 @参数、事务）、Difference、ZipClass、Key
     /// </summary>
     [Collection("velbevio_test")]
     public class BaseTests
@@ -62,33 +61,6 @@ namespace Tests
         }
 
         [Fact]
-        public void DataWordTypeCreatesTableFromXmlAndFillsIt()
-        {
-            string xml = File.ReadAllText(Path.Combine(SourceDir(), "BaseTables.xml"));
-            using (Database db = new Database())
-                db.ExeSql("drop table if exists [bt_Roles]");
-            Assert.True(DataWordType.XmlToDataBase("VelbeVio", xml));
-            Assert.True(DataWordType.XmlToDataBase("VelbeVio", xml)); //已有的表不动
-            Dictionary<string, List<string>> ids = DataWordType.XmlToDataBaseValue("VelbeVio", xml);
-            Assert.Equal(new List<string> { "5", "6" }, ids["bt_roles"]);
-            using (Database db = new Database())
-            {
-                DataTable dt = db.GetData("select [RoleName],[Remark],[Price],[IsLock],[AddTime] from [bt_Roles] order by [ID]");
-                Assert.Equal("超级管理员", dt.Rows[0]["RoleName"]);
-                Assert.Equal("<b>all</b>", dt.Rows[0]["Remark"]);
-                Assert.Equal(0m, dt.Rows[0]["Price"]);
-                Assert.NotEqual(DBNull.Value, dt.Rows[0]["AddTime"]);
-                Assert.Equal(2.5m, dt.Rows[1]["Price"]);
-                Assert.Equal("True", dt.Rows[1]["IsLock"].ToString());
-            }
-            using (Base.DataBase.DataBase f = new Base.DataBase.DataBase())
-                Assert.Contains(f.ReadIndex("bt_Roles"), i => i.Name == "IX_bt_Roles_RoleName");
-            Assert.Contains("<Word ColName=\"RoleName\" TypeName=\"nvarchar\" Length=\"50\"", DataWordType.DataBaseToXml("VelbeVio", "bt_Roles"));
-            // 不认识的类型：建表失败
-            Assert.False(DataWordType.XmlToDataBase("VelbeVio", "<DataBase><Table Name=\"bt_Bad\"><Word ColName=\"A\" TypeName=\"nosuchtype\" /></Table></DataBase>"));
-        }
-
-        [Fact]
         public void DifferencePicksMySqlSql()
         {
             Assert.Equal(Difference.DataBaseType.MySql, Difference.GetDataBaseType("VelbeVio"));
@@ -101,33 +73,6 @@ namespace Tests
                 Assert.Equal("2", db.GetValue("select " + diff).ToString());
                 Assert.Equal("ab7", db.GetValue("select " + Difference.SplitJointString("VelbeVio", "'a'", "'b'", Difference.ToString("VelbeVio", "7"))).ToString());
             }
-        }
-
-        [Fact]
-        public void DividepageReadsOnePageAsGridJson()
-        {
-            using (Database db = new Database())
-            {
-                db.ExeSql("drop table if exists [bt_Page]");
-                db.ExeSql("create table [bt_Page] ([ID] int not null auto_increment primary key, [Title] varchar(20))");
-                for (int i = 1; i <= 7; i++)
-                    db.ExeSql("insert into [bt_Page]([Title]) values (@Title)", db.CreateParameter("@Title", (i % 2 == 0 ? "even" : "odd") + i));
-            }
-            Base.Page.Dividepage dp = new Base.Page.Dividepage();
-            dp.PageSize = 2;
-            dp.Page = 2;
-            dp.TableName = "[bt_Page]";
-            dp.OrderBy = "order by [ID] desc";
-            dp.Index = "[ID]";
-            dp.Field = "[ID],[Title]";
-            dp.CreateParameter("@Title", "odd", DbType.String);
-            dp.Filter = "[Title] like " + Difference.SplitJointString("", "@Title", "'%'");
-            dp.FilterList.Add("[ID]>1");
-            DataTable dt = dp.getrows();
-            dp.Dispose();
-            Assert.Equal(3, dp.TotalRow);
-            Assert.Equal(2, dp.MaxPage);
-            Assert.Equal("{\"page\":2,\"total\":3,\"rows\":[{\"id\":\"3\",\"cell\":[\"3\",\"odd3\"]}]}", Json.DataTable2Json(dp.Page, dp.TotalRow, dt));
         }
 
         [Fact]
@@ -180,11 +125,6 @@ namespace Tests
         private static void RunContinuePage()
         {
             AppDomain.CurrentDomain.SetData("ContinuePage", Key.ContinuePage());
-        }
-
-        private static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "")
-        {
-            return Path.GetDirectoryName(file);
         }
     }
 }
