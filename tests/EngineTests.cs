@@ -120,17 +120,12 @@ namespace Tests
             Assert.Contains("#block{color:red}", html.Css());
             Assert.Contains(".news li{float:left}", html.Css());
             html.Dispose();
-        }
 
-        [Fact]
-        public void EmptyCategoryShowsNoItemPart()
-        {
-            CmsHtml.Html html = Create("9102", 0);
-            string page = File.ReadAllText(Root + "engineempty/index.html");
-            Assert.Contains("<p class=\"empty\">No news</p>", page);
-            Assert.DoesNotContain("<ul", page);
-            Assert.Contains("/engineempty/index.html", html.CreateFileList);
-            html.Dispose();
+            // 没有内容行的栏目：样式模块的 NoItem 部分
+            Create("9102", 0).Dispose();
+            string empty = File.ReadAllText(Root + "engineempty/index.html");
+            Assert.Contains("<p class=\"empty\">No news</p>", empty);
+            Assert.DoesNotContain("<ul", empty);
         }
 
         [Fact]

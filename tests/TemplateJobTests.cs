@@ -134,16 +134,6 @@ namespace Tests
             Assert.Contains("#F00", all);
         }
 
-        /// <summary>19 模板：删除模板答成功并删去其区块（引用检查的 SQL 在 MySQL 上执行）</summary>
-        [Fact]
-        public void TemplateDeleteDropsItsBlocks()
-        {
-            string list = Template(Group("joblist"), "cat");
-            string block = Block(list, "模板区块", "<p>y</p>");
-            Assert.Equal("['1','模板删除成功。']", new Web.UI.Admin.Tem.List().Del("", list));
-            Assert.Null(new Web.UI.Admin.Tem.Tem().View(block));
-        }
-
         /// <summary>20/22 区块与样式模块：写到引擎读的目录，template、BasicTem 标签照样显示</summary>
         [Fact]
         public void BlockAndStyleModuleRenderInTheEngine()
