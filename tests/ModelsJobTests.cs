@@ -97,15 +97,14 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业13：内容里用到的上传文件登记在文件表，其日志列出用它的内容(文件日志页所列)
+        /// 作业13：内容添加时正文里用到的上传文件登记在文件表，其日志列出用它的内容(文件日志页所列)
         /// </summary>
         [Fact]
         public void FileLogListsTheDocumentUsingIt()
         {
             Login("admin");
-            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job13+doc&Content_1=body"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job13+doc&Content_1=" + Uri.EscapeDataString("<p><img src=\"/UpLoadFile/job13.gif\" /></p>")));
             string arti = Value("SELECT ID FROM VelbeVio_News WHERE Title='job13 doc'");
-            Web.UI.Admin.Arti_Pic.UpdatePic("VelbeVio_News", "1", arti, new System.Collections.Generic.List<string> { "/UpLoadFile/job13.gif" }, 0);
             string file = Value("SELECT FileID FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job13.gif'");
             Assert.Contains(new Web.BLL.Admin.Arti_Related_File_Log().ReadFieldList(file), l => l.ArtiID == arti && l.TableName == "VelbeVio_News");
         }

@@ -144,38 +144,37 @@ namespace Tests
         }
 
         /// <summary>
-        /// 升级：升级服务器(替身)答出新版本并给出在线升级；在线升级下载升级包、解压到网站目录、记下新版本；没有此版本的包时答“下载升级包失败”
+        /// 升级(System/Update 的页面)：版本检查页问升级服务器(替身)，答出新版本与在线升级；升级页下载升级包、解压到网站目录、记下新版本；
+        /// 没有此版本的包时答“下载升级包失败”
         /// </summary>
         [Fact]
         public void VersionCheckOffersUpgradeAndOnlineUpgradeInstallsIt()
         {
-            NewRequest();
+            UiTests.NewRequest("/Default.aspx");
+            Assert.Equal("", UiTests.Login("admin", "secret"));
             SetVersion("1.0");
-            string answer = "";
-            string offer = Web.Install.Update.Live("VelbeVio", ref answer);
-            Assert.Equal("1.1", answer);
+            string offer = UiTests.Post(new Web.Install.UpdatePage.Version(), "/System/Update/Version.aspx", "x=1");
             Assert.Contains("最新版本 1.1", offer);
+            Assert.Contains("NewVerSion=1.1", offer);
 
-            string error = "";
             if (File.Exists(AppDir + "Template/UpdateLog/1.1.txt")) File.Delete(AppDir + "Template/UpdateLog/1.1.txt");
-            NewRequest("NewVerSion=9.9&OldVerSion=1.0");
-            Assert.False(Web.Install.Update.Upgrade("Velbevio", ref error));
-            Assert.Equal("错误：下载升级包失败。", error);
+            Assert.Contains("错误：下载升级包失败。", UiTests.Post(new Web.Install.UpdatePage.Update(), "/System/Update/Update.aspx", "action=update&NewVerSion=9.9&OldVerSion=1.0"));
+            Assert.Equal("1.0", new Web.UI.Admin.System.SiteInfo().GetInfo().VerSion);
 
-            NewRequest("NewVerSion=1.1&OldVerSion=1.0");
-            Assert.True(Web.Install.Update.Upgrade("Velbevio", ref error), error);
+            Assert.DoesNotContain("错误", UiTests.Post(new Web.Install.UpdatePage.Update(), "/System/Update/Update.aspx", "action=update&NewVerSion=1.1&OldVerSion=1.0"));
             Assert.True(File.Exists(AppDir + "Template/UpdateLog/1.1.txt"));
             Assert.Equal("1.1", new Web.UI.Admin.System.SiteInfo().GetInfo().VerSion);
             SetVersion("1.0");
         }
 
         /// <summary>
-        /// 网页采集：本机列表页的两条链接被采到，各自的标题(h1)与正文(div class="body")按规则截取(脚本去掉，标签保留)
+        /// 网页采集(System/Acquisition 的页面)：添加的规则采集时，本机列表页的两条链接被采到，各自的标题(h1)与正文(div class="body")按规则截取(脚本去掉，标签保留)
         /// </summary>
         [Fact]
         public void CrawlOfLocalPagesKeepsTitlesAndBodies()
         {
-            NewRequest();
+            UiTests.NewRequest("/Default.aspx");
+            Assert.Equal("", UiTests.Login("admin", "secret"));
             HttpListener http = new HttpListener();
             int port = 18000 + new Random().Next(1000);
             string site = "http://127.0.0.1:" + port + "/";
@@ -201,19 +200,20 @@ namespace Tests
             server.Start();
             try
             {
-                Web.Model.Admin.System.Acquisition rule = new Web.Model.Admin.System.Acquisition
+                string list = "<list><option tagname=\"ul\">class=\"news\"</option></list>";
+                string content = "<content><option tagname=\"h1\"></option><value name=\"title\" delall=\"1\"></value></content>"
+                    + "<content><option tagname=\"div\">class=\"body\"</option><value name=\"content\"></value></content>";
+                Assert.Contains("成功", UiTests.Post(new VelbeVio.Admin.Sys.Acquisition.Add(), "/System/Acquisition/Add.aspx", "action=save&Title=Job+crawl&DoMainCode=utf-8&Url=" + Uri.EscapeDataString(site + "list.html")
+                    + "&Acquisition_List=" + Uri.EscapeDataString(list) + "&Acquisition_Content=" + Uri.EscapeDataString(content)));
+                string rule;
+                using (Database db = new Database())
                 {
-                    Title = "Job crawl", Url = site + "list.html", DoMainCode = "utf-8",
-                    Content = "<list><option tagname=\"ul\">class=\"news\"</option></list>"
-                        + "<content><option tagname=\"h1\"></option><value name=\"title\" delall=\"1\"></value></content>"
-                        + "<content><option tagname=\"div\">class=\"body\"</option><value name=\"content\"></value></content>"
-                };
-                Web.UI.Admin.System.Acquisition acq = new Web.UI.Admin.System.Acquisition();
-                Assert.True(acq.Add(rule));
-                acq.Crawl(rule.ID, false);
+                    rule = db.GetValue("SELECT MAX(ID) FROM Sys_Acquisition WHERE Title='Job crawl'").ToString();
+                }
+                UiTests.Post(new VelbeVio.Admin.Sys.Acquisition.Lists_Crawl(), "/System/Acquisition/Lists_Crawl.aspx", "action=one&ID=" + rule);
 
                 string all = "";
-                foreach (string id in new Web.BLL.Admin.System.Acquisition_Content().ReadDown(rule.ID))
+                foreach (string id in new Web.BLL.Admin.System.Acquisition_Content().ReadDown(rule))
                 {
                     all += File.ReadAllText(AppDir + "Template/Acquisition/List/" + id + ".xml");
                 }

@@ -158,16 +158,30 @@ namespace Tests
             Assert.Equal("<div>B1</div>", Render(text, ""));
         }
 
-        /// <summary>21 数据源关联：保存时重用的一行取自关联表（Tem_Mdb_Relation）</summary>
+        /// <summary>21 数据源关联：关联的保存（同 Tem/Mdb/Modi_Relation：Add1、每条关联 AddValue、Add2）写下关联；再存一次时重用关联表（Tem_Mdb_Relation）里的那一行</summary>
         [Fact]
         public void RelationReuseReadsTheRelationTable()
         {
-            using (Database db = new Database())
+            NewRequest();
+            Func<string> save = () =>
             {
-                Assert.True(db.ExeSql("INSERT INTO Tem_Mdb_Relation (MdbID, RelationID, MdbWordID, RelationWordID, IsJoin, IsBeing) VALUES (3, 1, 31, 1, 0, 1)"), db.ErrMessage);
-                string id = db.GetValue("select max(ID) from Tem_Mdb_Relation").ToString();
-                Assert.Equal(id, new Web.BLL.Admin.Tem.Relation().ReadIsBeingTrueValue("3"));
-            }
+                Web.UI.Admin.Tem.Relation bll = new Web.UI.Admin.Tem.Relation();
+                Web.Model.Admin.Tem.Relation model = new Web.Model.Admin.Tem.Relation { Mdbid = "3" };
+                bll.Add1(model);
+                model.Relationid = "1";
+                model.MdbWordid = "31";
+                model.RelationWordid = "1";
+                model.IsJoin = "0";
+                Assert.True(bll.AddValue(model));
+                bll.Add2(model);
+                using (Database db = new Database())
+                {
+                    return db.GetValue("SELECT GROUP_CONCAT(ID, ':', IsJoin) FROM Tem_Mdb_Relation WHERE MdbID=3").ToString();
+                }
+            };
+            string first = save();
+            Assert.Matches(@"^\d+:0$", first);
+            Assert.Equal(first, save());
         }
 
         /// <summary>23 扩展样式：删除答成功，行与它的文件(CssName_、Css_、StyleModule_N.yq)都不在了</summary>
