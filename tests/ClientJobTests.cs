@@ -22,7 +22,7 @@ namespace Tests
 
         static ClientJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            UiTests.CreateTables();
         }
 
         /// <summary>

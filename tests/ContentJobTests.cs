@@ -28,7 +28,7 @@ namespace Tests
 
         static ContentJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            UiTests.CreateTables();
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
             using (Database db = new Database())

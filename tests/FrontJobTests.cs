@@ -16,7 +16,7 @@ namespace Tests
 
         static FrontJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            UiTests.CreateTables();
             UiTests.NewRequest("/Default.aspx");
             // 安装程序还原时不动菜单与网站设置；这里另外不动UiTests等备好的管理员、角色与会员表
             ContentJobTests.RestoreTestData(ContentJobTests.AdminTables);

@@ -152,7 +152,7 @@ namespace Tests
             string role = Value("SELECT MAX(ID) FROM Manager_Roles WHERE RoleName='job16'");
             Web.Model.Admin.Manager.Users user = new Web.Model.Admin.Manager.Users(0, "0", "", "job16", Base.Fun.Md5.MD5("secret"), "", role, 0, 0, DateTime.Now.ToString(), "", DateTime.Now.ToString(), 0);
             Assert.True(new Web.UI.Admin.Manager.Users().Add(ref user));
-            Exe("INSERT INTO Manager_FilePermissions (RoleID, FileID, Pvalue) VALUES (" + role + ", 1, 1 | 4)");
+            Exe("INSERT INTO Manager_FilePermissions (RoleID, FileID, Pvalue) VALUES (" + role + ", 4, 1 | 4)");
             Exe("INSERT INTO Manager_CatagroyPermissions (Type, ClassID, RoleID, Pvalue, PArtiValue) VALUES (0, 1, " + role + ", 0, 0)");
 
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.WorkFlow.Add(), "/System/WorkFlow/Add.aspx", "action=save&Title=job16&AuditLevel=2&AuditType=1&IsOpen=1&RoleID_0_1=" + role + "&UsersID_0_2=1"));

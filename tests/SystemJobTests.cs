@@ -21,7 +21,7 @@ namespace Tests
 
         static SystemJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            UiTests.CreateTables();
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
             string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table");

@@ -20,7 +20,7 @@ namespace Tests
 
         static TemplateJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            UiTests.CreateTables();
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
             Install = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL");

@@ -10,10 +10,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 后台基页与用户登录，对velbevio_test里自建的管理表
+    /// 后台页面的权限检查与用户登录：程序的管理员页面，按安装程序建的管理表、种子菜单与网站设置
     /// </summary>
     [Collection("velbevio_test")]
-    public class UiTests
+    public class UiTests : IClassFixture<UiTests.Rows>
     {
         /// <summary>
         /// 测试程序集所在目录当作网站目录
@@ -31,6 +31,7 @@ namespace Tests
                 this.form = form == null ? null : System.Text.Encoding.UTF8.GetBytes(form);
             }
             public override string GetUriPath() { return path; }
+            public override string GetRawUrl() { return path; }
             public override string MapPath(string virtualPath) { return Path.Combine(AppDir, virtualPath.TrimStart('/')); }
             public override string GetHttpVerbName() { return form == null ? "GET" : "POST"; }
             public override byte[] GetPreloadedEntityBody() { return form; }
@@ -44,70 +45,60 @@ namespace Tests
             }
         }
 
-        private class AdminPage : Web.UI.Permissions
-        {
-        }
-
         /// <summary>
-        /// 网站配置由SiteFixture备好；这里检查它并建表
+        /// 网站配置由SiteFixture备好；这里检查它
         /// </summary>
         static UiTests()
         {
             NewRequest("/Default.aspx");
             Assert.Equal("Free Version", System.Web.Configuration.WebConfigurationManager.AppSettings["VelbeVio_RunKey"]);
-            CreateTables();
         }
 
         /// <summary>
-        /// 按页面生命周期处理请求(检查在OnPreLoad)，返回页面与输出
+        /// 本类的测试之前：管理表，另有一个编辑角色(经角色权限的保存，对种子菜单“管理员”页只有查看、修改、删除)与它的用户 editor、已锁定的 locked
         /// </summary>
-        private static AdminPage Run(StringWriter output, out string text)
+        public class Rows
         {
-            AdminPage page = new AdminPage();
-            page.ProcessRequest(HttpContext.Current);
-            HttpContext.Current.Response.Flush();
-            text = output.ToString();
-            return page;
+            public Rows()
+            {
+                CreateTables();
+                Web.Model.Admin.Manager.Roles role = new Web.BLL.Admin.Manager.Roles().Insert(new Web.Model.Admin.Manager.Roles { RoleName = "编辑", RoleDescription = "" });
+                Assert.Equal("['1','权限保存成功。']", Manager_FilePermissions.Update(role.Id, "39_1,39_8,39_16"));
+                AddUser("editor", role.Id, 0);
+                AddUser("locked", role.Id, 1);
+            }
         }
 
         /// <summary>
-        /// 按安装程序的表结构(004_VelbeVioAdmin/web/Install/SQL/Table)建表，写入角色、菜单与权限
+        /// 管理表像安装程序一样建立(每个用到它们的测试类在自己的测试之前调用)：表结构(Install/SQL/Table)，Setup3 写入的超级管理员角色，
+        /// 种子的菜单与网站设置(Install/SQL/Value)，Setup4 那样添加的超级管理员 admin
         /// </summary>
         internal static void CreateTables()
         {
+            NewRequest("/Default.aspx");
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table");
+            string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL");
             using (Database db = new Database())
             {
                 foreach (string table in new[] { "Manager_Users", "Manager_Roles", "Manager_MenuClass", "Manager_MenuFiles", "Manager_FilePermissions", "WebSiteInfo" })
                 {
                     db.ExeSql("DROP TABLE IF EXISTS `" + table + "`");
-                    Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(sql, table + ".xml"))), table);
+                    Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(sql, "Table", table + ".xml"))), table);
                 }
-                foreach (string text in new[] {
-                    "INSERT INTO WebSiteInfo (WebName, AllowAdminIP, AdminLoginErrorTimes, PageSize) VALUES ('test', '', 3, '15')",
-                    "INSERT INTO Manager_Roles (RoleName) VALUES ('超级管理员'), ('编辑')",
-                    "INSERT INTO Manager_MenuClass (Pid, Name, DirectoryName, Ishow, Issys) VALUES (0, '内容', '', 1, 1)",
-                    "INSERT INTO Manager_MenuFiles (Mcid, FileName, Url, AllUrl, Ishow, Issys) VALUES (1, '文档', 'Arti/Lists.aspx', '/Arti/Lists.aspx?action=view', 1, 1)",
-                    "INSERT INTO Manager_FilePermissions (RoleID, FileID, Pvalue) VALUES (2, 1, 1 | 8 | 16)"
-                })
-                {
-                    Assert.True(db.ExeSql(text), db.ErrMessage + " : " + text);
-                }
+                Assert.True(db.ExeSql("INSERT INTO Manager_Roles (RoleName, RoleDescription) VALUES ('超级管理员', '超级管理员具有所有权限')"), db.ErrMessage);
             }
-            AddUser("admin", "1");
-            AddUser("editor", "2");
-            AddUser("locked", "2");
-            using (Database db = new Database())
+            foreach (string seed in new[] { "Menu.xml", "WebSiteInfo.xml" })
             {
-                db.ExeSql("UPDATE Manager_Users SET IsLock=1 WHERE UserName='locked'");
+                Base.DataBase.DataWordType.XmlToDataBaseValue("VelbeVio", File.ReadAllText(Path.Combine(sql, "Value", seed)));
             }
+            AddUser("admin", "1", 0);
+            Base.Cache.Cache.RemoveAllCache();
         }
 
-        private static void AddUser(string name, string roles)
+        private static void AddUser(string name, string roles, int isLock)
         {
-            Web.Model.Admin.Manager.Users user = new Web.Model.Admin.Manager.Users(0, "0", "", name, Base.Fun.Md5.MD5("secret"), "", roles, 0, 0, DateTime.Now.ToString(), "", DateTime.Now.ToString(), 0);
+            Web.Model.Admin.Manager.Users user = new Web.Model.Admin.Manager.Users(0, "0", "", name, Base.Fun.Md5.MD5("secret"), "", roles, isLock, 0, DateTime.Now.ToString(), "", DateTime.Now.ToString(), 0);
             Assert.True(new Users().Add(ref user));
         }
 
@@ -145,41 +136,39 @@ namespace Tests
         [Fact]
         public void PageWithoutLoginAnswersMinusOne()
         {
-            string text;
-            AdminPage page = Run(NewRequest("/Arti/Lists.aspx"), out text);
-            Assert.Equal("['-1']", text);
+            NewRequest("/Manager/Users/Lists.aspx");
+            VelbeVio.Admin.Manager.Users.Lists page = new VelbeVio.Admin.Manager.Users.Lists();
+            Assert.Equal("['-1']", Post(page, "/Manager/Users/Lists.aspx", null));
             Assert.False(page.IsAdd);
         }
 
         [Fact]
         public void RoleWithoutAddBitGetsNoAdd()
         {
-            NewRequest("/Arti/Lists.aspx");
+            NewRequest("/Manager/Users/Lists.aspx");
             Assert.Equal("", Login("editor", "secret"));
-            string text;
-            AdminPage page = Run(NextRequest("/Arti/Lists.aspx"), out text);
-            Assert.Equal("", text);
+            VelbeVio.Admin.Manager.Users.Lists page = new VelbeVio.Admin.Manager.Users.Lists();
+            Assert.Equal("", Post(page, "/Manager/Users/Lists.aspx", null));
             Assert.False(page.SuperAdmin);
             Assert.True(page.IsModi && page.IsDel);
             Assert.False(page.IsAdd || page.IsOperate);
-            Assert.True(Users.CheckPermission("/Arti/Lists.aspx", 8));
-            Assert.False(Users.CheckPermission("/Arti/Lists.aspx", 4));
-            Assert.Contains("TopMenu_1", MenuClass.ReadTopBanner(""));
-            Assert.Contains("/Arti/Lists.aspx?action=view", MenuClass.ReadLeft("1"));
-            Assert.Equal("/Arti/Lists.aspx?action=view", MenuFiles.GetAllUrl("1", "Arti/Lists.aspx"));
+            Assert.True(Users.CheckPermission("/Manager/Users/Lists.aspx", 8));
+            Assert.False(Users.CheckPermission("/Manager/Users/Lists.aspx", 4));
+            Assert.Contains("TopMenu_4", MenuClass.ReadTopBanner(""));
+            Assert.DoesNotContain("TopMenu_1", MenuClass.ReadTopBanner(""));
+            Assert.Contains("/Manager/Users/Lists.aspx?action=view", MenuClass.ReadLeft("4"));
+            Assert.Equal("/Manager/Users/Lists.aspx?action=view", MenuFiles.GetAllUrl("4", "Users/Lists.aspx"));
 
-            Run(NextRequest("/Arti/Add.aspx"), out text);
-            Assert.Contains("没有权限", text);
+            Assert.Contains("没有权限", Post(new VelbeVio.Admin.Manager.Users.Operate(), "/Manager/Users/Operate.aspx", null));
         }
 
         [Fact]
         public void SuperAdminGetsAllRights()
         {
-            NewRequest("/Arti/Lists.aspx");
+            NewRequest("/Manager/Users/Lists.aspx");
             Assert.Equal("", Login("admin", "secret"));
-            string text;
-            AdminPage page = Run(NextRequest("/Arti/Add.aspx"), out text);
-            Assert.Equal("", text);
+            VelbeVio.Admin.Manager.Users.Lists page = new VelbeVio.Admin.Manager.Users.Lists();
+            Assert.Equal("", Post(page, "/Manager/Users/Lists.aspx", null));
             Assert.True(page.SuperAdmin && page.IsAdd && page.IsModi && page.IsDel && page.IsOperate && page.IsAudit && page.IsOrder && page.IsPush && page.IsLayout && page.IsRecycle);
             Assert.Equal("admin", page.UserName);
         }

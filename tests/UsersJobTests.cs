@@ -25,7 +25,7 @@ namespace Tests
 
         static UsersJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            UiTests.CreateTables();
         }
 
         private static string Value(string sql)
@@ -92,8 +92,8 @@ namespace Tests
             UiTests.NewRequest("/Default.aspx");
             Assert.Equal("", UiTests.Login("user27", "pw"));
             Assert.Contains("TopMenu_1", Web.UI.Admin.Manager.MenuClass.ReadTopBanner(""));
-            Assert.True(Web.UI.Admin.Manager.Users.CheckPermission("/Arti/Lists.aspx", 1));
-            Assert.False(Web.UI.Admin.Manager.Users.CheckPermission("/Arti/Lists.aspx", 4));
+            Assert.True(Web.UI.Admin.Manager.Users.CheckPermission("/Category/Lists.aspx", 1));
+            Assert.False(Web.UI.Admin.Manager.Users.CheckPermission("/Category/Lists.aspx", 4));
         }
 
         [Fact]
