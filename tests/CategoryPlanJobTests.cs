@@ -11,21 +11,8 @@ namespace Tests
     /// 经添加、修改页的保存存下，再打开表单时由 AutoTask.CategorySpecialAutoTask 与 CategorySpecial_AssociateCreate.WriteView 读出
     /// </summary>
     [Collection("velbevio_test")]
-    public class CategoryPlanJobTests
+    public class CategoryPlanJobTests : IClassFixture<ContentJobTests.Data>
     {
-        static CategoryPlanJobTests()
-        {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ContentJobTests).TypeHandle);
-            // 计划任务表不在内容还原之列：按安装程序的表结构建好
-            DirectoryInfo root = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            using (Database db = new Database())
-            {
-                db.ExeSql("DROP TABLE IF EXISTS `System_AutoTak`");
-            }
-            Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table", "System_AutoTak.xml"))));
-        }
-
         private static string Value(string sql)
         {
             using (Database db = new Database())

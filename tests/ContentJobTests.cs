@@ -8,44 +8,28 @@ namespace Tests
 {
     /// <summary>
     /// [content]的作业(6 栏目、7 专题、8 栏目内容、9 按模型的内容、10 附加信息选项)：经页面类在进程内运行。
-    /// 内容表与数据由安装程序的测试数据还原(Web.UI.Admin.System.DataBase.Restore，与安装程序一样)，管理表与管理员admin由UiTests备好
+    /// 本类的测试之前(Data)建好管理表与管理员admin(UiTests.CreateTables)，再由安装程序的测试数据还原内容表与数据(Web.UI.Admin.System.DataBase.Restore，与安装程序一样)
     /// </summary>
     [Collection("velbevio_test")]
-    public class ContentJobTests
+    public class ContentJobTests : IClassFixture<ContentJobTests.Data>
     {
         private static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(ContentJobTests).Assembly.CodeBase).LocalPath) + "/";
 
-        /// <summary>测试数据还原时不动的表：UiTests 等备好的管理员、角色、菜单、网站设置与会员表</summary>
-        internal const string AdminTables = "Manager_Users,Manager_Roles,Manager_FilePermissions,Manager_MenuClass,Manager_MenuFiles,Manager_Page,Manager_Fast_Bar,Manager_Department,WebSiteInfo,"
-            + "All_Users,All_UserRank,All_UserMenu,All_UserSetup,All_RankJurisdiction,All_UserThreeLogin";
+        /// <summary>测试数据还原时不动的表：UiTests.CreateTables 建的管理员、角色、菜单与网站设置表</summary>
+        internal const string AdminTables = "Manager_Users,Manager_Roles,Manager_FilePermissions,Manager_MenuClass,Manager_MenuFiles,WebSiteInfo";
 
-        /// <summary>内容作业还原的只是内容部分：另外不动插件、计划任务、采集、站点与模板各表</summary>
-        internal const string ContentTables = AdminTables + ",Plus_Management,System_AutoTak,Sys_Acquisition,Sys_Acquisition_Content,WebIIS_DoMain,WebIIS_Setup,"
-            + "Tem_Mdb_List,Tem_Mdb_Relation,Tem_Mdb_Word,Tem_Tem_Class,Tem_Tem_Label,Tem_Tem_List,Tem_Tem_ListSpread,Tem_Tem_Relationship,Tem_Tem_StyleModule,Tem_Tem_Tem,Tem_Tem_WebSiteInfo";
-
-        /// <summary>还原前已读入缓存的模型名单，与还原后读到的</summary>
-        private static readonly string ModelsBefore, ModelsAfter;
-
-        static ContentJobTests()
+        /// <summary>内容作业的数据：管理表与管理员，还原的测试数据(ModelsJobTests、CategoryPlanJobTests 也用它)</summary>
+        public class Data
         {
-            UiTests.CreateTables();
-            DirectoryInfo root = new DirectoryInfo(AppDir);
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            using (Database db = new Database())
+            public Data()
             {
-                db.ExeSql("DROP TABLE IF EXISTS `Content_Model`");
+                UiTests.CreateTables();
+                RestoreTestData(AdminTables);
             }
-            Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table", "Content_Model.xml"))));
-            UiTests.NewRequest("/Default.aspx");
-            Base.Cache.Cache.RemoveAllCache();
-            ModelsBefore = Web.UI.Admin.Content.Model.ViewJavaScript();
-
-            RestoreTestData(ContentTables);
-            ModelsAfter = Web.UI.Admin.Content.Model.ViewJavaScript();
         }
 
         /// <summary>
-        /// 安装程序的测试数据：解出备份，还原 keep 以外的表(UiTests 等备好的管理员、角色、菜单、网站设置与会员表总不动)
+        /// 安装程序的测试数据：解出备份，还原 keep 以外的表
         /// </summary>
         internal static void RestoreTestData(string keep)
         {
@@ -81,13 +65,20 @@ namespace Tests
         }
 
         /// <summary>
-        /// 还原数据库后不读旧缓存：还原前缓存的是空的模型名单，还原后读到测试数据的模型“新闻”
+        /// 还原数据库后不读旧缓存：还原前读入缓存的模型名单里模型1改了名，还原后读到备份里的名字“新闻”
         /// </summary>
         [Fact]
         public void RestoredModelsAreReadWithoutStaleCache()
         {
-            Assert.DoesNotContain("新闻", ModelsBefore);
-            Assert.Contains("ModelID_1:'新闻'", ModelsAfter);
+            UiTests.NewRequest("/Default.aspx");
+            using (Database db = new Database())
+            {
+                db.ExeSql("UPDATE Content_Model SET ModelName='stale' WHERE ModelID=1");
+            }
+            Base.Cache.Cache.RemoveAllCache();
+            Assert.Contains("ModelID_1:'stale'", Web.UI.Admin.Content.Model.ViewJavaScript());
+            RestoreTestData(AdminTables);
+            Assert.Contains("ModelID_1:'新闻'", Web.UI.Admin.Content.Model.ViewJavaScript());
         }
 
         /// <summary>

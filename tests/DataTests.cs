@@ -66,11 +66,6 @@ namespace Tests
             Web.Model.Admin.Manager.Roles role = roles.Insert(new Web.Model.Admin.Manager.Roles { RoleName = "数据测试角色", RoleDescription = "说明" });
             Assert.True(Base.Fun.fun.pnumeric(role.Id));
             Assert.Equal("说明", roles.View(role.Id).RoleDescription);
-
-            // 上面重建了全部表：其余测试类所用的管理表与安装测试数据按它们的准备再建
-            UiTests.CreateTables();
-            ContentJobTests.RestoreTestData(ContentJobTests.ContentTables);
-            Base.Cache.Cache.RemoveAllCache();
         }
     }
 }

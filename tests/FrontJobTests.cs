@@ -18,7 +18,7 @@ namespace Tests
         {
             UiTests.CreateTables();
             UiTests.NewRequest("/Default.aspx");
-            // 安装程序还原时不动菜单与网站设置；这里另外不动UiTests等备好的管理员、角色与会员表
+            // 安装程序还原时不动菜单与网站设置；这里另外不动 UiTests.CreateTables 建的管理员与角色表
             ContentJobTests.RestoreTestData(ContentJobTests.AdminTables);
             string message = "";
             Assert.True(Web.UI.Admin.System.DataBase.RestoreVelbeVio(AppDir, "VelbeVio", ref message), message);

@@ -7,16 +7,15 @@ namespace Tests
 {
     /// <summary>
     /// [models]的作业(11 内容模型、12 通用表单、13 上传文件、14 内容关键字、15 自定义选项、16 工作流与任务消息、33 编辑辅助)：
-    /// 经页面类在进程内运行，表单值按各页视图提交的名称。内容表与数据是 ContentJobTests 还原的安装测试数据，管理员 admin 由 UiTests 备好
+    /// 经页面类在进程内运行，表单值按各页视图提交的名称。本类的测试之前由 ContentJobTests.Data 建好管理表与管理员 admin、还原安装测试数据
     /// </summary>
     [Collection("velbevio_test")]
-    public class ModelsJobTests
+    public class ModelsJobTests : IClassFixture<ContentJobTests.Data>
     {
         private static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(ModelsJobTests).Assembly.CodeBase).LocalPath) + "/";
 
         static ModelsJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ContentJobTests).TypeHandle);
             // 上次运行留下的(还原不删的)字段、表单、关键字、用户与内容
             foreach (string sql in new[] {
                 "DELETE FROM Content_Model_Field WHERE ModelID=1 AND FieldName IN ('JobBrand','JobTime')",

@@ -45,6 +45,8 @@ namespace Tests
             ClearCache();
             if (Directory.Exists(AppDir + "Template"))
                 foreach (string d in Directory.GetDirectories(AppDir + "Template", "job*")) Directory.Delete(d, true);
+            // 模板路径的文件缓存(按模板ID)由本库的行重建：别的类或上次运行留下的属于别的行
+            if (Directory.Exists(AppDir + "Template/Velbevio_List")) Directory.Delete(AppDir + "Template/Velbevio_List", true);
         }
 
         /// <summary>一个带 Session 的请求（路径、日志经 HttpContext）</summary>
