@@ -7,16 +7,15 @@ namespace Tests
 {
     /// <summary>
     /// [models]的作业(11 内容模型、12 通用表单、13 上传文件、14 内容关键字、15 自定义选项、16 工作流与任务消息、33 编辑辅助)：
-    /// 经页面类在进程内运行，表单值按各页视图提交的名称。内容表与数据是 ContentJobTests 还原的安装测试数据，管理员 admin 由 UiTests 备好
+    /// 经页面类在进程内运行，表单值按各页视图提交的名称。本类的测试之前由 ContentJobTests.Data 建好管理表与管理员 admin、还原安装测试数据
     /// </summary>
     [Collection("velbevio_test")]
-    public class ModelsJobTests
+    public class ModelsJobTests : IClassFixture<ContentJobTests.Data>
     {
         private static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(ModelsJobTests).Assembly.CodeBase).LocalPath) + "/";
 
         static ModelsJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ContentJobTests).TypeHandle);
             // 上次运行留下的(还原不删的)字段、表单、关键字、用户与内容
             foreach (string sql in new[] {
                 "DELETE FROM Content_Model_Field WHERE ModelID=1 AND FieldName IN ('JobBrand','JobTime')",
@@ -142,15 +141,14 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业13：内容里用到的上传文件登记在文件表，其日志列出用它的内容(文件日志页所列)
+        /// 作业13：内容添加时正文里用到的上传文件登记在文件表，其日志列出用它的内容(文件日志页所列)
         /// </summary>
         [Fact]
         public void FileLogListsTheDocumentUsingIt()
         {
             Login("admin");
-            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job13+doc&Content_1=body"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job13+doc&Content_1=" + Uri.EscapeDataString("<p><img src=\"/UpLoadFile/job13.gif\" /></p>")));
             string arti = Value("SELECT ID FROM VelbeVio_News WHERE Title='job13 doc'");
-            Web.UI.Admin.Arti_Pic.UpdatePic("VelbeVio_News", "1", arti, new System.Collections.Generic.List<string> { "/UpLoadFile/job13.gif" }, 0);
             string file = Value("SELECT FileID FROM Arti_Related_File WHERE FileUrl='/UpLoadFile/job13.gif'");
             Assert.Contains(new Web.BLL.Admin.Arti_Related_File_Log().ReadFieldList(file), l => l.ArtiID == arti && l.TableName == "VelbeVio_News");
         }
@@ -223,7 +221,7 @@ namespace Tests
             string role = Value("SELECT MAX(ID) FROM Manager_Roles WHERE RoleName='job16'");
             Web.Model.Admin.Manager.Users user = new Web.Model.Admin.Manager.Users(0, "0", "", "job16", Base.Fun.Md5.MD5("secret"), "", role, 0, 0, DateTime.Now.ToString(), "", DateTime.Now.ToString(), 0);
             Assert.True(new Web.UI.Admin.Manager.Users().Add(ref user));
-            Exe("INSERT INTO Manager_FilePermissions (RoleID, FileID, Pvalue) VALUES (" + role + ", 1, 1 | 4)");
+            Exe("INSERT INTO Manager_FilePermissions (RoleID, FileID, Pvalue) VALUES (" + role + ", 4, 1 | 4)");
             Exe("INSERT INTO Manager_CatagroyPermissions (Type, ClassID, RoleID, Pvalue, PArtiValue) VALUES (0, 1, " + role + ", 0, 0)");
 
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.WorkFlow.Add(), "/System/WorkFlow/Add.aspx", "action=save&Title=job16&AuditLevel=2&AuditType=1&IsOpen=1&RoleID_0_1=" + role + "&UsersID_0_2=1"));

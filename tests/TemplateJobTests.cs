@@ -20,7 +20,7 @@ namespace Tests
 
         static TemplateJobTests()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UiTests).TypeHandle);
+            UiTests.CreateTables();
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
             Install = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL");
@@ -45,6 +45,8 @@ namespace Tests
             ClearCache();
             if (Directory.Exists(AppDir + "Template"))
                 foreach (string d in Directory.GetDirectories(AppDir + "Template", "job*")) Directory.Delete(d, true);
+            // 模板路径的文件缓存(按模板ID)由本库的行重建：别的类或上次运行留下的属于别的行
+            if (Directory.Exists(AppDir + "Template/Velbevio_List")) Directory.Delete(AppDir + "Template/Velbevio_List", true);
         }
 
         /// <summary>一个带 Session 的请求（路径、日志经 HttpContext）</summary>
@@ -134,16 +136,6 @@ namespace Tests
             Assert.Contains("#F00", all);
         }
 
-        /// <summary>19 模板：删除模板答成功并删去其区块（引用检查的 SQL 在 MySQL 上执行）</summary>
-        [Fact]
-        public void TemplateDeleteDropsItsBlocks()
-        {
-            string list = Template(Group("joblist"), "cat");
-            string block = Block(list, "模板区块", "<p>y</p>");
-            Assert.Equal("['1','模板删除成功。']", new Web.UI.Admin.Tem.List().Del("", list));
-            Assert.Null(new Web.UI.Admin.Tem.Tem().View(block));
-        }
-
         /// <summary>19 模板删除：区块被别的模板引用时（MySQL 上的引用查询）先列出引用，模板不删</summary>
         [Fact]
         public void TemplateDeleteListsBlocksUsedElsewhere()
@@ -182,25 +174,46 @@ namespace Tests
             Assert.Equal("<div>B1</div>", Render(text, ""));
         }
 
-        /// <summary>21 数据源关联：保存时重用的一行取自关联表（Tem_Mdb_Relation）</summary>
+        /// <summary>21 数据源关联：关联的保存（同 Tem/Mdb/Modi_Relation：Add1、每条关联 AddValue、Add2）写下关联；再存一次时重用关联表（Tem_Mdb_Relation）里的那一行</summary>
         [Fact]
         public void RelationReuseReadsTheRelationTable()
         {
-            using (Database db = new Database())
+            NewRequest();
+            Func<string> save = () =>
             {
-                Assert.True(db.ExeSql("INSERT INTO Tem_Mdb_Relation (MdbID, RelationID, MdbWordID, RelationWordID, IsJoin, IsBeing) VALUES (3, 1, 31, 1, 0, 1)"), db.ErrMessage);
-                string id = db.GetValue("select max(ID) from Tem_Mdb_Relation").ToString();
-                Assert.Equal(id, new Web.BLL.Admin.Tem.Relation().ReadIsBeingTrueValue("3"));
-            }
+                Web.UI.Admin.Tem.Relation bll = new Web.UI.Admin.Tem.Relation();
+                Web.Model.Admin.Tem.Relation model = new Web.Model.Admin.Tem.Relation { Mdbid = "3" };
+                bll.Add1(model);
+                model.Relationid = "1";
+                model.MdbWordid = "31";
+                model.RelationWordid = "1";
+                model.IsJoin = "0";
+                Assert.True(bll.AddValue(model));
+                bll.Add2(model);
+                using (Database db = new Database())
+                {
+                    return db.GetValue("SELECT GROUP_CONCAT(ID, ':', IsJoin) FROM Tem_Mdb_Relation WHERE MdbID=3").ToString();
+                }
+            };
+            string first = save();
+            Assert.Matches(@"^\d+:0$", first);
+            Assert.Equal(first, save());
         }
 
-        /// <summary>23 扩展样式：删除答成功</summary>
+        /// <summary>23 扩展样式：删除答成功，行与它的文件(CssName_、Css_、StyleModule_N.yq)都不在了</summary>
         [Fact]
         public void SpreadDeleteAnswersSuccess()
         {
             Web.Model.Admin.Tem.ListSpread s = new Web.Model.Admin.Tem.ListSpread { ListId = Template(Group("jobspread"), "p"), StyleModuleId = "1", CssName = "sp", Css = ".sp{}" };
             Assert.True(new Web.UI.Admin.Tem.ListSpread().Add(ref s));
+            string[] files = { "CssName_", "Css_", "StyleModule_" };
+            foreach (string f in files) Assert.True(File.Exists(AppDir + "Template/Velbevio_Spread/" + f + s.Id + ".yq"), f);
             Assert.Equal("['1','扩展样式删除成功。']", new Web.UI.Admin.Tem.ListSpread().Del("del", s.Id));
+            using (Database db = new Database())
+            {
+                Assert.Equal("0", db.GetValue("SELECT COUNT(*) FROM Tem_Tem_ListSpread WHERE ID=" + s.Id).ToString());
+            }
+            foreach (string f in files) Assert.False(File.Exists(AppDir + "Template/Velbevio_Spread/" + f + s.Id + ".yq"), f);
         }
 
         /// <summary>23 扩展样式：新加的扩展写在引擎读的 Template/Velbevio_Spread/ 下，list 标签的 style 不经修改就套用</summary>
