@@ -101,5 +101,38 @@ namespace Tests
                 HttpContext.Current = null;
             }
         }
+
+        /// <summary>
+        /// 会员设置页(User/Setup.aspx)经Setup.Update保存并清除缓存的设置：开启邮件激活后，新会员待邮件激活
+        /// </summary>
+        [Fact]
+        public void MemberSettingsPageSwitchesMailActivationOn()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+            try
+            {
+                NewRequest();
+                CreateTables();
+                using (Database db = new Database()) db.ExeSql("UPDATE All_UserSetup SET IsEmail=0");
+                Base.Cache.Cache.RemoveAllCache();
+                Assert.Equal("0", WebLogin.UI.Setup.Read().IsEmail);
+
+                UiTests.NewRequest("/Default.aspx");
+                Assert.Equal("", UiTests.Login("admin", "secret"));
+                Assert.Equal("['1','会员设置已保存。']", UiTests.Post(new VelbeVio.UserAdmin.Setup(), "/User/Setup.aspx", "action=save&IsReg=1&IsEmail=1&EmailTime=24&EmailContent=" + Uri.EscapeDataString("<p>[#LinkUrl#]</p>") + "&IpTime=0"));
+                Assert.Equal("1", WebLogin.UI.Setup.Read().IsEmail);
+
+                NewRequest();
+                string name = "setup" + DateTime.Now.Ticks;
+                Assert.Contains("信箱", WebLogin.UI.User.Add(new WebLogin.Model.User { UserName = name, UserEmail = name + "@localhost", UserPassword = "secret1" }));
+                Assert.Equal(3, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("secret1")));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                HttpContext.Current = null;
+            }
+        }
     }
 }
