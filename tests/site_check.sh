@@ -70,6 +70,8 @@ User: Default forget login register
 User/Three: Login QQ Sina
 Admin/User/Menu: Add Del Lists Modi
 Admin/User/Rank: Jurisdiction
+Admin/User: Setup
+Admin/User/Three: Lists Modi Operate
 Admin: Default Left Login
 URLS
 rm -f /tmp/site_check.$$
