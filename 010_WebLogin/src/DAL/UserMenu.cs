@@ -44,6 +44,8 @@ namespace WebLogin.DAL
         {
             Database db = new Database();
             um.id = db.GetNewID("INSERT INTO [All_UserMenu]([ParentID],[Depth],[Title],[Url],[IsFrame],[UserType])VALUES(@ParentID,@Depth,@Title,@Url,@IsFrame,@UserType)", Parms(db, um)).ToString();
+            // 等级权限以MenuID指菜单项，与初始数据一样MenuID=ID
+            db.ExeSql("UPDATE [All_UserMenu] SET [MenuID]=[ID] Where [ID]=@ID", db.CreateParameter("@ID", um.id, DbType.Int32));
             db.Dispose();
             return um.id;
         }
