@@ -28,6 +28,8 @@ cp -r 004_VelbeVioAdmin/web/. "$SITE/"
 [ -f "$RUN/FrontJS.js.keep" ] && mv "$RUN/FrontJS.js.keep" "$SITE/js/FrontJS.js"
 [ -e "$SITE/Js" ] || ln -s js "$SITE/Js"
 for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
+# the FTP sync console (DoMain.CreateConSoleFile runs bin/FtpCmd.exe <site root> <job file>)
+cp -u 011_FtpCmd/bin/Debug/FtpCmd.exe 011_FtpCmd/bin/Debug/FtpCmd.exe.config "$SITE/bin/"
 # the keyword segmenter's dictionaries (NuGet jieba.NET, copied to the build output) under the site folder
 cp -ru 009_WebUIAdmin/bin/Debug/Resources "$SITE/"
 # the admin's jQuery comes from the npm registry (004_VelbeVioAdmin/package.json)
