@@ -306,6 +306,7 @@ namespace Web.UI.Admin.WebIIS
                         // The site folder itself and the Plus folder remain.
                         if (IsSubPath(DMModel.Path))
                         {
+                            ConfigWrite.Hold();
                             Dir.DelDir(Management.RealDirectory() + DMModel.Path + "Bin");
 
                             Base.IO.File.DelFile(Management.RealDirectory() + DMModel.Path + "404.html");
@@ -313,6 +314,7 @@ namespace Web.UI.Admin.WebIIS
                             Base.IO.File.DelFile(Management.RealDirectory() + DMModel.Path + "500.html");
 
                             Base.IO.File.DelFile(Management.RealDirectory() + DMModel.Path + "Web.Config");
+                            ConfigWrite.Reload();
                         }
                     }
                     else
