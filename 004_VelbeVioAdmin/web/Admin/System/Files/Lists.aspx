@@ -6,6 +6,6 @@
 <div id="v_UploadUrl"><%= UploadUrl %></div>
 <div id="v_UploadWebUrl"><%= UploadWebUrl %></div>
 <table id="flex1"></table>
-<script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?FileUrl=<%= Server.UrlEncode(FileUrl.ToString()) %>',dataType:'json',colModel:[{display:'ID',name:'FileID',width:60,sortable:true,align:'left'},{display:'文件',name:'FileUrl',width:360,sortable:true,align:'left'},{display:'引用数',name:'Num',width:60,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
+<script type="text/javascript">$('#flex1').flexigrid({url:'<%= Request.Path %>?FileUrl=<%= Server.UrlEncode(FileUrl.ToString()) %>',dataType:'json',colModel:[{display:'ID',name:'FileID',width:60,sortable:true,align:'left'},{display:'文件',name:'FileUrl',width:360,sortable:true,align:'left',process:function(v){return v+(/\.(txt|js|xml|css|html|htm)$/i.test(v)?' <a href="#" onclick="CreateWindow(\'AdminFun/File/Modi.aspx?FileName='+encodeURIComponent(v).replace(/'/g,'%27')+'\',\'修改文件\',\'AdminFun/File/Modi.aspx?action=save\',700,460);return false;">编辑</a>':'');}},{display:'引用数',name:'Num',width:60,sortable:true,align:'left'}],usepager:true,rp:<%= Web.UI.Admin.System.SiteInfo.GetPageSize() %>,newp:<%= page %>});</script>
 </body></html>
 <% } else { %><%= new Web.BLL.Admin.Arti_Related_File().View(Web.UI.Admin.System.SiteInfo.GetPageSize(), FileUrl) %><% } %>
