@@ -105,6 +105,8 @@ namespace Tests
             File.WriteAllText(AppDir + "jobsite/Web.Config", "<configuration/>");
 
             Assert.True(new Web.UI.Admin.WebIIS.DoMain().Del(model.ID));
+            // Del清除了配置缓存(ConfigWrite.Reload)：这里的请求映射不出网站目录，配置须在请求之外重读
+            HttpContext.Current = null;
             Assert.Null(new Web.BLL.Admin.WebIIS.DoMain().Read(model.ID));
             Assert.False(File.Exists(AppDir + "jobsite/Web.Config"));
             Assert.False(Directory.Exists(AppDir + "jobsite/Bin"));
