@@ -31,12 +31,17 @@ namespace Tests
         /// <summary>
         /// 安装程序的测试数据：解出备份，还原 keep 以外的表
         /// </summary>
-        internal static void RestoreTestData(string keep)
+        private static string Root()
         {
             DirectoryInfo root = new DirectoryInfo(AppDir);
             while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
+            return root.FullName;
+        }
+
+        internal static void RestoreTestData(string keep)
+        {
             if (Directory.Exists(AppDir + "DbBack")) Directory.Delete(AppDir + "DbBack", true);
-            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
+            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(Root(), "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
             string[] backup = Directory.GetFiles(AppDir + "DbBack", "*.zip");
             Assert.Single(backup);
             Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));
@@ -161,7 +166,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业8：添加与修改表单的空标题被拒绝；有标题的内容写入，删除进回收站，再还原
+        /// 作业8：添加与修改表单的空标题被拒绝；有标题的内容写入，删除进回收站，再还原；
+        /// 列表的列(栏目文档与按模型的列表把勾选、宽度、顺序、排序与还原默认交给 Arti/Operate_Visible.aspx)存为本用户的，再打开时照此，还原默认后回到默认
         /// </summary>
         [Fact]
         public void DocumentWithoutTitleIsRefusedAndDeleteGoesToTheRecycleBin()
@@ -184,6 +190,23 @@ namespace Tests
             // 修改时的地址规则像添加时一样换成本篇的地址
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Modi(), "/Arti/Modi.aspx", "action=save&classid=1&Type=0&id=" + id + "&Title_1=job8+doc&Content_1=job8+body&Url_1=" + Uri.EscapeDataString("/company/[ID].html")));
             Assert.Equal("/company/" + id + ".html", Value("SELECT Url FROM VelbeVio_News WHERE ID=" + id));
+
+            string views = Path.Combine(Root(), "004_VelbeVioAdmin", "web", "Admin");
+            Assert.Matches("(?s)ListType=0.*Operate_Visible.*action=clear", File.ReadAllText(Path.Combine(views, "Arti", "Lists.aspx")));
+            Assert.Matches("(?s)ListType=1.*Operate_Visible.*action=clear", File.ReadAllText(Path.Combine(views, "ArtiList", "Lists.aspx")));
+            Assert.Matches("(?s)show === false.*p.oncolschecked\\(.*p.saveOrderWidth\\('action=order.*p.saveOrderWidth\\('action=width", File.ReadAllText(Path.Combine(views, "js", "admin.js")));
+            string heads = Web.UI.Admin.Arti.ShowPageHeads("1", "0", "");
+            foreach (string a in new[] { "action=view&fieldid=8&value=false", "action=width&FieldID=2&width=437", "action=order&FieldID=1,7,14,2,8,11,13,9,-1", "action=orderby&sortname=13&sortorder=asc" })
+            {
+                UiTests.Post(new VelbeVio.Admin.Arti.Operate_Visible(), "/Arti/Operate_Visible.aspx", "Classid=1&ListType=0&Type=0&" + a);
+            }
+            Assert.Matches("name: 'UpdateTime'.*name: 'Title',width:437,.*name: 'Hits',show:false,", Web.UI.Admin.Arti.ShowPageHeads("1", "0", ""));
+            VelbeVio.Admin.Arti.Lists list = new VelbeVio.Admin.Arti.Lists();
+            UiTests.Post(list, "/Arti/Lists.aspx", "action=view&Type=0&classid=1");
+            Func<string, object> get = n => typeof(VelbeVio.Admin.Arti.Lists).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
+            Assert.Equal("AddTime asc", get("sortname") + " " + get("sortorder"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Operate_Visible(), "/Arti/Operate_Visible.aspx", "Classid=1&ListType=0&Type=0&action=clear"));
+            Assert.Equal(heads, Web.UI.Admin.Arti.ShowPageHeads("1", "0", ""));
         }
 
         /// <summary>

@@ -270,6 +270,8 @@
     win.ShowTrueOrFalse = function (v) { return /^(1|true)$/i.test($.trim(String(v))) ? '<span style="color:green">✔</span>' : '<span style="color:#c00">✘</span>'; };
 
     // ---- 列表（flexigrid）：POST page/rp/sortname/sortorder/rowid + 搜索值，读 {page,total,rows:[{id,cell}]} ----
+    // showTableVisible：列的勾选(oncolschecked({name:字段ID,checked}))；saveOrderWidth：拖动列宽、列序('action=width&FieldID=&width=' / 'action=order&FieldID=a,b')；
+    // onChangeSort(字段ID,sortorder)。列定义的 Field 为字段ID，show:false 为隐藏；首列（编号，即行id）不动
     $.fn.flexigrid = function (opt) {
         return this.each(function () {
             if (this.grid) return;
@@ -277,6 +279,8 @@
             if (!p.url) { $t.show(); return; }
             g = t.grid = { p: p, page: num(p.newp, 1), total: 0, search: '', extra: '', rowid: '' };
             t.p = p;
+            $.each(p.colModel || [], function (i, c) { if (c.show === false) c.hide = true; });
+            function fid(c) { return c.Field !== undefined ? c.Field : c.name; }
             wrap = $('<div class="flexigrid"/>').insertBefore(t);
             if (p.title) $('<div class="ftitle"/>').html(p.title).appendTo(wrap);
             if (p.buttons) {
@@ -289,6 +293,17 @@
                 });
             }
             if (p.searchitems) $('<div class="sDiv"/>').html(p.searchitems).appendTo(wrap);
+            if (p.showTableVisible && p.colModel) {
+                var vis = $('<div class="cDiv">显示列：</div>').appendTo(wrap);
+                $.each(p.colModel, function (i, c) {
+                    if (c.toggle === false || c.close === false) return;
+                    $('<label/>').append($('<input type="checkbox"/>').prop('checked', !c.hide).on('click', function () {
+                        c.hide = !this.checked;
+                        if (fn(p.oncolschecked)) p.oncolschecked({ name: fid(c), checked: this.checked });
+                        if (g.data) render(g.data);
+                    }), c.display, ' ').appendTo(vis);
+                });
+            }
             if (p.onrowchecked) g.checked = $('<div class="rowchecked"/>').html(p.onrowchecked).hide().appendTo(wrap);
             body = $('<div class="bDiv"/>').appendTo(wrap);
             if (num(p.height, 0)) body.css({ maxHeight: num(p.height, 0) + 40, overflow: 'auto' });
@@ -300,6 +315,22 @@
                 $(tr).toggleClass('trSelected', on).find('input.fcheck').prop('checked', on);
                 selected();
             }
+            // 列序：列定义与已读的各行同样移动，再存
+            function order(a, b) {
+                $.each([p.colModel].concat($.map(g.data.rows || [], function (r) { return [r.cell]; })), function (k, list) { list.splice(b, 0, list.splice(a, 1)[0]); });
+                p.saveOrderWidth('action=order&FieldID=' + $.map(p.colModel, fid).join(','));
+                render(g.data);
+            }
+            function resize(e, th, c) {
+                var x = e.pageX, w = th.width();
+                $(doc).on('mousemove.fgrid', function (m) { th.css('width', Math.max(20, w + m.pageX - x)); }).one('mouseup', function () {
+                    $(doc).off('mousemove.fgrid');
+                    g.sized = +new Date();
+                    th.css('width', c.width = Math.round(th.width()));
+                    p.saveOrderWidth('action=width&FieldID=' + fid(c) + '&width=' + c.width);
+                });
+                return false;
+            }
             function cols(rows) {
                 if (p.colModel) return p.colModel;
                 var c = rows.length ? rows[0].cell : [], list = [];
@@ -308,6 +339,7 @@
             }
             function render(data) {
                 var rows = data.rows || [], cm = cols(rows), head = $('<tr/>'), tb = $('<tbody/>');
+                g.data = data;
                 g.page = num(data.page, 1); g.total = num(data.total, 0);
                 var last = Math.ceil(g.total / num(p.rp, 15)); // flexReload(MaxPage,id)：翻到末页
                 if (!rows.length && last > 0 && g.page > last) { g.page = last; load(); return; }
@@ -315,10 +347,16 @@
                 $.each(cm, function (i, c) {
                     var th = $('<th/>').html(c.display || '').css({ width: c.width || '', textAlign: c.align || 'left' });
                     if (c.hide) th.hide();
+                    if (i > 0 && p.colModel && fn(p.saveOrderWidth)) {
+                        th.attr('title', '拖到另一列上调整顺序').on('mousedown', function () { g.drag = i; $(doc).one('mouseup', function () { g.drag = 0; }); })
+                            .on('mouseup', function () { if (g.drag > 0 && g.drag !== i) order(g.drag, i); });
+                        if (!c.noSize) $('<span class="fresize" title="拖动调整宽度"/>').on('mousedown', function (e) { return resize(e, th, c); }).appendTo(th);
+                    }
                     if (c.sortable && c.name) {
                         th.css('cursor', 'pointer').append(p.sortname === c.name ? (p.sortorder === 'desc' ? ' ▼' : ' ▲') : '').on('click', function () {
+                            if (new Date() - (g.sized || 0) < 300) return;
                             p.sortorder = p.sortname === c.name && p.sortorder === 'asc' ? 'desc' : 'asc'; p.sortname = c.name;
-                            if (fn(p.onChangeSort)) p.onChangeSort(p.sortname, p.sortorder);
+                            if (fn(p.onChangeSort)) p.onChangeSort(fid(c), p.sortorder);
                             load();
                         });
                     }
@@ -1356,7 +1394,8 @@
         '.adm-msg{padding:4px 0 8px;color:#555}.adm-toast{position:fixed;top:8px;left:50%;margin-left:-120px;min-width:240px;background:#ffd;border:1px solid #cc8;padding:6px 12px;z-index:999}' +
         '.adm-menu{position:absolute;z-index:950;background:#fff;border:1px solid #999;list-style:none;margin:0;padding:2px}.adm-menu li{padding:3px 12px;cursor:pointer}.adm-menu li:hover{background:#def}.adm-menu li.line{border-top:1px solid #ccc;padding:0}' +
         '.flexigrid{margin:4px 0}.flexigrid table{border-collapse:collapse;width:100%}.flexigrid th,.flexigrid td{border:1px solid #ccc;padding:3px 5px}.flexigrid th{background:#eef}' +
-        '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .rowchecked{padding:4px 0}' +
+        '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .cDiv,.flexigrid .rowchecked{padding:4px 0}' +
+        '.flexigrid th{position:relative}.flexigrid .fresize{position:absolute;right:-3px;top:0;bottom:0;width:6px;cursor:col-resize;z-index:1}' +
         '.fbutton{display:inline-block;margin-right:6px;padding:1px 8px;border:1px solid #bbb;cursor:pointer}.treeTable td{border-bottom:1px solid #ddd;padding:3px 6px}' +
         'ul.banner{margin:0;padding:6px 0;display:inline-block}ul.banner li{display:inline;margin-right:14px}ul.banner li.on a{font-weight:bold}.usermess{display:inline-block;margin:0 12px}' +
         '.l_nav{float:left;width:170px}.l_nav dt{font-weight:bold;margin-top:8px}.l_nav dd{margin-left:10px}.l_nav a.on{font-weight:bold}.Rnr{margin-left:180px;min-height:88vh}'
