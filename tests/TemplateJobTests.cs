@@ -252,17 +252,33 @@ namespace Tests
             Assert.Equal("", Render("<velbevio type=\"Plus\" plusname=\"../a/x\"></velbevio>", q));
         }
 
-        /// <summary>5 静态生成：栏目页（“?Classid=N”）的栏目标签取该栏目；单页模板（首页）生成到它的文件名</summary>
+        /// <summary>5 静态生成：栏目页（“?Classid=N”）的栏目标签取该栏目；单页模板（首页）生成到它的文件名，修改表单附属于“无”保存后（不留文件名）生成到 目录名.html；
+        /// 附属于栏目模板的模板在栏目生成时写在栏目页旁</summary>
         [Fact]
         public void StaticBuildFillsCategoryLabelsAndWritesTheHomePage()
         {
-            string list = Template(Group("jobbuild"), "index", "jobhome.html");
+            string group = Group("jobbuild"), list = Template(group, "index", "jobhome.html"), rss = Template(group, "rss");
             File.WriteAllText(AppDir + "Template/jobbuild/index/Index.Html", "<h1><velbevio type=\"word\" name=\"C.ClassName\"/></h1>");
             Assert.Equal("<h1>Tem news</h1>", Render("<h1><velbevio type=\"word\" name=\"C.ClassName\"/></h1>", "?Classid=7101"));
 
             File.Delete(AppDir + "jobhome.html");
             Web.UI.Admin.CreateArti.Create("action=index&id=" + list, "", AppDir);
             Assert.Equal("<h1></h1>", File.ReadAllText(AppDir + "jobhome.html"));
+
+            UiTests.NewRequest("/Default.aspx");
+            Assert.Equal("", UiTests.Login("admin", "secret"));
+            Assert.Contains("模板修改成功", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + list + "&Title=index&ListID=0&FileName=jobhome.html"));
+            Assert.Contains("模板修改成功", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + rss + "&Title=rss&ListID=" + list + "&FileName=rss.xml"));
+            File.WriteAllText(AppDir + "Template/jobbuild/rss/Index.Html", "<rss><velbevio type=\"word\" name=\"C.ClassName\"/></rss>");
+            File.Delete(AppDir + "index.html");
+            Web.UI.Admin.CreateArti.Create("action=index&id=" + list, "", AppDir);
+            Assert.Equal("<h1></h1>", File.ReadAllText(AppDir + "index.html"));
+            using (Database db = new Database()) Assert.True(db.ExeSql("UPDATE Category SET Index_Tem='Class:" + group + ";List:" + list + ";' WHERE ClassId=7101"), db.ErrMessage);
+            ClearCache();
+            if (Directory.Exists(AppDir + "temnews")) Directory.Delete(AppDir + "temnews", true);
+            Web.UI.Admin.CreateArti.Create("action=class&Classid=7101", "", AppDir);
+            Assert.Equal("<h1>Tem news</h1>", File.ReadAllText(AppDir + "temnews/index.html"));
+            Assert.Equal("<rss>Tem news</rss>", File.ReadAllText(AppDir + "temnews/rss.xml"));
         }
     }
 }

@@ -272,13 +272,13 @@ namespace Web.UI.Admin
                         }
                         break;
                     case "index":
-                        // 单页模板（如首页）：模板 id 生成到站点根下它的文件名
+                        // 单页模板（如首页）：模板 id 生成到站点根下它的生成文件名；未附属于主模板的（保存时不留文件名）用 目录名.html
                         string TemID = fun.GetRequest("id", QueryString);
                         Web.Model.Admin.Tem.List TemModel = fun.pnumeric(TemID) ? new Tem.List().View(TemID) : null;
-                        if (TemModel != null && !string.IsNullOrEmpty(TemModel.FileName))
+                        if (TemModel != null)
                         {
                             cmsHtml.TemId = TemID;
-                            cmsHtml.FileName = "/" + TemModel.FileName.TrimStart('/');
+                            cmsHtml.FileName = "/" + (TemModel.FileName.Length > 0 ? TemModel.FileName : TemModel.Path + ".html").TrimStart('/');
                             cmsHtml.CreateHtml();
                         }
                         break;

@@ -6,7 +6,7 @@
 <p>模板组：<b><%: classname %></b></p>
 <p><label>模板名称 <input type="text" name="Title" value="" /></label></p>
 <p><label>目录 <input type="text" name="Path" value="" /></label></p>
-<p><label><input type="checkbox" name="Listid" value="1" /> 单页</label> <label>生成文件名（如 index.html） <input type="text" name="FileName" value="" /></label></p>
+<p><label>附属于 <select name="Listid"><option value="0">无</option><% foreach (Web.Model.Admin.Tem.List m in new Web.BLL.Admin.Tem.List().ReadListNoID(classid, "0")) { %><option value="<%: m.Id %>"><%: m.Title %></option><% } %></select></label> <label>生成文件名（如 rss.xml） <input type="text" name="FileName" value="" /></label></p>
 <input type="hidden" name="classid" value="<%: classid %>" />
 </form>
 </body></html>

@@ -9,7 +9,7 @@
 <input type="button" value="可视化编辑" onclick="var i=GridReadID('#flex1');if(i)TemFrameEdit('Tem/List/Modiy_Module.aspx?listid='+i.split(',')[0],'可视化编辑')" />
 <input type="button" value="布局编辑" onclick="var i=GridReadID('#flex1');if(i)TemFrameEdit('Tem/List/Modi_shape.aspx?id='+i.split(',')[0],'布局编辑')" /><% } %>
 <input type="button" value="预览" onclick="var i=GridReadID('#flex1');if(i)window.open('Tem/List/Lists_View.aspx?listid='+i.split(',')[0])" />
-<input type="button" value="生成单页" title="有生成文件名的模板（如首页 index.html）生成到网站根目录" onclick="var i=GridReadID('#flex1');if(i)CreateHtml('action=index&id='+i.split(',')[0],1)" />
+<input type="button" value="生成单页" title="模板生成到网站根目录下它的生成文件名，没有时为 目录名.html（如首页 index.html）" onclick="var i=GridReadID('#flex1');if(i)CreateHtml('action=index&id='+i.split(',')[0],1)" />
 <input type="button" value="SQL时间" onclick="var i=GridReadID('#flex1');if(i)window.open('Tem/List/Modi_SqlTime.aspx?listid='+i.split(',')[0])" />
 <% if (TemIsView) { %><input type="button" value="区块" onclick="var i=GridReadID('#flex1');if(i)AjaxFun('Tem/Tem/Lists.aspx','action=view&id='+i.split(',')[0],' ','.Rnr')" /><% } %>
 <% if (SpreadIsView) { %><input type="button" value="扩展样式" onclick="var i=GridReadID('#flex1');if(i)AjaxFun('Tem/Spread/Lists.aspx','action=view&id='+i.split(',')[0],' ','.Rnr')" /><% } %>

@@ -4,7 +4,7 @@
 <body>
 <form id="form1" method="post" action="">
 <p><label>模板名称 <input type="text" name="Title" value="<%: Title %>" /></label></p>
-<p><label><input type="checkbox" name="ListID" value="<%: Base.Fun.fun.pnumeric(listid) ? listid : "1" %>"<%= filename.Length > 0 ? " checked=\"checked\"" : "" %> /> 单页</label> <label>生成文件名 <input type="text" name="FileName" value="<%: filename %>" /></label></p>
+<p><label>附属于 <select name="ListID"><option value="0">无</option><% foreach (Web.Model.Admin.Tem.List m in new Web.BLL.Admin.Tem.List().ReadListNoID(classid, id)) { %><option value="<%: m.Id %>"<%= m.Id == listid ? " selected=\"selected\"" : "" %>><%: m.Title %></option><% } %></select></label> <label>生成文件名 <input type="text" name="FileName" value="<%: filename %>" /></label></p>
 <input type="hidden" name="id" value="<%: id %>" />
 </form>
 </body></html>
