@@ -19,6 +19,11 @@ namespace Tests
     {
         private static readonly string Root = FindRoot();
 
+        static MemberTests()
+        {
+            UiTests.CreateTables();
+        }
+
         private static string FindRoot()
         {
             DirectoryInfo root = new FileInfo(new Uri(typeof(MemberTests).Assembly.CodeBase).LocalPath).Directory;
