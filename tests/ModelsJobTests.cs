@@ -77,6 +77,10 @@ namespace Tests
                 + "&fieldName=JobBrand&fieldName_old=JobBrand&fieldType=text&fieldType_Old=text&IsSys=0&obj1=30&obj2=none&longRange_1=0&longRange_2=60&description=brand+name"));
             Assert.Equal("brand name", Value("SELECT Description FROM Content_Model_Field WHERE FieldID=" + id));
             Assert.Equal("'none'", Value(string.Format(column, "COLUMN_DEFAULT", "JobBrand")));
+            // 字段的添加、修改表单给出字段显示读到的参数1–12(选项的参数7 为联动字段)
+            string web = AppDir;
+            while (!Directory.Exists(web + "004_VelbeVioAdmin")) web = Path.GetDirectoryName(web.TrimEnd('/')) + "/";
+            foreach (string view in new[] { "Add", "Modi" }) Assert.Contains("i < 12;", File.ReadAllText(web + "004_VelbeVioAdmin/web/Admin/Content/Model_Field/" + view + ".aspx"));
         }
 
         /// <summary>

@@ -1144,7 +1144,7 @@
     };
     // 字段类型的参数说明；novalue 为本模型不能再加的类型（逗号分隔）
     var fieldHelp = { text: '参数1 输入框宽度，参数2 默认值', textarea: '参数1 宽，参数2 高，参数3 默认值', number: '参数3 小数位数，参数4 默认值', intelligent: '参数1 默认值，参数2 提示内容，参数4 为1时存为数字',
-        options: '参数1 选项（每项 名称$值）', custom: '参数1 自定义选项组', openmodel: '参数1 关联的模型', datetime: '参数1 格式' };
+        options: '参数1 选项（每项 名称$值），参数7 联动的字段ID', custom: '参数1 自定义选项组', openmodel: '参数1 关联的模型', datetime: '参数1 格式' };
     win.ModelFieldTypeHelp = function (type, novalue) {
         if (novalue) $('select[name=fieldType] option').each(function () { if (!this.selected && (',' + novalue + ',').indexOf(',' + this.value + ',') >= 0) $(this).remove(); });
         $('#FieldTypeHelp').text(fieldHelp[type] || '');
