@@ -128,7 +128,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业12：通用表单的字段经模型字段页加在表单表上，表单数据按所选字段导出
+        /// 作业12：通用表单的字段经模型字段页加在表单表上，前台代码只有布局放着的字段(最后一个分类空着)，表单数据按所选字段导出
         /// </summary>
         [Fact]
         public void FormFieldIsAddedAndEntriesExport()
@@ -139,6 +139,9 @@ namespace Tests
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=" + model + "&fieldName=Message&description=message&fieldType=textarea&obj1=40&obj2=5"));
             Exe("INSERT INTO VelbeVio_Form_JobGuest (Title, Message) VALUES ('entry one', 'hello form')");
             string fields = Value("SELECT GROUP_CONCAT(FieldID) FROM Content_Model_Field WHERE ModelID=" + model + " AND FieldName IN ('Title','Message')");
+            string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"" + fields + "\"}]}]");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=" + model + "&Type=3&Num=2&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D"));
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Web.UI.Admin.Arti.GetAddStrModel(model, Web.Model.Admin.Content.Model_Layout.TypeLayout.WebAdd, "0", true, "0"), "NoBorderTable Field_").Count);
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists_Export(), "/System/UniversalFrom/FormControl/Lists_Export.aspx", "action=save&modelID=" + model + "&ExportType=0&page=1&FormField=" + fields));
             string file = Directory.GetFiles(AppDir, "Form_" + model + "_0.xls", SearchOption.AllDirectories)[0];
             Assert.Contains("hello form", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));

@@ -1213,7 +1213,7 @@ namespace Web.UI.Admin
             {
                 Web.UI.Admin.Content.Model_Layout.ReadLayoutContentView(ClassID, ID, Type, FieldID, DoMain, ModelID, site, mfl, dt, names, content, ref tabs, Layout);
             }
-            if (content.Length == 0 || tabs["0"].Length == 0)
+            if (content.Length == 0 || tabs.Values.All(b => b.Length == 0))
             {
                 foreach (StringBuilder b in tabs.Values) b.Length = 0;
                 bool admin = Web.UI.Admin.Content.Model_Layout.IsSysAddModi(Layout) && Web.UI.Admin.Manager.Users.CheckPermission(Management.GetDirectory() + "ArtiInfo/Lists.aspx", 1);
