@@ -1208,7 +1208,10 @@ namespace Web.UI.Admin
             int max = 0;
             foreach (MField f in mfl) max = Math.Max(max, f.IsBaseInfo);
             for (int i = 0; i <= max; i++) tabs.Add(i.ToString(), new StringBuilder());
-            string content = Web.UI.Admin.Content.Model_Layout.ReadLayoutContent(ModelID, Type, fun.pnumeric(FieldID) ? "0" : ClassID, UserRoles, Layout).Content;
+            Web.Model.Admin.Content.Model_Layout lay = Web.UI.Admin.Content.Model_Layout.ReadLayoutContent(ModelID, Type, fun.pnumeric(FieldID) ? "0" : ClassID, UserRoles, Layout);
+            string content = lay.Content;
+            // 布局的每个分类一张表（分类行的 OrderID，与布局编辑一样）
+            foreach (Web.Model.Admin.Content.Model_Field_Class c in Web.UI.Admin.Content.Model_Field_Class.ReadClass(Type, ClassID, ModelID, lay.ID)) if (!tabs.ContainsKey(c.OrderID)) tabs.Add(c.OrderID, new StringBuilder());
             if (content.Length > 0)
             {
                 Web.UI.Admin.Content.Model_Layout.ReadLayoutContentView(ClassID, ID, Type, FieldID, DoMain, ModelID, site, mfl, dt, names, content, ref tabs, Layout);

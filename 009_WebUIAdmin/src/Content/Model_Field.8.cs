@@ -381,7 +381,7 @@ namespace Web.UI.Admin.Content
                                                 // to its value from CreateFieldFromModel.
                                                 list_ml[i].Content = list_ml[i].Content.Replace(">" + key + "</field>", ">" + dic_filed[key] + "</field>");
                                             }
-                                            Model_Layout.SaveLayoutOnModel(list_ml[i]);
+                                            Model_Field_Class.Save(Model_Layout.SaveLayoutOnModel(list_ml[i]), list_ml[i].Content);
                                         }
                                     }
                                     if (Base.IO.File.isexist(TemPath + "Sort.xml") && Base.IO.File.isexist(TemPath + "Sort_Schema.xml"))
