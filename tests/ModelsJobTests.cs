@@ -77,6 +77,10 @@ namespace Tests
                 + "&fieldName=JobBrand&fieldName_old=JobBrand&fieldType=text&fieldType_Old=text&IsSys=0&obj1=30&obj2=none&longRange_1=0&longRange_2=60&description=brand+name"));
             Assert.Equal("brand name", Value("SELECT Description FROM Content_Model_Field WHERE FieldID=" + id));
             Assert.Equal("'none'", Value(string.Format(column, "COLUMN_DEFAULT", "JobBrand")));
+            // 字段的添加、修改表单给出字段显示读到的参数1–12(选项的参数7 为联动字段)
+            string web = AppDir;
+            while (!Directory.Exists(web + "004_VelbeVioAdmin")) web = Path.GetDirectoryName(web.TrimEnd('/')) + "/";
+            foreach (string view in new[] { "Add", "Modi" }) Assert.Contains("i < 12;", File.ReadAllText(web + "004_VelbeVioAdmin/web/Admin/Content/Model_Field/" + view + ".aspx"));
         }
 
         /// <summary>
@@ -96,7 +100,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业11：导出的模型导入为新表时带着索引(建在新表上)，布局里共用单元格与未使用区的字段换成新字段
+        /// 作业11：导出的模型导入为新表时带着索引(建在新表上)，布局里共用单元格与未使用区的字段换成新字段，布局的分类(第三个 price 放着添加时间)在布局修改与添加表单里照旧
         /// </summary>
         [Fact]
         public void ImportedModelKeepsIndexAndLayout()
@@ -109,7 +113,8 @@ namespace Tests
             sort.Column2 = "2";
             Assert.True(new Web.UI.Admin.Content.Model_Sort().Add(sort));
             string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"2|0,15|1\"}]}]");
-            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=1&Title_0=base&DiagTable_0=" + cells + "&Recycle=8"));
+            string price = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"13|0\"}]}]");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=3&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D&Title_2=price&DiagTable_2=" + price + "&Recycle=8"));
             string zip = Web.UI.Admin.Content.Model_Field.Export_Model("1");
             zip = zip.Substring(zip.IndexOf("/Template/"));
             // 导入的模型同样用回上次运行的模型ID
@@ -121,10 +126,13 @@ namespace Tests
             string layout = Value("SELECT Content FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model);
             Assert.Contains("\"Content\":\"" + field("Title") + "|0," + field("Content") + "|1\"", layout);
             Assert.Contains("<Recycle>" + field("Hits") + "</Recycle>", layout);
+            Assert.Contains(">price</span>", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Modi(), "/Content/Model_Layout/Modi.aspx", "layoutid=" + Value("SELECT ID FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model)));
+            string form = Web.UI.Admin.Arti.GetAddStr(model, "0", "0", Web.Model.Admin.Content.Model_Layout.TypeLayout.SystemAdd, "0");
+            Assert.Contains("Field_" + model + "_" + field("AddTime") + "\"", form.Substring(form.IndexOf("tabList_B0")));
         }
 
         /// <summary>
-        /// 作业12：通用表单的字段经模型字段页加在表单表上，表单数据按所选字段导出
+        /// 作业12：通用表单的字段经模型字段页加在表单表上，前台代码只有布局放着的字段(最后一个分类空着)，表单数据按所选字段导出
         /// </summary>
         [Fact]
         public void FormFieldIsAddedAndEntriesExport()
@@ -135,6 +143,9 @@ namespace Tests
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=" + model + "&fieldName=Message&description=message&fieldType=textarea&obj1=40&obj2=5"));
             Exe("INSERT INTO VelbeVio_Form_JobGuest (Title, Message) VALUES ('entry one', 'hello form')");
             string fields = Value("SELECT GROUP_CONCAT(FieldID) FROM Content_Model_Field WHERE ModelID=" + model + " AND FieldName IN ('Title','Message')");
+            string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"" + fields + "\"}]}]");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=" + model + "&Type=3&Num=2&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D"));
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Web.UI.Admin.Arti.GetAddStrModel(model, Web.Model.Admin.Content.Model_Layout.TypeLayout.WebAdd, "0", true, "0"), "NoBorderTable Field_").Count);
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists_Export(), "/System/UniversalFrom/FormControl/Lists_Export.aspx", "action=save&modelID=" + model + "&ExportType=0&page=1&FormField=" + fields));
             string file = Directory.GetFiles(AppDir, "Form_" + model + "_0.xls", SearchOption.AllDirectories)[0];
             Assert.Contains("hello form", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));
