@@ -702,6 +702,8 @@
     // AltDiv(sel,offset,text,max)：输入框的字数提示
     win.AltDiv = function (sel, offset, text) { $(sel).attr('title', text); };
     $.fn.customInput = function () { return this; };
+    // chosen()：下拉框仍是原生的 select；联动字段刷新选项后的 hide() 不藏它（样式 select.chosen）
+    $.fn.chosen = function () { return this.addClass('chosen'); };
     // CkeditorView(id,{skin,toolbar,height,width},pageNav,readOnly)：在文本框 id 上起 CKEditor 4（npm ckeditor4，/Admin/CkEditor/），提交前写回文本框
     function syncEditors(w) { try { if (w && w.CKEDITOR) $.each(w.CKEDITOR.instances, function (k, e) { e.updateElement(); }); } catch (e) { } }
     function loadScript(src, ready, cb) {
@@ -1393,7 +1395,7 @@
         '.adm-box .b{padding:8px;overflow:auto}.adm-box .f{padding:6px 8px;text-align:right;border-top:1px solid #ddd}.adm-box .f input{margin-left:6px}' +
         '.adm-msg{padding:4px 0 8px;color:#555}.adm-toast{position:fixed;top:8px;left:50%;margin-left:-120px;min-width:240px;background:#ffd;border:1px solid #cc8;padding:6px 12px;z-index:999}' +
         '.adm-menu{position:absolute;z-index:950;background:#fff;border:1px solid #999;list-style:none;margin:0;padding:2px}.adm-menu li{padding:3px 12px;cursor:pointer}.adm-menu li:hover{background:#def}.adm-menu li.line{border-top:1px solid #ccc;padding:0}' +
-        '.flexigrid{margin:4px 0}.flexigrid table{border-collapse:collapse;width:100%}.flexigrid th,.flexigrid td{border:1px solid #ccc;padding:3px 5px}.flexigrid th{background:#eef}' +
+        'select.chosen{display:inline-block!important}.flexigrid{margin:4px 0}.flexigrid table{border-collapse:collapse;width:100%}.flexigrid th,.flexigrid td{border:1px solid #ccc;padding:3px 5px}.flexigrid th{background:#eef}' +
         '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .cDiv,.flexigrid .rowchecked{padding:4px 0}' +
         '.flexigrid th{position:relative}.flexigrid .fresize{position:absolute;right:-3px;top:0;bottom:0;width:6px;cursor:col-resize;z-index:1}' +
         '.fbutton{display:inline-block;margin-right:6px;padding:1px 8px;border:1px solid #bbb;cursor:pointer}.treeTable td{border-bottom:1px solid #ddd;padding:3px 6px}' +
