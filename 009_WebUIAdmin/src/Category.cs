@@ -346,16 +346,13 @@ namespace Web.UI.Admin
         public static void DelDomain(string DoMainID, string OldWebDomain, string OldPath)
         {
             string NewWebDomain = "";
-            if (OldWebDomain.Length > 0)
-            {
-                OldWebDomain = "http://" + OldWebDomain;
-            }
             string TjSql = " DoMainId=" + DoMainID;
             Web.BLL.Admin.Category BLL = new Web.BLL.Admin.Category();
-            BLL.Update_DoMainIDOnDoMainID(DoMainID, "0");
             //删除生成目录
             DelFile.CategoryModiyDoMainDelDir(OldPath, "", DoMainID);
             ModiyDoMain(TjSql, DoMainID, OldWebDomain, OldPath, "", NewWebDomain, "");
+            BLL.Update_DoMainIDOnDoMainID(DoMainID, "0");
+            new Category().Dispose("");
         }
         /// <summary>
         /// 修改域名URl
