@@ -67,11 +67,12 @@ namespace Web.DAL.Admin.WebIIS
         {
             using (Database dataBase = new Database())
             {
-                DataTable dt = dataBase.GetData("Select [IsDir],[IsCreate],[Name],[ErrorMess],[FtpContent],[addTime] From [Sys_WebIIS_FtpLog]");
+                DataTable dt = dataBase.GetData("Select [ID],[IsDir],[IsCreate],[Name],[ErrorMess],[FtpContent],[addTime] From [Sys_WebIIS_FtpLog]");
                 List<DM.FtpLog> flMs = new List<DM.FtpLog>();
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     DM.FtpLog flM = new DM.FtpLog();
+                    flM.id = dt.Rows[i]["ID"].ToString();
                     flM.IsDir = dt.Rows[i]["IsDir"].ToString();
                     flM.IsCreate = dt.Rows[i]["IsCreate"].ToString();
                     flM.Name = dt.Rows[i]["Name"].ToString();
