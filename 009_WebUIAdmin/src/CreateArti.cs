@@ -280,6 +280,7 @@ namespace Web.UI.Admin
                             cmsHtml.TemId = TemID;
                             cmsHtml.FileName = "/" + TemModel.FileName.TrimStart('/');
                             cmsHtml.CreateHtml();
+                            Web.UI.Admin.WebIIS.DoMain.CreateConSole(cmsHtml.YQTemDepth, "0", cmsHtml.CreateFileList);
                         }
                         break;
                     case "specialcontent":
