@@ -27,7 +27,7 @@ namespace Tests
             string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table");
             using (Database db = new Database())
             {
-                foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup" })
+                foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup", "Sys_WebIIS_FtpLog", "Category" })
                 {
                     db.ExeSql("DROP TABLE IF EXISTS `" + table + "`");
                     Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(sql, table + ".xml"))), table);
@@ -91,7 +91,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// 多站点：删除子站点时(本机无IIS可切换)删除记录并清理子站点复制的Bin与配置
+        /// 多站点：删除子站点时(本机无IIS可切换)删除记录并清理子站点复制的Bin与配置，绑定它的栏目地址回到主站(生成读的栏目缓存里也是)；
+        /// 同步日志的全部重新同步带上各行的id：服务器仍不通时更新那一行而不另加一行
         /// (加入子站点会改写配置文件，不在进程内测)
         /// </summary>
         [Fact]
@@ -103,6 +104,9 @@ namespace Tests
             Directory.CreateDirectory(AppDir + "jobsite/Bin");
             File.WriteAllText(AppDir + "jobsite/Bin/x.dll", "");
             File.WriteAllText(AppDir + "jobsite/Web.Config", "<configuration/>");
+            using (Database db = new Database()) Assert.True(db.ExeSql("INSERT INTO Category (ClassName, ClassUrl, DoMainID) VALUES ('JobSiteNews', 'http://jobsite.local/news/index.html', " + model.ID + ")"));
+            Web.BLL.Admin.Category category = new Web.BLL.Admin.Category();
+            Assert.Contains(category.Category_List(Web.UI.Admin.System.SiteInfo.CacheTime), c => c.ClassUrl == "http://jobsite.local/news/index.html");
 
             Assert.True(new Web.UI.Admin.WebIIS.DoMain().Del(model.ID));
             // Del清除了配置缓存(ConfigWrite.Reload)：这里的请求映射不出网站目录，配置须在请求之外重读
@@ -110,6 +114,25 @@ namespace Tests
             Assert.Null(new Web.BLL.Admin.WebIIS.DoMain().Read(model.ID));
             Assert.False(File.Exists(AppDir + "jobsite/Web.Config"));
             Assert.False(Directory.Exists(AppDir + "jobsite/Bin"));
+            // 删除页随后改栏目地址(WebIIS/Del.aspx)
+            Web.UI.Admin.Category.DelDomain(model.ID, model.DoMainName, model.Path);
+            Assert.Contains(category.Category_List(Web.UI.Admin.System.SiteInfo.CacheTime), c => c.ClassUrl == "/news/index.html" && c.DoMainId == "0");
+
+            // 同步日志：服务器不通时记下的一行，全部重新同步(FtpCmd 处理它写的任务文件)仍失败时更新这一行；日期参数需网站的zh-CN区域(FtpCmd 亦然)
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("zh-CN");
+            try
+            {
+                Web.BLL.Admin.WebIIS.FtpLog log = new Web.BLL.Admin.WebIIS.FtpLog();
+                Assert.True(Base.Fun.fun.pnumeric(log.Insert(new Web.Model.Admin.WebIIS.FtpLog { Name = "/a.html", FtpContent = "FtpIP:\"127.0.0.1\";FtpUName:\"u\";FtpUPass:\"p\";FtpPort:\"1\";IsDir:\"0\";IsCreate:\"1\";FilePath:\"" + AppDir + "a.html\";Error:\"0\";", addTime = DateTime.Now.ToString() })));
+                if (Directory.Exists(AppDir + "FtpFile")) Directory.Delete(AppDir + "FtpFile", true);
+                UiTests.NewRequest("/Default.aspx");
+                Assert.Equal("", UiTests.Login("admin", "secret"));
+                Assert.Contains("已发布同步命令", UiTests.Post(new VelbeVio.Admin.WebIIS.FtpLog.Add_All(), "/WebIIS/FtpLog/Add_All.aspx", "x=1"));
+                Assert.True(Web.UI.Admin.WebIIS.DoMain.FtpFile(AppDir, File.ReadAllText(Directory.GetFiles(AppDir + "FtpFile")[0]), 3));
+                Assert.Single(log.ReadList());
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         /// <summary>
