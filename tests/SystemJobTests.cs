@@ -27,7 +27,7 @@ namespace Tests
             string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL", "Table");
             using (Database db = new Database())
             {
-                foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup", "Sys_WebIIS_FtpLog", "Category" })
+                foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup", "Sys_WebIIS_FtpLog", "Category", "Special" })
                 {
                     db.ExeSql("DROP TABLE IF EXISTS `" + table + "`");
                     Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(sql, table + ".xml"))), table);
@@ -107,6 +107,8 @@ namespace Tests
             using (Database db = new Database()) Assert.True(db.ExeSql("INSERT INTO Category (ClassName, ClassUrl, DoMainID) VALUES ('JobSiteNews', 'http://jobsite.local/news/index.html', " + model.ID + ")"));
             Web.BLL.Admin.Category category = new Web.BLL.Admin.Category();
             Assert.Contains(category.Category_List(Web.UI.Admin.System.SiteInfo.CacheTime), c => c.ClassUrl == "http://jobsite.local/news/index.html");
+            using (Database db = new Database()) Assert.True(db.ExeSql("INSERT INTO Special (SpecialID, SpecialName, SpecialUrl, Content_Url, DoMainID) VALUES (81, 'JobSiteTopic', 'http://jobsite.local/topic/index.html', 'http://jobsite.local/topic/[ID].html', " + model.ID + ")"));
+            Assert.Equal("http://jobsite.local/topic/[ID].html", Web.UI.Admin.Special.GetSpecialFileName("81"));
 
             Assert.True(new Web.UI.Admin.WebIIS.DoMain().Del(model.ID));
             // Del清除了配置缓存(ConfigWrite.Reload)：这里的请求映射不出网站目录，配置须在请求之外重读
@@ -117,6 +119,10 @@ namespace Tests
             // 删除页随后改栏目地址(WebIIS/Del.aspx)
             Web.UI.Admin.Category.DelDomain(model.ID, model.DoMainName, model.Path);
             Assert.Contains(category.Category_List(Web.UI.Admin.System.SiteInfo.CacheTime), c => c.ClassUrl == "/news/index.html" && c.DoMainId == "0");
+            Web.UI.Admin.Special.DelDoMain(model.ID, model.DoMainName, model.Path);
+            Assert.Equal("/topic/[ID].html", Web.UI.Admin.Special.GetSpecialFileName("81"));
+            Web.Model.Admin.Special topic = new Web.BLL.Admin.Special().ReadAllBasic("81");
+            Assert.Equal("/topic/index.html|0", topic.SpecialUrl + "|" + topic.DoMainId);
 
             // 同步日志：服务器不通时记下的一行，全部重新同步(FtpCmd 处理它写的任务文件)仍失败时更新这一行；日期参数需网站的zh-CN区域(FtpCmd 亦然)
             System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;

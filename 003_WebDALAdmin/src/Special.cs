@@ -426,7 +426,7 @@ namespace Web.DAL.Admin
         public void Update_UrlReplace(string TjSql, string OldWebDomain)
         {
             Database database = new Database();
-            string[,] UrlFields = new string[,] { { "ClassUrl", "SpecialUrl" }, { "ListUrl", "ListUrl" }, { "Content_Url", "Content_Url" } };
+            string[,] UrlFields = new string[,] { { "SpecialUrl", "SpecialUrl" }, { "ListUrl", "ListUrl" }, { "Content_Url", "Content_Url" } };
             for (int i = 0; i < UrlFields.GetLength(0); i++)
             {
                 List<DbParameter> ps = new List<DbParameter>();

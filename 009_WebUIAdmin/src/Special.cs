@@ -301,7 +301,7 @@ namespace Web.UI.Admin
                                 }
                                 else if (OldWebDomain.Length > 0)
                                 {
-                                    bll.Update_UrlReplace(TableName, "SpecialID", info.SpecialId, NoBorrow_Url, OldWebDomain);
+                                    bll.Update_UrlReplace(TableName, "ClassID", info.SpecialId, NoBorrow_Url, OldWebDomain);
                                 }
                             }
                         }
@@ -340,6 +340,7 @@ namespace Web.UI.Admin
                     {
                         specbll.Update_UrlReplace(TjSql, OldWebDomain);
                     }
+                    new Special().Dispose(info.SpecialId);
                 }
             }
         }
@@ -410,20 +411,16 @@ namespace Web.UI.Admin
         {
             string TjSql = "";
             TjSql = " DoMainId=" + SafeIdList(DoMainID);
-            if (OldWebDomain.Length > 0)
-            {
-                OldWebDomain = "http://" + OldWebDomain;
-            }
 
             Web.BLL.Admin.Special specbll = new Web.BLL.Admin.Special();
-
-            //删除域名栏目模板发布地址
-            specbll.Update_DoMainIDonDoMainID(DoMainID, "0");
 
             DelFile.CategoryModiyDoMainDelDir(OldPath, "", DoMainID);
 
             // Empty new domain values make ModiyDoMain strip the old domain from the URLs.
             ModiyDoMain(TjSql, DoMainID, OldWebDomain, OldPath, "", "", "");
+
+            //删除域名栏目模板发布地址
+            specbll.Update_DoMainIDonDoMainID(DoMainID, "0");
         }
 
         /// <summary>
