@@ -137,6 +137,11 @@ namespace Tests
                 Assert.Contains("已发布同步命令", UiTests.Post(new VelbeVio.Admin.WebIIS.FtpLog.Add_All(), "/WebIIS/FtpLog/Add_All.aspx", "x=1"));
                 Assert.True(Web.UI.Admin.WebIIS.DoMain.FtpFile(AppDir, File.ReadAllText(Directory.GetFiles(AppDir + "FtpFile")[0]), 3));
                 Assert.Single(log.ReadList());
+                // 再次重新同步仍失败：仍是这一行(行里存的任务不带上次加的FtpID)
+                Directory.Delete(AppDir + "FtpFile", true);
+                Assert.Contains("已发布同步命令", UiTests.Post(new VelbeVio.Admin.WebIIS.FtpLog.Add_All(), "/WebIIS/FtpLog/Add_All.aspx", "x=1"));
+                Assert.True(Web.UI.Admin.WebIIS.DoMain.FtpFile(AppDir, File.ReadAllText(Directory.GetFiles(AppDir + "FtpFile")[0]), 3));
+                Assert.Single(log.ReadList());
             }
             finally { Thread.CurrentThread.CurrentCulture = culture; }
         }

@@ -1182,6 +1182,7 @@ namespace Web.UI.Admin.WebIIS
                         else
                         {
                             model.id = ftp.FtpID;
+                            model.FtpContent = Content.Replace("FtpID:\"" + ftp.FtpID + "\"", "");
                             BLL.Update(model);
                         }
                         bl = true;
