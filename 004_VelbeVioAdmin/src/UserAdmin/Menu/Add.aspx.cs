@@ -23,7 +23,7 @@ namespace VelbeVio.UserAdmin.Menu
                     Ami.Message(0, "请填写名称；上级须为顶部菜单或目录。");
                 }
                 bool ok = fun.pnumeric(umDAL.Insert(um));
-                Ami.Message(ok ? 1 : 0, ok ? "添加成功。" : "添加失败。", "<script type=\"text/javascript\">location.reload();</script>");
+                Ami.Message(ok ? 1 : 0, ok ? "添加成功。" : "添加失败。", "<script type=\"text/javascript\">AjaxFun('User/Menu/Lists.aspx','',' ','.Rnr');</script>");
             }
         }
 

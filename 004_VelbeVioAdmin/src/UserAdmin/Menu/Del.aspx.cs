@@ -15,7 +15,7 @@ namespace VelbeVio.UserAdmin.Menu
             if (fun.pnumeric(id) && new WebLogin.DAL.UserMenu().Delete(id))
             {
                 new WebLogin.DAL.RankJurisdiction().DeleteOnMenuID(id);
-                Ami.Message(1, "菜单已删除。", "<script type=\"text/javascript\">location.reload();</script>");
+                Ami.Message(1, "菜单已删除。", "<script type=\"text/javascript\">AjaxFun('User/Menu/Lists.aspx','',' ','.Rnr');</script>");
             }
             Ami.Message(0, "菜单删除出错。");
         }

@@ -26,7 +26,7 @@ namespace VelbeVio.UserAdmin.Menu
                     Ami.Message(0, "请填写名称。");
                 }
                 bool ok = umDAL.Update(Model);
-                Ami.Message(ok ? 1 : 0, ok ? "修改成功。" : "修改失败。", "<script type=\"text/javascript\">location.reload();</script>");
+                Ami.Message(ok ? 1 : 0, ok ? "修改成功。" : "修改失败。", "<script type=\"text/javascript\">AjaxFun('User/Menu/Lists.aspx','',' ','.Rnr');</script>");
             }
         }
     }
