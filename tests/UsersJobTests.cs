@@ -137,10 +137,11 @@ namespace Tests
             Assert.Equal("['1','权限已保存。']", UiTests.Post(new VelbeVio.UserAdmin.Rank.Jurisdiction(), "/User/Rank/Jurisdiction.aspx", "action=save&id=" + rank + "&UserRankMenuID=2,4"));
             Assert.Equal(new[] { "2", "4" }, new WebLogin.DAL.RankJurisdiction().ReadList(rank).Select(r => r.menuID).OrderBy(m => m));
             Assert.Contains("错误", UiTests.Post(new VelbeVio.UserAdmin.Rank.Jurisdiction(), "/User/Rank/Jurisdiction.aspx", "action=save&id=99&UserRankMenuID=4"));
-            // 会员菜单的添加、删除之后在工作区重绘菜单列表
+            // 会员菜单的添加、删除之后在工作区重绘菜单列表；第三方登录不收空名称
             string list = "<script type=\"text/javascript\">AjaxFun('User/Menu/Lists.aspx','',' ','.Rnr');</script>";
             Assert.Contains(list, UiTests.Post(new VelbeVio.UserAdmin.Menu.Add(), "/User/Menu/Add.aspx", "action=save&ParentID=0&Title=Temp"));
             Assert.Contains(list, UiTests.Post(new VelbeVio.UserAdmin.Menu.Del(), "/User/Menu/Del.aspx", "id=" + Value("SELECT MAX(ID) FROM All_UserMenu")));
+            Assert.StartsWith("['0','请填写名称。']", UiTests.Post(new VelbeVio.UserAdmin.Three.Modi(), "/User/Three/Modi.aspx", "action=save&id=1&Title=&OpenID=1&OpenKey=k"));
         }
     }
 }

@@ -23,6 +23,10 @@ namespace VelbeVio.UserAdmin.Three
                 Model.Title = Fetch.post("Title").Trim();
                 Model.OpenID = Fetch.post("OpenID").Trim();
                 Model.OpenKey = Fetch.post("OpenKey").Trim();
+                if (Model.Title.Length == 0)
+                {
+                    Ami.Message(0, "请填写名称。");
+                }
                 bool ok = tlDAL.Update(Model) > 0;
                 Ami.Message(ok ? 1 : 0, ok ? "修改成功。" : "修改失败。", "<script type=\"text/javascript\">$('#flex1').flexReload();</script>");
             }
