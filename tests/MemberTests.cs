@@ -96,6 +96,11 @@ namespace Tests
                 WebLogin.UI.RankJurisdiction.ReadMenu(login, ref one, ref two);
                 Assert.Contains("修改密码", two.ToString());
 
+                // QQ/新浪微博的新会员与注册的一样得默认等级
+                NewRequest();
+                string three = WebLogin.UI.User.LoginOnThree(new WebLogin.Model.User { UserName = "QQ" + name, UserPassword = "x", ThreeLogin = "QQ" }).UserID;
+                Assert.Equal("1", new WebLogin.DAL.User().View(three).UserRank);
+
                 NewRequest();
                 Assert.Equal(2, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("wrong")));
                 Assert.Null(HttpContext.Current.Session["UserInfo"]);

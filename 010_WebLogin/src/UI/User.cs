@@ -338,6 +338,7 @@ namespace WebLogin.UI
             }
             else
             {
+                tuModel.UserRank = fun.IsZero(new DAL.UserRank().ReadOnDef().id);
                 tuModel = userBll.Add(tuModel);
                 if (fun.pnumeric(tuModel.UserID))
                 {
