@@ -159,6 +159,9 @@ namespace Tests
             Assert.True(new Web.UI.Admin.Tem.StyleModule().Add(ref m));
             string s = Render("<velbevio type=\"template\" id=\"" + block + "\"/>|<velbevio type=\"BasicTem\" id=\"" + m.Id + "\"/>", "");
             Assert.Equal("<div id=\"jb\">Block</div>|<ul><li>i</li></ul>", s);
+            Web.Model.Admin.Tem.StyleModule d = new Web.Model.Admin.Tem.StyleModule { Title = "库模块", Mdbid = "3", IsTem = "1", HeaderItem = "", Item = "<li>d</li>", FooterItem = "", NoItem = "", SeparItem = "", AlterItem = "", Css = "", Path = "jobdown", IsUser = "1", IsSysid = "0" };
+            Assert.True(new Web.UI.Admin.Tem.StyleModule().Add(ref d));
+            Assert.True(Web.UI.Admin.Tem.StyleModule.WwwDowhStyleIsexit("jobdown"));
         }
 
         /// <summary>20 可视化编辑（IsNoGoUrl）：最外层标签的输出前后带注释（内有标签本身），页面存回模板时换回标签；预览不带</summary>
