@@ -144,6 +144,8 @@ namespace Tests
             string owner = Template(group, "owner"), user = Template(group, "user");
             string block = Block(owner, "共用区块", "<p>u</p>");
             new Web.UI.Admin.Tem.Relationship().Update("<velbevio type=\"template\" id=\"" + block + "\"></velbevio>", user);
+            NewRequest();
+            Assert.Contains("\"1\",\"loadjs\"]", new Web.UI.Admin.Tem.Tem().ViewList(owner));
             string answer = new Web.UI.Admin.Tem.List().Del("", owner);
             Assert.Contains("模板下区块在以下模板中引用", answer);
             Assert.Contains("jobuse&nbsp;—>>&nbsp;user", answer);

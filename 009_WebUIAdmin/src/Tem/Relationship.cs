@@ -24,10 +24,10 @@ namespace Web.UI.Admin.Tem
         /// <returns></returns>
         public static string UseNum(string ID, string Type)
         {
-            // An empty or non-numeric ID or Type is replaced by 0 before being put into the query.
+            // ID is a column of the outer query; an empty ID or an empty or non-numeric Type is replaced by 0.
             // Type 0 is template, 1 extension and 2 style, the same codes used by the relation
             // rows below.
-            return "Select Count(*) From [Tem_Tem_Relationship] Where [ID]=" + (!string.IsNullOrEmpty(ID) && fun.pnumeric(ID) ? ID : "0") + " and [Type]=" + (!string.IsNullOrEmpty(Type) && fun.pnumeric(Type) ? Type : "0");
+            return "Select Count(*) From [Tem_Tem_Relationship] Where [ID]=" + (!string.IsNullOrEmpty(ID) ? ID : "0") + " and [Type]=" + (!string.IsNullOrEmpty(Type) && fun.pnumeric(Type) ? Type : "0");
         }
 
         private Web.BLL.Admin.Tem.Relationship RsBLL = new Web.BLL.Admin.Tem.Relationship();
