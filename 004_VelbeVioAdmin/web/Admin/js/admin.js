@@ -538,6 +538,7 @@
     win.CategoryCreate = function (type) {
         CreateWindow('Category/Operate_Create.aspx?Type=' + type, type === 'Class' ? '生成栏目' : '生成内容', function (o) {
             var ids = $(o.doc()).find('input:checked,select[name=ClassID],input[type=text][name=ClassID],input[type=hidden][name=ClassID]').map(function () { return this.value; }).get().join(',');
+            if (!ids) { Dialog.alert('请选择栏目。'); return; }
             o.close();
             CreateHtml('action=' + (type === 'Class' ? 'class' : 'content') + '&classid=' + ids, 1);
         }, 500, 400);
