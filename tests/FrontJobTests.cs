@@ -107,9 +107,10 @@ namespace Tests
             {
                 db.ExeSql("UPDATE VelbeVio_News SET Template='' WHERE ID=2");
             }
-            string preview = UiTests.Post(new VelbeVio.TemResolve.ViewContent(), "/TemResolve/ViewContent.aspx", "ID=2&ClassID=1&Type=0");
+            string preview = UiTests.Post(new VelbeVio.TemResolve.ViewContent(), "/TemResolve/ViewContent.aspx", "Url=/company/2.html&ID=2&ClassID=1&Type=0");
             Assert.Contains("<h2>新版网站正式上线</h2>", preview);
             Assert.Contains("<style type=\"text/css\" id=\"TemModuleStyle\">", preview);
+            Assert.Equal("", UiTests.Post(new VelbeVio.TemResolve.ViewContent(), "/TemResolve/ViewContent.aspx", "Url=/company/99.html&ID=99&ClassID=1&Type=0"));
         }
 
         /// <summary>

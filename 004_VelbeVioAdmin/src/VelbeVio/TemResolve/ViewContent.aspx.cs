@@ -134,7 +134,7 @@ namespace VelbeVio.TemResolve
                         Web.Model.Admin.Arti cre = Arti.ArtiCreateUrl(modelid, tbname, type, id);
                         if (cre.IsCreate)
                         {
-                            if (cre.Url.Length == 0)
+                            if (cre.Url.Length == 0 || !System.IO.File.Exists(Server.MapPath(cre.Url)))
                             {
                                 url = "";
                             }
@@ -149,11 +149,11 @@ namespace VelbeVio.TemResolve
                                 }
                             }
                         }
-                        if (url.Length > 0)
+                        if (url.Length > 0 && cre.ArtiID.Length > 0)
                         {
                             Response.Redirect(url);
                         }
-                        else
+                        else if (cre.ArtiID.Length > 0)
                         {
                             string temid = cre.TemPlate.Split('|')[1];
                             if (fun.pnumeric(temid))
