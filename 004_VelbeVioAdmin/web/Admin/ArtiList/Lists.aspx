@@ -7,7 +7,7 @@
 <table id="flex1"></table>
 <script type="text/javascript">var ModelID = '<%= modelID %>', WebPathUrl = '<%= WebPathUrl %>', UploadUrl = '<%= UploadUrl %>', UploadWebUrl = '<%= UploadWebUrl %>';
 var MoreString = [<%= MoreString %>];
-ArtiListFun(ModelID, { type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, operate: <%= IsOperate ? 1 : 0 %> });
+ArtiListFun(ModelID, { type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= IsDel ? 1 : 0 %>, operate: <%= IsOperate ? 1 : 0 %>, view: WebPathUrl });
 // 列的显示、宽度、顺序与排序存为本用户的设置（Arti/Operate_Visible.aspx；升序存为0）；还原默认后重开本模型的列表
 var ArtiListView = 'Classid=<%= modelID %>&ListType=1&Type=<%= Type %>';
 function ArtiListButton(com, grid) {
