@@ -114,7 +114,7 @@ namespace Tests
             Assert.True(new Web.UI.Admin.Content.Model_Sort().Add(sort));
             string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"2|0,15|1\"}]}]");
             string price = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"13|0\"}]}]");
-            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=3&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D&Title_2=price&DiagTable_2=" + price + "&Recycle=8"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=3&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D&Title_2=price&DiagTable_2=" + price + "&Recycle=8&winheight=600&winwidth=800&winmove=1"));
             string zip = Web.UI.Admin.Content.Model_Field.Export_Model("1");
             zip = zip.Substring(zip.IndexOf("/Template/"));
             // 导入的模型同样用回上次运行的模型ID
@@ -126,6 +126,7 @@ namespace Tests
             string layout = Value("SELECT Content FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model);
             Assert.Contains("\"Content\":\"" + field("Title") + "|0," + field("Content") + "|1\"", layout);
             Assert.Contains("<Recycle>" + field("Hits") + "</Recycle>", layout);
+            Assert.Equal("600,800,1", Value("SELECT CONCAT_WS(',',WinHeight,WinWidth,WinMove) FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model));
             Assert.Contains(">price</span>", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Modi(), "/Content/Model_Layout/Modi.aspx", "layoutid=" + Value("SELECT ID FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model)));
             string form = Web.UI.Admin.Arti.GetAddStr(model, "0", "0", Web.Model.Admin.Content.Model_Layout.TypeLayout.SystemAdd, "0");
             Assert.Contains("Field_" + model + "_" + field("AddTime") + "\"", form.Substring(form.IndexOf("tabList_B0")));
