@@ -210,13 +210,16 @@ namespace Tests
         public void CustomItemsOrderAndCoverImport()
         {
             Login("admin");
+            Assert.Contains("必须填写", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Add(), "/System/Custom/Add.aspx", "action=save&Title=&UserRoleID=0"));
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Add(), "/System/Custom/Add.aspx", "action=save&Title=job15&UserRoleID=0"));
             string group = Value("SELECT MAX(ID) FROM Sys_Custom WHERE Title='job15'");
+            Assert.Contains("必须填写", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Add(), "/System/Custom/Item/Add.aspx", "action=save&GroupID=" + group + "&ParentID=0&Title="));
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Add_all(), "/System/Custom/Item/Add_all.aspx", "action=save&GroupID=" + group + "&ParentID=0&TitleList=red%0D%0Agreen"));
             string red = Value("SELECT ID FROM Sys_Custom_Item WHERE CustomID=" + group + " AND Title='red'");
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Order(), "/System/Custom/Item/Order.aspx", "OrderID=" + red + ",9"));
             Assert.Equal("9", Value("SELECT OrderID FROM Sys_Custom_Item WHERE ID=" + red));
 
+            Assert.Contains("必须填写", UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Lists_Import(), "/System/Custom/Item/Lists_Import.aspx", "action=save&GroupID=" + group + "&FileUrl="));
             File.WriteAllText(AppDir + "job15.txt", red + "\tred\t0\t0\r\n");
             UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Lists_Import(), "/System/Custom/Item/Lists_Import.aspx", "action=save&GroupID=" + group + "&FileUrl=/job15.txt&IsCover=1");
             Assert.Equal("2", Value("SELECT COUNT(*) FROM Sys_Custom_Item WHERE CustomID=" + group));

@@ -35,6 +35,10 @@ namespace VelbeVio.Admin.Sys.Custom
                         Response.Write(GridReload.flexReload("flex1", id, true));
                     }
                 }
+                else
+                {
+                    WindowsReturn.WindowsReturnAlert("错误：选项组名称必须填写。");
+                }
                 Response.End();
                 return;
             }

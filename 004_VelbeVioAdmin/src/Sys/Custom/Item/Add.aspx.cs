@@ -50,6 +50,10 @@ namespace VelbeVio.Admin.Sys.Custom.Item
                     }
 
                 }
+                else
+                {
+                    WindowsReturn.WindowsReturnAlert("错误：选项名称必须填写。");
+                }
                 Response.End();
                 return;
             }

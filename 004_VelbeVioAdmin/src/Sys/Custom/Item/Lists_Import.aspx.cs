@@ -38,6 +38,10 @@ namespace VelbeVio.Admin.Sys.Custom.Item
                             Response.Write(GridReload.flexReload("flex1", true));
                         }
                     }
+                    else
+                    {
+                        WindowsReturn.WindowsReturnAlert("错误：导入文件必须填写。");
+                    }
                     Response.End();
                     return;
                 }
