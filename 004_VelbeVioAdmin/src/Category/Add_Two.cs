@@ -437,7 +437,7 @@ namespace VelbeVio.Admin.Category
 
                 if (ClassName.Length == 0)
                 {
-                    Window.WindowsReturn.WindowsReturnAlert("错误：" + BLL_Config.ViewName(Model_Config, "-1", "栏目名称") + "]必须填写。", "ClassName");
+                    Window.WindowsReturn.WindowsReturnAlert("错误：" + BLL_Config.ViewName(Model_Config, "-1", "栏目名称") + "必须填写。", "ClassName");
                     Response.End();
                 }
 
@@ -447,7 +447,7 @@ namespace VelbeVio.Admin.Category
                 {
                     if (ClassUrl.Length == 0)
                     {
-                        Window.WindowsReturn.WindowsReturnAlert("错误：" + BLL_Config.ViewName(Model_Config, "-6", "栏目地址") + "]必须填写。", "ClassUrl");
+                        Window.WindowsReturn.WindowsReturnAlert("错误：" + BLL_Config.ViewName(Model_Config, "-6", "栏目地址") + "必须填写。", "ClassUrl");
                         Response.End();
                     }
                 }
