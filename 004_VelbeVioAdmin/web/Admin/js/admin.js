@@ -428,10 +428,11 @@
 
     // ---- 栏目树（.treeTable 的行 tr#node-深度-栏目ID）----
     // CategoryList(data,root,IsAdd,IsModi,IsDel,IsOperate,IsOrder,Arti1,Arti2,ArtiDel,WebPathUrl)：返回各栏目的行HTML
-    // Category/Add_Two and Modi pass IsLayout after IsModi as well (12 arguments): it is left out here
+    // Category/Add_Two and Modi pass IsLayout after IsModi as well (12 arguments): it is left out here; without WebPathUrl (the replies of 类型, ↑/↓, 移动…) the tree page's WebPathUrl is used
     win.CategoryList = function (data, root, isAdd, isModi, isDel, isOperate, isOrder, arti1, arti2, artiDel, webPath) {
         if (arguments.length >= 12) return CategoryList.apply(this, [].slice.call(arguments, 0, 4).concat([].slice.call(arguments, 5)));
         if (typeof data === 'string') data = $.trim(data) ? evalJs(data) : [];
+        webPath = webPath || win.WebPathUrl;
         var html = [];
         function can(c, page, key) { return page == 1 && (c.Admin == 1 || (c.User == 1 && c[key] != 0)); }
         function a(js, text) { return '<a href="#" onclick="' + esc(js) + ';return false;">' + text + '</a>'; }
