@@ -227,7 +227,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业8、9：推送链接没有选择专题时回答失败(窗口留着)，栏目内容列表与按模型的列表一样
+        /// 作业8、9：推送链接没有选择专题时回答失败(窗口留着)，栏目内容列表与按模型的列表一样；推送的复制不带原地址
         /// </summary>
         [Fact]
         public void PushLinkWithNothingChosenIsRefused()
@@ -235,6 +235,11 @@ namespace Tests
             AdminLogin();
             Assert.StartsWith("['0','错误：没有选择任何推送栏目。']", UiTests.Post(new VelbeVio.Admin.Arti.Push_SpeTree(), "/Arti/Push_SpeTree.aspx", "action=save&Type=0&ClassId=1&Id=1"));
             Assert.StartsWith("['0','错误：没有选择任何推送栏目。']", UiTests.Post(new VelbeVio.Admin.ArtiList.Push_SpeTree(), "/ArtiList/Push_SpeTree.aspx", "action=save&Type=0&ClassId=0&ModelId=1&Id=1"));
+            // 推送到没有内容页规则的栏目：复制的内容不带原内容的地址
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Category.Add_Fast(), "/Category/Add_Fast.aspx", "action=save&modelID=1&CategoryName=job8push"));
+            string to = Value("SELECT ClassID FROM Category WHERE ClassName='job8push'");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Push_CateTree(), "/Arti/Push_CateTree.aspx", "action=save&Type=0&ClassId=1&ModelId=1&Id=1&AddClassId=" + to));
+            Assert.Equal("", Value("SELECT Url FROM VelbeVio_News WHERE ClassID=" + to));
         }
 
         /// <summary>
