@@ -909,7 +909,7 @@ namespace Web.UI.Admin
                         if (tem.Length > 0) change[tem] = "";
                     }
                     else if (tem.Length > 0) change[tem] = ContentTem(to, ToType);
-                    if (!IsLink && url.Length > 0) change[url] = "";
+                    if (!IsLink && url.Length > 0 && !dr[url].ToString().Contains("://")) change[url] = "";
                     string id = CopyTo(dr, ModelID, ToType, to, change);
                     if (fun.pnumeric(id))
                     {
