@@ -31,17 +31,10 @@ namespace Tests
         /// <summary>
         /// 安装程序的测试数据：解出备份，还原 keep 以外的表
         /// </summary>
-        private static string Root()
-        {
-            DirectoryInfo root = new DirectoryInfo(AppDir);
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            return root.FullName;
-        }
-
         internal static void RestoreTestData(string keep)
         {
             if (Directory.Exists(AppDir + "DbBack")) Directory.Delete(AppDir + "DbBack", true);
-            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(Root(), "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
+            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
             string[] backup = Directory.GetFiles(AppDir + "DbBack", "*.zip");
             Assert.Single(backup);
             Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));
@@ -191,7 +184,7 @@ namespace Tests
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Modi(), "/Arti/Modi.aspx", "action=save&classid=1&Type=0&id=" + id + "&Title_1=job8+doc&Content_1=job8+body&Url_1=" + Uri.EscapeDataString("/company/[ID].html")));
             Assert.Equal("/company/" + id + ".html", Value("SELECT Url FROM VelbeVio_News WHERE ID=" + id));
 
-            string views = Path.Combine(Root(), "004_VelbeVioAdmin", "web", "Admin");
+            string views = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Admin");
             Assert.Matches("(?s)ListType=0.*Operate_Visible.*action=clear", File.ReadAllText(Path.Combine(views, "Arti", "Lists.aspx")));
             Assert.Matches("(?s)ListType=1.*Operate_Visible.*action=clear", File.ReadAllText(Path.Combine(views, "ArtiList", "Lists.aspx")));
             Assert.Matches("(?s)show === false.*p.oncolschecked\\(.*p.saveOrderWidth\\('action=order.*p.saveOrderWidth\\('action=width", File.ReadAllText(Path.Combine(views, "js", "admin.js")));

@@ -16,9 +16,7 @@ namespace Tests
         [Fact]
         public void InstallSchemaAndSeedThenWriteAndRead()
         {
-            DirectoryInfo root = new FileInfo(new Uri(typeof(DataTests).Assembly.CodeBase).LocalPath).Directory;
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL");
+            string sql = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "SQL");
             string[] tables = Directory.GetFiles(Path.Combine(sql, "Table"), "*.xml");
             Assert.True(tables.Length > 50);
             using (Database db = new Database())

@@ -17,18 +17,11 @@ namespace Tests
     [Collection("velbevio_test")]
     public class MemberTests
     {
-        private static readonly string Root = FindRoot();
+        private static readonly string Root = UiTests.RepoRoot();
 
         static MemberTests()
         {
             UiTests.CreateTables();
-        }
-
-        private static string FindRoot()
-        {
-            DirectoryInfo root = new FileInfo(new Uri(typeof(MemberTests).Assembly.CodeBase).LocalPath).Directory;
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            return root.FullName;
         }
 
         /// <summary>

@@ -78,9 +78,7 @@ namespace Tests
             Assert.Equal("brand name", Value("SELECT Description FROM Content_Model_Field WHERE FieldID=" + id));
             Assert.Equal("'none'", Value(string.Format(column, "COLUMN_DEFAULT", "JobBrand")));
             // 字段的添加、修改表单给出字段显示读到的参数1–12(选项的参数7 为联动字段)
-            string web = AppDir;
-            while (!Directory.Exists(web + "004_VelbeVioAdmin")) web = Path.GetDirectoryName(web.TrimEnd('/')) + "/";
-            foreach (string view in new[] { "Add", "Modi" }) Assert.Contains("i < 12;", File.ReadAllText(web + "004_VelbeVioAdmin/web/Admin/Content/Model_Field/" + view + ".aspx"));
+            foreach (string view in new[] { "Add", "Modi" }) Assert.Contains("i < 12;", File.ReadAllText(Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin/web/Admin/Content/Model_Field/" + view + ".aspx")));
         }
 
         /// <summary>

@@ -70,15 +70,23 @@ namespace Tests
         }
 
         /// <summary>
+        /// 仓库根目录(放着 004_VelbeVioAdmin 的目录)
+        /// </summary>
+        internal static string RepoRoot()
+        {
+            DirectoryInfo root = new DirectoryInfo(AppDir);
+            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
+            return root.FullName;
+        }
+
+        /// <summary>
         /// 管理表像安装程序一样建立(每个用到它们的测试类在自己的测试之前调用)：表结构(Install/SQL/Table)，Setup3 写入的超级管理员角色，
         /// 种子的菜单与网站设置(Install/SQL/Value)，Setup4 那样添加的超级管理员 admin
         /// </summary>
         internal static void CreateTables()
         {
             NewRequest("/Default.aspx");
-            DirectoryInfo root = new DirectoryInfo(AppDir);
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            string sql = Path.Combine(root.FullName, "004_VelbeVioAdmin", "web", "Install", "SQL");
+            string sql = Path.Combine(RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "SQL");
             using (Database db = new Database())
             {
                 foreach (string table in new[] { "Manager_Users", "Manager_Roles", "Manager_MenuClass", "Manager_MenuFiles", "Manager_FilePermissions", "WebSiteInfo" })

@@ -1397,9 +1397,9 @@
         '.adm-box .b{padding:8px;overflow:auto}.adm-box .f{padding:6px 8px;text-align:right;border-top:1px solid #ddd}.adm-box .f input{margin-left:6px}' +
         '.adm-msg{padding:4px 0 8px;color:#555}.adm-toast{position:fixed;top:8px;left:50%;margin-left:-120px;min-width:240px;background:#ffd;border:1px solid #cc8;padding:6px 12px;z-index:999}' +
         '.adm-menu{position:absolute;z-index:950;background:#fff;border:1px solid #999;list-style:none;margin:0;padding:2px}.adm-menu li{padding:3px 12px;cursor:pointer}.adm-menu li:hover{background:#def}.adm-menu li.line{border-top:1px solid #ccc;padding:0}' +
-        'select.chosen{display:inline-block!important}.flexigrid{margin:4px 0}.flexigrid table{border-collapse:collapse;width:100%}.flexigrid th,.flexigrid td{border:1px solid #ccc;padding:3px 5px}.flexigrid th{background:#eef}' +
+        'select.chosen{display:inline-block!important}.flexigrid{margin:4px 0}.flexigrid table{border-collapse:collapse;width:100%}.flexigrid th,.flexigrid td{border:1px solid #ccc;padding:3px 5px}.flexigrid th{background:#eef;position:relative}' +
         '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .cDiv,.flexigrid .rowchecked{padding:4px 0}' +
-        '.flexigrid th{position:relative}.flexigrid .fresize{position:absolute;right:-3px;top:0;bottom:0;width:6px;cursor:col-resize;z-index:1}' +
+        '.flexigrid .fresize{position:absolute;right:-3px;top:0;bottom:0;width:6px;cursor:col-resize;z-index:1}' +
         '.fbutton{display:inline-block;margin-right:6px;padding:1px 8px;border:1px solid #bbb;cursor:pointer}.treeTable td{border-bottom:1px solid #ddd;padding:3px 6px}' +
         'ul.banner{margin:0;padding:6px 0;display:inline-block}ul.banner li{display:inline;margin-right:14px}ul.banner li.on a{font-weight:bold}.usermess{display:inline-block;margin:0 12px}' +
         '.l_nav{float:left;width:170px}.l_nav dt{font-weight:bold;margin-top:8px}.l_nav dd{margin-left:10px}.l_nav a.on{font-weight:bold}.Rnr{margin-left:180px;min-height:88vh}'
