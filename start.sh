@@ -32,10 +32,10 @@ for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
 cp -u 011_FtpCmd/bin/Debug/FtpCmd.exe 011_FtpCmd/bin/Debug/FtpCmd.exe.config "$SITE/bin/"
 # the keyword segmenter's dictionaries (NuGet jieba.NET, copied to the build output) under the site folder
 cp -ru 009_WebUIAdmin/bin/Debug/Resources "$SITE/"
-# the admin's jQuery comes from the npm registry (004_VelbeVioAdmin/package.json)
+# the admin's jQuery (and jQuery UI's sortable, the file-list fields' reorder) comes from the npm registry (004_VelbeVioAdmin/package.json)
 if [ -f 004_VelbeVioAdmin/package.json ]; then
-  [ -d 004_VelbeVioAdmin/node_modules/jquery ] && [ -d 004_VelbeVioAdmin/node_modules/ckeditor4 ] && [ -d 004_VelbeVioAdmin/node_modules/flatpickr ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
-  mkdir -p "$SITE/Admin/js" && cp 004_VelbeVioAdmin/node_modules/jquery/dist/jquery.min.js "$SITE/Admin/js/"
+  [ -d 004_VelbeVioAdmin/node_modules/jquery ] && [ -d 004_VelbeVioAdmin/node_modules/ckeditor4 ] && [ -d 004_VelbeVioAdmin/node_modules/flatpickr ] && [ -d 004_VelbeVioAdmin/node_modules/jquery-ui ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
+  mkdir -p "$SITE/Admin/js" && cp 004_VelbeVioAdmin/node_modules/jquery/dist/jquery.min.js 004_VelbeVioAdmin/node_modules/jquery-ui/dist/jquery-ui.min.js "$SITE/Admin/js/"
   # the date picker (WdatePicker) and the editor (CkeditorView); the settings page rewrites CkEditor/config.js: a site's own is kept
   cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.js 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.css "$SITE/Admin/js/"
   cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/l10n/zh.js "$SITE/Admin/js/flatpickr.zh.js"

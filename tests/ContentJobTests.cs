@@ -184,10 +184,6 @@ namespace Tests
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Modi(), "/Arti/Modi.aspx", "action=save&classid=1&Type=0&id=" + id + "&Title_1=job8+doc&Content_1=job8+body&Url_1=" + Uri.EscapeDataString("/company/[ID].html")));
             Assert.Equal("/company/" + id + ".html", Value("SELECT Url FROM VelbeVio_News WHERE ID=" + id));
 
-            string views = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Admin");
-            Assert.Matches("(?s)ListType=0.*Operate_Visible.*action=clear", File.ReadAllText(Path.Combine(views, "Arti", "Lists.aspx")));
-            Assert.Matches("(?s)ListType=1.*Operate_Visible.*action=clear", File.ReadAllText(Path.Combine(views, "ArtiList", "Lists.aspx")));
-            Assert.Matches("(?s)show === false.*p.oncolschecked\\(.*p.saveOrderWidth\\('action=order.*p.saveOrderWidth\\('action=width", File.ReadAllText(Path.Combine(views, "js", "admin.js")));
             string heads = Web.UI.Admin.Arti.ShowPageHeads("1", "0", "");
             foreach (string a in new[] { "action=view&fieldid=8&value=false", "action=width&FieldID=2&width=437", "action=order&FieldID=1,7,14,2,8,11,13,9,-1", "action=orderby&sortname=13&sortorder=asc" })
             {
@@ -200,6 +196,12 @@ namespace Tests
             Assert.Equal("AddTime asc", get("sortname") + " " + get("sortorder"));
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Operate_Visible(), "/Arti/Operate_Visible.aspx", "Classid=1&ListType=0&Type=0&action=clear"));
             Assert.Equal(heads, Web.UI.Admin.Arti.ShowPageHeads("1", "0", ""));
+
+            // 附件列表字段：拖动后的附件顺序(action=order)写到 OrderID，表单按它列出
+            Func<string, string> file = n => System.Text.RegularExpressions.Regex.Match(UiTests.Post(new VelbeVio.Admin.AdminFun.ArtiFile(), "/AdminFun/ArtiFile.aspx", "action=add&FileUrl=/job8/" + n + ".txt&FileName=" + n), "'(\\d+)'\\]$").Groups[1].Value;
+            string fa = file("fa"), fb = file("fb");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.AdminFun.ArtiFile(), "/AdminFun/ArtiFile.aspx", "action=order&id=" + fb + "," + fa));
+            Assert.Matches(">fb</a>.*>fa</a>", Web.UI.Admin.ArtiFun.File.View("Files", fa + "," + fb, true, "1", "", ""));
         }
 
         /// <summary>

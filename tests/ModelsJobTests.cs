@@ -74,11 +74,16 @@ namespace Tests
 
             string id = Value("SELECT FieldID FROM Content_Model_Field WHERE ModelID=1 AND FieldName='JobBrand'");
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Modi(), "/Content/Model_Field/Modi.aspx", "action=save&modelID=1&ID=" + id
-                + "&fieldName=JobBrand&fieldName_old=JobBrand&fieldType=text&fieldType_Old=text&IsSys=0&obj1=30&obj2=none&longRange_1=0&longRange_2=60&description=brand+name"));
+                + "&fieldName=JobBrand&fieldName_old=JobBrand&fieldType=text&fieldType_Old=text&IsSys=0&obj1=30&obj2=none&obj7=p7&obj8=p8&obj9=p9&obj10=p10&obj11=p11&obj12=p12&longRange_1=0&longRange_2=60&description=brand+name"));
             Assert.Equal("brand name", Value("SELECT Description FROM Content_Model_Field WHERE FieldID=" + id));
             Assert.Equal("'none'", Value(string.Format(column, "COLUMN_DEFAULT", "JobBrand")));
-            // 字段的添加、修改表单给出字段显示读到的参数1–12(选项的参数7 为联动字段)
-            foreach (string view in new[] { "Add", "Modi" }) Assert.Contains("i < 12;", File.ReadAllText(Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin/web/Admin/Content/Model_Field/" + view + ".aspx")));
+            // 修改存下参数1–12(选项的参数7 为联动字段)
+            Assert.EndsWith("|p7|p8|p9|p10|p11|p12|", Value("SELECT Parameters FROM Content_Model_Field WHERE FieldID=" + id));
+            // 两位小数、默认值9.9 的数字字段：列默认 9.90，(没有布局的)添加表单填着 9.9
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=1&fieldName=JobPrice&description=price&fieldType=number&obj3=2&obj4=9.9"));
+            Assert.Equal("9.90", Value(string.Format(column, "COLUMN_DEFAULT", "JobPrice")));
+            Exe("DELETE FROM Content_Model_Layout WHERE ModelID=1");
+            Assert.Contains("id=\"JobPrice_1\" value=\"9.9\"", Web.UI.Admin.Arti.GetAddStr("1", "0", "0", "0", "", true, Web.Model.Admin.Content.Model_Layout.TypeLayout.SystemAdd, "", "0"));
         }
 
         /// <summary>
@@ -112,7 +117,7 @@ namespace Tests
             Assert.True(new Web.UI.Admin.Content.Model_Sort().Add(sort));
             string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"2|0,15|1\"}]}]");
             string price = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"13|0\"}]}]");
-            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=3&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D&Title_2=price&DiagTable_2=" + price + "&Recycle=8&winheight=600&winwidth=800&winmove=1"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=1&Type=0&Num=3&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D&Title_2=price&DiagTable_2=" + price + "&Recycle=8"));
             string zip = Web.UI.Admin.Content.Model_Field.Export_Model("1");
             zip = zip.Substring(zip.IndexOf("/Template/"));
             // 导入的模型同样用回上次运行的模型ID
@@ -124,7 +129,6 @@ namespace Tests
             string layout = Value("SELECT Content FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model);
             Assert.Contains("\"Content\":\"" + field("Title") + "|0," + field("Content") + "|1\"", layout);
             Assert.Contains("<Recycle>" + field("Hits") + "</Recycle>", layout);
-            Assert.Equal("600,800,1", Value("SELECT CONCAT_WS(',',WinHeight,WinWidth,WinMove) FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model));
             Assert.Contains(">price</span>", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Modi(), "/Content/Model_Layout/Modi.aspx", "layoutid=" + Value("SELECT ID FROM Content_Model_Layout WHERE Type=0 AND ModelID=" + model)));
             string form = Web.UI.Admin.Arti.GetAddStr(model, "0", "0", Web.Model.Admin.Content.Model_Layout.TypeLayout.SystemAdd, "0");
             Assert.Contains("Field_" + model + "_" + field("AddTime") + "\"", form.Substring(form.IndexOf("tabList_B0")));

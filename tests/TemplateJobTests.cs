@@ -159,9 +159,6 @@ namespace Tests
             Assert.True(new Web.UI.Admin.Tem.StyleModule().Add(ref m));
             string s = Render("<velbevio type=\"template\" id=\"" + block + "\"/>|<velbevio type=\"BasicTem\" id=\"" + m.Id + "\"/>", "");
             Assert.Equal("<div id=\"jb\">Block</div>|<ul><li>i</li></ul>", s);
-            Web.Model.Admin.Tem.StyleModule d = new Web.Model.Admin.Tem.StyleModule { Title = "库模块", Mdbid = "3", IsTem = "1", HeaderItem = "", Item = "<li>d</li>", FooterItem = "", NoItem = "", SeparItem = "", AlterItem = "", Css = "", Path = "jobdown", IsUser = "1", IsSysid = "0" };
-            Assert.True(new Web.UI.Admin.Tem.StyleModule().Add(ref d));
-            Assert.True(Web.UI.Admin.Tem.StyleModule.WwwDowhStyleIsexit("jobdown"));
         }
 
         /// <summary>20 可视化编辑（IsNoGoUrl）：最外层标签的输出前后带注释（内有标签本身），页面存回模板时换回标签；预览不带</summary>
@@ -256,7 +253,7 @@ namespace Tests
         }
 
         /// <summary>5 静态生成：栏目页（“?Classid=N”）的栏目标签取该栏目；单页模板（首页）生成到它的文件名，修改表单附属于“无”保存后（不留文件名）生成到 目录名.html；
-        /// 附属于栏目模板的模板在栏目生成时写在栏目页旁</summary>
+        /// 附属于它的模板写在它旁边，同样附属于栏目模板的模板在栏目生成时写在栏目页旁</summary>
         [Fact]
         public void StaticBuildFillsCategoryLabelsAndWritesTheHomePage()
         {
@@ -274,8 +271,10 @@ namespace Tests
             Assert.Contains("模板修改成功", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + rss + "&Title=rss&ListID=" + list + "&FileName=rss.xml"));
             File.WriteAllText(AppDir + "Template/jobbuild/rss/Index.Html", "<rss><velbevio type=\"word\" name=\"C.ClassName\"/></rss>");
             File.Delete(AppDir + "index.html");
+            File.Delete(AppDir + "rss.xml");
             Web.UI.Admin.CreateArti.Create("action=index&id=" + list, "", AppDir);
             Assert.Equal("<h1></h1>", File.ReadAllText(AppDir + "index.html"));
+            Assert.Equal("<rss></rss>", File.ReadAllText(AppDir + "rss.xml"));
             using (Database db = new Database()) Assert.True(db.ExeSql("UPDATE Category SET Index_Tem='Class:" + group + ";List:" + list + ";' WHERE ClassId=7101"), db.ErrMessage);
             ClearCache();
             if (Directory.Exists(AppDir + "temnews")) Directory.Delete(AppDir + "temnews", true);

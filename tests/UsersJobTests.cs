@@ -14,14 +14,7 @@ namespace Tests
     [Collection("velbevio_test")]
     public class UsersJobTests
     {
-        private static readonly string WebDir = FindWeb();
-
-        private static string FindWeb()
-        {
-            DirectoryInfo root = new FileInfo(new Uri(typeof(UsersJobTests).Assembly.CodeBase).LocalPath).Directory;
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
-            return Path.Combine(root.FullName, "004_VelbeVioAdmin", "web");
-        }
+        private static readonly string WebDir = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web");
 
         static UsersJobTests()
         {

@@ -281,6 +281,15 @@ namespace Web.UI.Admin
                             cmsHtml.FileName = "/" + (TemModel.FileName.Length > 0 ? TemModel.FileName : TemModel.Path + ".html").TrimStart('/');
                             cmsHtml.CreateHtml();
                             Web.UI.Admin.WebIIS.DoMain.CreateConSole(cmsHtml.YQTemDepth, "0", cmsHtml.CreateFileList);
+                            // 附属于它的模板生成到它的目录下各自的文件名（同栏目生成）
+                            string Url = cmsHtml.FileName;
+                            foreach (Web.Model.Admin.Tem.List tl in Tem.List.TemList(TemID))
+                            {
+                                cmsHtml.TemId = tl.Id;
+                                cmsHtml.FileName = Tem.List.TemUrl(Url, tl.FileName);
+                                cmsHtml.CreateHtml();
+                                Web.UI.Admin.WebIIS.DoMain.CreateConSole(cmsHtml.YQTemDepth, "0", cmsHtml.CreateFileList);
+                            }
                         }
                         break;
                     case "specialcontent":

@@ -91,8 +91,8 @@ namespace Web.Model.Admin.Content
             /// </summary>
             UserModel,
             内容类型 = DataModel, Article = DataModel, ArtiCategory = DataModel, Category = DataModel, Model_ID1 = DataModel,
-            Form = FormModel, 自定义表单 = FormModel, CodeForm = FormModel, NormalSys = FormModel,
-            User = UserModel, Model_ID4 = UserModel,
+            Form = FormModel, 自定义表单 = FormModel, CodeForm = FormModel, NormalSys = FormModel, Model_ID4 = FormModel,
+            User = UserModel,
             Content = 5, Special, Page, Info, 单网页, 页面导引, 外部连接, Like, svn, Module, Independent, Exe, Comment
         }
 

@@ -412,17 +412,14 @@ namespace Web.DAL.Admin.Content
                 }
                 foreach (DataRow dr in dt.Rows)
                 {
-                    // Model, role, type, content and the window settings are taken from the file;
-                    // category type and class keep the new model's defaults. A type value that
+                    // Only model, role, type and content are taken from the file; category type,
+                    // class and window settings keep the new model's defaults. A type value that
                     // is not an integer makes int.Parse throw and aborts the whole import.
                     Web.Model.Admin.Content.Model_Layout Model = new Web.Model.Admin.Content.Model_Layout();
                     if (cls.ContainsKey("modelid")) { Model.ModelID = dr["modelid"].ToString(); }
                     if (cls.ContainsKey("roleid")) { Model.RoleID = fun.IsZero(dr["roleid"].ToString()); }
                     if (cls.ContainsKey("type")) { Model.Type = (Web.Model.Admin.Content.Model_Layout.TypeLayout)int.Parse(dr["type"].ToString()); }
                     if (cls.ContainsKey("content")) { Model.Content = dr["content"].ToString(); }
-                    if (cls.ContainsKey("winheight")) { Model.WinHeight = fun.IsZero(dr["winheight"].ToString()); }
-                    if (cls.ContainsKey("winwidth")) { Model.WinWidth = fun.IsZero(dr["winwidth"].ToString()); }
-                    if (cls.ContainsKey("winmove")) { Model.WinMove = fun.IsZero(dr["winmove"].ToString()); }
                     result.Add(Model);
                 }
             }

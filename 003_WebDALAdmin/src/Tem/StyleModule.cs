@@ -221,9 +221,9 @@ namespace Web.DAL.Admin.Tem
             DbParameter[] paramDel = new DbParameter[]{
                   db.CreateParameter("@Path",  Path,  DbType.String)
             };
-            // Counts rows whose IsUser equals 1 and whose Path equals the given text exactly; a
-            // nonzero result marks the directory as used by a module installed from the library.
-            int iResult = int.Parse(db.GetValue("Select Count([id]) From [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] Where [IsUser]=1 and [Path]=@Path", paramDel).ToString());
+            // Counts rows whose IsSysID equals 1 and whose Path equals the given text exactly; a
+            // nonzero result marks the directory as used by a preinstalled module.
+            int iResult = int.Parse(db.GetValue("Select Count([id]) From [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] Where [IsSysID]=1 and [Path]=@Path", paramDel).ToString());
             db.Dispose();
             return iResult;
         }

@@ -7,7 +7,7 @@ namespace VelbeVio.Admin.AdminFun
 
     /// <summary>
     /// 附件列表字段的附件（admin.js 的 FileUpload、imgFileDivList …）：action=add 登记已上传的文件 FileUrl（名称 FileName、类型 FileType），
-    /// 回执 ['1','已添加。','附件ID']；保存内容时 Arti 把这些ID归到内容
+    /// 回执 ['1','已添加。','附件ID']；保存内容时 Arti 把这些ID归到内容。action=order：拖动后的附件ID（id，逗号分隔）按先后写排序
     /// </summary>
     public class ArtiFile : System.Web.UI.Page
     {
@@ -19,6 +19,11 @@ namespace VelbeVio.Admin.AdminFun
                 if (!Users.CheckLogin())
                 {
                     WindowsReturn.WindowsReturnAlert();
+                }
+                else if (Fetch.getpost("action").Equals("order"))
+                {
+                    new Web.BLL.Admin.ArtiFun.File().SetOrderID(Fetch.getpost("id"));
+                    WindowsReturn.WindowsReturnAlert(true, "成功：排序成功。");
                 }
                 else if (!Fetch.getpost("action").Equals("add") || url.Length == 0)
                 {

@@ -6,6 +6,7 @@
 <title>后台管理</title>
 <link rel="icon" href="images/favicon.ico" />
 <script src="js/jquery.min.js"></script>
+<script src="js/jquery-ui.min.js"></script>
 <script src="js/admin.js"></script>
 </head>
 <body>

@@ -23,10 +23,10 @@ namespace Base.Fun
             return !string.IsNullOrEmpty(str) && Regex.IsMatch(str, @"^\d+$") && str.TrimStart('0').Length > 0;
         }
 
-        /// <summary>整数时原样返回，否则返回 "0"</summary>
+        /// <summary>数字（整数或小数）时原样返回，否则返回 "0"</summary>
         public static string IsZero(this string str)
         {
-            if (!string.IsNullOrEmpty(str) && Regex.IsMatch(str, @"^-?\d+$")) return str;
+            if (!string.IsNullOrEmpty(str) && Regex.IsMatch(str, @"^-?\d+(\.\d+)?$")) return str;
             return "0";
         }
 

@@ -80,7 +80,7 @@ namespace Web.UI.Admin.ArtiFun
             if (!fun.pnumeric(FileIDs.Replace(",", ""))) return "";
             foreach (Web.Model.Admin.ArtiFun.File f in new Web.BLL.Admin.ArtiFun.File().ReadList(FileIDs))
             {
-                sb.Append("<li id=\"" + FieldName + "_" + ModelID + "_File_" + f.ID + "\"><a href=\"" + Url(f.FileUrl, UpFilePath, PicDomainUrl) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(f.FileName) + "</a> " + fun.ByteSize(f.FileSize));
+                sb.Append("<li id=\"" + FieldName + "_" + ModelID + "_File_" + f.ID + "\">" + (IsEdit ? "<span class=\"FileMove\" title=\"拖动排序\" style=\"cursor:move\">≡</span> " : "") + "<a href=\"" + Url(f.FileUrl, UpFilePath, PicDomainUrl) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(f.FileName) + "</a> " + fun.ByteSize(f.FileSize));
                 if (IsEdit)
                 {
                     sb.Append("<input type=\"hidden\" name=\"" + FieldName + "_" + ModelID + "\" value=\"" + f.ID + "\"/> <a href=\"\" onclick=\"$(this).parent().remove();return false;\">删除</a>");

@@ -113,7 +113,7 @@ namespace Web.UI.Admin.Content
                                 model.FieldDefaultValue = "0";
                                 
                             }
-                            else { model.FieldDefaultValue = int.Parse(Base.Fun.fun.IsZero(paramterStr[2])) > 0 && Base.Fun.fun.IsNumeric(paramterStr[3]) ? paramterStr[3] : Base.Fun.fun.IsZero(paramterStr[3]); }
+                            else { model.FieldDefaultValue = Base.Fun.fun.IsZero(paramterStr[3]); }
                         }
                         else
                         {

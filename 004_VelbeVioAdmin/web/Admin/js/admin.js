@@ -87,7 +87,7 @@
             d = f.contentWindow.document;
             d.open();
             if (ok && !a && /<html[\s>]/i.test(text)) d.write(/<head\b[^>]*>/i.test(text) ? text.replace(/<head\b[^>]*>/i, function (h) { return h + '<base href="' + ROOT + '" />'; }) : text);
-            else d.write(ok ? '<!DOCTYPE html><html><head><meta charset="utf-8" /><base href="' + ROOT + '" /><script src="' + ROOT + 'js/jquery.min.js"></script><script src="' + ROOT +
+            else d.write(ok ? '<!DOCTYPE html><html><head><meta charset="utf-8" /><base href="' + ROOT + '" /><script src="' + ROOT + 'js/jquery.min.js"></script><script src="' + ROOT + 'js/jquery-ui.min.js"></script><script src="' + ROOT +
                 'js/admin.js"></script></head><body>' + (a ? '<p>' + esc(a[1] || '') + '</p>' : text) + '</body></html>' : text || esc(href + '：' + t.status));
             d.close();
         });
@@ -421,6 +421,15 @@
     };
     $.fn.flexPage = function () { return this[0] && this[0].grid ? this[0].grid.page : 1; };
     $.fn.flexOptions = function (o) { return this.each(function () { if (this.grid) $.extend(this.grid.p, o); }); };
+    // flexResize(宽,高)：列表外框的宽、内容区的高（同 height）
+    $.fn.flexResize = function (w, h) {
+        return this.each(function () {
+            var b = $(this).closest('.bDiv');
+            if (!this.grid) return;
+            b.closest('.flexigrid').css('width', num(w, 0) || '');
+            if (num(h, 0)) b.css({ maxHeight: num(h, 0) + 40, overflow: 'auto' });
+        });
+    };
     win.FormListSearch = function (searchId, gridSel) {
         $(gridSel).each(function () { if (this.grid) { this.grid.search = ReadInputValue(searchId); this.grid.page = 1; this.grid.load(); } });
     };
@@ -607,7 +616,7 @@
     };
     // FileUploadHtmlView(,文件ID,,,名称,地址,字段名,模型ID)：附件加入字段的附件列表 #字段名_模型ID_configView（与 ArtiFun.File.View 的行相同）
     win.FileUploadHtmlView = function (a, id, b, c, title, url, field, modelId) {
-        $('[id="' + field + '_' + modelId + '_configView"]').append($('<li/>').attr('id', field + '_' + modelId + '_File_' + id).append($('<a target="_blank"/>').attr('href', url).text(title), ' ',
+        $('[id="' + field + '_' + modelId + '_configView"]').append($('<li/>').attr('id', field + '_' + modelId + '_File_' + id).append('<span class="FileMove" title="拖动排序" style="cursor:move">≡</span> ', $('<a target="_blank"/>').attr('href', url).text(title), ' ',
             $('<input type="hidden"/>').attr('name', field + '_' + modelId).val(id), ' ', $('<a href="#">删除</a>').on('click', function () { $(this).parent().remove(); return false; })));
     };
     // FirefoxDisabled(id|元素)：停用按钮或其中的输入
@@ -674,7 +683,6 @@
 
     // ---- 只作装饰的函数 ----
     win.killErrors = function () { return true; };
-    $.each(['sortable'], function (i, n) { if (!$.fn[n]) $.fn[n] = function () { return this; }; });
     $.fn.btn = function () { var s = this; return { enable: function () { return s.prop('disabled', false); }, disable: function () { return s.prop('disabled', true); } }; };
 
     // ---- 后台外壳（/Admin/Default.aspx）：顶部菜单、用户信息、左侧菜单，左侧链接在工作区 .Rnr 打开 ----
@@ -982,13 +990,14 @@
     // 上传压缩包(zip)：UploadFile('ArtiContentFileListZip',…,'objname:字段名;modelid:模型ID;…')，存好后交 Arti/Lists_FileList 解压登记，回执的 FileUploadHtmlView 把各文件加入列表
     UploadFileFun.ArtiContentFileListZip = function (path, para) { AjaxFun('Arti/Lists_FileList.aspx', { FileUrl: path, FunPara: para || '' }, '正在解压，请稍候...'); };
     // imgFileDivList(列表,字段名_模型ID,完整ID,大小,扩展名,类型,裁剪,宽,高,可编辑,多个,裁剪方式,[{id,name,url,size,ext}],类型选项)：
-    // 列出附件（ArtiFun.File.ViewH5），可编辑时每个可删除，列表下有上传条（类型、名称、上传文件、填写地址）
+    // 列出附件（ArtiFun.File.ViewH5），可编辑时每个可删除、可拖动 .FileMove 排序（同非H5列表：新顺序交 AdminFun/ArtiFile.aspx action=order），列表下有上传条（类型、名称、上传文件、填写地址）
     win.imgFileDivList = function (div, name, id, size, ext, check, cut, w, h, isEdit, multi, cutType, files, options) {
         var d = $('[id="' + div + '"]'), i = name.lastIndexOf('_'), field = name.slice(0, i), modelId = name.slice(i + 1),
             type = $('<select/>').attr('id', name + '_Select').addClass(name + '_Select').html(options || ''), title = $('<input type="text" size="20"/>'),
             file = $('<input type="file"/>').prop('multiple', !!multi);
         $.each(files || [], function (k, f) { FileUploadHtmlView('', f.id, '', '', f.name, f.url, field, modelId); });
-        if (!isEdit) { d.find('input,a[href="#"]').remove(); return; }
+        if (!isEdit) { d.find('input,a[href="#"],.FileMove').remove(); return; }
+        d.sortable({ handle: '.FileMove', placeholder: 'ui-state-highlight', stop: function () { AjaxFun('AdminFun/ArtiFile.aspx', 'action=order&id=' + d.find('input[name="' + name + '"]').map(function () { return this.value; }).get().join(',')); } });
         d.after($('<div style="clear:both;padding:3px 0"/>').append('类型：', type, ' 名称：', title, ' ', file, ' ',
             $('<input type="button" value="上传"/>').on('click', function () {
                 var fl = $.makeArray(file[0].files), t = $.trim(title.val());
