@@ -89,16 +89,59 @@ namespace Tests
         }
 
         /// <summary>
-        /// 多站点：删除子站点时(本机无IIS可切换)删除记录并清理子站点复制的Bin与配置，绑定它的栏目地址回到主站(生成读的栏目缓存里也是)；
+        /// 多站点：绑定子站点的栏目里添加的内容(地址是子站点的)保存时交出单篇生成，生成在子站点目录下，未生成时预览按模板显示；
+        /// 专题绑定子站点(修改 → 绑定站点)时专题页与其内容的地址得到子站点域名，绑回主站时去掉；
+        /// 删除子站点时(本机无IIS可切换)删除记录并清理子站点复制的Bin与配置，绑定它的栏目地址回到主站(生成读的栏目缓存里也是)；
         /// 同步日志的全部重新同步带上各行的id：服务器仍不通时更新那一行而不另加一行
-        /// (加入子站点会改写配置文件，不在进程内测)
+        /// (加入子站点会改写配置文件，不在进程内测；内容与模板是安装程序的测试数据，如 FrontJobTests)
         /// </summary>
         [Fact]
         public void SubSiteDeleteRemovesRowAndCleansItsFolder()
         {
+            UiTests.NewRequest("/Default.aspx");
+            ContentJobTests.RestoreTestData(ContentJobTests.AdminTables);
+            string message = "";
+            Assert.True(Web.UI.Admin.System.DataBase.RestoreVelbeVio(AppDir, "VelbeVio", ref message), message);
             NewRequest();
             Web.Model.Admin.WebIIS.DoMain model = new Web.BLL.Admin.WebIIS.DoMain().Insert(new Web.Model.Admin.WebIIS.DoMain { WebName = "JobSite", DoMainName = "jobsite.local", Path = "/jobsite/", FtpPassive = "0", FtpPort = "21", FtpPath = "/", DelSourceFile = "0", IsDoMain = "0" });
             Assert.True(Base.Fun.fun.pnumeric(model.ID));
+
+            // 公司新闻绑定子站点：添加内容的回答带单篇生成，生成写在子站点目录下；预览不出错
+            if (Directory.Exists(AppDir + "jobsite")) Directory.Delete(AppDir + "jobsite", true);
+            using (Database db = new Database()) Assert.True(db.ExeSql("UPDATE Category SET DoMainID=" + model.ID + " WHERE ClassID=1"));
+            UiTests.NewRequest("/Default.aspx");
+            Assert.Equal("", UiTests.Login("admin", "secret"));
+            string added = UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=JobSiteDoc&Content_1=site+doc&Url_1=http://jobsite.local/company/[ID].html&Template_1_1=1&Template_1_2=3&StatusValue_1=0&IsAudit_1=1");
+            string doc;
+            using (Database db = new Database()) doc = db.GetValue("SELECT ID FROM VelbeVio_News WHERE Title='JobSiteDoc'").ToString();
+            Assert.Contains("CreateHtml('action=contentone&classid=1&specialid=1&id=" + doc + "&ClassType=0',1);", added);
+            Assert.Contains("<h2>JobSiteDoc</h2>", UiTests.Post(new VelbeVio.TemResolve.ViewContent(), "/TemResolve/ViewContent.aspx", "Url=http://jobsite.local/company/" + doc + ".html&ID=" + doc + "&ClassID=1&Type=0"));
+            Web.UI.Admin.CreateArti.Create("action=contentone&classid=1&id=" + doc + "&ClassType=0", "", AppDir);
+            Assert.Contains("<h2>JobSiteDoc</h2>", File.ReadAllText(AppDir + "jobsite/company/" + doc + ".html"));
+
+            // 专题(有内容)绑定子站点再绑回主站：修改页以存着的专题与新站点调 ModiyDomainUrl，再存下新站点(这里改 bound.DoMainId)
+            using (Database db = new Database())
+            {
+                Assert.True(db.ExeSql("INSERT INTO Special (SpecialID, SpecialName, Type, ModelID, Depth, SpecialUrl, Index_Tem, Content_Url, Content_Tem, DoMainID) VALUES (82, 'JobTopicBound', 0, 1, 0, '/topic2/index.html', 'Class:1;List:2;', '/topic2/[ID].html', 'Class:1;List:3;', 0)"), db.ErrMessage);
+                Assert.True(db.ExeSql("INSERT INTO VelbeVio_News_Special (Title, ClassID, Url, IsDel, StatusValue, IsAudit) VALUES ('JobTopicDoc', 82, '/topic2/1.html', 0, 0, 1)"), db.ErrMessage);
+            }
+            Web.UI.Admin.Special special = new Web.UI.Admin.Special();
+            Web.Model.Admin.Special bound = null;
+            Assert.True(special.ViewOne(ref bound, "82"));
+            special.ModiyDomainUrl(bound, model.ID, bound.Index_Tem, bound.SpecialUrl, bound.List_Tem, bound.ListUrl);
+            using (Database db = new Database()) Assert.Equal("http://jobsite.local/topic2/index.html|http://jobsite.local/topic2/1.html", db.GetValue("SELECT SpecialUrl FROM Special WHERE SpecialID=82") + "|" + db.GetValue("SELECT Url FROM VelbeVio_News_Special WHERE ClassID=82"));
+            // 换到另一个子站点，再绑回主站
+            Web.Model.Admin.WebIIS.DoMain other = new Web.BLL.Admin.WebIIS.DoMain().Insert(new Web.Model.Admin.WebIIS.DoMain { WebName = "JobSite2", DoMainName = "jobsite2.local", Path = "/jobsite2/", FtpPassive = "0", FtpPort = "21", FtpPath = "/", DelSourceFile = "0", IsDoMain = "0" });
+            bound.DoMainId = model.ID;
+            special.ModiyDomainUrl(bound, other.ID, bound.Index_Tem, bound.SpecialUrl, bound.List_Tem, bound.ListUrl);
+            using (Database db = new Database()) Assert.Equal("http://jobsite2.local/topic2/1.html", db.GetValue("SELECT Url FROM VelbeVio_News_Special WHERE ClassID=82"));
+            bound.DoMainId = other.ID;
+            special.ModiyDomainUrl(bound, "0", bound.Index_Tem, bound.SpecialUrl, bound.List_Tem, bound.ListUrl);
+            using (Database db = new Database()) Assert.Equal("/topic2/index.html|/topic2/1.html", db.GetValue("SELECT SpecialUrl FROM Special WHERE SpecialID=82") + "|" + db.GetValue("SELECT Url FROM VelbeVio_News_Special WHERE ClassID=82"));
+
+            // 下面的栏目行直接写入表：不读上面读进缓存的栏目列表
+            Base.Cache.Cache.RemoveAllCache();
+            NewRequest();
             Directory.CreateDirectory(AppDir + "jobsite/Bin");
             File.WriteAllText(AppDir + "jobsite/Bin/x.dll", "");
             File.WriteAllText(AppDir + "jobsite/Web.Config", "<configuration/>");

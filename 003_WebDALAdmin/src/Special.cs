@@ -409,7 +409,7 @@ namespace Web.DAL.Admin
             Database database = new Database();
             List<DbParameter> ps = new List<DbParameter>();
             ps.Add(database.CreateParameter("@NewUrl", "http://" + NewWebDomain, DbType.String));
-            database.GetRowCount_List("Update [" + TablePrefix.GetTableName("Special") + "] set [ClassUrl]=" + Difference.SplitJointString("", "@NewUrl", "[SpecialUrl]") + " Where " + TjSql + " and [Index_Tem]<>'' and [SpecialUrl]<>''", ps);
+            database.GetRowCount_List("Update [" + TablePrefix.GetTableName("Special") + "] set [SpecialUrl]=" + Difference.SplitJointString("", "@NewUrl", "[SpecialUrl]") + " Where " + TjSql + " and [Index_Tem]<>'' and [SpecialUrl]<>''", ps);
             ps = new List<DbParameter>();
             ps.Add(database.CreateParameter("@NewUrl", "http://" + NewWebDomain, DbType.String));
             database.GetRowCount_List("Update [" + TablePrefix.GetTableName("Special") + "] set [ListUrl]=" + Difference.SplitJointString("", "@NewUrl", "[ListUrl]") + " Where " + TjSql + " and [List_Tem]<>'' and [ListUrl]<>''", ps);

@@ -519,7 +519,7 @@ namespace Web.UI.Admin
                 m.TemPlate = ContentTem(m.ClassID, Type);
                 temid = m.TemPlate.Split('|')[1];
             }
-            m.IsCreate = new Web.UI.Admin.System.SiteInfo().GetInfo().IsCreateHtml.Equals(1) && m.IsAudit && m.IsStatus && !m.IsDel && fun.pnumeric(temid) && m.Url.Length > 0 && !m.Url.Contains("://");
+            m.IsCreate = new Web.UI.Admin.System.SiteInfo().GetInfo().IsCreateHtml.Equals(1) && m.IsAudit && m.IsStatus && !m.IsDel && fun.pnumeric(temid) && m.Url.Length > 0 && (!m.Url.Contains("://") || m.DoMainName.Length > 0 && m.Url.StartsWith(m.DoMainName + "/", StringComparison.OrdinalIgnoreCase));
             return m;
         }
         #endregion

@@ -292,11 +292,11 @@ namespace Web.UI.Admin
                                 {
                                     if (OldWebDomain.Length > 0)
                                     {
-                                        bll.Update_Url(TableName, "SpecialID", info.SpecialId, NoBorrow_Url, NewWebDomain, OldWebDomain);
+                                        bll.Update_Url(TableName, "ClassID", info.SpecialId, NoBorrow_Url, NewWebDomain, OldWebDomain);
                                     }
                                     else
                                     {
-                                        bll.Update_Url(TableName, "SpecialID", info.SpecialId, NoBorrow_Url, NewWebDomain);
+                                        bll.Update_Url(TableName, "ClassID", info.SpecialId, NoBorrow_Url, NewWebDomain);
                                     }
                                 }
                                 else if (OldWebDomain.Length > 0)
@@ -389,9 +389,9 @@ namespace Web.UI.Admin
                 }
 
                 //转移域名内容
-                TjSql = " ParentID=" + SpecialID;
+                TjSql = " SpecialID=" + SpecialID;
                 // The section's own domain id is rewritten only when old and new ids are equal.
-                // Otherwise only the children and URLs are moved by ModiyDoMain.
+                // ModiyDoMain then moves the section, its subtree and their URLs.
                 if (OldDoMainID.Equals(DoMainID))
                 {
                     //同级栏目转移【仅用于发布地址，和域名绑定转移。外部转移请修改模板。】

@@ -108,8 +108,10 @@ namespace Web.UI.Admin.NoTable
         {
             if (!OldPath.ToLower().Equals(NewPath.ToLower()) && !string.IsNullOrEmpty(OldPath.Replace("/", "").Replace("\\", "")))
             {
+                ConfigWrite.Hold();
                 Dir.DelDir(Management.RealDirectory(OldPath));
-                DoMain.CreateConSole("", OldDoMainID, true, false, OldPath);
+                ConfigWrite.Reload();
+                DoMain.CreateConSole(OldDoMainID, true, false, OldPath);
             }
         }
         /// <summary>

@@ -73,7 +73,7 @@ namespace Web.DAL
             {
                 System.Data.Common.DbParameter[] p ={
                    dataBase.CreateParameter("@NewWebDomain", "http://" + NewWebDomain, DbType.String)};
-                dataBase.ExeSql("Update [" + MdbName + "] set [" + Url + "]=" + Base.DataBase.Difference.SplitJointString("", "@NewWebDomain", "[" + Url + "]") + " Where [" + ClassIDName + "]=" + ClassId + " and [" + Url + "]<>'' and  [" + Url + "]", p);
+                dataBase.ExeSql("Update [" + MdbName + "] set [" + Url + "]=" + Base.DataBase.Difference.SplitJointString("", "@NewWebDomain", "[" + Url + "]") + " Where [" + ClassIDName + "]=" + ClassId + " and [" + Url + "]<>'' and  [" + Url + "] Not Like '%://%'", p);
             }
         }
         public void Update_UrlReplace(string MdbName, string ClassIDName, string ClassId, string Url, string OldWebDomain)
