@@ -134,7 +134,7 @@ namespace VelbeVio.TemResolve
                         Web.Model.Admin.Arti cre = Arti.ArtiCreateUrl(modelid, tbname, type, id);
                         if (cre.IsCreate)
                         {
-                            if (cre.Url.Length == 0 || !System.IO.File.Exists(Server.MapPath(cre.Url.Contains("://") ? cre.DoMainPath + cre.Url.Substring(cre.DoMainName.Length + 1) : cre.Url)))
+                            if (cre.Url.Length == 0 || !System.IO.File.Exists(Server.MapPath(cre.Url.Contains("://") ? Arti.UrlDoMain(cre.Url, cre.DoMainName, cre.DoMainPath) : cre.Url)))
                             {
                                 url = "";
                             }
