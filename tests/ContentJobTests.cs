@@ -173,7 +173,7 @@ namespace Tests
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job8+doc&Content_1=job8+body"));
             string id = Value("SELECT ID FROM VelbeVio_News WHERE Title='job8 doc'");
             Assert.Equal("job8 body", Value("SELECT Content FROM VelbeVio_News WHERE ID=" + id));
-            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "action=recycle&Type=0&classID=1&id=" + id));
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "Type=0&classID=1&id=" + id));
             Assert.Equal("1", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Restore(), "/Arti/Restore.aspx", "Type=0&classID=1&id=" + id));
             Assert.Equal("0", Value("SELECT IsDel FROM VelbeVio_News WHERE ID=" + id));
@@ -202,6 +202,30 @@ namespace Tests
             string fa = file("fa"), fb = file("fb");
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.AdminFun.ArtiFile(), "/AdminFun/ArtiFile.aspx", "action=order&id=" + fb + "," + fa));
             Assert.Matches(">fb</a>.*>fa</a>", Web.UI.Admin.ArtiFun.File.View("Files", fa + "," + fb, true, "1", "", ""));
+
+            // 关联模型字段：表单的两行经字段列表的添加挂在新内容上(表单有 ArtiID/Field)，值按视图的 ,a,b, 提交，存为 a,b，修改几次不变；
+            // 子列表只列本篇的行；列表中删除进回收站，回收站中删除彻底删除并从值中去掉
+            using (Database db = new Database()) db.ExeSql("DROP TABLE IF EXISTS VelbeVio_Form_JobLink, VelbeVio_Form_JobLink_Special");
+            Web.UI.Admin.Content.Model_Field.Dispose(Value("SELECT AUTO_INCREMENT FROM information_schema.TABLES WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME='Content_Model'"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.Add(), "/System/UniversalFrom/Add.aspx", "action=save&modelName=JobLink&tableName=JobLink&description=link&Mess_OK=ok"));
+            string form = Value("SELECT ModelID FROM Content_Model WHERE TableName='VelbeVio_Form_JobLink'");
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=1&fieldName=JobLinks&description=links&fieldType=openmodel&obj1=" + form + "&obj2=200"));
+            string field = Value("SELECT FieldID FROM Content_Model_Field WHERE ModelID=1 AND FieldName='JobLinks'");
+            Func<string, string> row = t => System.Text.RegularExpressions.Regex.Match(UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&FieldID=" + field + "&ArtiID=123456789012345678&Title_" + form + "=" + t), "Content_Arti_AddField\\('[^']+',(\\d+)").Groups[1].Value;
+            string ra = row("link+a"), rb = row("link+b"), links = "%2C" + ra + "%2C" + rb + "%2C";
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&ArtiID=123456789012345678&Title_1=job9+link&JobLinks_1=" + links));
+            string doc = Value("SELECT ID FROM VelbeVio_News WHERE Title='job9 link'");
+            for (int i = 0; i < 2; i++) Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Modi(), "/Arti/Modi.aspx", "action=save&classid=1&Type=0&id=" + doc + "&Title_1=job9+link&JobLinks_1=" + links));
+            Assert.Equal(ra + "," + rb, Value("SELECT JobLinks FROM VelbeVio_News WHERE ID=" + doc));
+            Assert.Equal("2", Value("SELECT COUNT(*) FROM VelbeVio_Form_JobLink WHERE ArtiID=" + doc + " AND Field=" + field));
+            string sub = "Type=0&classid=1&FieldID=" + field + "&ArtiID=";
+            Assert.Contains("\"total\":2", UiTests.Post(new VelbeVio.Admin.Arti.Lists(), "/Arti/Lists.aspx", sub + doc));
+            Assert.Contains("\"total\":0", UiTests.Post(new VelbeVio.Admin.Arti.Lists(), "/Arti/Lists.aspx", sub + id));
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "Type=0&classID=1&FieldID=" + field + "&id=" + ra));
+            Assert.Equal("1", Value("SELECT IsDel FROM VelbeVio_Form_JobLink WHERE ID=" + ra));
+            Assert.Contains("Content_Arti_RemoveField", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "action=recycle&Type=0&classID=1&FieldID=" + field + "&id=" + ra));
+            Assert.Equal("0", Value("SELECT COUNT(*) FROM VelbeVio_Form_JobLink WHERE ID=" + ra));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Del(), "/Content/Model_Field/Del.aspx", "ModelID=1&id=" + field));
         }
 
         /// <summary>

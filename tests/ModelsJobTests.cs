@@ -182,7 +182,7 @@ namespace Tests
             Web.UI.Admin.System.SiteInfo.SetIsAutoDel("1");
             try
             {
-                Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "Type=0&classID=1&id=" + arti));
+                Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "action=recycle&Type=0&classID=1&id=" + arti));
             }
             finally
             {

@@ -310,7 +310,7 @@ namespace Web.UI.Admin
                 Web.Model.Admin.ReadFormTypeValue v = ReadFormValue(fs, f, domain, Table(ModelID, Type), ArtiID, ClassID, FieldID, Type, ref pics, ref videos, ref fun2, IsModi);
                 if (v.FormValue.Trim().Length == 0 && !fun.IsZero(f.LongRange.Split('|')[0]).Equals("0")) Missing.Add(f.Description);
                 if (f.FieldType.Equals("filelist") && fun.pnumeric(v.FormValue.Replace(",", ""))) Files.Add(new Web.Model.Admin.Arti_FieldValue(f.FieldID, f.FieldName, v.FormValue));
-                if (f.FieldType.Equals("openmodel")) Open.Add(new Web.Model.Admin.Arti_Openmodel(f.Parameters.Split('|')[0], v.FormValue, f.FieldID, f.FieldName));
+                if (f.FieldType.Equals("openmodel")) Open.Add(new Web.Model.Admin.Arti_Openmodel(f.Parameters.Split('|')[0], v.FormValue = v.FormValue.Trim(','), f.FieldID, f.FieldName));
                 Cols.Add(f.FieldName);
                 Model_FieldTypeAndValueToSql(db, ref ps, v, "Field" + f.FieldID);
             }
@@ -526,7 +526,7 @@ namespace Web.UI.Admin
 
         #region 删除与还原
         /// <summary>
-        /// 删除（IsDel 为否时放入回收站）栏目或专题下的内容；IDs 为空时删除栏目下全部内容
+        /// 删除（IsDel 为是时放入回收站，为否时彻底删除）栏目或专题下的内容；IDs 为空时删除栏目下全部内容
         /// </summary>
         public static bool Del(string ClassID, string IDs, string Type, string FieldID, bool IsDel, ref string Script)
         {
@@ -579,7 +579,7 @@ namespace Web.UI.Admin
             string table = Table(ModelID, Type), cat = Col(ModelID, "catid");
             if (table.Length == 0 || cat.Length == 0 || !fun.pnumeric(ClassID)) return false;
             string ids = Ids(IDs);
-            return DelWhere(table, ModelID, Type, "[" + cat + "]=" + long.Parse(ClassID) + (ids.Length > 0 ? " and [ID] in(" + ids + ")" : ""), true);
+            return DelWhere(table, ModelID, Type, "[" + cat + "]=" + long.Parse(ClassID) + (ids.Length > 0 ? " and [ID] in(" + ids + ")" : ""), IsDel);
         }
 
         static bool DelWhere(string table, string ModelID, string Type, string Where, bool IsDel)
@@ -587,7 +587,7 @@ namespace Web.UI.Admin
             string del = Col(ModelID, "isdel");
             Database db = new Database();
             bool ok;
-            if (!IsDel && del.Length > 0)
+            if (IsDel && del.Length > 0)
             {
                 ok = db.ExeSql("Update [" + table + "] Set [" + del + "]=1 Where " + Where);
                 db.Dispose();

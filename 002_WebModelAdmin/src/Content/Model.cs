@@ -93,7 +93,7 @@ namespace Web.Model.Admin.Content
             内容类型 = DataModel, Article = DataModel, ArtiCategory = DataModel, Category = DataModel, Model_ID1 = DataModel,
             Form = FormModel, 自定义表单 = FormModel, CodeForm = FormModel, NormalSys = FormModel, Model_ID4 = FormModel,
             User = UserModel,
-            Content = 5, Special, Page, Info, 单网页, 页面导引, 外部连接, Like, svn, Module, Independent, Exe, Comment
+            Content = 5, Special = FormModel, Page = 7, Info, 单网页, 页面导引, 外部连接, Like, svn, Module, Independent, Exe, Comment = FormModel
         }
 
     }

@@ -628,7 +628,7 @@ namespace Web.UI.Admin.Content
                                 else{zdid.Append("[" + mf.FieldName + "],");}
                             }
 
-                            DT = DB.GetData("SELECT [" + catFieldName + "],[" + artiFieldName + "],[" + filesFieldName + "],[ID] FROM [" + modelsTableName + "] Where id in(" + ((Web.Model.Admin.Arti_FieldValue)am).FieldValue + ")");
+                            DT = DB.GetData("SELECT * FROM [" + modelsTableName + "] Where id in(" + ((Web.Model.Admin.Arti_FieldValue)am).FieldValue + ")");
                             if (DT.Rows.Count > 0)
                             {
                                 strID = new StringBuilder();
@@ -643,8 +643,8 @@ namespace Web.UI.Admin.Content
                                     isupdate = true;
                                     if (Base.Fun.fun.pnumeric(DT.Rows[i][artiFieldName].ToString()) && Base.Fun.fun.pnumeric(DT.Rows[i][filesFieldName].ToString()) && DT.Rows[i][artiFieldName].ToString().Trim().Length != 18)
                                     {
-                                        if ((DT.Rows[i][catFieldName].ToString().Equals(Type) && DT.Rows[i][artiFieldName].ToString().Equals(classID)) && (DT.Rows[i][filesFieldName].ToString().Equals(Base.Fun.fun.pnumeric(newid) ? newid : classID))) 
-                                        { }
+                                        if ((DT.Rows[i][catFieldName].ToString().Equals(classID) && DT.Rows[i][artiFieldName].ToString().Equals(Base.Fun.fun.pnumeric(newid) ? newid : classID)) && (DT.Rows[i][filesFieldName].ToString().Equals(am.FieldID))) 
+                                        { if (isupdate) { strID.Append(DT.Rows[i]["ID"].ToString() + ","); } }
                                         else
                                         {
                                             strsql =DB.GetNewID("INSERT INTO [" + modelsTableName + "](" + zd.ToString().TrimEnd(',') + ") Select "

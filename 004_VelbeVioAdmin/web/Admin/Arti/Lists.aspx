@@ -21,7 +21,7 @@ function ArtiButton_<%= grid %>(com, grid) {
     var g = $('#<%= grid %>');
     if (com == 'Add') CategoryAddArti(<%= classID %>, <%= Type %>, '', '', null, <%= wz["add"].WinWidth %>, <%= wz["add"].WinHeight %>);
     else if (com == 'Modiy') CategoryModiArti(<%= classID %>, g, <%= Type %>, 1, 0, <%= wz["modi"].WinWidth %>, <%= wz["modi"].WinHeight %>);
-    else if (com == 'Delete') GridDel(g, 'Arti/Del.aspx?action=recycle&Type=<%= Type %>&ClassID=<%= classID %>');
+    else if (com == 'Delete') GridDel(g, 'Arti/Del.aspx?Type=<%= Type %>&ClassID=<%= classID %>');
     else if (com == 'Sort') AjaxFun('Arti/Order.aspx?Type=<%= Type %>&ClassID=<%= classID %>', ReadInputValue('<%= grid %>'), ' ', function () { g.flexReload(); });
     else if (com == 'Clear') AjaxFun('Arti/Operate_Visible.aspx', 'action=clear&' + View_<%= grid %>, ' ');
     else if (com == 'More') { var b = $(grid).find('span.more'); if (!b.data('menu')) menuAdmin.init().add(b.data('menu', 1)[0], new popUpMenu(MoreString)); b.trigger('mouseenter'); }

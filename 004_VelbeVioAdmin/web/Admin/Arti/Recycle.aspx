@@ -10,7 +10,7 @@ ArtiListFun(ModelID, { classId: <%= classID %>, type: <%= Type %>, recycle: 1 })
 function RecycleButton(com) {
     var g = $('#flex<%= classID %>_<%= Type %>');
     if (com == 'Restore') GridProperty(g, 'Arti/Restore.aspx?Type=<%= Type %>&ClassID=<%= classID %>');
-    else if (com == 'Delete') GridDel(g, 'Arti/Del.aspx?Type=<%= Type %>&ClassID=<%= classID %>');
+    else if (com == 'Delete') GridDel(g, 'Arti/Del.aspx?action=recycle&Type=<%= Type %>&ClassID=<%= classID %>');
 }
 $('#flex<%= classID %>_<%= Type %>').flexigrid({url:'<%= Request.Path %>?ArtiID=<%= Server.UrlEncode(ArtiID.ToString()) %>&NoTreeList=<%= Server.UrlEncode(NoTreeList.ToString()) %>&Type=<%= Server.UrlEncode(Type.ToString()) %>&classID=<%= Server.UrlEncode(classID.ToString()) %>',dataType:'json',colModel:[<%= Web.UI.Admin.Arti.ShowPageHeads(classID, Type, "") %>],
 buttons:[{name:'Restore',displayname:'还原',bclass:'restore',onpress:RecycleButton},{name:'Delete',displayname:'彻底删除',bclass:'delete',onpress:RecycleButton}],

@@ -11,7 +11,7 @@ ArtiListFun(ModelID, { type: <%= Type %>, modi: <%= IsModi ? 1 : 0 %>, del: <%= 
 // 列的显示、宽度、顺序与排序存为本用户的设置（Arti/Operate_Visible.aspx；升序存为0）；还原默认后重开本模型的列表
 var ArtiListView = 'Classid=<%= modelID %>&ListType=1&Type=<%= Type %>';
 function ArtiListButton(com, grid) {
-    if (com == 'Delete') GridDel($('#flex1'), 'ArtiList/Del.aspx?action=recycle&Type=<%= Type %>&modelID=<%= modelID %>');
+    if (com == 'Delete') GridDel($('#flex1'), 'ArtiList/Del.aspx?Type=<%= Type %>&modelID=<%= modelID %>');
     else if (com == 'Clear') AjaxFun('Arti/Operate_Visible.aspx', 'action=clear&' + ArtiListView, ' ', function () { AjaxFun('ArtiList/Lists.aspx', 'action=view&Type=<%= Type %>&modelID=<%= modelID %>', ' ', '.Rnr'); }, null, null, null, null, null, true);
     else if (com == 'More') { var b = $(grid).find('span.more'); if (!b.data('menu')) menuAdmin.init().add(b.data('menu', 1)[0], new popUpMenu(MoreString)); b.trigger('mouseenter'); }
 }

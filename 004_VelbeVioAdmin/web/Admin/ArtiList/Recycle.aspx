@@ -9,7 +9,7 @@
 ArtiListFun(ModelID, { type: <%= Type %>, recycle: 1 });
 function RecycleButton(com) {
     if (com == 'Restore') GridProperty($('#flex1'), 'ArtiList/Restore.aspx?Type=<%= Type %>&modelID=<%= modelID %>');
-    else if (com == 'Delete') GridDel($('#flex1'), 'ArtiList/Del.aspx?Type=<%= Type %>&modelID=<%= modelID %>');
+    else if (com == 'Delete') GridDel($('#flex1'), 'ArtiList/Del.aspx?action=recycle&Type=<%= Type %>&modelID=<%= modelID %>');
 }
 $('#flex1').flexigrid({url:'<%= Request.Path %>?Type=<%= Server.UrlEncode(Type.ToString()) %>&modelID=<%= Server.UrlEncode(modelID.ToString()) %>',dataType:'json',colModel:[<%= Web.UI.Admin.Arti.ShowModelHeads(modelID, Type) %>],
 buttons:[{name:'Restore',displayname:'还原',bclass:'restore',onpress:RecycleButton},{name:'Delete',displayname:'彻底删除',bclass:'delete',onpress:RecycleButton}],

@@ -532,8 +532,9 @@
     win.TSClass = pushWin('Push_CateTree.aspx', '推送到栏目');
     win.TSSpecial = pushWin('Push_SpeTree.aspx', '推送链接到专题');
     win.MoveClass = pushWin('Modi_Move.aspx', '移动到栏目', '&Move=true');
-    win.Content_Arti_AddField = function (input, id) { var e = $('#' + input), v = e.val(); e.val(v ? v + ',' + id : String(id)); };
-    win.Content_Arti_RemoveField = function (input, id) { var e = $('#' + input); e.val($.grep(String(e.val() || '').split(','), function (x) { return x && x !== String(id); }).join(',')); };
+    // 关联模型字段的值按视图写的 ,a,b, 形式增减
+    win.Content_Arti_AddField = function (input, id) { var e = $('#' + input), v = String(e.val() || ''); e.val((v || ',') + id + ','); };
+    win.Content_Arti_RemoveField = function (input, id) { var e = $('#' + input), v = $.grep(String(e.val() || '').split(','), function (x) { return x && x !== String(id); }).join(','); e.val(v ? ',' + v + ',' : ''); };
     win.AcquisitionContentReload = function () { reloadGrid(); };
 
     // ---- 静态生成 ----
@@ -910,9 +911,9 @@
         win['PropertyFun_no_' + m] = win['PropertyAuditFun_no_' + m] = function (v) { return ShowTrueOrFalse(String(v).split('+')[0]); };
         win['FieldFun_' + m] = function (v, id) {
             var c = cls(v), ops = [], q = 'Type=' + t + (o.classId ? '&ClassID=' + c : '&modelID=' + m);
-            if (o.recycle) return '<a href="#" onclick="GridProperty(\'' + id + '\',\'' + dir + '/Restore.aspx?' + q + '\');return false;">还原</a> | <a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?' + q + '\');return false;">删除</a>';
+            if (o.recycle) return '<a href="#" onclick="GridProperty(\'' + id + '\',\'' + dir + '/Restore.aspx?' + q + '\');return false;">还原</a> | <a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?action=recycle&' + q + '\');return false;">删除</a>';
             if (o.modi && c) ops.push('<a href="#" onclick="CategoryModiArti(' + c + ",'" + id + "'," + t + ',1,0,' + num(o.w, 0) + ',' + num(o.h, 0) + ');return false;">修改</a>');
-            if (o.del) ops.push('<a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?action=recycle&' + q + '\');return false;">删除</a>');
+            if (o.del) ops.push('<a href="#" onclick="GridDel(\'' + id + '\',\'' + dir + '/Del.aspx?' + q + '\');return false;">删除</a>');
             if (o.view && c) ops.push('<a href="' + esc(o.view + '?Url=' + encodeURIComponent(String(v || '').split('|$|||||$|')[0]) + '&Type=' + t + '&ClassID=' + c + '&ModelID=' + m + '&ID=' + id) + '" target="_blank">预览</a>');
             return ops.join(' | ');
         };
