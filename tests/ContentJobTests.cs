@@ -159,7 +159,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业8：添加与修改表单的空标题被拒绝；有标题的内容写入，删除进回收站，再还原；
+        /// 作业8：添加与修改表单的空标题被拒绝；有标题的内容写入(人气填了小数也写入)，删除进回收站，再还原；
         /// 列表的列(栏目文档与按模型的列表把勾选、宽度、顺序、排序与还原默认交给 Arti/Operate_Visible.aspx)存为本用户的，再打开时照此，还原默认后回到默认
         /// </summary>
         [Fact]
@@ -170,7 +170,7 @@ namespace Tests
             string text = UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=&Content_1=body");
             Assert.Contains("标题必须填写", text);
             Assert.Equal(count, Value("SELECT COUNT(*) FROM VelbeVio_News"));
-            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job8+doc&Content_1=job8+body"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=job8+doc&Content_1=job8+body&Hits_1=1.5"));
             string id = Value("SELECT ID FROM VelbeVio_News WHERE Title='job8 doc'");
             Assert.Equal("job8 body", Value("SELECT Content FROM VelbeVio_News WHERE ID=" + id));
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "action=recycle&Type=0&classID=1&id=" + id));

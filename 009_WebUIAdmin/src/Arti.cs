@@ -263,7 +263,7 @@ namespace Web.UI.Admin
             DbType t;
             switch (Value.FormType)
             {
-                case FormGetType.FormTextDate: o = long.Parse(fun.IsZero(v.Split(',')[0])); t = DbType.Int64; break;
+                case FormGetType.FormTextDate: long n; o = long.TryParse(v.Split(',')[0], out n) ? n : 0L; t = DbType.Int64; break;
                 case FormGetType.FormInputRadio: decimal d; o = decimal.TryParse(v, out d) ? d : 0m; t = DbType.Decimal; break;
                 case FormGetType.FormDateTime: o = fun.IsDate(v) ? (object)DateTime.Parse(v) : DBNull.Value; t = DbType.DateTime; break;
                 default: o = v; t = DbType.String; break;
@@ -285,7 +285,7 @@ namespace Web.UI.Admin
                 if (PlusFunList.TryGetValue(p.ParameterName.TrimStart('@', '?'), out label))
                 {
                     string r = Web.UI.Html.VelbeVioHtml.RunLabelHtml(label, q.ToString());
-                    p.Value = p.DbType == DbType.String ? (object)r : (object)long.Parse(fun.IsZero(r.Trim()));
+                    long n; p.Value = p.DbType == DbType.String ? (object)r : (object)(long.TryParse(r.Trim(), out n) ? n : 0L);
                 }
             }
         }
@@ -1258,8 +1258,8 @@ namespace Web.UI.Admin
             {
                 case "1": top = fun.IsZero(Str.Length > 0 ? Str[0] : ""); break;
                 case "2": if (add.Length > 0 && Str.Length > 1 && fun.IsDate(Str[0]) && fun.IsDate(Str[1])) where += " and [" + add + "]>='" + DateTime.Parse(Str[0]).ToString("yyyy-MM-dd HH:mm:ss") + "' and [" + add + "]<='" + DateTime.Parse(Str[1]).ToString("yyyy-MM-dd HH:mm:ss") + "'"; break;
-                case "3": if (Str.Length > 1) where += " and [ID]>=" + long.Parse(fun.IsZero(Str[0])) + " and [ID]<=" + long.Parse(fun.IsZero(Str[1])); break;
-                case "4": where += " and [ID]=" + long.Parse(fun.IsZero(Str.Length > 0 ? Str[0] : "")); break;
+                case "3": if (Str.Length > 1) { long s, e; long.TryParse(Str[0], out s); long.TryParse(Str[1], out e); where += " and [ID]>=" + s + " and [ID]<=" + e; } break;
+                case "4": long n; long.TryParse(Str.Length > 0 ? Str[0] : "", out n); where += " and [ID]=" + n; break;
             }
             string sql = "Select [ID],[" + url + "]" + (tem.Length > 0 ? ",[" + tem + "]" : "") + " From [" + table + "] Where " + where + " " + order;
             if (fun.pnumeric(top) && !top.Equals("0")) sql = Base.DataBase.Difference.SelectTop("", sql.Replace("Select [ID]", "Select top " + long.Parse(top) + " [ID]"));

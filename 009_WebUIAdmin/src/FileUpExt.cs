@@ -34,7 +34,7 @@ namespace Web.UI
         public static bool SysCutPic(string CutType, string CutValue, string Width, string Height, ref string RealPath, ref string Url, bool IsCover)
         {
             if (string.IsNullOrEmpty(CutType) || !Base.IO.File.isexist(RealPath)) return false;
-            int w = int.Parse(fun.IsZero(Width)), h = int.Parse(fun.IsZero(Height));
+            int w, h; int.TryParse(Width, out w); int.TryParse(Height, out h);
             if (w <= 0 && h <= 0) return false;
             string dest = RealPath, url = Url;
             if (!IsCover)

@@ -128,8 +128,8 @@ namespace Web.UI.Admin.System
                     {
                         Acquisition_ContentMain_Value_Split sp = new Acquisition_ContentMain_Value_Split();
                         sp.SplitValue = s.InnerText;
-                        sp.Num = int.Parse(fun.IsZero(Attr(s, "num")));
-                        sp.Exist = int.Parse(fun.IsZero(Attr(s, "exist")));
+                        int num; int.TryParse(Attr(s, "num"), out num); sp.Num = num;
+                        int exist; int.TryParse(Attr(s, "exist"), out exist); sp.Exist = exist;
                         mv.Split.Add(sp);
                     }
                     cm.Value.Add(mv);
@@ -175,7 +175,7 @@ namespace Web.UI.Admin.System
         {
             if (string.IsNullOrEmpty(Html) || string.IsNullOrEmpty(TagName)) return Html ?? "";
             string node = HttpUtility.UrlDecode(NodeValue ?? "").Trim();
-            int want = Math.Max(1, int.Parse(fun.IsZero(Num))), found = 0;
+            int want, found = 0; int.TryParse(Num, out want); want = Math.Max(1, want);
             Regex tag = new Regex("<(/?)" + Regex.Escape(TagName) + "\\b[^>]*>", RegexOptions.IgnoreCase);
             for (Match m = tag.Match(Html); m.Success; m = m.NextMatch())
             {
@@ -227,7 +227,7 @@ namespace Web.UI.Admin.System
             string purl = Attr(p, "url");
             if (purl.Contains("[分页]"))
             {
-                int s = int.Parse(fun.IsZero(Attr(p, "start"))), e = int.Parse(fun.IsZero(Attr(p, "end"))), d = int.Parse(fun.IsZero(Attr(p, "digit")));
+                int s, e, d; int.TryParse(Attr(p, "start"), out s); int.TryParse(Attr(p, "end"), out e); int.TryParse(Attr(p, "digit"), out d);
                 for (int i = Math.Max(1, s); i <= e; i++) urls.Add(purl.Replace("[分页]", i.ToString().PadLeft(d, '0')));
             }
             return urls;

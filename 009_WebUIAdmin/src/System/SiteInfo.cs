@@ -46,7 +46,8 @@ namespace Web.UI.Admin.System
 
         public static int GetPageSize()
         {
-            return int.Parse(fun.IsZero(new SiteInfo().GetInfo().PageSize));
+            int n; int.TryParse(new SiteInfo().GetInfo().PageSize, out n);
+            return n;
         }
 
         public static string GetEditorStyle()

@@ -115,7 +115,8 @@ namespace picfun
                 string ext = Path.GetExtension(Url);
                 string thumb = Url.Substring(0, Url.Length - ext.Length) + "_" + Width + "_" + Height + "_" + Mode + ext;
                 string src = HttpContext.Current.Server.MapPath("~/" + Url.TrimStart('/')), dest = HttpContext.Current.Server.MapPath("~/" + thumb.TrimStart('/'));
-                if (System.IO.File.Exists(dest) || ResizeFile(src, dest, int.Parse(Base.Fun.fun.IsZero(Width)), int.Parse(Base.Fun.fun.IsZero(Height)), Mode))
+                int w, h; int.TryParse(Width, out w); int.TryParse(Height, out h);
+                if (System.IO.File.Exists(dest) || ResizeFile(src, dest, w, h, Mode))
                 {
                     return WebPath + thumb.TrimStart('/');
                 }
