@@ -106,9 +106,14 @@ namespace Tests
             Web.Model.Admin.WebIIS.DoMain model = new Web.BLL.Admin.WebIIS.DoMain().Insert(new Web.Model.Admin.WebIIS.DoMain { WebName = "JobSite", DoMainName = "jobsite.local", Path = "/jobsite/", FtpPassive = "0", FtpPort = "21", FtpPath = "/", DelSourceFile = "0", IsDoMain = "0" });
             Assert.True(Base.Fun.fun.pnumeric(model.ID));
 
-            // 公司新闻绑定子站点：添加内容的回答带单篇生成，生成写在子站点目录下；预览不出错
+            // 公司新闻绑定子站点(修改页以存着的栏目与所选站点调 ModiyDomainUrl)：它已有的内容与内容页规则带上一次站点域名；
+            // 添加内容的回答带单篇生成，生成写在子站点目录下；预览不出错
             if (Directory.Exists(AppDir + "jobsite")) Directory.Delete(AppDir + "jobsite", true);
-            using (Database db = new Database()) Assert.True(db.ExeSql("UPDATE Category SET DoMainID=" + model.ID + " WHERE ClassID=1"));
+            Web.Model.Admin.Category company = new Web.Model.Admin.Category();
+            Assert.True(new Web.UI.Admin.Category().ViewOne(ref company, "1"));
+            new Web.UI.Admin.Category().ModiyDomainUrl(company, model.ID, company.Index_Tem, company.ClassUrl, company.List_Tem, company.ListUrl);
+            using (Database db = new Database()) Assert.Equal("http://jobsite.local/company/[ID].html|http://jobsite.local/company/1.html,http://jobsite.local/company/2.html,http://jobsite.local/company/5.html",
+                db.GetValue("SELECT CONCAT(Content_Url, '|', (SELECT GROUP_CONCAT(Url ORDER BY ID) FROM VelbeVio_News WHERE ClassID=1)) FROM Category WHERE ClassID=1"));
             UiTests.NewRequest("/Default.aspx");
             Assert.Equal("", UiTests.Login("admin", "secret"));
             string added = UiTests.Post(new VelbeVio.Admin.Arti.Add(), "/Arti/Add.aspx", "action=save&classid=1&Type=0&Title_1=JobSiteDoc&Content_1=site+doc&Url_1=http://jobsite.local/company/[ID].html&Template_1_1=1&Template_1_2=3&StatusValue_1=0&IsAudit_1=1");

@@ -266,7 +266,7 @@ namespace Web.UI.Admin
                                     }
                                     else
                                     {
-                                        BLL2.Update_Url(TableName, "ClassID", cm.ClassId, Url, NewWebDomain, OldWebDomain);
+                                        BLL2.Update_Url(TableName, "ClassID", cm.ClassId, Url, NewWebDomain);
                                     }
                                 }
                                 else //删除
@@ -333,8 +333,8 @@ namespace Web.UI.Admin
                 {
                     CategoryBLL.Update_DoMainIDOnClassID(ClassID, DoMainID);
                 }
-                WebSql = " ParentID =" + ClassID;
-                ModiyDoMain(WebSql, OldDoMainID, OldWebDomain, OldPath, DoMainID, NewWebDomain, NewPath);
+                WebSql = " ClassID =" + ClassID;
+                ModiyDoMain(WebSql, OldDoMainID, OldWebDomain.Replace("http://", ""), OldPath, DoMainID, NewWebDomain.Replace("http://", ""), NewPath);
             }
         }
         /// <summary>
