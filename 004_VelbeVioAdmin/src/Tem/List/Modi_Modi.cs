@@ -44,7 +44,7 @@ namespace VelbeVio.Admin.Tem.List
                         if(ns!=null){
                             string oldid = ns.Classid;
                             ns = new Web.Model.Admin.Tem.List(id,"",title,"","",newid,filename);
-                            if (!nb.AddTrue(ns)){
+                            if (!nb.AddTrue(new Web.Model.Admin.Tem.List(id,oldid,title,"","",newid,filename))){
                                 if (nb.Modiy(ns, oldid)) {
                                     Web.UI.Admin.Tem.List.CreateCss("0",newid);
                                     VelbeVio.Window.WindowsReturn.WindowsReturnAlert(true,"模板修改成功。");
