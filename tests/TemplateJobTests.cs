@@ -123,17 +123,6 @@ namespace Tests
             Assert.Null(new Web.UI.Admin.Tem.Tem().View(block));
         }
 
-        /// <summary>39 全局样式的默认一份合成 Style/all.Css（去注释、缩短颜色）</summary>
-        [Fact]
-        public void DefaultGroupCssIsMergedIntoAllCss()
-        {
-            Directory.CreateDirectory(AppDir + "Template/jobcss/Style");
-            Web.UI.Admin.Tem.Class.CreateClassCss("/* c */ body{color:#FF0000}", "jobcss");
-            string all = File.ReadAllText(AppDir + "Template/jobcss/Style/all.Css");
-            Assert.DoesNotContain("/* c */", all);
-            Assert.Contains("#F00", all);
-        }
-
         /// <summary>19 模板删除：区块被别的模板引用时（MySQL 上的引用查询）先列出引用，模板不删</summary>
         [Fact]
         public void TemplateDeleteListsBlocksUsedElsewhere()

@@ -997,7 +997,6 @@
             file = $('<input type="file"/>').prop('multiple', !!multi);
         $.each(files || [], function (k, f) { FileUploadHtmlView('', f.id, '', '', f.name, f.url, field, modelId); });
         if (!isEdit) { d.find('input,a[href="#"],.FileMove').remove(); return; }
-        d.sortable({ handle: '.FileMove', placeholder: 'ui-state-highlight', stop: function () { AjaxFun('AdminFun/ArtiFile.aspx', 'action=order&id=' + d.find('input[name="' + name + '"]').map(function () { return this.value; }).get().join(',')); } });
         d.after($('<div style="clear:both;padding:3px 0"/>').append('类型：', type, ' 名称：', title, ' ', file, ' ',
             $('<input type="button" value="上传"/>').on('click', function () {
                 var fl = $.makeArray(file[0].files), t = $.trim(title.val());
