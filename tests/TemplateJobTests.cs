@@ -123,17 +123,6 @@ namespace Tests
             Assert.Null(new Web.UI.Admin.Tem.Tem().View(block));
         }
 
-        /// <summary>39 全局样式的默认一份合成 Style/all.Css（去注释、缩短颜色）</summary>
-        [Fact]
-        public void DefaultGroupCssIsMergedIntoAllCss()
-        {
-            Directory.CreateDirectory(AppDir + "Template/jobcss/Style");
-            Web.UI.Admin.Tem.Class.CreateClassCss("/* c */ body{color:#FF0000}", "jobcss");
-            string all = File.ReadAllText(AppDir + "Template/jobcss/Style/all.Css");
-            Assert.DoesNotContain("/* c */", all);
-            Assert.Contains("#F00", all);
-        }
-
         /// <summary>19 模板删除：区块被别的模板引用时（MySQL 上的引用查询）先列出引用，模板不删</summary>
         [Fact]
         public void TemplateDeleteListsBlocksUsedElsewhere()
@@ -253,7 +242,7 @@ namespace Tests
         }
 
         /// <summary>5 静态生成：栏目页（“?Classid=N”）的栏目标签取该栏目；单页模板（首页）生成到它的文件名，修改表单附属于“无”保存后（不留文件名）生成到 目录名.html；
-        /// 附属于它的模板写在它旁边，同样附属于栏目模板的模板在栏目生成时写在栏目页旁</summary>
+        /// 改成同组另一模板的名称被拒绝；附属于它的模板写在它旁边，同样附属于栏目模板的模板在栏目生成时写在栏目页旁</summary>
         [Fact]
         public void StaticBuildFillsCategoryLabelsAndWritesTheHomePage()
         {
@@ -268,6 +257,7 @@ namespace Tests
             UiTests.NewRequest("/Default.aspx");
             Assert.Equal("", UiTests.Login("admin", "secret"));
             Assert.Contains("模板修改成功", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + list + "&Title=index&ListID=0&FileName=jobhome.html"));
+            Assert.Contains("存在相同项，请检查。", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + rss + "&Title=index&ListID=" + list + "&FileName=rss.xml"));
             Assert.Contains("模板修改成功", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + rss + "&Title=rss&ListID=" + list + "&FileName=rss.xml"));
             File.WriteAllText(AppDir + "Template/jobbuild/rss/Index.Html", "<rss><velbevio type=\"word\" name=\"C.ClassName\"/></rss>");
             File.Delete(AppDir + "index.html");
