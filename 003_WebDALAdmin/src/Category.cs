@@ -214,7 +214,7 @@ namespace Web.DAL.Admin
         public void Update_Url(string TjSql, string NewWebDomain)
         {
             Database db = new Database();
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Category") + "] set [ClassUrl]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[ClassUrl]") + " Where " + TjSql + "and [Index_Tem]<>'' and [ClassUrl]<>''");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Category") + "] set [ClassUrl]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[ClassUrl]") + " Where " + TjSql + " and [Index_Tem]<>'' and [ClassUrl]<>''");
             db.ExeSql("Update [" + TablePrefix.GetTableName("Category") + "] set [ListUrl]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[ListUrl]") + " Where " + TjSql + " and [List_Tem]<>'' and [ListUrl]<>''");
             db.ExeSql("Update [" + TablePrefix.GetTableName("Category") + "] set [Content_Url]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[Content_Url]") + " Where " + TjSql + " and [Content_Tem]<>'' and [Content_Url]<>''");
             db.Dispose();

@@ -1061,7 +1061,8 @@ namespace Web.UI.Admin
             if (fun.pnumeric(FieldID))
             {
                 if (fld.Length > 0) w.Add("[" + fld + "]=" + long.Parse(FieldID));
-                if (arti.Length > 0) w.Add("[" + arti + "]=" + long.Parse(fun.IsZero(ArtiID)));
+                long a; long.TryParse(ArtiID, out a);
+                if (arti.Length > 0) w.Add("[" + arti + "]=" + a);
             }
             else if (cat.Length > 0 && fun.pnumeric(ClassID))
             {
