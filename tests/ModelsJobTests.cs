@@ -152,6 +152,9 @@ namespace Tests
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists_Export(), "/System/UniversalFrom/FormControl/Lists_Export.aspx", "action=save&modelID=" + model + "&ExportType=0&page=1&FormField=" + fields));
             string file = Directory.GetFiles(AppDir, "Form_" + model + "_0.xls", SearchOption.AllDirectories)[0];
             Assert.Contains("hello form", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));
+            // 表单数据没有回收站：删除即从表中删去，列表不再列出
+            Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Del(), "/System/UniversalFrom/FormControl/Del.aspx", "modelID=" + model + "&id=" + Value("SELECT ID FROM VelbeVio_Form_JobGuest WHERE Title='entry one'")));
+            Assert.Equal("0", Value("SELECT COUNT(*) FROM VelbeVio_Form_JobGuest"));
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl {
         if (fun.pnumeric(modelID)) {
             if (fun.pnumeric(strid.Replace(",", ""))) {
                 string f = "";
-                bool IsExec = Web.UI.Admin.Arti.Del(modelID, strid, "", ref f, true, false);
+                bool IsExec = Web.UI.Admin.Arti.Del(modelID, strid, "", ref f, false, false);
                 if (IsExec) {
                     Response.Write(GridReload.flexReload("flex_" + modelID, true));
                     WindowsReturn.WindowsReturnAlert(true, "删除成功。");
