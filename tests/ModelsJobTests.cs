@@ -150,6 +150,8 @@ namespace Tests
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=" + model + "&Type=3&Num=2&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D"));
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Web.UI.Admin.Arti.GetAddStrModel(model, Web.Model.Admin.Content.Model_Layout.TypeLayout.WebAdd, "0", true, "0"), "NoBorderTable Field_").Count);
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists_Export(), "/System/UniversalFrom/FormControl/Lists_Export.aspx", "action=save&modelID=" + model + "&ExportType=0&page=1&FormField=" + fields));
+            // 数据列表只有它自己的搜索按钮（读它的搜索栏）
+            Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists(), "/System/UniversalFrom/FormControl/Lists.aspx", "ModelID=" + model + "&IsAdmin=1"), "value=\"搜索\"").Count);
             string file = Directory.GetFiles(AppDir, "Form_" + model + "_0.xls", SearchOption.AllDirectories)[0];
             Assert.Contains("hello form", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));
             // 表单数据没有回收站：删除即从表中删去，列表不再列出

@@ -940,7 +940,7 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
-        /// 列表上方的快速搜索：字段下拉与关键字（IsList 为真时用于内容列表）
+        /// 列表上方的快速搜索：字段下拉与关键字（IsList 为真时用于内容列表，带搜索按钮）
         /// </summary>
         public static string SearchStr(string ModelID, string Type, bool IsList)
         {
@@ -952,7 +952,7 @@ namespace Web.UI.Admin
                     sb.Append("<option value=\"" + f.FieldName + "\">" + f.Description + "</option>");
             }
             if (sb.Length == 0) return "";
-            return "<div style=\"float:left;\"><div style=\"float:left;padding:5px 0px 0px 5px;\"><select name=\"SearchField\">" + sb + "</select>&nbsp;<input type=\"text\" name=\"SearchKey\" size=\"20\" /></div><div style=\"float:left;padding-left:5px;\"><input type=\"button\" value=\"搜索\" onclick=\"ArtiSearch('SearchArti','1');\" icon=\"icon-search\" /></div></div>";
+            return "<div style=\"float:left;\"><div style=\"float:left;padding:5px 0px 0px 5px;\"><select name=\"SearchField\">" + sb + "</select>&nbsp;<input type=\"text\" name=\"SearchKey\" size=\"20\" /></div>" + (IsList ? "<div style=\"float:left;padding-left:5px;\"><input type=\"button\" value=\"搜索\" onclick=\"ArtiSearch('SearchArti','1');\" icon=\"icon-search\" /></div>" : "") + "</div>";
         }
 
         /// <summary>

@@ -151,9 +151,10 @@
         return post(url, data, { target: target, fn: fn(f), errorFn: errorFn, noScript: noScript, noError: noError }).always(function () { if (wait) wait.close(); });
     };
 
-    // 元素id(或选择器)内的输入值，查询串形式
+    // 元素id(或选择器、元素)内的输入值，查询串形式；本页没有该id时取打开的窗口（如高级搜索）里该id或该名称的表单
     win.ReadInputValue = function (id) {
-        var el = /^[.#]/.test(id) ? $(id) : $(doc.getElementById(id));
+        var el = typeof id !== 'string' ? $(id) : /^[.#]/.test(id) ? $(id) : $(doc.getElementById(id));
+        for (var i = boxes.length - 1; !el.length && typeof id === 'string' && i >= 0; i--) if (boxes[i].frame && boxes[i].doc()) el = $(boxes[i].doc()).find('[id="' + id + '"],form[name="' + id + '"]').first();
         syncEditors(win);
         return el.find(':input').add(el.filter(':input')).not(':button,:submit,:reset').serialize();
     };
@@ -433,7 +434,11 @@
     win.FormListSearch = function (searchId, gridSel) {
         $(gridSel).each(function () { if (this.grid) { this.grid.search = ReadInputValue(searchId); this.grid.page = 1; this.grid.load(); } });
     };
-    win.ArtiSearch = function (searchId, suffix) { FormListSearch(searchId, $('#flex' + suffix).length ? '#flex' + suffix : 'table'); };
+    // ArtiSearch(搜索区id,后缀)：在列表自己的搜索栏里点的，读该栏、刷新该列表；否则读该id（或高级搜索窗口），刷新 #flex后缀（没有时为全部列表）
+    win.ArtiSearch = function (searchId, suffix) {
+        var bar = $(win.event && win.event.target).closest('.sDiv'), grid = bar.closest('.flexigrid').find('table').filter(function () { return !!this.grid; });
+        FormListSearch(bar.length ? bar : searchId, grid.length ? grid : $('#flex' + suffix).length ? '#flex' + suffix : 'table');
+    };
 
     // ---- 栏目树（.treeTable 的行 tr#node-深度-栏目ID）----
     // CategoryList(data,root,IsAdd,IsModi,IsDel,IsOperate,IsOrder,Arti1,Arti2,ArtiDel,WebPathUrl)：返回各栏目的行HTML
@@ -1407,7 +1412,7 @@
         '.adm-msg{padding:4px 0 8px;color:#555}.adm-toast{position:fixed;top:8px;left:50%;margin-left:-120px;min-width:240px;background:#ffd;border:1px solid #cc8;padding:6px 12px;z-index:999}' +
         '.adm-menu{position:absolute;z-index:950;background:#fff;border:1px solid #999;list-style:none;margin:0;padding:2px}.adm-menu li{padding:3px 12px;cursor:pointer}.adm-menu li:hover{background:#def}.adm-menu li.line{border-top:1px solid #ccc;padding:0}' +
         'select.chosen{display:inline-block!important}.flexigrid{margin:4px 0}.flexigrid table{border-collapse:collapse;width:100%}.flexigrid th,.flexigrid td{border:1px solid #ccc;padding:3px 5px}.flexigrid th{background:#eef;position:relative}' +
-        '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .cDiv,.flexigrid .rowchecked{padding:4px 0}' +
+        '.flexigrid tr.trSelected td{background:#dde8ff}.flexigrid .ftitle{font-weight:bold;padding:4px 0}.flexigrid .tDiv,.flexigrid .sDiv,.flexigrid .pDiv,.flexigrid .cDiv,.flexigrid .rowchecked{padding:4px 0}.flexigrid .sDiv{overflow:hidden}' +
         '.flexigrid .fresize{position:absolute;right:-3px;top:0;bottom:0;width:6px;cursor:col-resize;z-index:1}' +
         '.fbutton{display:inline-block;margin-right:6px;padding:1px 8px;border:1px solid #bbb;cursor:pointer}.treeTable td{border-bottom:1px solid #ddd;padding:3px 6px}' +
         'ul.banner{margin:0;padding:6px 0;display:inline-block}ul.banner li{display:inline;margin-right:14px}ul.banner li.on a{font-weight:bold}.usermess{display:inline-block;margin:0 12px}' +
