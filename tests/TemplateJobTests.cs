@@ -242,7 +242,7 @@ namespace Tests
         }
 
         /// <summary>5 静态生成：栏目页（“?Classid=N”）的栏目标签取该栏目；单页模板（首页）生成到它的文件名，修改表单附属于“无”保存后（不留文件名）生成到 目录名.html；
-        /// 改成同组另一模板的名称被拒绝（同组有目录为空的模板时，空闲的名称照样可改）；附属于它的模板写在它旁边，同样附属于栏目模板的模板在栏目生成时写在栏目页旁</summary>
+        /// 改成同组另一模板的名称被拒绝（同组有目录为空的模板时，空闲的名称照样可改；删除那个模板只去掉它自己，组里别的模板的文件留着）；附属于它的模板写在它旁边，同样附属于栏目模板的模板在栏目生成时写在栏目页旁</summary>
         [Fact]
         public void StaticBuildFillsCategoryLabelsAndWritesTheHomePage()
         {
@@ -261,6 +261,8 @@ namespace Tests
             Assert.Contains("模板修改成功", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + list + "&Title=index&ListID=0&FileName=jobhome.html"));
             Assert.Contains("存在相同项，请检查。", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + rss + "&Title=index&ListID=" + list + "&FileName=rss.xml"));
             Assert.Contains("模板修改成功", UiTests.Post(new VelbeVio.Admin.Tem.List.Modi(), "/Tem/List/Modi.aspx", "action=save&id=" + rss + "&Title=rss&ListID=" + list + "&FileName=rss.xml"));
+            Assert.Equal("['1','模板删除成功。']", new Web.UI.Admin.Tem.List().Del("del", blank.Id));
+            Assert.True(File.Exists(AppDir + "Template/jobbuild/index/Index.Html"));
             File.WriteAllText(AppDir + "Template/jobbuild/rss/Index.Html", "<rss><velbevio type=\"word\" name=\"C.ClassName\"/></rss>");
             File.Delete(AppDir + "index.html");
             File.Delete(AppDir + "rss.xml");

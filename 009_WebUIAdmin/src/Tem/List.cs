@@ -192,7 +192,7 @@ namespace Web.UI.Admin.Tem
             }
             foreach (string d in dirs)
             {
-                if (d.Trim('/').Length > 0 && d.Contains("/"))
+                if (d.Contains("/") && !d.EndsWith("/"))
                 {
                     Web.UI.Admin.System.User_CreateDir.UserDeleteLikeRootDir("~/Template/" + d + "/");
                     Dir.DelDir("/Template/" + d);
