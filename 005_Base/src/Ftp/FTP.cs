@@ -50,7 +50,7 @@ namespace Base.Ftp
             }
             catch (Exception e)
             {
-                StrErrormessage = e.Message;
+                StrErrormessage = e.Message.Replace("\r\n", " ");
                 return false;
             }
         }
@@ -74,7 +74,7 @@ namespace Base.Ftp
             }
             catch (Exception e)
             {
-                StrErrormessage = e.Message;
+                StrErrormessage = e.Message.Replace("\r\n", " ");
                 return false;
             }
         }
