@@ -42,9 +42,9 @@ namespace VelbeVio.Admin.Tem.List
                         Web.UI.Admin.Tem.List nb = new Web.UI.Admin.Tem.List();
                         Web.Model.Admin.Tem.List ns = nb.View(id);
                         if(ns!=null){
-                            string oldid = ns.Classid, oldpath = ns.Path;
+                            string oldid = ns.Classid;
                             ns = new Web.Model.Admin.Tem.List(id,"",title,"","",newid,filename);
-                            if (!nb.AddTrue(new Web.Model.Admin.Tem.List(id,oldid,title,oldpath,"",newid,filename))){
+                            if (!nb.AddTrue(new Web.Model.Admin.Tem.List(id,oldid,title,nb.View(id).Path,"",newid,filename))){
                                 if (nb.Modiy(ns, oldid)) {
                                     Web.UI.Admin.Tem.List.CreateCss("0",newid);
                                     VelbeVio.Window.WindowsReturn.WindowsReturnAlert(true,"模板修改成功。");
