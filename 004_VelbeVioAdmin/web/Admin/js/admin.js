@@ -153,7 +153,7 @@
 
     // 元素id(或选择器、元素)内的输入值，查询串形式；本页没有该id时取打开的窗口（如高级搜索）里该id或该名称的表单
     win.ReadInputValue = function (id) {
-        var el = typeof id !== 'string' ? $(id) : /^[.#]/.test(id) ? $(id) : $(doc.getElementById(id));
+        var el = typeof id !== 'string' || /^[.#]/.test(id) ? $(id) : $(doc.getElementById(id));
         for (var i = boxes.length - 1; !el.length && id && typeof id === 'string' && i >= 0; i--) if (boxes[i].frame && boxes[i].doc()) el = $(boxes[i].doc()).find('[id="' + id + '"],form[name="' + id + '"]').first();
         syncEditors(win);
         return el.find(':input').add(el.filter(':input')).not(':button,:submit,:reset').serialize();
