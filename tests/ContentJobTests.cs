@@ -221,6 +221,8 @@ namespace Tests
             string sub = "Type=0&classid=1&FieldID=" + field + "&ArtiID=";
             Assert.Contains("\"total\":2", UiTests.Post(new VelbeVio.Admin.Arti.Lists(), "/Arti/Lists.aspx", sub + doc));
             Assert.Contains("\"total\":0", UiTests.Post(new VelbeVio.Admin.Arti.Lists(), "/Arti/Lists.aspx", sub + id));
+            // 按模型列出时的查看：表单用这篇的栏目，子列表照样列出
+            Assert.Contains(sub + doc, UiTests.Post(new VelbeVio.Admin.ArtiList.Lists_View(), "/ArtiList/Lists_View.aspx", "modelID=1&Type=0&id=" + doc));
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "Type=0&classID=1&FieldID=" + field + "&id=" + ra));
             Assert.Equal("1", Value("SELECT IsDel FROM VelbeVio_Form_JobLink WHERE ID=" + ra));
             Assert.Contains("Content_Arti_RemoveField", UiTests.Post(new VelbeVio.Admin.Arti.Del(), "/Arti/Del.aspx", "action=recycle&Type=0&classID=1&FieldID=" + field + "&id=" + ra));

@@ -143,15 +143,21 @@ namespace Tests
             Login("admin");
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.Add(), "/System/UniversalFrom/Add.aspx", "action=save&modelName=JobGuest&tableName=JobGuest&description=guest&Mess_OK=ok"));
             string model = Value("SELECT ModelID FROM Content_Model WHERE TableName='VelbeVio_Form_JobGuest'");
-            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=" + model + "&fieldName=Message&description=message&fieldType=textarea&obj1=40&obj2=5"));
+            Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Add(), "/Content/Model_Field/Add.aspx", "action=save&modelID=" + model + "&fieldName=Message&description=message&fieldType=text&obj1=30&obj2=none&longRange_1=0&longRange_2=40"));
             Exe("INSERT INTO VelbeVio_Form_JobGuest (Title, Message) VALUES ('entry one', 'hello form')");
             string fields = Value("SELECT GROUP_CONCAT(FieldID) FROM Content_Model_Field WHERE ModelID=" + model + " AND FieldName IN ('Title','Message')");
             string cells = Uri.EscapeDataString("[{\"Tr\":[{\"Colspan\":\"1\",\"Content\":\"" + fields + "\"}]}]");
             Assert.StartsWith("['1'", UiTests.Post(new VelbeVio.Admin.Content.Model_Layout.Add(), "/Content/Model_Layout/Add.aspx", "action=save&ModelID=" + model + "&Type=3&Num=2&Title_0=base&DiagTable_0=" + cells + "&Title_1=more&DiagTable_1=%5B%5D"));
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Web.UI.Admin.Arti.GetAddStrModel(model, Web.Model.Admin.Content.Model_Layout.TypeLayout.WebAdd, "0", true, "0"), "NoBorderTable Field_").Count);
             Assert.Contains("['1'", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists_Export(), "/System/UniversalFrom/FormControl/Lists_Export.aspx", "action=save&modelID=" + model + "&ExportType=0&page=1&FormField=" + fields));
+            // 搜索字段按所选次序存(1、2…)：次序在后的 Message 也在快速搜索里，并按它筛选
+            string search = Value("SELECT GROUP_CONCAT(CONCAT(FieldID,'|',FieldType,'||1') ORDER BY FieldName DESC) FROM Content_Model_Field WHERE ModelID=" + model + " AND FieldName IN ('Title','Message')");
+            Assert.Contains("设置搜索字段成功", UiTests.Post(new VelbeVio.Admin.Content.Model_Field.Modi_Search(), "/Content/Model_Field/Modi_Search.aspx", "action=save&modelID=" + model + "&ObjSelect=" + Uri.EscapeDataString(search)));
+            Assert.Contains("\"total\":0", UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists(), "/System/UniversalFrom/FormControl/Lists.aspx", "ModelID=" + model + "&IsAdmin=1&page=1&rp=10&Search_Message=nomatch"));
             // 数据列表只有它自己的搜索按钮（读它的搜索栏）
-            Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists(), "/System/UniversalFrom/FormControl/Lists.aspx", "ModelID=" + model + "&IsAdmin=1"), "value=\"搜索\"").Count);
+            string list = UiTests.Post(new VelbeVio.Admin.Sys.UniversalFrom.FormControl.Lists(), "/System/UniversalFrom/FormControl/Lists.aspx", "ModelID=" + model + "&IsAdmin=1");
+            Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(list, "value=\"搜索\"").Count);
+            Assert.Contains("<option value=\"Message\">", list);
             string file = Directory.GetFiles(AppDir, "Form_" + model + "_0.xls", SearchOption.AllDirectories)[0];
             Assert.Contains("hello form", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));
             // 表单数据没有回收站：删除即从表中删去，列表不再列出

@@ -931,7 +931,7 @@ namespace Web.UI.Admin
         #region 搜索
         static List<MField> SearchFields(string ModelID)
         {
-            return Fields(ModelID).FindAll(f => f.IsSearchCondition == 1 && (f.IsDisable == 0 || f.IsSys == 1));
+            return Fields(ModelID).FindAll(f => f.IsSearchCondition > 0 && (f.IsDisable == 0 || f.IsSys == 1));
         }
 
         public static string SearchStr(string ModelID, string Type)
@@ -948,7 +948,7 @@ namespace Web.UI.Admin
             StringBuilder sb = new StringBuilder();
             foreach (MField f in Fields(ModelID))
             {
-                if ((f.IsSearchCondition == 1 || f.FieldType == "title") && ",title,text,author,comefrom,keyword,textarea,editor,adduser,".Contains("," + f.FieldType + ","))
+                if ((f.IsSearchCondition > 0 || f.FieldType == "title") && ",title,text,author,comefrom,keyword,textarea,editor,adduser,".Contains("," + f.FieldType + ","))
                     sb.Append("<option value=\"" + f.FieldName + "\">" + f.Description + "</option>");
             }
             if (sb.Length == 0) return "";
@@ -1181,10 +1181,13 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
-        /// 表单模型内容的查看表单
+        /// 按模型列出的内容的查看表单：用内容所在栏目（Type 为 1 时专题）的表单
         /// </summary>
         public static string GetAddStr(string ModelID, string ID, string Type, TypeLayout Layout, string UserRoles)
         {
+            string table = Table(ModelID, Type);
+            string classid = table.Length > 0 && fun.pnumeric(ID) ? new Web.BLL.ModelTable().ReadModelMdbFieldValue(table, "ClassID", "ID", ID) : "";
+            if (fun.pnumeric(classid)) return GetAddStr(classid, ID, Type, "", "", false, Layout, "", UserRoles);
             return GetAddStrModel(ModelID, Layout, ID, false, "0");
         }
 
