@@ -204,7 +204,7 @@ namespace CSS
             while (!Eof())
             {
                 string ElementName = this.ParseElementName();
-                if (ElementName == null)
+                if (ElementName == null || (ElementName.Length == 0 && Eof()))
                     break;
                 CssElement CurrentElement = new CssElement(ElementName);
 
@@ -216,7 +216,7 @@ namespace CSS
                     // Whitespace after the ';' is skipped so the '}' test sees the next real
                     // character. The brace is consumed before the next selector is read.
                     this.EatWhiteSpace();
-                    if (this.GetCurrentChar() == '}')
+                    if (this.GetCurrentChar() == '}' || Eof())
                     {
                         m_idx++;
                         break;
@@ -288,7 +288,7 @@ namespace CSS
                 sr.Close();
             }
             CssParse parser = new CssParse();
-            parser.Source = Regex.Replace(this.Text, @"/\*.*?\*/", "", RegexOptions.Compiled);
+            parser.Source = Regex.Replace(this.Text, @"/\*.*?\*/", "", RegexOptions.Compiled | RegexOptions.Singleline);
             this.Elements = parser.Parse();
         }
 
