@@ -354,9 +354,8 @@ namespace csscreate
         }
         private List<cssList> styletoarray(string str)
         {
-            // '.' stops at line ends, so comments spanning lines remain here. The zs flag below
-            // skips those.
-            str = System.Text.RegularExpressions.Regex.Replace(str, @"\/\*(.*?)\*\/", @"");
+            // Comments spanning lines are removed too. The zs flag below skips an unclosed one.
+            str = System.Text.RegularExpressions.Regex.Replace(str, @"\/\*(.*?)\*\/", @"", RegexOptions.Singleline);
             if (inpnull(str))
             {
                 string[] attributes,strarr,strarr1;
@@ -407,8 +406,9 @@ namespace csscreate
                             strarr=attributes[i].Split(';');
                             if (strarr[0].Length > 0)
                             {
-                                all.Add(new cssList("", "@" + strarr[0].Split('}')[0].Replace(", ", ",") + ";"));
-                                str = str.Replace(all[all.Count - 1].content, "");
+                                string atrule = "@" + strarr[0].Split('}')[0];
+                                all.Add(new cssList("", atrule.Replace(", ", ",") + ";"));
+                                str = str.Replace(atrule + ";", "").Replace(atrule, "");
                             }
                         }
                
@@ -462,8 +462,9 @@ namespace csscreate
         }
         private static string[] Unit = { "px", "pt", "in", "cm", "mm", "pc", "em", "ex" };
         /// <summary>
-        /// Applied in order as plain, case-sensitive text replacement over the whole output,
-        /// selectors included. Each right-hand form is no longer than its left-hand form.
+        /// Applied in order as case-sensitive replacement over the whole output, selectors
+        /// included, only where the match is not followed by a letter, digit, '_' or '-'. Each
+        /// right-hand form is no longer than its left-hand form.
         /// </summary>
         private static string[,] colorlist = {
                                                     {"#800000","maroon"},
@@ -636,7 +637,7 @@ namespace csscreate
             nowstr.Remove(0, nowstr.Length);
             for(int i = 0; i < colorlist.GetLength(0); i++)
             {
-                nows = nows.Replace(colorlist[i,0],colorlist[i,1]);
+                nows = Regex.Replace(nows, Regex.Escape(colorlist[i,0]) + @"(?![0-9A-Za-z_-])", colorlist[i,1]);
             }
             // url("x") becomes url(x). Single-quoted URLs are left as they are.
             Regex r = new Regex(@"url\(""(.*?)""\)", RegexOptions.IgnoreCase);
@@ -785,7 +786,7 @@ namespace csscreate
                             {
                                 string str6 = str5.Substring(0, 3);
                                 string str7 = str5.Substring(3, 3);
-                                if (str6 == str7)
+                                if (str6 == str7 && str6 == new string(str6[0], 3))
                                 {
                                     str = str.Replace("#" + str5, "#" + str6);
                                 }
