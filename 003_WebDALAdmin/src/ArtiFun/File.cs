@@ -118,6 +118,11 @@ namespace Web.DAL.Admin.ArtiFun
             // Null or non-numeric input filters to an empty list, and each numeric entry stays as
             // its own ID.
             Id = FilterIDs(Id);
+            if (Id.Length == 0)
+            {
+                db.Dispose();
+                return 0;
+            }
             int result = db.GetRowCount("Delete From [" + TablePrefix.GetTableName("Arti_File") + "] Where [id] in(" + Id + ")");
             db.Dispose();
             return result;
