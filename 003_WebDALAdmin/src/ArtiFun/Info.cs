@@ -44,6 +44,7 @@ namespace Web.DAL.Admin.ArtiFun
             // is handed back.
             info.Id = db.GetNewID("INSERT INTO [" + TablePrefix.GetTableName("Sys_Arti_Info") + "]([Title],[Url],[FieldType],[Type],[ClassID])"
                 + "VALUES(@Title,@Url,@FieldType,@Type,@ClassID)", para).ToString();
+            db.Dispose();
             return info;
         }
         #endregion
