@@ -99,12 +99,17 @@ namespace Web.DAL.Admin.Content
             // anything.
             string idList = ToIdList(modelIDs);
             Database sdb = new Database();
-            // Field rows are removed first, for every listed ID.
-            sdb.ExeSql(String.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model_Field") + "] WHERE [ModelID] in({0})", idList));
-            // Model rows with Type 1 are kept, although the statement above has already removed
-            // their field rows.
-            sdb.ExeSql(String.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model") + "] WHERE [Type]<>1 and [ModelID] in({0})", idList));
-            sdb.Dispose();
+            try
+            {
+                // Field rows are removed first, for every listed ID whose model is not Type 1.
+                sdb.ExeSql(String.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model_Field") + "] WHERE [ModelID] in(SELECT [ModelID] FROM [" + TablePrefix.GetTableName("Content_Model") + "] WHERE [Type]<>1 and [ModelID] in({0}))", idList));
+                // Model rows with Type 1 are kept, together with their field rows.
+                sdb.ExeSql(String.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model") + "] WHERE [Type]<>1 and [ModelID] in({0})", idList));
+            }
+            finally
+            {
+                sdb.Dispose();
+            }
         }
 
         /// <summary>

@@ -271,7 +271,8 @@ namespace Web.UI.Admin.Content
                 List<Web.Model.Admin.Content.Model> ModelModel = bll.Content_ModelList(SiteInfo.CacheTime);
                 // Wrapping both sides in commas makes the match whole-ID only: for "3,12" the text
                 // ",3,12," contains ",12," but not ",1,".
-                ModelModel = ModelModel.FindAll(m => ("," + modelIDs + ",").Contains("," + m.ModelID + ","));
+                // System models are skipped, as their rows and fields stay, so their tables stay too.
+                ModelModel = ModelModel.FindAll(m => ("," + modelIDs + ",").Contains("," + m.ModelID + ",") && m.Type != Web.Model.Admin.Content.Model.TypeEnum.SystemModel);
                 //删除数据表、数据库标识、模型种类表、单据调用、文件标识、栏目发布相关模型、栏目模型、模板模型、导出加载项
                 Mdb Bll = new Mdb();
                 foreach (Web.Model.Admin.Content.Model model in ModelModel)
