@@ -142,6 +142,7 @@ namespace Web.DAL.Admin.Content
             Database mydb = new Database();
             mydb.ExeSql(string.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model_Field") + "] WHERE [ParentID] in({0})", SafeIDList(fieldIDs)));
             int RowCount = mydb.GetRowCount(string.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model_Field") + "] WHERE [FieldID] in({0})", SafeIDList(fieldIDs)));
+            mydb.Dispose();
             return RowCount;
         }
 
@@ -253,6 +254,7 @@ namespace Web.DAL.Admin.Content
                 mydb.CreateParameter("@ModelID",Modelid, DbType.Int32),
                 mydb.CreateParameter("@fieldID",Fieldid, DbType.Int32)
             });
+            mydb.Dispose();
             return Id;
         }
 
