@@ -26,8 +26,14 @@ namespace Web.DAL.Admin.Content
             Database mydb = new Database();
             List<Web.Model.Admin.Content.Model_Field_Class> mw = new List<Web.Model.Admin.Content.Model_Field_Class>();
             // Groups come back with the highest OrderID first.
-            Dt_Tree = mydb.GetData("SELECT [OrderID],[Title],[IsSys],[LayoutID] FROM " + TableName + " Where [LayoutID]=" + SafeID(LayoutID) + " order by [OrderID] desc");
-            mydb.Dispose();
+            try
+            {
+                Dt_Tree = mydb.GetData("SELECT [OrderID],[Title],[IsSys],[LayoutID] FROM " + TableName + " Where [LayoutID]=" + SafeID(LayoutID) + " order by [OrderID] desc");
+            }
+            finally
+            {
+                mydb.Dispose();
+            }
             foreach (DataRow dr in Dt_Tree.Rows)
             {
                 mw.Add(DataRowToModel(dr));
@@ -69,8 +75,15 @@ namespace Web.DAL.Admin.Content
             Database mydb = new Database();
             // Title is sent as a parameter. The numeric fields are inlined only after SafeID, and
             // an invalid value becomes 0.
-            int GetReInt = mydb.GetRowCount("INSERT INTO " + TableName + "([Title],[IsSys],[OrderID],[LayoutID]) VALUES (@Title," + SafeID(ModelFieldClassModel.IsSys) + "," + SafeID(ModelFieldClassModel.OrderID) + "," + SafeID(ModelFieldClassModel.LayoutID) + ")", new DbParameter[1] { mydb.CreateParameter("@Title", ModelFieldClassModel.Title, DbType.String) });
-            mydb.Dispose();
+            int GetReInt;
+            try
+            {
+                GetReInt = mydb.GetRowCount("INSERT INTO " + TableName + "([Title],[IsSys],[OrderID],[LayoutID]) VALUES (@Title," + SafeID(ModelFieldClassModel.IsSys) + "," + SafeID(ModelFieldClassModel.OrderID) + "," + SafeID(ModelFieldClassModel.LayoutID) + ")", new DbParameter[1] { mydb.CreateParameter("@Title", ModelFieldClassModel.Title, DbType.String) });
+            }
+            finally
+            {
+                mydb.Dispose();
+            }
             return GetReInt;
         }
 
