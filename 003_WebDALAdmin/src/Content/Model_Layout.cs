@@ -44,6 +44,8 @@ namespace Web.DAL.Admin.Content
         {
 
             Database database = new Database();
+            try
+            {
             // RoleID goes through fun.IsZero before binding, exactly as in Insert, so both write
             // paths store the role value the same way.
             DbParameter[] sqlpar = {
@@ -60,8 +62,12 @@ namespace Web.DAL.Admin.Content
             };
 
             int result = database.GetRowCount("UPDATE " + TableName + " SET [RoleID]=@RoleID,[Content] = @Content,[ModelID] = @ModelID, [Type] = @Type, [CateType] = @CateType, [ClassID] = @ClassID,[WinHeight]=@WinHeight,[WinWidth]=@WinWidth,[WinMove]=@WinMove Where [ID]=@ID", sqlpar);
-            database.Dispose();
             return result;
+            }
+            finally
+            {
+                database.Dispose();
+            }
         }
         /// <summary>
         /// 判断ModelID下是否存在列表模型
