@@ -36,9 +36,16 @@ namespace Web.DAL.Admin.Content
             // class ID in as a literal in place of ClassID. For example, 4 title rows under class
             // 3, type 1 become 4 new rows under class 7, and 4 is returned. Rows already under the
             // target are not removed, so repeating the copy adds the rows again.
-            int result = database.GetRowCount("INSERT INTO [" + TablePrefix.GetTableName("Content_Model_Name") + "]([FieldID],[Type],[Title],[ClassID])" +
-                "SELECT [FieldID],[Type],[Title]," + SafeNumber(TargetClassID) + " FROM [" + TablePrefix.GetTableName("Content_Model_Name") + "] Where [Classid]=" + SafeNumber(SourceClassID) + " and [Type]=" + SafeNumber(Type));
-            database.Dispose();
+            int result;
+            try
+            {
+                result = database.GetRowCount("INSERT INTO [" + TablePrefix.GetTableName("Content_Model_Name") + "]([FieldID],[Type],[Title],[ClassID])" +
+                    "SELECT [FieldID],[Type],[Title]," + SafeNumber(TargetClassID) + " FROM [" + TablePrefix.GetTableName("Content_Model_Name") + "] Where [Classid]=" + SafeNumber(SourceClassID) + " and [Type]=" + SafeNumber(Type));
+            }
+            finally
+            {
+                database.Dispose();
+            }
             return result;//复制模型
         }
         /// <summary>
@@ -52,24 +59,38 @@ namespace Web.DAL.Admin.Content
             Database database = new Database();
             // Removes all titles of one class and type; non-numeric arguments become 0 through
             // SafeNumber.
-            int result = database.GetRowCount("Delete From [" + TablePrefix.GetTableName("Content_Model_Name") + "] Where [Classid]=" + SafeNumber(ClassID) + " and [Type]=" + SafeNumber(Type));
-            database.Dispose();
+            int result;
+            try
+            {
+                result = database.GetRowCount("Delete From [" + TablePrefix.GetTableName("Content_Model_Name") + "] Where [Classid]=" + SafeNumber(ClassID) + " and [Type]=" + SafeNumber(Type));
+            }
+            finally
+            {
+                database.Dispose();
+            }
             return result;
         }
 
         public int Insert(Web.Model.Admin.Content.Model_Name NameModel)
         {
             Database database = new Database();
-            List<DbParameter> sqlpar = new List<DbParameter>();
-            sqlpar.Add(database.CreateParameter("@FieldID", NameModel.FieldID, DbType.Int32));
-            sqlpar.Add(database.CreateParameter("@Type", NameModel.Type, DbType.Int32));
-            sqlpar.Add(database.CreateParameter("@Title", NameModel.Title, DbType.String));
-            sqlpar.Add(database.CreateParameter("@ClassID", NameModel.ClassID, DbType.Int32));
+            int result;
+            try
+            {
+                List<DbParameter> sqlpar = new List<DbParameter>();
+                sqlpar.Add(database.CreateParameter("@FieldID", NameModel.FieldID, DbType.Int32));
+                sqlpar.Add(database.CreateParameter("@Type", NameModel.Type, DbType.Int32));
+                sqlpar.Add(database.CreateParameter("@Title", NameModel.Title, DbType.String));
+                sqlpar.Add(database.CreateParameter("@ClassID", NameModel.ClassID, DbType.Int32));
 
-            // Calls the list overload GetRowCount_List because the parameters were collected in a
-            // List rather than an array.
-            int result = database.GetRowCount_List("INSERT INTO [" + TablePrefix.GetTableName("Content_Model_Name") + "]([FieldID],[Type],[Title],[ClassID])VALUES(@FieldID,@Type,@Title,@ClassID)", sqlpar);
-            database.Dispose();
+                // Calls the list overload GetRowCount_List because the parameters were collected in a
+                // List rather than an array.
+                result = database.GetRowCount_List("INSERT INTO [" + TablePrefix.GetTableName("Content_Model_Name") + "]([FieldID],[Type],[Title],[ClassID])VALUES(@FieldID,@Type,@Title,@ClassID)", sqlpar);
+            }
+            finally
+            {
+                database.Dispose();
+            }
             return result;
         }
         #endregion  BasicMethod
@@ -83,8 +104,15 @@ namespace Web.DAL.Admin.Content
             Cache Cache = new Cache();
             // The cache key is built from Type and ClassID, so each pair gets its own entry held
             // for CacheTime; the SQL itself uses the SafeNumber forms of the same values.
-            DataTable objTab = Cache.getrows("Content_Model_Name_" + Type + "_" + ClassID, "Select [Type],[ClassID],[FieldID],[Title] From [" + TablePrefix.GetTableName("Content_Model_Name") + "] Where [ClassID]=" + SafeNumber(ClassID) + " and [Type]=" + SafeNumber(Type), CacheTime);
-            Cache.Dispose();
+            DataTable objTab;
+            try
+            {
+                objTab = Cache.getrows("Content_Model_Name_" + Type + "_" + ClassID, "Select [Type],[ClassID],[FieldID],[Title] From [" + TablePrefix.GetTableName("Content_Model_Name") + "] Where [ClassID]=" + SafeNumber(ClassID) + " and [Type]=" + SafeNumber(Type), CacheTime);
+            }
+            finally
+            {
+                Cache.Dispose();
+            }
             List<Web.Model.Admin.Content.Model_Name> mList = new List<Web.Model.Admin.Content.Model_Name>();
             foreach (DataRow dr in objTab.Rows)
             {
