@@ -188,6 +188,9 @@ namespace Web.DAL.Admin.Content
             // Each row of ReadDataTable is turned into a model by DataRowToModel, and the table is
             // disposed once it has been copied.
             DataTable dt = ReadDataTable(ModelID);
+            // ReadDataTable leaves ModelID out, as a model export writes its columns to Sort.xml,
+            // so the model ID the rows were read for is added for DataRowToModel.
+            dt.Columns.Add("ModelID", typeof(string), "'" + SafeIDList(ModelID) + "'");
             foreach (DataRow dr in dt.Rows)
             {
                 List.Add(DataRowToModel(dr));
