@@ -30,8 +30,9 @@ namespace Web.DAL.Admin
             // Uses the connection string the caller supplies and returns the list of Word objects
             // that ReadDataBase builds for the table.
             Base.DataBase.DataBase db = new Base.DataBase.DataBase(SqlLink);
-            List<Word> List = db.ReadDataBase(TableName);
-            db.Dispose();
+            List<Word> List;
+            try { List = db.ReadDataBase(TableName); }
+            finally { db.Dispose(); }
             return List;
 
         }
@@ -47,8 +48,9 @@ namespace Web.DAL.Admin
             Base.DataBase.DataBase db = new Base.DataBase.DataBase(SqlLink);
             // Also opened with the caller's connection string; the description text comes back as
             // ReadDataDescription returns it.
-            string Is = db.ReadDataDescription(TableName, FieldName);
-            db.Dispose();
+            string Is;
+            try { Is = db.ReadDataDescription(TableName, FieldName); }
+            finally { db.Dispose(); }
             return Is;
         }
         /// <summary>
@@ -65,8 +67,8 @@ namespace Web.DAL.Admin
             // two-character text of two single quotes; null, an empty string and that text all
             // become an empty string, while a value such as 0 passes unchanged, and CreateWord's
             // bool is returned.
-            Is = db.CreateWord(tableName, fieldName, (FieldType), (!string.IsNullOrEmpty(FieldDefaultValue) && !FieldDefaultValue.Equals("''") ? FieldDefaultValue : ""));
-            db.Dispose();
+            try { Is = db.CreateWord(tableName, fieldName, (FieldType), (!string.IsNullOrEmpty(FieldDefaultValue) && !FieldDefaultValue.Equals("''") ? FieldDefaultValue : "")); }
+            finally { db.Dispose(); }
             return Is;
         }
         #endregion
@@ -164,8 +166,8 @@ namespace Web.DAL.Admin
             Base.DataBase.DataBase db = new Base.DataBase.DataBase();
             // This method takes the new name before the old one while ModiWordName takes the old
             // before the new, so callers must follow this method's order, not the library's.
-            db.ModiWordName(tableName, oldFieldName, newFieldName);
-            db.Dispose();
+            try { db.ModiWordName(tableName, oldFieldName, newFieldName); }
+            finally { db.Dispose(); }
         }
         /// <summary>
         /// 修改字段的默认值
@@ -202,8 +204,8 @@ namespace Web.DAL.Admin
             // Index operations use the Base.Conn Database connection rather than
             // Base.DataBase.DataBase and hand it to the static Index.Del.
             Database Conn = new Database();
-            Index.Del(Conn, TableName, IndexName);
-            Conn.Dispose();
+            try { Index.Del(Conn, TableName, IndexName); }
+            finally { Conn.Dispose(); }
         }
         /// <summary>
         /// 设置Access数据库表索引
@@ -217,8 +219,8 @@ namespace Web.DAL.Admin
             Database Conn = new Database();
             // The index name, IndexIDList and IndexIDColumn go to Index.Add unchanged over the
             // same kind of connection, which is disposed afterwards.
-            Index.Add(Conn, TableName, IndexName, IndexIDList, IndexIDColumn);
-            Conn.Dispose();
+            try { Index.Add(Conn, TableName, IndexName, IndexIDList, IndexIDColumn); }
+            finally { Conn.Dispose(); }
 
         }
         #endregion
