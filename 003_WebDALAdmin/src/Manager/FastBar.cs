@@ -173,11 +173,12 @@ namespace Web.DAL.Admin.Manager
         /// <param name="ID"></param>
         public void SetOrder(string OrderID, string ID)
         {
-            Base.Conn.Database dh = new Base.Conn.Database();
-            // Writes the new order number for one shortcut. The row count from ExeSql is not
-            // passed back to the caller.
-            dh.ExeSql("UPDATE [" + TablePrefix.GetTableName("Manager_Fast_Bar") + "] SET [OrderID]=" + SafeNumber(OrderID) + " WHERE [id]=" + SafeNumber(ID));
-            dh.Dispose();
+            using (Base.Conn.Database dh = new Base.Conn.Database())
+            {
+                // Writes the new order number for one shortcut. The row count from ExeSql is not
+                // passed back to the caller.
+                dh.ExeSql("UPDATE [" + TablePrefix.GetTableName("Manager_Fast_Bar") + "] SET [OrderID]=" + SafeNumber(OrderID) + " WHERE [id]=" + SafeNumber(ID));
+            }
         }
         #endregion
 
