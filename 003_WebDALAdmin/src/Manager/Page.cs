@@ -35,6 +35,8 @@ namespace Web.DAL.Admin.Manager
             // A new Database per call means callers need no setup, and Insert, Update and Delete
             // can be called in any order.
             Database MyDatabase = new Database();
+            try
+            {
 
             string InsertSql = "INSERT INTO [" + TablePrefix.GetTableName("Manager_Page") + "]([Title],[Content]) VALUES (@Title,@Content)";
 
@@ -47,7 +49,11 @@ namespace Web.DAL.Admin.Manager
             // same object is handed back to the caller.
             PageModel.ID = MyDatabase.GetNewID(InsertSql, parameters).ToString();
 
-            MyDatabase.Dispose();
+            }
+            finally
+            {
+                MyDatabase.Dispose();
+            }
             return PageModel;
         }
 
@@ -59,6 +65,8 @@ namespace Web.DAL.Admin.Manager
         public int Update(Web.Model.Admin.Manager.Page PageModel)
         {
             Database MyDatabase = new Database();
+            try
+            {
 
 
             // Only Title and Content change; ModiCssTime is written separately by UpdateCssTime,
@@ -73,8 +81,12 @@ namespace Web.DAL.Admin.Manager
 				};
             // The caller gets the affected-row count, so 0 means no page had that ID.
             int RetVal = MyDatabase.GetRowCount(UpDateSql, parameters);
-            MyDatabase.Dispose();
             return RetVal;
+            }
+            finally
+            {
+                MyDatabase.Dispose();
+            }
 
         }
 
@@ -86,6 +98,8 @@ namespace Web.DAL.Admin.Manager
         public int Delete(string id)
         {
             Database MyDatabase = new Database();
+            try
+            {
 
             // The string id is sent as an Int32 parameter, so the text has to hold a whole number.
             string DeleteSql = "DELETE FROM [" + TablePrefix.GetTableName("Manager_Page") + "] WHERE [ID]=@ID";
@@ -94,8 +108,12 @@ namespace Web.DAL.Admin.Manager
 				MyDatabase.CreateParameter("@ID",id,DbType.Int32)
 				};
             int RetVal = MyDatabase.GetRowCount(DeleteSql, parameters);
-            MyDatabase.Dispose();
             return RetVal;
+            }
+            finally
+            {
+                MyDatabase.Dispose();
+            }
         }
         #endregion
 
@@ -103,13 +121,19 @@ namespace Web.DAL.Admin.Manager
         public void UpdateCssTime(string id)
         {
             Database MyDatabase = new Database();
+            try
+            {
             // The server's local time is formatted to whole seconds and sent as a DateTime
             // parameter, so fractions of a second are dropped.
             MyDatabase.ExeSql("UPDATE [" + TablePrefix.GetTableName("Manager_Page") + "] SET [ModiCssTime]=@ModiCssTime Where [ID]=@ID",
                 MyDatabase.CreateParameter("@ModiCssTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), DbType.DateTime),
                 MyDatabase.CreateParameter("@ID", id, DbType.Int32)
                 );
-            MyDatabase.Dispose();
+            }
+            finally
+            {
+                MyDatabase.Dispose();
+            }
         }
         #endregion
 
@@ -165,10 +189,16 @@ namespace Web.DAL.Admin.Manager
         {
 
             Database MyDatabase = new Database();
-
+            DataTable dt;
+            try
+            {
             // Content is not selected, so exported models have Content left at its default.
-            DataTable dt = MyDatabase.GetData("SELECT [ID],[Title] FROM [" + TablePrefix.GetTableName("Manager_Page") + "] Order by [Id]");
-            MyDatabase.Dispose();
+            dt = MyDatabase.GetData("SELECT [ID],[Title] FROM [" + TablePrefix.GetTableName("Manager_Page") + "] Order by [Id]");
+            }
+            finally
+            {
+                MyDatabase.Dispose();
+            }
             List<Web.Model.Admin.Manager.Page> list = new List<Web.Model.Admin.Manager.Page>();
             foreach (DataRow dr in dt.Rows)
             {
