@@ -312,12 +312,13 @@ namespace Web.DAL.Admin.Manager
         {
             if (ids == null)
             {
-                return string.Empty;
+                return "0";
             }
             // Keeps only digits and commas, so " 12, 7;--" becomes "12,7" and cannot add SQL to an
-            // IN list. Empty entries are kept as they are, so "1,,2" stays "1,,2". A null input
-            // gives an empty string.
-            return Regex.Replace(ids, "[^0-9,]", "");
+            // IN list. Empty entries are dropped, so "1,,2" becomes "1,2". A null or empty list
+            // gives "0", which matches no role.
+            string cleaned = string.Join(",", Regex.Replace(ids, "[^0-9,]", "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            return cleaned.Length > 0 ? cleaned : "0";
         }
 
 
