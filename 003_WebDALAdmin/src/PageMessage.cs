@@ -18,8 +18,15 @@ namespace Web.DAL.Admin
             }
             string safeField = FieldName.Replace("]", "]]");
             Database cnn = new Database();
-            DataTable dt = cnn.GetData("SELECT [" + safeField + "] FROM [" + TablePrefix.GetTableName(TableName) + "] " + (Where.Length > 0 ? " Where " + Where : "") + " " + (string.IsNullOrEmpty(orderby) ? "order by [" + safeField + "] desc" : orderby));
-            cnn.Dispose();
+            DataTable dt;
+            try
+            {
+                dt = cnn.GetData("SELECT [" + safeField + "] FROM [" + TablePrefix.GetTableName(TableName) + "] " + (Where.Length > 0 ? " Where " + Where : "") + " " + (string.IsNullOrEmpty(orderby) ? "order by [" + safeField + "] desc" : orderby));
+            }
+            finally
+            {
+                cnn.Dispose();
+            }
             int i = 1;
             foreach (DataRow dr in dt.Rows)
             {
