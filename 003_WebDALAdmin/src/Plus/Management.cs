@@ -223,11 +223,17 @@ namespace Web.DAL.Admin.Plus
         public int ExistPlusID(string PlusID)
         {
             Database data = new Database();
-            // Returns how many rows carry this PlusID, 0 when none. Unlike isexist, an error here
-            // reaches the caller.
-            int x = int.Parse(data.GetValue("SELECT count([Id]) FROM [" + TablePrefix.GetTableName("Plus_Management") + "] Where [PlusID]=@PlusID", data.CreateParameter("@PlusID", PlusID, DbType.String)).ToString());
-            data.Dispose();
-            return x;
+            try
+            {
+                // Returns how many rows carry this PlusID, 0 when none. Unlike isexist, an error here
+                // reaches the caller.
+                int x = int.Parse(data.GetValue("SELECT count([Id]) FROM [" + TablePrefix.GetTableName("Plus_Management") + "] Where [PlusID]=@PlusID", data.CreateParameter("@PlusID", PlusID, DbType.String)).ToString());
+                return x;
+            }
+            finally
+            {
+                data.Dispose();
+            }
         }
 
         /// <summary>
@@ -238,11 +244,17 @@ namespace Web.DAL.Admin.Plus
         public string GetFileCall(string id)
         {
             Database data = new Database();
-            // Returns the FieldCall text for the given ID. There is no catch, so conversion or
-            // query errors reach the caller.
-            string x = data.GetValue("Select [FieldCall] From [" + TablePrefix.GetTableName("Plus_Management") + "] Where [ID]=@ID", data.CreateParameter("@ID", id, DbType.Int32)).ToString();
-            data.Dispose();
-            return x;
+            try
+            {
+                // Returns the FieldCall text for the given ID. There is no catch, so conversion or
+                // query errors reach the caller.
+                string x = data.GetValue("Select [FieldCall] From [" + TablePrefix.GetTableName("Plus_Management") + "] Where [ID]=@ID", data.CreateParameter("@ID", id, DbType.Int32)).ToString();
+                return x;
+            }
+            finally
+            {
+                data.Dispose();
+            }
         }
 
         /// <summary>
@@ -253,8 +265,15 @@ namespace Web.DAL.Admin.Plus
             Database data = new Database();
             // All rows load at once, newest id first. The Database can be disposed before mapping
             // because the DataTable already holds the rows.
-            DataTable dt = data.GetData("SELECT [ID],[Title],[Content],[Path],[Version],[AddTime],[PlusID],[FieldCall],[JsAuto] FROM [" + TablePrefix.GetTableName("Plus_Management") + "] order by [id] desc");
-            data.Dispose();
+            DataTable dt;
+            try
+            {
+                dt = data.GetData("SELECT [ID],[Title],[Content],[Path],[Version],[AddTime],[PlusID],[FieldCall],[JsAuto] FROM [" + TablePrefix.GetTableName("Plus_Management") + "] order by [id] desc");
+            }
+            finally
+            {
+                data.Dispose();
+            }
             List<Web.Model.Admin.Plus.Management> list = new List<Web.Model.Admin.Plus.Management>();
             foreach (DataRow dr in dt.Rows)
             {
