@@ -41,8 +41,15 @@ namespace Web.DAL.Admin
             data.CreateParameter("@ClassID",UrlModel.ClassID,DbType.Int32)};
             // The TemID clause is appended after the ClassID condition. The returned count comes
             // from GetRowCount.
-            int returnint = data.GetRowCount("UPDATE [" + TablePrefix.GetTableName("Repeat_Url") + "] SET [Url] = @Url WHERE [Type]=@Type and [ClassID]=@ClassID"+sql,param);
-            data.Dispose();
+            int returnint;
+            try
+            {
+                returnint = data.GetRowCount("UPDATE [" + TablePrefix.GetTableName("Repeat_Url") + "] SET [Url] = @Url WHERE [Type]=@Type and [ClassID]=@ClassID"+sql,param);
+            }
+            finally
+            {
+                data.Dispose();
+            }
             return returnint;
         }
 
@@ -59,9 +66,14 @@ namespace Web.DAL.Admin
 				data.CreateParameter("@Url",UrlModel.Url,DbType.String),
             data.CreateParameter("@TemID",fun.IsZero(UrlModel.TemID),DbType.Int32)
             };
-            data.ExeSql("INSERT INTO [" + TablePrefix.GetTableName("Repeat_Url") + "] ([Type],[ClassID],[Url],[TemID]) VALUES(@Type,@ClassID,@Url,@TemID)", param);
-
-            data.Dispose();
+            try
+            {
+                data.ExeSql("INSERT INTO [" + TablePrefix.GetTableName("Repeat_Url") + "] ([Type],[ClassID],[Url],[TemID]) VALUES(@Type,@ClassID,@Url,@TemID)", param);
+            }
+            finally
+            {
+                data.Dispose();
+            }
         }
 
         /// <summary>
@@ -74,8 +86,14 @@ namespace Web.DAL.Admin
             data.CreateParameter("@Type",UrlModel.Type,DbType.Int32),
             data.CreateParameter("@ClassID",UrlModel.ClassID,DbType.Int32)};
             // TemID and Url are ignored here, so every row for this Type and ClassID is removed.
-            data.ExeSql("DELETE FROM [" + TablePrefix.GetTableName("Repeat_Url") + "] WHERE [Type]=@Type and [ClassID]=@ClassID", param);
-            data.Dispose();
+            try
+            {
+                data.ExeSql("DELETE FROM [" + TablePrefix.GetTableName("Repeat_Url") + "] WHERE [Type]=@Type and [ClassID]=@ClassID", param);
+            }
+            finally
+            {
+                data.Dispose();
+            }
         }
 
          /// <summary>
@@ -88,15 +106,21 @@ namespace Web.DAL.Admin
             // With a ClassID that fun.pnumeric accepts, rows of that same class are left out. For
             // example, ClassID 5 with Url about returns only other classes that already use about.
             // Without one, every row with the Url is returned.
-            if(fun.pnumeric(ClassID))
+            try
             {
-                dt = data.GetData("SELECT [Type],[ClassID],[TemID],[Url] FROM [" + TablePrefix.GetTableName("Repeat_Url") + "] Where [ClassID]<>" + ClassID + " and [Url]=@Url", data.CreateParameter("@Url", Url, DbType.String));
+                if(fun.pnumeric(ClassID))
+                {
+                    dt = data.GetData("SELECT [Type],[ClassID],[TemID],[Url] FROM [" + TablePrefix.GetTableName("Repeat_Url") + "] Where [ClassID]<>" + ClassID + " and [Url]=@Url", data.CreateParameter("@Url", Url, DbType.String));
+                }
+                else
+                {
+                    dt = data.GetData("SELECT [Type],[ClassID],[TemID],[Url] FROM [" + TablePrefix.GetTableName("Repeat_Url") + "] Where [Url]=@Url", data.CreateParameter("@Url", Url, DbType.String));
+                }
             }
-            else
+            finally
             {
-                dt = data.GetData("SELECT [Type],[ClassID],[TemID],[Url] FROM [" + TablePrefix.GetTableName("Repeat_Url") + "] Where [Url]=@Url", data.CreateParameter("@Url", Url, DbType.String));
+                data.Dispose();
             }
-            data.Dispose();
             List<Web.Model.Admin.Repeat_Url> list = new List<Web.Model.Admin.Repeat_Url>();
             foreach (DataRow dr in dt.Rows)
             {
