@@ -27,6 +27,8 @@ namespace Web.DAL.Admin.System
         public Model.Admin.System.Acquisition Insert(Model.Admin.System.Acquisition AcModel)
         {
             Database conn = new Database();
+            try
+            {
 
             // LastTime is sent as null, so a new plan starts with no recorded time until
             // SetLastTime fills it in.
@@ -46,8 +48,11 @@ namespace Web.DAL.Admin.System
             // GetNewID runs the insert, and its result, turned into text, becomes the model's ID.
             // The same object is returned carrying its new key.
             AcModel.ID = conn.GetNewID(sql, Parameters).ToString ();
-
-            conn.Dispose();
+            }
+            finally
+            {
+                conn.Dispose();
+            }
 
             return AcModel;
         }
@@ -59,6 +64,8 @@ namespace Web.DAL.Admin.System
         public int Update(Model.Admin.System.Acquisition AcModel)
         {
             Database conn = new Database();
+            try
+            {
 
             // ID is bound as an Int32 from the model's text ID. Export and LastTime are left out
             // of the SET list, so an update keeps the stored rule text and time.
@@ -75,9 +82,12 @@ namespace Web.DAL.Admin.System
 
             int count = conn.GetRowCount("UPDATE [" + TablePrefix.GetTableName("Sys_Acquisition") + "] SET [Title] = @Title,[DoMainCode] = @DoMainCode,[Url] = @Url,[IsDirectLink] = @IsDirectLink,[LinkUrl] = @LinkUrl,[Content] = @Content,[OrderBy]=@OrderBy WHERE [ID]=@ID", Parameters);
 
-            conn.Dispose();
-
             return count;
+            }
+            finally
+            {
+                conn.Dispose();
+            }
         }
 
         /// <summary>
@@ -90,6 +100,8 @@ namespace Web.DAL.Admin.System
             Model.Admin.System.Acquisition _AcModel = null;
 
             Database conn = new Database();
+            try
+            {
             DbParameter[] Parameters = { 
 				conn.CreateParameter("@ID",ID,DbType.Int32)
 			 };
@@ -115,7 +127,11 @@ namespace Web.DAL.Admin.System
                 _AcModel.OrderBy = fun.IsZero(dt.Rows[0]["OrderBy"].ToString());
                 _AcModel.LastTime = dt.Rows[0]["LastTime"].ToString();
             }
-            conn.Dispose();
+            }
+            finally
+            {
+                conn.Dispose();
+            }
             return _AcModel;
         }
 
@@ -127,6 +143,8 @@ namespace Web.DAL.Admin.System
         public void SetExport(string ID, string Export)
         {
             Database conn = new Database();
+            try
+            {
             DbParameter[] Parameters = { 
 				conn.CreateParameter("@Export",Export,DbType.String),
 				conn.CreateParameter("@ID",ID,DbType.Int32)
@@ -134,7 +152,11 @@ namespace Web.DAL.Admin.System
             // Writes only the Export column of the one plan and leaves its other fields as they
             // are.
             conn.ExeSql("Update [" + TablePrefix.GetTableName("Sys_Acquisition") + "] Set [Export]=@Export Where [ID]=@ID",Parameters);
-            conn.Dispose();
+            }
+            finally
+            {
+                conn.Dispose();
+            }
         }
 
         /// <summary>
@@ -145,13 +167,19 @@ namespace Web.DAL.Admin.System
         public string GetExport(string ID)
         {
             Database conn = new Database();
+            try
+            {
             DbParameter[] Parameters = { 
 				conn.CreateParameter("@ID",ID,DbType.Int32)
 			 };
             // Reads the single Export value for the plan and returns it as text.
             string _Export=conn.GetValue("Select [Export] From [" + TablePrefix.GetTableName("Sys_Acquisition") + "] Where [ID]=@ID", Parameters).ToString();
-            conn.Dispose();
             return _Export;
+            }
+            finally
+            {
+                conn.Dispose();
+            }
         }
 
         /// <summary>
@@ -162,14 +190,20 @@ namespace Web.DAL.Admin.System
         public int Delete(string id)
         {
             Database conn = new Database();
+            try
+            {
             DbParameter[] Parameters = { 
 				conn.CreateParameter("@ID",id,DbType.Int32)
 			 };
             // Removes only the plan row. Collected addresses that point to it through AcqID are
             // deleted separately with Acquisition_Content.DeleteOnAcqID.
             int count = conn.GetRowCount("DELETE FROM [" + TablePrefix.GetTableName("Sys_Acquisition") + "] WHERE [ID]=@ID", Parameters);
-            conn.Dispose();
             return count;
+            }
+            finally
+            {
+                conn.Dispose();
+            }
         }
 
         /// <summary>
@@ -179,6 +213,8 @@ namespace Web.DAL.Admin.System
         public void SetLastTime(string ID)
         {
             Database conn = new Database();
+            try
+            {
             // The current local time is formatted to whole seconds before it is bound as a
             // DateTime, so fractions of a second are dropped.
             DbParameter[] Parameters = { 
@@ -186,7 +222,11 @@ namespace Web.DAL.Admin.System
 				conn.CreateParameter("@ID",ID,DbType.Int32)
 			 };
             conn.ExeSql("Update [" + TablePrefix.GetTableName("Sys_Acquisition") + "] Set [LastTime]=@LastTime Where [ID]=@ID", Parameters);
-            conn.Dispose();
+            }
+            finally
+            {
+                conn.Dispose();
+            }
         }
 
         /// <summary>
