@@ -47,10 +47,15 @@ namespace Web.DAL.Admin.Tem
         /// </summary>
         public LabelModel Read(string id)
         {
-            Base.Conn.Database Db = new Base.Conn.Database();
             // The id is cut down to its digits before concatenation. For example, "12a" reads
             // label 12.
-            DataTable Dt = Db.GetData("SELECT [ID],[Title],[Type],[Content],[LabelType],[UserID] FROM [" + TablePrefix.GetTableName("Tem_Tem_Label") + "] Where ID=" + new string((id ?? string.Empty).Where(char.IsDigit).ToArray()));
+            string digits = new string((id ?? string.Empty).Where(char.IsDigit).ToArray());
+            if (digits.Length == 0)
+            {
+                return null;
+            }
+            Base.Conn.Database Db = new Base.Conn.Database();
+            DataTable Dt = Db.GetData("SELECT [ID],[Title],[Type],[Content],[LabelType],[UserID] FROM [" + TablePrefix.GetTableName("Tem_Tem_Label") + "] Where ID=" + digits);
             Db.Dispose();
             // Model stays null when no row matches, so callers must handle a null return.
             LabelModel Model = null;
