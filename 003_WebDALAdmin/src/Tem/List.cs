@@ -220,7 +220,7 @@ namespace Web.DAL.Admin.Tem
             // Same reset as UpdateListLink, but the targets are found by a subquery: every row
             // whose ListID points at any template belonging to the listed classes.
             Database DB = new Database();
-            DB.ExeSql("Update [" + TablePrefix.GetTableName("Tem_Tem_List") + "] set [Listid]=0,[FileName]='' Where [Listid] in(Select [Id] From [Tem_Tem_List] Where [ClassID] in(" + SafeIds(ClassID) + "))");
+            DB.ExeSql("Update [" + TablePrefix.GetTableName("Tem_Tem_List") + "] set [Listid]=0,[FileName]='' Where [Listid] in(Select [Id] From [" + TablePrefix.GetTableName("Tem_Tem_List") + "] Where [ClassID] in(" + SafeIds(ClassID) + "))");
             DB.Dispose();
         }
 
