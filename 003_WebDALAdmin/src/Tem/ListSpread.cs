@@ -356,7 +356,7 @@ namespace Web.DAL.Admin.Tem
         public String ReadID(string ListID, string id)
         {
             Database db = new Database();
-            id = db.GetValue("SELECT [id] FROM [Tem_Tem_ListSpread] Where [ListID]=" + SafeIds(ListID) + " and [id]=" + SafeIds(id)).ToString();
+            id = db.GetValue("SELECT [id] FROM [" + TablePrefix.GetTableName("Tem_Tem_ListSpread") + "] Where [ListID]=" + SafeIds(ListID) + " and [id]=" + SafeIds(id)).ToString();
             db.Dispose();
             return id;
         }
