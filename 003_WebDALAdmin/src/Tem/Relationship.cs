@@ -163,7 +163,7 @@ namespace Web.DAL.Admin.Tem
             // Because the WHERE tests c and its subqueries, rows without a link are dropped
             // despite the left joins.
             DataTable Dt = Conn.GetData(String.Format("select g.[title] as ClassName,e.[title] as ListName,d.[Title] as TemName,b.[title] as MbClassName,a.[title] as MbListName from ((((["
-                + TablePrefix.GetTableName("Tem_Tem_List") + "] as a left join [Tem_Tem_Class] as b on (a.[Classid]=b.[id])) left join ["
+                + TablePrefix.GetTableName("Tem_Tem_List") + "] as a left join [" + TablePrefix.GetTableName("Tem_Tem_Class") + "] as b on (a.[Classid]=b.[id])) left join ["
                 + TablePrefix.GetTableName("Tem_Tem_Relationship") + "] as c on (a.[Id]=c.[ListID])) left join [" + TablePrefix.GetTableName("Tem_Tem_Tem") + "] as d on (d.[Id]=c.[ID])) left join [" + TablePrefix.GetTableName("Tem_Tem_List") + "] as e on (e.[id]=d.[listId])) left join [" + TablePrefix.GetTableName("Tem_Tem_Class") + "] as g on (g.[id]=e.[classid]) where c.[ListID] not in(select [id] From [" + TablePrefix.GetTableName("Tem_Tem_List") + "] Where [ClassId] in({0})) and c.[Type]=0 and c.[ID] in(select [id] From [" + TablePrefix.GetTableName("Tem_Tem_Tem") + "] Where [Listid] in (select [id] From [" + TablePrefix.GetTableName("Tem_Tem_List") + "] Where [ClassId] in({0}))) order by e.[id],d.[id]", ClassID));
             // GetData has already filled a disconnected DataTable, so the connection can be
             // disposed before the rows are read.
@@ -383,12 +383,12 @@ namespace Web.DAL.Admin.Tem
         {
             StyleModuleID = IdList(StyleModuleID);
             Database Conn = new Database();
-            // The join to the style module (e) accepts either the module of the linked ListSpread
-            // or c.id itself. The WHERE then keeps Type 1 rows reached through a spread in the set
+            // The join to the style module (e) accepts the module of the linked ListSpread for Type
+            // 1 links, or c.id itself for Type 2. The WHERE then keeps Type 1 rows reached through a spread in the set
             // and Type 2 rows whose id is in the set. Staleness is measured against the module's
             // CssModiTime, the link's AddTime and the class's ModiCssTime.
             DataTable Dt = Conn.GetData(String.Format(@"select distinct a.[id] as ListID from ((([" + TablePrefix.GetTableName("Tem_Tem_List") + "] as a left join [" + TablePrefix.GetTableName("Tem_Tem_Class") + "] as b on a.[Classid]=b.[id]) left join ["
-                + TablePrefix.GetTableName("Tem_Tem_Relationship") + "] as c on a.[Id]=c.[ListID]) left join [" + TablePrefix.GetTableName("Tem_Tem_ListSpread") + "] as d on c.[ID]=d.[id]) left join [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] as e on d.[StyleModuleID]=e.[id] or c.[id]=e.[id] where ((e.[id] in({0}) and c.[Type]=1) or (c.[Type]=2 and c.[id] in({0}))) and (" + Difference.Ntext_IsNull("", "a.[CssCreateTime]", true)
+                + TablePrefix.GetTableName("Tem_Tem_Relationship") + "] as c on a.[Id]=c.[ListID]) left join [" + TablePrefix.GetTableName("Tem_Tem_ListSpread") + "] as d on c.[ID]=d.[id]) left join [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] as e on (c.[Type]=1 and d.[StyleModuleID]=e.[id]) or (c.[Type]=2 and c.[id]=e.[id]) where ((e.[id] in({0}) and c.[Type]=1) or (c.[Type]=2 and c.[id] in({0}))) and (" + Difference.Ntext_IsNull("", "a.[CssCreateTime]", true)
                     + " or a.[CssCreateTime]<e.[CssModiTime] or a.[CssCreateTime]<c.[AddTime] or (" + Difference.Ntext_IsNull("", "b.[ModiCssTime]", false) + " and a.[CssCreateTime]<b.[ModiCssTime]))", StyleModuleID));
             Conn.Dispose();
             List<RelationshipLinkList> ListModel = new List<RelationshipLinkList>();
@@ -436,7 +436,7 @@ namespace Web.DAL.Admin.Tem
             Database Conn = new Database();
             // ListId is compared with =, so it must be a single id. Each linked template
             // contributes one entry with its title and TemMessage.
-            DataTable Dt = Conn.GetData("SELECT b.[title],b.[TemMessage] FROM [Tem_Tem_Relationship] as a inner join [Tem_Tem_Tem] as b on a.[ID]=b.[Id] Where a.ListId=" + ListID + " and Type=0");
+            DataTable Dt = Conn.GetData("SELECT b.[title],b.[TemMessage] FROM [" + TablePrefix.GetTableName("Tem_Tem_Relationship") + "] as a inner join [" + TablePrefix.GetTableName("Tem_Tem_Tem") + "] as b on a.[ID]=b.[Id] Where a.ListId=" + ListID + " and Type=0");
             Conn.Dispose();
             List<Web.Model.Admin.Tem.Tem> ListModel = new List<Web.Model.Admin.Tem.Tem>();
             foreach (DataRow Dr in Dt.Rows)
