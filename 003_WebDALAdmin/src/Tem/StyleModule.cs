@@ -390,8 +390,15 @@ namespace Web.DAL.Admin.Tem
             Database db = new Database();
             // Removes every row whose Mdbid is in the list in one statement. A non-numeric entry
             // makes ToIdList throw before any SQL runs.
-            int i = db.GetRowCount(string.Format("delete From [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] Where [Mdbid] in({0})", ToIdList(mdbid)));
-            db.Dispose();
+            int i;
+            try
+            {
+                i = db.GetRowCount(string.Format("delete From [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] Where [Mdbid] in({0})", ToIdList(mdbid)));
+            }
+            finally
+            {
+                db.Dispose();
+            }
             return i;
         }
 
