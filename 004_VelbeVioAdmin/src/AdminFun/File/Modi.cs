@@ -44,7 +44,7 @@ namespace VelbeVio.Admin.AdminFun.File
                     else
                     {
                         string str5 = Base.IO.File.FileExt(text);
-                        if (".txt.js.xml.css.html.htm".Contains(str5))
+                        if (Array.IndexOf(new string[] { "txt", "js", "xml", "css", "html", "htm" }, (str5 ?? "").TrimStart('.')) >= 0)
                         {
                             if (text2.Equals("save"))
                             {
