@@ -52,7 +52,7 @@ namespace VelbeVio.Admin.AdminFun
                                 {
                                     text = text4.Substring(1, text4.IndexOf("]") - 1);
                                 }
-                                if (!flag && !text.Equals(userID))
+                                if ((!flag && !text.Equals(userID)) || text4.Contains("..") || text4.Contains("/") || text4.Contains("\\"))
                                 {
                                     VelbeVio.Window.WindowsReturn.WindowsReturnAlert("错误：权限不够。");
                                 }
@@ -99,6 +99,7 @@ namespace VelbeVio.Admin.AdminFun
                                     text3 = Base.IO.File.ReadFile(text5 + "RunFile/" + str10);
                                     if (text3.Length > 0)
                                     {
+                                        text = "";
                                         if (str10.StartsWith("[") && str10.Contains("]"))
                                         {
                                             text = str10.Substring(1, str10.IndexOf("]") - 1);
@@ -130,6 +131,7 @@ namespace VelbeVio.Admin.AdminFun
                                     text3 = Base.IO.File.ReadFile(text5 + "RunFile/" + str11);
                                     if (text3.Length > 0)
                                     {
+                                        text = "";
                                         if (str11.StartsWith("[") && str11.Contains("]"))
                                         {
                                             text = str11.Substring(1, str11.IndexOf("]") - 1);
