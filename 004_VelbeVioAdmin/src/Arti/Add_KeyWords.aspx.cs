@@ -74,7 +74,7 @@ namespace VelbeVio.Admin.Arti
                             dt.Dispose();
                             data.Dispose();
                             //分页
-                            if (page + 1 < maxpage)
+                            if (page < maxpage)
                             {
                                 Response.Redirect("Add_KeyWords.aspx?Type=" + Type + "&ClassID=" + ClassID + "&ID=" + ids + "&Page=" + (page + 1).ToString());
                             }
