@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
+using System.Globalization;
 using Base.Fun;
 using Web.UI.Admin;
 
@@ -22,9 +23,16 @@ namespace VelbeVio.Admin.Arti
             string AddType = Fetch.post("AddType");
             var layoutsize = Web.UI.Admin.Arti.WinSizeMess(Type, ClassID, "0", UserRoles);
             Response.Write("<script type=\"text/javascript\">" +
-                           "CategoryAddArti(" + ClassID + ", " + Type + ", '', '', '&AddType=" + AddType + "', " + layoutsize["add"].WinWidth
+                           "CategoryAddArti(" + JsNumber(ClassID) + ", " + JsNumber(Type) + ", '', '', '&AddType=" + HttpUtility.JavaScriptStringEncode(AddType) + "', " + layoutsize["add"].WinWidth
                            + ", " + layoutsize["add"].WinHeight + ", " + layoutsize["add"].WinMove + ")</script>");
             Response.End();
+        }
+
+        private static string JsNumber(string value)
+        {
+            long n;
+            return long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out n)
+                ? n.ToString(CultureInfo.InvariantCulture) : "null";
         }
     }
 }
