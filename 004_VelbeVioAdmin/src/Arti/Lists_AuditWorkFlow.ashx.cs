@@ -189,10 +189,10 @@ namespace VelbeVio.Admin.Arti
                                     }
                                     else
                                     {
-                                        int virtualval = Math.Abs(int.Parse(AuditValue));
+                                        int virtualval = AuditValue.Length > 0 ? Math.Abs(int.Parse(AuditValue)) : 0;
                                         for (int i = 1; i <= int.Parse(WorkFlowModel.AuditLevel); i++)
                                         {
-                                            if (i <= virtualval && AuditValue.EndsWith("1") || AuditValue.Contains(i.ToString()) && AuditValue.EndsWith("0"))
+                                            if (i <= virtualval / 100000 && AuditValue.EndsWith("1") || AuditValue.Contains(i.ToString()) && AuditValue.EndsWith("0"))
                                             {
                                                 if ((AuditValue.StartsWith("-" + i.ToString()) && AuditValue.EndsWith("1")) || (AuditValue.StartsWith("-") && AuditValue.EndsWith(i.ToString() + "0") && AuditValue.EndsWith("0")))
                                                 {
