@@ -78,7 +78,7 @@ namespace VelbeVio.Admin.Arti
                     if (maxSize > 0 && long.Parse(File.FileSize(FilePath + rowFileName + FielName)) > maxSize)
                     {
                         NoSize++;
-                        NoSizeFile.Append("<li>" + FielName + "</li>");
+                        NoSizeFile.Append("<li>" + HttpUtility.HtmlEncode(FielName) + "</li>");
                         continue;
                     }
                     Ext = File.FileExt(FielName);
@@ -86,7 +86,7 @@ namespace VelbeVio.Admin.Arti
                     RealPath = FilePath + FileRelativeUrl;
                     Dir.CheckDir(Dir.ReMoveFileName(RealPath));
                     File.MdFileName(FilePath + rowFileName + FielName, RealPath);
-                    if (".jpg.jpeg.png.bmp.gif".Contains(Ext))
+                    if (".jpg.jpeg.png.bmp.gif.".Contains("." + Ext + "."))
                     {
                         Web.UI.FileUpExt.SysCutPic(syscut, syscutw, syscuth, syscutwh, ref RealPath, ref FileRelativeUrl, true);
                     }
@@ -94,7 +94,7 @@ namespace VelbeVio.Admin.Arti
                     FileID = Web.UI.Admin.ArtiFun.File.FileAdd("", "0", "0", "0", "0", "0", Title, FileRelativeUrl);
                     if (fun.pnumeric(FileID))
                     {
-                        js.Append("FileUploadHtmlView('', '" + FileID + "', '', '', '" + Title + "', '" + FileRelativeUrl + "', '" + flashvalueName + "', '" + modename + "');");
+                        js.Append("FileUploadHtmlView('', '" + FileID + "', '', '', '" + HttpUtility.JavaScriptStringEncode(Title) + "', '" + HttpUtility.JavaScriptStringEncode(FileRelativeUrl) + "', '" + HttpUtility.JavaScriptStringEncode(flashvalueName) + "', '" + HttpUtility.JavaScriptStringEncode(modename) + "');");
                     }
                 }
                 
