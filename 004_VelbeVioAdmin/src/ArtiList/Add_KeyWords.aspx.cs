@@ -82,7 +82,7 @@ namespace VelbeVio.Admin.ArtiList
                         Dt.Dispose();
                         Db.Dispose();
 
-                        if (Page + 1 < MaxPage)
+                        if (Page < MaxPage)
                         {
                             Response.Redirect("Add_KeyWords.aspx?Type=" + Type + "&ModelID=" + ModelID + "&ID=" + ID + "&Page=" + (Page + 1).ToString());
                         }
