@@ -241,7 +241,7 @@ namespace VelbeVio.Admin.ArtiList
                                                     }
                                                     else
                                                     {
-                                                        int aud = Math.Abs(int.Parse(Audit));
+                                                        int aud = Audit.Length == 0 ? 0 : Math.Abs(int.Parse(Audit.EndsWith("00001") ? Audit.Substring(0, Audit.Length - 5) : Audit));
                                                         for (int i = 1; i <= int.Parse(WFlowInfo.AuditLevel); i++)
                                                         {
                                                             if (((i <= aud && Audit.EndsWith("1")) || (Audit.Contains(i.ToString()) && Audit.EndsWith("0"))))
