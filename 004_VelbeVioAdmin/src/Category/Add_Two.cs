@@ -432,7 +432,7 @@ namespace VelbeVio.Admin.Category
 
                 if (Property_Bold.Length > 0)
                 {
-                    Property = "font-weight:" + Property_Bold + ";";
+                    Property += "font-weight:" + Property_Bold + ";";
                 }
 
                 if (ClassName.Length == 0)
@@ -576,12 +576,14 @@ namespace VelbeVio.Admin.Category
                         if (ErrorType.Length > 0)
                         {
                             Window.WindowsReturn.WindowsReturnAlert("错误：[" + BLL_Config.ViewName(Model_Config, "-2", "栏目配图") + "]"+ErrorType);
+                            Response.End();
                         }
 
                         Model.ClassPic = Web.UI.Admin.UpFile.upFile("ClassPic", SiteInfoModel.UpFilePath, SiteInfoModel.UpFileExt, int.Parse(SiteInfoModel.UpFileSize), false, "", "", "", ref ErrorType);
                         if (ErrorType.Length > 0)
                         {
                             Window.WindowsReturn.WindowsReturnAlert("错误：[" + BLL_Config.ViewName(Model_Config, "-3", "栏目图片") + "]"+ ErrorType);
+                            Response.End();
                         }
                     }
                     else
