@@ -482,7 +482,7 @@ namespace VelbeVio.Admin.Category
                                 {
                                     // In H5 mode the images come from uploaded files. Otherwise
                                     // they come from posted text. An upload error shows an alert
-                                    // but does not end the response, so the save still goes ahead.
+                                    // and ends the response, so nothing is saved.
                                     if (Web.UI.Admin.System.SiteInfo.isH5())
                                     {
                                         string Message = "";
@@ -492,11 +492,13 @@ namespace VelbeVio.Admin.Category
                                         if (Message.Length > 0)
                                         {
                                             WindowsReturn.WindowsReturnAlert("错误：[" + BllConfig.ViewName(ModelConfig, "-2", "栏目配图") + "]" + Message);
+                                            Response.End();
                                         }
                                         Model.ClassPic = UpFile.upFile("ClassPic", ModelSite.UpFilePath, ModelSite.UpFileExt, int.Parse(ModelSite.UpFileSize), false, "", "", "", ref Message);
                                         if (Message.Length > 0)
                                         {
                                             WindowsReturn.WindowsReturnAlert("错误：[" + BllConfig.ViewName(ModelConfig, "-3", "栏目图片") + "]" + Message);
+                                            Response.End();
                                         }
                                     }
                                     else
@@ -712,7 +714,7 @@ namespace VelbeVio.Admin.Category
                             Modelid = ModelCategory.ModelId;
                             // A Type "0" section whose model name can no longer be found cannot be
                             // edited.
-                            if (Type.Equals("0") && string.IsNullOrEmpty(Web.UI.Admin.Content.Model.GetModelName(Modelid)))
+                            if (ModelCategory.Type.Equals("0") && string.IsNullOrEmpty(Web.UI.Admin.Content.Model.GetModelName(Modelid)))
                             {
                                 WindowsReturn.WindowsReturnAlert("错误：模型已经被删除，请更换栏目的模型。");
                                 Response.End();
