@@ -51,14 +51,12 @@ namespace VelbeVio.Admin.Content.Model_Field
                     else
                     {
                         fieldName = fun.NoCon(Fetch.post("fieldName"));
-                        if (Type.Equals(Web.Model.Admin.Content.Model.TypeEnum.Category))
+                        if (Type.Equals(Web.Model.Admin.Content.Model.TypeEnum.Category)
+                            && Web.UI.Admin.Content.Model_Field.CategorySpecialIsExis(modelID, fieldName))
                         {
-                            if (Web.UI.Admin.Content.Model_Field.CategorySpecialIsExis(modelID, fieldName))
-                            {
-                                Window.WindowsReturn.WindowsReturnAlert("错误：" + fieldName + "存在！");
-                            }
+                            Window.WindowsReturn.WindowsReturnAlert("错误：" + fieldName + "存在！");
                         }
-                        if (Web.UI.Admin.Content.Model_Field.IsExist(modelID, fieldName, "0"))
+                        else if (Web.UI.Admin.Content.Model_Field.IsExist(modelID, fieldName, "0"))
                         {
                             Window.WindowsReturn.WindowsReturnAlert("错误：" + fieldName + "存在！");
                         }
