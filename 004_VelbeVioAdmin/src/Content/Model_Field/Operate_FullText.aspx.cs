@@ -52,6 +52,7 @@ namespace VelbeVio.Admin.Content.Model_Field
                                     dr[i]["name"] = "";
                                     columns[j] = "";
                                     error++;
+                                    break;
                                 }
                             }
                         }
