@@ -19,7 +19,7 @@ namespace VelbeVio.Admin.Plus.Management
 		{
 			Path = Fetch.getpost("Path");
 			Dir = Fetch.getpost("Dir");
-			if (Path.Length > 0 && Dir.Length > 0)
+			if (Path.Length > 0 && Dir.Length > 0 && !Path.Contains("..") && !Dir.Contains(".."))
 			{
 				string RealDirectory = Base.Fun.Management.RealDirectory();
 				string File = RealDirectory + "Plus/" + Path + "/Css/" + Dir + "/Style.css";
