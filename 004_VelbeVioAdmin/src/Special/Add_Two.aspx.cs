@@ -413,11 +413,13 @@ namespace VelbeVio.Admin.Special
 						if (error.Length > 0)
 						{
 							WindowsReturn.WindowsReturnAlert("错误：[" + info_Config.ViewName(model_Config, "-2", "栏目配图") + "]" + error);
+							Response.End();
 						}
 						model.SpecialPic = Web.UI.Admin.UpFile.upFile("ClassPic", SiteInfo.UpFilePath, SiteInfo.UpFileExt, int.Parse(SiteInfo.UpFileSize), false, "", "", "", ref error);
 						if (error.Length > 0)
 						{
 							WindowsReturn.WindowsReturnAlert("错误：[" + info_Config.ViewName(model_Config, "-3", "栏目图片") + "]" + error);
+							Response.End();
 						}
 					}
 					else
