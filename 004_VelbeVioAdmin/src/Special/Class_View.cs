@@ -388,11 +388,13 @@ namespace VelbeVio.Admin.Special
 										if(error.Length>0)
 										{
 											WindowsReturn.WindowsReturnAlert("错误：["+con.ViewName(conm,"-2","栏目配图")+']'+error);
+											Response.End();
 										}
 										spem.SpecialPic=UpFile.upFile("ClassPic",siteinfo.UpFilePath,siteinfo.UpFileExt,int.Parse(siteinfo.UpFileSize),false,"","","",ref error);
 										if(error.Length>0)
 										{
 											WindowsReturn.WindowsReturnAlert("错误：["+con.ViewName(conm,"-3","栏目图片")+']'+error);
+											Response.End();
 										}
 									}
                                     else{
