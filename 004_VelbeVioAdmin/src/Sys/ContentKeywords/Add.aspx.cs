@@ -23,7 +23,7 @@ namespace VelbeVio.Admin.Sys.ContentKeywords
 
                 string type = fun.IsZero(Fetch.getpost("Type"));//链接类型
                 string url = Fetch.getpost("Url");//链接地址
-                string target = Fetch.getpost("Target");//链接目标
+                string target = fun.IsZero(Fetch.getpost("Target"));//链接目标
                 if (string.IsNullOrEmpty(title))
                 {
                     WindowsReturn.WindowsReturnAlert("错误：关键字必须填写。");

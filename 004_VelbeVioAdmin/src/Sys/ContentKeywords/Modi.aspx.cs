@@ -34,7 +34,7 @@ namespace VelbeVio.Admin.Sys.ContentKeywords
 
                     Type = fun.IsZero(Fetch.getpost("Type"));//链接类型
                     Url = Fetch.getpost("Url");//链接地址
-                    Target = Fetch.getpost("Target");//链接目标
+                    Target = fun.IsZero(Fetch.getpost("Target"));//链接目标
                     if (string.IsNullOrEmpty(Title))
                     {
                         WindowsReturn.WindowsReturnAlert("错误：关键字必须填写。");
