@@ -78,8 +78,9 @@ namespace VelbeVio.Admin.Sys.DataBase
                 // 开始还原
                 isok = sMdb.RestoreDataBase(mdbdatabase, filename, ref n, true);
               }
-              catch (Exception)
+              catch (Exception ex)
               {
+                n = ex.Message;
               }
               finally
               {
@@ -97,7 +98,7 @@ namespace VelbeVio.Admin.Sys.DataBase
               Web.UI.Admin.System.SiteInfo.UpdateVersion(SiteConfigInfo.VerSion, SiteConfigInfo.VerSion);
 
               // 不是备份目录则删除
-              if (!filename.StartsWith("/DbBack/"))
+              if (!filename.StartsWith("/DbBack/") && filename.IndexOf("..") == -1)
               {
                 Base.IO.File.DelFileNoDir(filename);
               }
