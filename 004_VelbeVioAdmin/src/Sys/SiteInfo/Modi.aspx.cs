@@ -112,7 +112,7 @@ namespace VelbeVio.Admin.Sys.SiteInfo
                 _copyRight = fun.NoCon(Server.UrlDecode(Fetch.getpost("copyRight")));
                 icpRecordNumber = fun.NoCon(Fetch.getpost("icpRecordNumber"));
                 allowAdminIP = fun.NoCon(Fetch.getpost("allowAdminIP"));
-                adminLoginErrorTimes = fun.NoCon(Fetch.getpost("adminLoginErrorTimes"));
+                adminLoginErrorTimes = fun.IsZero(fun.NoCon(Fetch.getpost("adminLoginErrorTimes")));
                 badWords = fun.NoCon(Fetch.getpost("badWords"));
                 cutPicPath = fun.NoCon(Fetch.getpost("cutPicPath"));
                 upFilePath = fun.NoCon(Fetch.getpost("upFilePath"));
