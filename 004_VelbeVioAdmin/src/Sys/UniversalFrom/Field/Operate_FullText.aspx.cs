@@ -38,6 +38,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.Field {
                                 dtRow[i]["name"] = "";
                                 arr[j] = "";
                                 dtRowint++;
+                                break;
                             }
                         }
                     }
