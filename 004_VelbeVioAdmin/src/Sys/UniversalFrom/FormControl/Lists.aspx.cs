@@ -28,11 +28,6 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl {
             if (!string.IsNullOrEmpty(Height) && !fun.pnumeric(Height)) {
                 Height = "";
             }
-            if (IsAdmin.Equals("1")) {
-                IsModi = true;
-                IsDel = true;
-                IsOperate = true;
-            }
             Response.Write(Web.UI.Admin.Content.Model_Layout.ReadLayout_List(ModelID, Width, Height, IsAdmin.Equals("1"), this.UserRoles, this.IsAdd, this.IsModi, this.IsDel, this.IsOperate));
         }
         else {
