@@ -283,6 +283,10 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
                                     Dictionary<string, string> dicweb = new Dictionary<string, string>();
                                     for (int i = 0; i < dt.Columns.Count; i++)
                                     {
+                                        dt.Columns[i].ColumnName = "_" + i + "_" + Guid.NewGuid().ToString("N");
+                                    }
+                                    for (int i = 0; i < dt.Columns.Count; i++)
+                                    {
                                         if (dicweb.ContainsKey(textdefinition[i]))
                                         {
                                             dt.Columns[i].ColumnName = textdefinition[i] + "_" + fun.GetGuidRandom(3);
