@@ -121,6 +121,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom
             email = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(fmodel.FileName, "E"));
             Code_Error = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(fmodel.FileName, "D"));
             Ip_Error = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(fmodel.FileName, "I"));
+            OkUrl = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(fmodel.FileName, "U"));
             tableName = fmodel.TableName.Replace("VelbeVio_Form_", "");
             #endregion
         }
