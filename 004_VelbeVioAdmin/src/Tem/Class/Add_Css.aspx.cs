@@ -42,6 +42,12 @@ namespace VelbeVio.Admin.Tem.Class
                     {
                         string path = model.Path;
                         Title = Base.IO.File.FileNameSpecial(Title);
+                        if (string.IsNullOrEmpty(Title) || string.IsNullOrEmpty(Title.Trim()))
+                        {
+                            WindowsReturn.WindowsReturnAlert("错误：样式名称没有填写。");
+                            Response.End();
+                            return;
+                        }
                         string DiskPath = Management.RealDirectory("/Template/" + path + "/");
                         Base.IO.File.createfile(csscontent, DiskPath + Title + ".css");
                         if (Base.IO.Dir.ReadDirFileCount(DiskPath, "*.css") == 1)

@@ -59,6 +59,11 @@ namespace VelbeVio.Admin.Tem.Class
                                     WindowsReturn.WindowsReturnAlert("错误：样式内容没有填写。");
                                     Response.End();
                                 }
+                                if (string.IsNullOrEmpty(Title.Trim()))
+                                {
+                                    WindowsReturn.WindowsReturnAlert("错误：样式名称没有填写。");
+                                    Response.End();
+                                }
                                 if (!IsPlainName(Title))
                                 {
                                     WindowsReturn.WindowsReturnAlert("参数传递错误。");
