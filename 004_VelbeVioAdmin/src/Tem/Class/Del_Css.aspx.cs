@@ -43,7 +43,7 @@ namespace VelbeVio.Admin.Tem.Class
                             List<string> CssList = Dir.ReadDirFile(classpathdir, "", false, "*.css");
                             if (CssList.Count > 0)
                             {
-                                defaultkey = CssList[0].ToString().Split('.')[0];
+                                defaultkey = System.IO.Path.GetFileNameWithoutExtension(CssList[0].ToString());
                                 File.createfile(defaultkey, classpathdir + "default.yq");
                                 string csscontent = File.ReadFile(classpathdir + CssList[0].ToString());
                                 Web.UI.Admin.Tem.Class.CreateClassCss(csscontent, classpath);
