@@ -88,11 +88,11 @@ namespace VelbeVio.Admin.Tem.Class
                         Response.End();
                     }
                 }
-                else
-                {
-                    WindowsReturn.WindowsReturnAlert("错误：未上传模板文件。");
-                    Response.End();
-                }
+            }
+            else if (action.Length > 0)
+            {
+                WindowsReturn.WindowsReturnAlert("错误：未上传模板文件。");
+                Response.End();
             }
         }
     }
