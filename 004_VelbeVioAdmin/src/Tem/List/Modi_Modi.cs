@@ -251,7 +251,7 @@ namespace VelbeVio.Admin.Tem.List
                 string fileext = Base.IO.File.FileExt(realname);
                 bool inRoot = IsInDirectory(RealDirectory, realname);
                 if (action.Equals("save")) {
-                    if (inRoot && ".txt.js.xml.css.html.htm".Contains(fileext))
+                    if (inRoot && Array.IndexOf(".txt.js.xml.css.html.htm".Split('.'), fileext.TrimStart('.')) > 0)
                     {
                         FileContent = Base.Fun.Fetch.post("FileContent");
                         Base.IO.File.createfile(FileContent, RealDirectory + realname);
@@ -273,17 +273,17 @@ namespace VelbeVio.Admin.Tem.List
                     }
                     Response.End();
                 } else {
-                    if (".txt.js.xml.css.html.htm".Contains(fileext)) {
+                    if (Array.IndexOf(".txt.js.xml.css.html.htm".Split('.'), fileext.TrimStart('.')) > 0 && !(filename.Contains("://") && ".js.css".Contains(fileext))) {
                         if (inRoot) {
-                            FileContent = "<textarea name=\"FileContent\" style=\"width:0px;height:0px;\" id=\"FileContent\">" + Base.IO.File.ReadFile(RealDirectory + realname) + "</textarea><script type=\"text/javascript\">var w = (Ww - 36);var h = (Wh - 72);$id('FileContent').style.width = w + 'px';$id('FileContent').style.height = h + 'px';</script>";
+                            FileContent = "<textarea name=\"FileContent\" style=\"width:0px;height:0px;\" id=\"FileContent\">" + Server.HtmlEncode(Base.IO.File.ReadFile(RealDirectory + realname)) + "</textarea><script type=\"text/javascript\">var w = (Ww - 36);var h = (Wh - 72);$id('FileContent').style.width = w + 'px';$id('FileContent').style.height = h + 'px';</script>";
                         }
                     } else if(".jpg.bmp.png.jpeg.gif".Contains(fileext)){
                         if (filename.Contains("://")) {
-                            FileContent = "<div style=\"width:500px;height:400px;overflow:auto;\" id=\"FileContent\">" + "<img src=\"" + filename + "\"/>" + "</div>";
+                            FileContent = "<div style=\"width:500px;height:400px;overflow:auto;\" id=\"FileContent\">" + "<img src=\"" + Server.HtmlEncode(filename) + "\"/>" + "</div>";
                         }
                     } else if(".js.css".Contains(fileext)){
                         if (filename.Contains("://")) {
-                            FileContent = "<div style=\"width:500px;height:400px;overflow:auto;\" id=\"FileContent\">" + "<pre>"+Base.Web.WebContent.Read(filename) + "<pre></div>";
+                            FileContent = "<div style=\"width:500px;height:400px;overflow:auto;\" id=\"FileContent\">" + "<pre>"+Server.HtmlEncode(Base.Web.WebContent.Read(filename)) + "<pre></div>";
                         }
                     } else {
                         VelbeVio.Window.WindowsReturn.WindowsReturnAlert(false, "错误：暂不支持此文件格式[" + fileext.TrimStart(new char[] { '.' }) + "]。", true);
