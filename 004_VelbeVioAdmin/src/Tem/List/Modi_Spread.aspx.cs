@@ -20,7 +20,7 @@ namespace VelbeVio.Admin.Tem.List
             string  action = Fetch.getpost("action");
             if (action.Equals("save"))
             {
-                Response.Write("<script language=\"\">alert('" + Fetch.post("CssContent") + "')</script>");
+                Response.Write("<script language=\"\">alert('" + HttpUtility.JavaScriptStringEncode(Fetch.post("CssContent")) + "')</script>");
             }
             else
             {
