@@ -114,7 +114,7 @@ namespace VelbeVio.Admin.Tem.List
                         sbgetpost.Append("<fieldset style=\"margin:15px 0;\"><legend>表单项</legend><input type=\"hidden\" value=\"1\" name=\"WebGetValue\"/><table border=\"0\">");
                         foreach (string key in dicGetPosts.Keys)
                         {
-                            sbgetpost.Append("<tr><td>" + key + "：</td><td><input type=\"text\" size=\"50\" value=\"" + dicGetPosts[key] + "\" name=\"" + key + "\"/></td></tr>");
+                            sbgetpost.Append("<tr><td>" + HttpUtility.HtmlEncode(key) + "：</td><td><input type=\"text\" size=\"50\" value=\"" + HttpUtility.HtmlEncode(dicGetPosts[key]) + "\" name=\"" + HttpUtility.HtmlEncode(key) + "\"/></td></tr>");
                         }
                         sbgetpost.Append("</table></fieldset>");
                     }
