@@ -79,9 +79,18 @@ namespace VelbeVio.Admin.Tem.Mdb
                     IsSetup = fun.IsZero(Fetch.post("IsSetup"));
                 }
             }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 Base.Error.Error.WriteError(ex);
+                if (action.Equals("save"))
+                {
+                    WindowsReturn.WindowsReturnAlert("模板组添加出错。");
+                    Response.End();
+                }
             }
 
 
