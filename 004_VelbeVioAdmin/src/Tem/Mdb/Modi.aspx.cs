@@ -30,6 +30,13 @@ namespace VelbeVio.Admin.Tem.Mdb
                     if (title.Length > 0)
                     {
                         Web.UI.Admin.Tem.Mdb bll = new Web.UI.Admin.Tem.Mdb();
+                        Web.Model.Admin.Tem.Mdb old = bll.View(id);
+                        if (old != null && old.IsSys == "1")
+                        {
+                            WindowsReturn.WindowsReturnAlert("系统参数无法修改。");
+                            Response.End();
+                            return;
+                        }
                         Web.Model.Admin.Tem.Mdb demo = new Web.Model.Admin.Tem.Mdb(id, title, "", "", "", issetup);
                         if (!bll.AddTrue(demo))
                         {
