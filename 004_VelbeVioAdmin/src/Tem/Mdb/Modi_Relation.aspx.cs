@@ -34,7 +34,7 @@ namespace VelbeVio.Admin.Tem.Mdb
                     string[] mdblist = mdbid.Split(new char[] { ',' });
                     string[] relationlist = RelationWordId.Split(new char[] { ',' });
                     string[] joinlist = RelationIsJoin.Split(new char[] { ',' });
-                    if (wordlist.Length == mdblist.Length && mdblist.Length == relationlist.Length)
+                    if (wordlist.Length == mdblist.Length && mdblist.Length == relationlist.Length && joinlist.Length >= relationlist.Length)
                     {
                         for (int i = 0; i < wordlist.Length; i++)
                         {
