@@ -24,6 +24,12 @@ namespace VelbeVio.Admin.Tem.Spread
             {
                 Web.UI.Admin.Tem.ListSpread plistspread = new Web.UI.Admin.Tem.ListSpread();
                 Web.Model.Admin.Tem.ListSpread mlistspread = plistspread.View(spid);
+                if (mlistspread == null)
+                {
+                    WindowsReturn.WindowsReturnAlert("错误：读取信息出错。");
+                    Response.End();
+                    return;
+                }
                 styleid = mlistspread.StyleModuleId;
                 CssName = mlistspread.CssName;
                 listid = mlistspread.ListId;
