@@ -63,7 +63,8 @@ namespace VelbeVio.Admin.Tem.StyleModule
                             {
                                 Web.UI.Admin.Tem.ListSpread listSpread = new Web.UI.Admin.Tem.ListSpread();
                                 Web.Model.Admin.Tem.ListSpread ListSpreadMode = listSpread.View(spid);
-                                id = ListSpreadMode.StyleModuleId;
+                                if (ListSpreadMode != null)
+                                    id = ListSpreadMode.StyleModuleId;
                             }
                             if (fun.pnumeric(id))//修改
                             {
@@ -119,14 +120,15 @@ namespace VelbeVio.Admin.Tem.StyleModule
                                 {
                                     Web.UI.Admin.Tem.ListSpread listSpread = new Web.UI.Admin.Tem.ListSpread();
                                     Web.Model.Admin.Tem.ListSpread ListSpreadMode = listSpread.View(yspid);
-                                    yid = ListSpreadMode.StyleModuleId;
+                                    if (ListSpreadMode != null)
+                                        yid = ListSpreadMode.StyleModuleId;
                                 }
                                 Web.UI.Admin.Tem.StyleModule styleModule = new Web.UI.Admin.Tem.StyleModule();
                                 Web.Model.Admin.Tem.StyleModule yStyleModuleMode = new Web.Model.Admin.Tem.StyleModule();
                                 //如果没有扩展选择基础的样式
                                 if (fun.pnumeric(yid))
                                 {
-                                    yStyleModuleMode = styleModule.View(yid);
+                                    yStyleModuleMode = styleModule.View(yid) ?? new Web.Model.Admin.Tem.StyleModule();
                                     yStyleModuleMode.Id = "";
                                 }
 
