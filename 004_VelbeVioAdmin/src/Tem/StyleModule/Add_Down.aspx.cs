@@ -33,7 +33,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                     {
                         if (iswin.Length > 0 && fun.pnumeric(Css))
                         {
-                            Response.Write("<script type=\"text/javascript\">if(UploadFileMessDiag){UploadFileMessDiag.close();}AddStyleModleSave(0, '" + Mdbid + "', '" + Css + "', '','" + objid + "');</script>");
+                            Response.Write("<script type=\"text/javascript\">if(UploadFileMessDiag){UploadFileMessDiag.close();}AddStyleModleSave(0, '" + Mdbid + "', '" + Css + "', '','" + System.Web.HttpUtility.JavaScriptStringEncode(objid) + "');</script>");
                         }
                         else
                             VelbeVio.Window.WindowsReturn.WindowsReturnAlert(true, "已下载安装完成。");
@@ -42,7 +42,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                         VelbeVio.Window.WindowsReturn.WindowsReturnAlert(errstring);
                 }
                 else
-                    Response.Write("<script type=\"text/javascript\">StyleModuleIsExit('" + action + "&iswin="+iswin+"','" + Dir + "'," + Mdbid + ")</script>");
+                    Response.Write("<script type=\"text/javascript\">StyleModuleIsExit('" + System.Web.HttpUtility.JavaScriptStringEncode(action) + "&iswin="+System.Web.HttpUtility.JavaScriptStringEncode(iswin)+"','" + System.Web.HttpUtility.JavaScriptStringEncode(Dir) + "'," + Mdbid + ")</script>");
             }
             else
                 VelbeVio.Window.WindowsReturn.WindowsReturnAlert("错误：参数传递错误。");
