@@ -64,7 +64,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                             temclass = ls.ViewOption(listid, spid);
                             if (fun.pnumeric(spid))
                             {
-                                Response.Write("<script type=\"text/javascript\">LoadTemSpread('.ListViewTem #SpId'," + ylistid + ");</script>");
+                                Response.Write("<script type=\"text/javascript\">LoadTemSpread('.ListViewTem #SpId'," + (fun.pnumeric(ylistid) ? ylistid : listid) + ");</script>");
                             }
                         }
                     }
