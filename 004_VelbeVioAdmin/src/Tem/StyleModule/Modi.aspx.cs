@@ -21,7 +21,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
         {
             string id = Fetch.getpost("id");
             string spid = Fetch.getpost("spid");
-            string action = Fetch.getpost("action");
+            string action = System.Web.HttpUtility.JavaScriptStringEncode(Fetch.getpost("action"));
             Web.Model.Admin.Tem.ListSpread ListSpreadMode = new Web.Model.Admin.Tem.ListSpread();
             if (fun.pnumeric(spid))
             {
@@ -50,7 +50,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                     string Istem = StyleModuleMode.IsTem;
                     System.Text.StringBuilder SBlist = new System.Text.StringBuilder();
                     SBlist.Append("<script type=\"text/javascript\">");
-                    SBlist.Append("$('#" + action + "Title').val('" + title + "');");
+                    SBlist.Append("$('#" + action + "Title').val('" + System.Web.HttpUtility.JavaScriptStringEncode(title) + "');");
                     SBlist.Append("$('#" + action + "T11_0').attr('value','" + Mdbid + "');");
                     if (Istem.Equals("1"))
                     {
