@@ -98,7 +98,7 @@ namespace VelbeVio.Admin.Tem.Tem
                                                 {
                                                     if (bstr.ToLower().EndsWith(".css"))
                                                     {
-                                                        SBlist.Append("<link href=\"" + bstr + "\" type=\"text/css\" />");
+                                                        SBlist.Append("<link href=\"" + bstr + "\" rel=\"stylesheet\" type=\"text/css\" />");
                                                     }
                                                     else
                                                     {
