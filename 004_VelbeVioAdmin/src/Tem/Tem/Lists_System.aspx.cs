@@ -47,7 +47,7 @@ namespace VelbeVio.Admin.Tem.Tem
 			}
 			else
 			{
-				string objid = Fetch.getpost("objid");
+				string objid = System.Web.HttpUtility.JavaScriptStringEncode(Fetch.getpost("objid"));
 				List<string> list = Dir.ReadDir(m_Webpath + "Template/containers");
 				string UrlPath = "/Template/containers/";
 				Web.Model.Admin.System.SiteInfo siteinfo = new Web.UI.Admin.System.SiteInfo().GetInfo();
