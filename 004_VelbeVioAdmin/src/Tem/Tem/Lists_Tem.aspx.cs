@@ -50,6 +50,7 @@ namespace VelbeVio.Admin.Tem.Tem
 					{
 						cl.Id = model.Listid;
 					}
+					cl = temcl.View(cl.Id) ?? cl;
 					tem = tem.Length > 0 ? tem : model.Label;
 					CmsHtml.Html html = new CmsHtml.Html();
 					string path = temcl.ReadPath(cl.Id);
@@ -69,7 +70,7 @@ namespace VelbeVio.Admin.Tem.Tem
 						{
 							if (jitem.ToLower().EndsWith(".css"))
 							{
-								strjs.Append("<link href=\"" + jitem + "\" type=\"text/css\" />");
+								strjs.Append("<link href=\"" + jitem + "\" rel=\"stylesheet\" type=\"text/css\" />");
 							}
 							else
 							{
