@@ -99,7 +99,7 @@ namespace VelbeVio.Admin.Tem.Tem
 												{
 													if (jitem.ToLower().EndsWith(".css"))
 													{
-														strjs.Append("<link href=\"" + jitem + "\" type=\"text/css\" />");
+														strjs.Append("<link href=\"" + jitem + "\" rel=\"stylesheet\" type=\"text/css\" />");
 													}
 													else
 													{
@@ -139,7 +139,7 @@ namespace VelbeVio.Admin.Tem.Tem
 				Web.Model.Admin.Tem.Tem cmsmodel = cmscl.View(ID);
 				if (cmsmodel != null)
 				{
-					string obj = Fetch.getpost("objid");
+					string obj = System.Text.RegularExpressions.Regex.Replace(Fetch.getpost("objid"), "[^A-Za-z0-9_\\-]", "");
 					Response.Write("<script type=\"text/javascript\">$(\"#" + obj + "T0_1\").attr('value','" + cmsmodel.IsJs + "');$(\"#" + obj + "T0\").val(\"" + JScript.htmltojavascriptNoD(cmsmodel.Title) + "\");$(\"#" + obj + "T1\").val('" + JScript.htmltojavascriptNoS(cmsmodel.Html) + "');$(\"#" + obj + "T3\").val('" + JScript.htmltojavascriptNoS(cmsmodel.Css) + "').attr(\"ListID\"," + cmsmodel.Listid + ");TextClickCss($(\"#" + obj + "T3\").get(0));");
 					string readisdisplay = Fetch.getpost("read");
 					if (readisdisplay == "nav")
