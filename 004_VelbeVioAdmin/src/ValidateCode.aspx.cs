@@ -20,6 +20,9 @@ namespace VelbeVio.Admin
 				Base.Fun.Session.AddSession("CmsGetCode", strcheckcode);
 				Response.End();
 			}
+			catch (System.Threading.ThreadAbortException)
+			{
+			}
 			catch (Exception ex)
 			{
 				Base.Error.Error.WriteError(ex);
