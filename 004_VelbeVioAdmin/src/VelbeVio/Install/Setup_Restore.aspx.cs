@@ -25,7 +25,7 @@ namespace VelbeVio.Install
                     Response.End();
                     return;
                 }
-                MdbName = "/DbBack/" + MdbName;
+                MdbName = "/DbBack/" + Server.UrlDecode(MdbName);
                 string com = "VelbeVio";
                 string rpath = Base.IO.File.FileExt(MdbName);
                 bool flag = false;
