@@ -109,7 +109,7 @@ namespace VelbeVio.Plus.DefaultReWriter
                                     Cache.Insert(key + "_FileCode", filecode, null, System.DateTime.Now.AddMinutes(tme), TimeSpan.Zero);
                                 }
                             }
-                            catch (Exception) { }
+                            catch (Exception) { throw; }
                             finally
                             {
                                 ch.Dispose();
@@ -120,7 +120,7 @@ namespace VelbeVio.Plus.DefaultReWriter
                 else
                 {
                     viewhtml = (string)Cache[key];
-                    filecode = (string)Cache[key + "_FileCode"];
+                    filecode = (string)Cache[key + "_FileCode"] ?? "";
                 }
                 if (filecode.Length > 0) { try { Response.ContentEncoding = System.Text.Encoding.GetEncoding(filecode); } catch (Exception) { } }
                 Response.Write(viewhtml);
