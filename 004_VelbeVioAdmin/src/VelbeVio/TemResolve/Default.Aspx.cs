@@ -136,7 +136,10 @@ namespace VelbeVio.TemResolve
                         ch.TemId = temid;
                         Response.Write(ch.CreateHtml());
                     }
-                    catch (Exception) { }
+                    catch (Exception er)
+                    {
+                        Base.Error.Error.WriteError(er);
+                    }
                     finally
                     {
                         ch.Dispose();
