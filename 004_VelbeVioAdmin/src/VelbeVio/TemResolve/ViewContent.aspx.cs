@@ -83,6 +83,8 @@ namespace VelbeVio.TemResolve
                             Ch.IsPreview = true;
                             Ch.FileName = "1.dhtml";
                             Ch.TemId = temid;
+                            try
+                            {
                             string htmls = Ch.CreateHtml();
                             htmls = fun.Replace(htmls, "</head>", "<style type=\"text/css\" id=\"TemModuleStyle\">" + Ch.Css() + ".sycmsadminmessage{position:fixed;left:0;bottom:0;height:30px; width:100%;background:#c0c0c0;z-index:999999;}.sycmsadminmessage a{color:#000;border:1px solid #f0f0f0;margin:2px;height:15px;float:left;font-size:12px;padding:5px;}.sycmsadminmessage a.one{background:#666;}</style>\r\n</head>");
                             StringBuilder Sb = new StringBuilder();
@@ -106,7 +108,11 @@ namespace VelbeVio.TemResolve
                                 htmls = htmls.Replace("</body>", "<div class=\"sycmsadminmessage\">" + Sb.ToString() + "</div></body>");
                             }
                             Response.Write(htmls);
+                            }
+                            finally
+                            {
                             Ch.Dispose();
+                            }
                         }
                     }
                 }
@@ -155,7 +161,7 @@ namespace VelbeVio.TemResolve
                         }
                         else if (cre.ArtiID.Length > 0)
                         {
-                            string temid = cre.TemPlate.Split('|')[1];
+                            string temid = cre.TemPlate.Contains("|") ? cre.TemPlate.Split('|')[1] : "";
                             if (fun.pnumeric(temid))
                             {
                                 Html Ch = new Html();
