@@ -46,12 +46,19 @@ namespace VelbeVio.Admin.WebIIS
                     SetupModel Smd=SetupClass.view();
                     DoMain DoMainc = new DoMain();
                     DoMainModel DoM = DoMainc.view(id);
+                    if (DoM == null)
+                    {
+                        WindowsReturn.WindowsReturnAlert("错误：未找到相关信息。");
+                        Response.End();
+                    }
                     WebName = fun.NoSql(Fetch.post("webname"));  //绑定网站名称
                     if (Smd.IsCreate.Equals("1"))
                     {
                         imp Web = new imp(Smd.UserName, Smd.UserPassWord, Smd.DoMain);
                         if (Web.beginIMP())
                         {
+                            try
+                            {
                             string Num = getiisinfo.GetWebSiteNum(fun.FNoSql(DoM.WebName), fun.GetHostIp());   //绑定网站名称
                             if (Num==string.Empty)
                             {
@@ -76,7 +83,11 @@ namespace VelbeVio.Admin.WebIIS
                                     Istrue = true;
                                 }
                             }
-                            Web.endIMP();
+                            }
+                            finally
+                            {
+                                Web.endIMP();
+                            }
                         }
                         else
                         {
@@ -154,11 +165,17 @@ namespace VelbeVio.Admin.WebIIS
                                 if (Smd.IsCreate.Equals("1"))
                                 {
                                     imp Web = new imp(Smd.UserName, Smd.UserPassWord, Smd.DoMain);   //先修改IIS参数
+                                    try
+                                    {
                                     if (Web.beginIMP())
                                     {
                                         getiisinfo.webdomain(fun.GetHostIp(),fun.FNoSql(DoM.WebName), fun.FNoSql(WebName),DoMainName,Smd.PostValue);
                                     }
-                                    Web.endIMP();
+                                    }
+                                    finally
+                                    {
+                                        Web.endIMP();
+                                    }
                                 }
                                 if (!DoMainName.ToLower().Equals(DoM.DoMainName.ToLower()))
                                 {
