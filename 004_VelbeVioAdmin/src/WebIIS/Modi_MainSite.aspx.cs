@@ -45,6 +45,12 @@ namespace VelbeVio.Admin.WebIIS
                 {
                     Web.UI.Admin.WebIIS.DoMain view = new Web.UI.Admin.WebIIS.DoMain();
                     Web.Model.Admin.WebIIS.DoMain view_objs = view.view(id);
+                    if (view_objs == null)
+                    {
+                        VelbeVio.Window.WindowsReturn.WindowsReturnAlert("错误：未找到相关信息。");
+                        Response.End();
+                        return;
+                    }
                     FtpIP = fun.NoCon(Fetch.post("FtpIP"));
                     FtpUName = fun.NoCon(Fetch.post("FtpUName"));
                     FtpUPass = fun.NoCon(Fetch.post("FtpUPass"));
