@@ -30,7 +30,7 @@ namespace VelbeVio.Admin.WebIIS
                 Web.UI.Admin.WebIIS.DoMain view = new Web.UI.Admin.WebIIS.DoMain();
                 Web.Model.Admin.WebIIS.DoMain view_objs = view.view(id); ;
                 // A record with no domain name cannot be checked or created.
-                if (view_objs.DoMainName.Length > 0)
+                if (view_objs != null && view_objs.DoMainName.Length > 0)
                 {
                     Web.UI.Admin.WebIIS.Setup view2 = new Web.UI.Admin.WebIIS.Setup();
                     Web.Model.Admin.WebIIS.Setup view2_objs = view2.view();
@@ -42,6 +42,8 @@ namespace VelbeVio.Admin.WebIIS
                         imp myimp = new imp(view2_objs.UserName, view2_objs.UserPassWord, view2_objs.DoMain);
                         if (myimp.beginIMP())
                         {
+                            try
+                            {
                             if (action.Equals("create"))
                             {
                                 //调用自动创建网站
@@ -73,8 +75,12 @@ namespace VelbeVio.Admin.WebIIS
                                     VelbeVio.Window.WindowsReturn.WindowsReturnAlert(true, "检测站点【" + view_objs.WebName + "】正常");
                                 }
                             }
-                            myimp.endIMP();
                             Response.End();
+                            }
+                            finally
+                            {
+                                myimp.endIMP();
+                            }
                         }
                         else
                         {
