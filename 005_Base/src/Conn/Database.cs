@@ -435,6 +435,10 @@ namespace Base.Conn
             this.OpenConn();
             dbCmd.Connection = conn;
 			dbCmd.CommandType = CommandType.StoredProcedure;
+			if (this._sqlTransaction && sqlTran != null)//使用事务的话创建command时要加入事务
+			{
+				dbCmd.Transaction = sqlTran;
+			}
 
 			// A null array, including a null list passed through a _List wrapper, leaves the
 			// command without parameters.
@@ -572,6 +576,7 @@ namespace Base.Conn
         {
             // The command is built inside the try, so errors while building it are also caught and
             // logged, and dbCmd may still be null in finally.
+            this.ErrMessage = "";
             DbCommand dbCmd = null;
             object rst = null;
             try
@@ -1088,7 +1093,7 @@ namespace Base.Conn
                     //匹配列有的属性,且不为空
                     if (tcc.ContainsKey(p.Name) && DBNull.Value != dr[p.Name] && p.CanWrite)
                     {
-                        p.SetValue(emp, Convert.ChangeType(dr[p.Name], p.PropertyType), null);
+                        p.SetValue(emp, Convert.ChangeType(dr[p.Name], Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType), null);
                     }
                 }
                 rstlist.Add(emp);
@@ -1110,9 +1115,9 @@ namespace Base.Conn
             foreach (PropertyInfo p in rst.GetType().GetProperties())
             {
                 //匹配列有的属性
-                if (p.CanWrite && tcc.ContainsKey(p.Name))
+                if (p.CanWrite && tcc.ContainsKey(p.Name) && DBNull.Value != dr[p.Name])
                 {
-                    p.SetValue(rst, Convert.ChangeType(dr[p.Name], p.PropertyType), null);
+                    p.SetValue(rst, Convert.ChangeType(dr[p.Name], Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType), null);
                 }
             }
             return rst;
