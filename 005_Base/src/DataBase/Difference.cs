@@ -248,6 +248,8 @@ namespace Base.DataBase
                     Retval = "Rnd(" + IdName + ")";
                     break;
                 case DataBaseType.SqLite:
+                    Retval = "random()";
+                    break;
                 case DataBaseType.MySql:
                     Retval = "Rand()";
                     break;
@@ -299,7 +301,7 @@ namespace Base.DataBase
                     }
                     else
                     {
-                        Retval = "NOW()";
+                        Retval = "CURDATE()";
                     }
                     break;
                 case DataBaseType.Oracle: break;
@@ -349,25 +351,25 @@ namespace Base.DataBase
                     switch (Parameter1)
                     {
                         case Time_DateDiffParameter.Year:
-                            Retval = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))/365-0.5,0)";
+                            Retval = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))/365-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Week:
-                            Retval = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))/7-0.5,0)";
+                            Retval = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))/7-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Second:
-                            Retval = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))*86400-0.5,0)";
+                            Retval = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))*86400-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Month:
-                            Retval = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))/30-0.5,0)";
+                            Retval = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))/30-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Minute:
-                            Retval = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))*1440-0.5,0)";
+                            Retval = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))*1440-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Hour:
-                            Retval = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))*24-0.5,0)";
+                            Retval = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))*24-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Day:
-                            Retval = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))-0.5,0)";
+                            Retval = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))-0.5,0)";
                             break;
                         default:
                             break;
