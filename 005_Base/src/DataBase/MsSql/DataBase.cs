@@ -34,7 +34,7 @@ namespace Base.DataBase.MsSql
                 {
                     try
                     {
-                        string _sql = String.Format("IF NOT EXISTS ( SELECT * FROM SYSDATABASES WHERE NAME=N'{0}') CREATE DATABASE {0}", DataBaseName);
+                        string _sql = String.Format("IF NOT EXISTS ( SELECT * FROM SYSDATABASES WHERE NAME=N'{0}') CREATE DATABASE [{1}]", DataBaseName.Replace("'", "''"), DataBaseName.Replace("]", "]]"));
                         db.ExeSql(_sql);
                         _error = db.ErrMessage;
                     }
@@ -177,7 +177,11 @@ RESTORE DATABASE [{0}] FROM  DISK = N'{1}' WITH  FILE = 1,  MOVE N'" + dt.Rows[0
                     }
                     try
                     {
-                        db.ExeSql(_sql);
+                        if (!db.ExeSql(_sql))
+                        {
+                            errormessage = db.ErrMessage;
+                            _flag = false;
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -763,7 +767,7 @@ drop table #t";
         {
             string dbname = ReadName();
             string _sql = "";
-            if (GetVersion().Equals("10"))
+            if (int.Parse(GetVersion()) >= 10)
             {
                 _sql = "ALTER DATABASE " + dbname + " SET RECOVERY SIMPLE\r\nALTER DATABASE " + dbname + " SET RECOVERY FULL\r\nDBCC SHRINKDATABASE(" + dbname + ", 0)";
             }
@@ -863,7 +867,7 @@ order by name,C.indid,d.keyno";
         /// <param name="IndexName">输入：索引名</param>
         public void DeleteIndex(string TableName, string IndexName)
         {
-            string _sql = "IF NOT EXISTS (SELECT id FROM sysindexes WHERE id = OBJECT_ID(N'[" + TableName + "]') AND name = N'" + IndexName + "')\r\nDROP INDEX [" + IndexName + "] ON [" + TableName + "] WITH ( ONLINE = OFF )";
+            string _sql = "IF EXISTS (SELECT id FROM sysindexes WHERE id = OBJECT_ID(N'[" + TableName + "]') AND name = N'" + IndexName + "')\r\nDROP INDEX [" + IndexName + "] ON [" + TableName + "] WITH ( ONLINE = OFF )";
             db.ExeSql(_sql);
         }
 
@@ -972,7 +976,7 @@ order by name,C.indid,d.keyno";
             string _sql = "";
             if (!GetVersion().Equals("8"))
             {
-                _sql = "SELECT\r\nobj.name AS [Name],\r\n'Server[@Name=' + quotename(CAST(serverproperty(N'Servername') AS sysname),'''') + ']' + '/Database[@Name=' + quotename(db_name(),'''') + ']' + '/UserDefinedAggregate[@Name=' + quotename(obj.name,'''') + ' and @Schema=' + quotename(SCHEMA_NAME(obj.schema_id),'''') + ']' AS [Urn],\r\nSCHEMA_NAME(obj.schema_id) AS [Schema],\r\nobj.create_date AS [CreateDate]\r\nFROM\r\nsys.objects AS obj\r\nWHERE\r\n(obj.type=N'AF')\r\nORDER BY\r\n[Schema] ASC,[Name] ASC";
+                _sql = "SELECT\r\nobj.name AS [Name],\r\n'Server[@Name=' + quotename(CAST(serverproperty(N'Servername') AS sysname),'''') + ']' + '/Database[@Name=' + quotename(db_name(),'''') + ']' + '/UserDefinedAggregate[@Name=' + quotename(obj.name,'''') + ' and @Schema=' + quotename(SCHEMA_NAME(obj.schema_id),'''') + ']' AS [Urn],\r\nSCHEMA_NAME(obj.schema_id) AS [Schema],\r\n(case when 'FN' = obj.type then 1 when 'FS' = obj.type then 1 when 'IF' = obj.type then 3 when 'TF' = obj.type then 2 when 'FT' = obj.type then 2 else 0 end) AS [FunctionType],\r\nobj.create_date AS [CreateDate]\r\nFROM\r\nsys.objects AS obj\r\nWHERE\r\n(obj.type=N'AF')\r\nORDER BY\r\n[Schema] ASC,[Name] ASC";
             }
             if (_sql.Length > 0)
             {
@@ -1019,7 +1023,7 @@ order by name,C.indid,d.keyno";
                     _model.Name = _dr[0].ToString();
                     _model.Urn = _dr[1].ToString();
                     _model.Schema = _dr[2].ToString();
-                    _model.CreateData = _dr[4].ToString();
+                    _model.CreateData = _dr["CreateDate"].ToString();
                     _list.Add(_model);
                 }
             }
@@ -1238,7 +1242,7 @@ order by name,C.indid,d.keyno";
                                     {
                                         if (_columnType.Contains("boolean"))
                                         {
-                                            _columnsValue += (TableValue[dt.Columns[i].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false") ? "0" : "1") + ",";
+                                            _columnsValue += (TableValue[dt.Columns[i].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : "1") + ",";
                                         }
                                         else if (_columnType.Contains("decimal") || _columnType.Contains("numeric") || _columnType.Contains("int"))
                                             _columnsValue += TableValue[dt.Columns[i].ColumnName.Trim().ToLower()].ToString().TrimEnd('N') + ",";
