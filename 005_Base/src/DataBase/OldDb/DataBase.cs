@@ -123,10 +123,10 @@ namespace Base.DataBase.OldDb
         /// <param name="NewName">新数据库名称</param>
         public void ModiMdbName(string OldName, string NewName)
         {
-            db.CreateParameter("@tableNameOld", OldName, DbType.String);
-            db.CreateParameter("@tableNameNew", NewName, DbType.String);
-            db.ExeSql("SELECT * INTO @tableNameNew FROM @tableNameOld");
-            db.ExeSql("drop table " + QuoteName(OldName));
+            if (db.ExeSql("SELECT * INTO " + QuoteName(NewName) + " FROM " + QuoteName(OldName)))
+            {
+                db.ExeSql("drop table " + QuoteName(OldName));
+            }
         }
 
         /// <summary>
@@ -139,6 +139,8 @@ namespace Base.DataBase.OldDb
         {
             ADOX.Catalog cat = new ADOX.Catalog();
             ADODB.Connection conn = new ADODB.Connection();
+            try
+            {
             conn.Open(db.ViewSQLConnectionString(), null, null, -1);
             cat.ActiveConnection = conn;
 
@@ -156,8 +158,12 @@ namespace Base.DataBase.OldDb
                     }
                 }
             }
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(cat.ActiveConnection);
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(cat);
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(conn);
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(cat);
+            }
         }
 
         /// <summary>
@@ -477,7 +483,7 @@ namespace Base.DataBase.OldDb
                                     {
                                         if (dts.Contains("boolean"))
                                         {
-                                            tbhe += (TableValue[dt.Columns[i].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false") ? "0" : "1") + ",";
+                                            tbhe += (TableValue[dt.Columns[i].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : "1") + ",";
                                         }
                                         else if (dts.Contains("decimal") || dts.Contains("numeric") || dts.Contains("int"))
                                         {
