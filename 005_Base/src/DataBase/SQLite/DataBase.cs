@@ -149,25 +149,7 @@ namespace Base.DataBase.SQLite
         /// </summary>
         public bool DeleteWord(string mname, string wid)
         {
-            string Sql = @"if object_id(N'#t', N'TB') is not null
-drop table #t
-select ROW_NUMBER() over(order by CONSTRAINT_NAME) id, CONSTRAINT_NAME into #t from INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE where TABLE_CATALOG=DB_NAME() and TABLE_NAME='" + mname + @"' and COLUMN_NAME='" + wid + @"'
-declare @cdefault int, @cname varchar(128)
-select @cdefault=cdefault from syscolumns where name='" + wid + @"' and id=object_id(N'" + mname + @"')
-select @cname=name from sysobjects where id=@cdefault
-if @cname is not null
-	insert into #t select coalesce(max(id), 0)+1, @cname from #t
-declare @i int, @imax int  
-select @i=1, @imax=max(id) from #t
-while @i <= @imax
-begin
-	select @cname=CONSTRAINT_NAME from #t where id=@i
-	exec('alter table " + mname + @" drop constraint ' + @cname)
-	set @i = @i + 1
-end
-drop table #t";
-            db.ExeSql(Sql);
-            Sql = "if exists (select 1 from syscolumns where id=object_id('" + mname + "') and name='" + wid + "') alter table " + mname + " drop column " + wid;
+            string Sql = "alter table " + QuoteName(mname) + " drop column " + QuoteName(wid);
             return db.ExeSql(Sql);
         }
         /// <summary>
@@ -315,8 +297,7 @@ drop table #t";
         /// <param name="IndexName">索引名</param>
         public void DeleteIndex(string TableName, string IndexName)
         {
-            string Sql = @"IF NOT EXISTS (SELECT id FROM sysindexes WHERE id = OBJECT_ID(N'[" + TableName + "]') AND name = N'" + IndexName + @"')
-DROP INDEX [" + IndexName + "] ON [" + TableName + "] WITH ( ONLINE = OFF )";
+            string Sql = "DROP INDEX IF EXISTS " + QuoteName(IndexName);
             db.ExeSql(Sql);
         }
         /// <summary>
@@ -435,7 +416,7 @@ DROP FUNCTION [" + FunctionName + "]";
         /// </summary>
         public string GetVersion()
         {
-            string Sql = "select serverproperty('productversion')";
+            string Sql = "select sqlite_version()";
             return db.GetValue(Sql).ToString().Split('.')[0];
         }
         /// <summary>
@@ -443,7 +424,7 @@ DROP FUNCTION [" + FunctionName + "]";
         /// </summary>
         public string GetVersionMess()
         {
-            string Sql = "select @@version";
+            string Sql = "select 'SQLite ' || sqlite_version()";
             return db.GetValue(Sql).ToString();
         }
         /// <summary>
@@ -522,7 +503,7 @@ DROP FUNCTION [" + FunctionName + "]";
                                     {
                                         if (ColumeType.Contains("boolean"))
                                         {
-                                            SqlValue += (TableValue[dt.Columns[i].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false") ? "0" : "1") + ",";
+                                            SqlValue += (TableValue[dt.Columns[i].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : "1") + ",";
                                         }
                                         else if (ColumeType.Contains("decimal") || ColumeType.Contains("numeric") || ColumeType.Contains("int"))
                                         {
