@@ -139,9 +139,12 @@ namespace Base.Fun
         {
             Bitmap map = null;
             Graphics graphics = null;
+            Font font = null;
+            Brush brush = null;
+            StringFormat format = null;
             try
             {
-                Font font = new Font(this._fontFamily, (float)this._fontSize, this._fontStyle);
+                font = new Font(this._fontFamily, (float)this._fontSize, this._fontStyle);
                 // Auto-size runs only when both Width and Height are 0. The measured size is
                 // stored back in the fields, so a second Create on the same instance reuses it and
                 // does not measure again.
@@ -184,13 +187,16 @@ namespace Base.Fun
                 }
                 else
                 {
-                    if ((this._width == 0) && (this._height == 0))
+                    using (System.Drawing.Image src = System.Drawing.Image.FromFile(this._backgroundImage))
                     {
-                        map = new Bitmap(System.Drawing.Image.FromFile(this._backgroundImage));
-                    }
-                    else
-                    {
-                        map = new Bitmap(System.Drawing.Image.FromFile(this._backgroundImage), this._width, this._height);
+                        if ((this._width == 0) && (this._height == 0))
+                        {
+                            map = new Bitmap(src);
+                        }
+                        else
+                        {
+                            map = new Bitmap(src, this._width, this._height);
+                        }
                     }
                     graphics = Graphics.FromImage(map);
                 }
@@ -199,15 +205,17 @@ namespace Base.Fun
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
                 System.Drawing.Text.TextRenderingHint hint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                 graphics.TextRenderingHint = hint;
-                Brush brush = new SolidBrush(RebColor.toColor(this._fontColor));
-                StringFormat format = new StringFormat();
+                brush = new SolidBrush(RebColor.toColor(this._fontColor));
+                format = new StringFormat();
                 format.Alignment = StringAlignment.Near;
                 if (this._shadow)
                 {
-                    Brush brush2 = new SolidBrush(Color.FromArgb(90, 0, 0, 0));
-                    // The shadow goes on first, 2 px right and 1 px down in black at alpha 90 of
-                    // 255, so the main text below is drawn over it.
-                    graphics.DrawString(this._text, font, brush2, (float)(this._left + 2), (float)(this._top + 1));
+                    using (Brush brush2 = new SolidBrush(Color.FromArgb(90, 0, 0, 0)))
+                    {
+                        // The shadow goes on first, 2 px right and 1 px down in black at alpha 90 of
+                        // 255, so the main text below is drawn over it.
+                        graphics.DrawString(this._text, font, brush2, (float)(this._left + 2), (float)(this._top + 1));
+                    }
                 }
                 graphics.DrawString(this._text, font, brush, new System.Drawing.PointF((float)this._left, (float)this._top), format);
                 // The comparisons are exact and case-sensitive. Any other SaveExt, including
@@ -224,9 +232,6 @@ namespace Base.Fun
                 {
                     map.Save(this._resultImage, System.Drawing.Imaging.ImageFormat.Gif);
                 }
-                format.Dispose();
-                font.Dispose();
-                brush.Dispose();
                 return true;
             }
             catch
@@ -239,6 +244,12 @@ namespace Base.Fun
                     map.Dispose();
                 if (graphics != null)
                     graphics.Dispose();
+                if (format != null)
+                    format.Dispose();
+                if (font != null)
+                    font.Dispose();
+                if (brush != null)
+                    brush.Dispose();
             }
         }
         //生成
