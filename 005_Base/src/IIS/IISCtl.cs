@@ -46,6 +46,7 @@ namespace Base.IIS
 
         public int Value()
         {
+            AccessReadValue = AccessScriptValue = AccessExecuteValue = AccessSourceValue = AccessWriteValue = AccessNoPhysicalDirValue = AccessNoRemoteExecuteValue = AccessNoRemoteReadValue = AccessNoRemoteScriptValue = AccessNoRemoteWriteValue = 0;
             if (AccessRead)
             {
                 AccessReadValue = 1;
@@ -158,11 +159,11 @@ namespace Base.IIS
             System.Collections.Generic.List<int> _restures = new System.Collections.Generic.List<int>();
             for (int i = 0; i < Collections.Length; i++)
             {
-                // Greedy subtraction from the largest value. Every entry is a distinct power of
-                // two, so this recovers exactly the set bits when adsiValue is built only from
-                // these values. Example: 515 gives 512, 2 and 1. A value of 0 or less gives an
+                // Tests each value's bit, from the largest value. Every entry is a distinct power
+                // of two, so this recovers exactly the set bits from the table; other bits are
+                // ignored. Example: 515 gives 512, 2 and 1. A value of 0 or less gives an
                 // empty list.
-                if ((_temp - Collections[i]) >= 0)
+                if (_temp > 0 && (_temp & Collections[i]) != 0)
                 {
                     _temp = _temp - int.Parse(Collections[i].ToString());
                     _restures.Add(Collections[i]);
@@ -263,9 +264,8 @@ namespace Base.IIS
                     {
                         xobject1.Dispose();
                     }
+                    nimp.endIMP();
                 }
-
-                nimp.endIMP();
 
             }
             else
@@ -277,22 +277,28 @@ namespace Base.IIS
         public addsite(string webname, string uname, string domain, string pwd)
         {
             // On failure the public fields keep their defaults (null and false).
-            if (impersonateValidUser(uname, domain, pwd))
+            try
             {
-                getiisinfo iis1 = new getiisinfo(webname);
-                webindex = iis1.webindex;
-                website = iis1.website;
-                webstate = iis1.webstate;
-                url404 = iis1.url404;
-                url500 = iis1.url500;
-                brow = iis1.brow;
+                if (impersonateValidUser(uname, domain, pwd))
+                {
+                    getiisinfo iis1 = new getiisinfo(webname);
+                    webindex = iis1.webindex;
+                    website = iis1.website;
+                    webstate = iis1.webstate;
+                    url404 = iis1.url404;
+                    url500 = iis1.url500;
+                    brow = iis1.brow;
+                }
+                else
+                {
+                    Re = false;
+                }
             }
-            else
+            finally
             {
-                Re = false;
+                // Runs on both paths, and does nothing when impersonation never started.
+                undoImpersonation();
             }
-            // Runs on both paths, and does nothing when impersonation never started.
-            undoImpersonation();
         }
 
         //Create和Put在同一条语句中有错，那么这条语句就一直存在会话没有清除的可能，会引起接下来的语句出错
