@@ -23,7 +23,7 @@ namespace Base.IO
             StringBuilder sb = new StringBuilder();
             try
             {
-                FileStream file = new FileStream(fileName, FileMode.Open);
+                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(file);
                 md5.Clear();
@@ -160,7 +160,7 @@ namespace Base.IO
         {
             if (isexist(FilePath))
             {
-                using (StreamWriter sw = System.IO.File.AppendText(FilePath))
+                using (StreamWriter sw = System.IO.File.AppendText(Plain(FilePath)))
                 {
                     // The line break goes before the content, so each append starts on a new line
                     // and the file never gets a trailing break from here.
