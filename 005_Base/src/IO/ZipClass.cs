@@ -107,7 +107,8 @@ namespace Base.IO
                 for(int i=0;i<fileList.Length;i++)
                 {
                    
-                    FileStream fs = System.IO.File.OpenRead(fileList[i]);//文件流
+                    using (FileStream fs = System.IO.File.OpenRead(fileList[i]))//文件流
+                    {
                     // Each file is read whole into memory.
                     byte[] buffer = new byte[fs.Length];//定义一个可存放文件大小的字节容器
                     fs.Read(buffer, 0, buffer.Length);//将文件当成流读入               
@@ -123,6 +124,7 @@ namespace Base.IO
                     entry.Crc = zipCrc.Value; 
                     zipFiles.PutNextEntry(entry);//添加一个文件实体                  
                     zipFiles.Write(buffer, 0, buffer.Length);//将字节流写入文件流
+                    }
                 }
 
             }
@@ -188,7 +190,8 @@ namespace Base.IO
         {
             try
             {
-                FileStream fs = new FileStream(FileToZip, FileMode.Open, FileAccess.Read);
+                using (FileStream fs = new FileStream(FileToZip, FileMode.Open, FileAccess.Read))
+                {
 
                 // Separators are unified to "\" before cutting, so entry names use "\".
                 string LastFile = FileToZip.Replace("/", "\\");
@@ -223,6 +226,7 @@ namespace Base.IO
                     throw rex;
                 }
                 fs.Close();
+                }
             }
             catch (Exception ex)
             {
