@@ -27,7 +27,7 @@ namespace Base.Network
             StringBuilder strBuf = new StringBuilder();
             strBuf.Append("--");
             strBuf.Append(boundaryStr);
-            strBuf.Append("--\r\n");
+            strBuf.Append("\r\n");
             strBuf.Append("Content-Disposition: form-data; name=\"" + fileInputName + "\"; filename=\"");
             strBuf.Append(Path.GetFileName(fileName));
             strBuf.Append("\"");
@@ -39,10 +39,13 @@ namespace Base.Network
             // Encoding.Default is the machine's ANSI code page, so a non-ASCII file name is sent
             // in that code page. The response below is read as UTF-8.
             byte[] postHeaderBytes = Encoding.Default.GetBytes(strPost);
-            byte[] boundaryBytes = Encoding.Default.GetBytes("--" + boundaryStr + "--\r\n");
+            byte[] boundaryBytes = Encoding.Default.GetBytes("\r\n--" + boundaryStr + "--\r\n");
 
             //读取文件
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+            Stream stream;
+            try
+            {
             // ContentLength must equal exactly the bytes written: header, file, closing boundary.
             // A mismatch makes the request fail.
             long fileLength = fs.Length + postHeaderBytes.Length + boundaryBytes.Length;
@@ -51,7 +54,7 @@ namespace Base.Network
             req.ContentLength = fileLength;
 
             //把头信息和文件内容写入post的数据流里面
-            Stream stream = req.GetRequestStream();
+            stream = req.GetRequestStream();
             stream.Write(postHeaderBytes, 0, postHeaderBytes.Length);
             // For an empty file the buffer has length zero. Read then returns 0 and the loop ends
             // at once, sending only the header and the boundary.
@@ -61,7 +64,11 @@ namespace Base.Network
             {
                 stream.Write(bArr, 0, size);
             }
-            fs.Dispose();
+            }
+            finally
+            {
+                fs.Dispose();
+            }
 
             //添加尾部的时间戳
             stream.Write(boundaryBytes, 0, boundaryBytes.Length);
@@ -139,7 +146,7 @@ namespace Base.Network
             StringBuilder strBuf = new StringBuilder();
             strBuf.Append("--");
             strBuf.Append(boundaryStr);
-            strBuf.Append("--\r\n");
+            strBuf.Append("\r\n");
             strBuf.Append("Content-Disposition: form-data; name=\"" + fileInputName + "\"; filename=\"");
             strBuf.Append(Path.GetFileName(fileName));
             strBuf.Append("\"");
@@ -149,10 +156,13 @@ namespace Base.Network
             strBuf.Append("\r\n");
             string strPost = strBuf.ToString();
             byte[] postHeaderBytes = Encoding.Default.GetBytes(strPost);
-            byte[] boundaryBytes = Encoding.Default.GetBytes("--" + boundaryStr + "--\r\n");
+            byte[] boundaryBytes = Encoding.Default.GetBytes("\r\n--" + boundaryStr + "--\r\n");
 
             //读取文件
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+            Stream stream;
+            try
+            {
             int Size = (int)fs.Length;
             byte[] bArr = new byte[Math.Min(BlockSize, Size)];
             // Each call reopens the file and seeks to its own offset, so blocks need no shared
@@ -164,7 +174,7 @@ namespace Base.Network
             req.ContentLength = fileLength;
 
             //把头信息和文件内容写入post的数据流里面
-            Stream stream = req.GetRequestStream();
+            stream = req.GetRequestStream();
             stream.Write(postHeaderBytes, 0, postHeaderBytes.Length);
 
             // An empty file still yields one request, with header and boundary only.
@@ -179,9 +189,11 @@ namespace Base.Network
             {
                 IsEnd = true;
             }
-
-
-            fs.Dispose();
+            }
+            finally
+            {
+                fs.Dispose();
+            }
 
             //添加尾部的时间戳
             stream.Write(boundaryBytes, 0, boundaryBytes.Length);
@@ -273,7 +285,6 @@ namespace Base.Network
 
             //3.获取请求响应流
             HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
-            request.Abort();
 
 
             string responseValue = "";
@@ -284,6 +295,7 @@ namespace Base.Network
                 responseValue = sr.ReadToEnd();
             }
             response.Close();
+            request.Abort();
 
 
 
