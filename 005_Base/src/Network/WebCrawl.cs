@@ -33,11 +33,17 @@ namespace Base.Network
             myclient.Dispose();
             System.IO.StreamReader myreader;
             myreader = new System.IO.StreamReader(mystream, GetEncoding);
-            retstr = myreader.ReadToEnd();
-            mystream.Close();
-            mystream.Dispose();
-            myreader.Close();
-            myreader.Dispose();
+            try
+            {
+                retstr = myreader.ReadToEnd();
+            }
+            finally
+            {
+                mystream.Close();
+                mystream.Dispose();
+                myreader.Close();
+                myreader.Dispose();
+            }
             return retstr;
         }
 
@@ -107,11 +113,19 @@ namespace Base.Network
             WebResponse myWebResponse = myWebRequest.GetResponse();
             System.IO.Stream ReceiveStream = myWebResponse.GetResponseStream();
             System.IO.StreamReader sr = new System.IO.StreamReader(ReceiveStream, GetEncoding);
-            String PageCode = sr.ReadToEnd();
-            ReceiveStream.Close();
-            ReceiveStream.Dispose();
-            sr.Close();
-            sr.Dispose();
+            String PageCode;
+            try
+            {
+                PageCode = sr.ReadToEnd();
+            }
+            finally
+            {
+                ReceiveStream.Close();
+                ReceiveStream.Dispose();
+                sr.Close();
+                sr.Dispose();
+                myWebResponse.Close();
+            }
             return (PageCode);
         }
     }
