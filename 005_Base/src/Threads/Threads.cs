@@ -66,10 +66,19 @@ namespace Base.Threads
                     TRFun.MainFun = MainFun;
                     TRFun.OtherMessage = this.OtherMessage;
 
-                    OldIDIndex.RemoveAt(0);
-                    ThreadList.Add(J, new Thread(new ThreadStart(TRFun.Main)));
-                    ThreadList[J].IsBackground = true;
-                    ThreadList[J].Start();
+                    lock (OldIDIndex)
+                    {
+                        if (OldIDIndex.Count == 0)
+                            break;
+                        TRFun.ID_index = OldIDIndex[0];
+                        OldIDIndex.RemoveAt(0);
+                    }
+                    lock (ThreadList)
+                    {
+                        ThreadList.Add(J, new Thread(new ThreadStart(TRFun.Main)));
+                        ThreadList[J].IsBackground = true;
+                        ThreadList[J].Start();
+                    }
                 }
             }
         }
@@ -105,9 +114,16 @@ namespace Base.Threads
                     {
                         if (ErrorNum[ID_index] > ErrorCount)
                         {
-                            // Dropping the item also ends this slot, so one fewer worker runs from
-                            // here on.
+                            // Dropping the item frees this slot for the next queued index.
                             ErrorNum.Remove(ID_index);
+                            lock (OldIDIndex)
+                            {
+                                if (OldIDIndex.Count > 0)
+                                {
+                                    New_ID_index = OldIDIndex[0];
+                                    OldIDIndex.RemoveAt(0);
+                                }
+                            }
                         }
                         else
                         {
@@ -134,9 +150,12 @@ namespace Base.Threads
                 TRFun.MainFun = MainFun;
                 TRFun.OtherMessage = OtherMessage;
 
-                ThreadList[ThreadKey] = new Thread(new ThreadStart(TRFun.Main));
-                ThreadList[ThreadKey].IsBackground = true;
-                ThreadList[ThreadKey].Start();
+                lock (ThreadList)
+                {
+                    ThreadList[ThreadKey] = new Thread(new ThreadStart(TRFun.Main));
+                    ThreadList[ThreadKey].IsBackground = true;
+                    ThreadList[ThreadKey].Start();
+                }
             }
         }
     }
