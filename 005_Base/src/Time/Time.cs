@@ -21,9 +21,9 @@ namespace Base.Time
         public static DateTime UnixTimeMilliToTime(string timeStamp)
         {
             DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            // The string is read as ticks as given, with no padding.
+            // The string is read as milliseconds as given, with no padding.
             long lTime = long.Parse(timeStamp);
-            TimeSpan toNow = new TimeSpan(lTime);
+            TimeSpan toNow = new TimeSpan(lTime * TimeSpan.TicksPerMillisecond);
             return dtStart.Add(toNow);
         }
 
