@@ -103,7 +103,7 @@ namespace Base.UpFiles
         {
             this._UpFilePath = "";
             // A FileName of 0 or 1 characters counts as empty (code 1).
-            if (uFile.FileName.Length > 1)
+            if (uFile != null && uFile.FileName.Length > 1)
             {
                 HttpPostedFile postedFile = uFile;
                 this._yFileName = postedFile.FileName;
@@ -155,6 +155,8 @@ namespace Base.UpFiles
                         if (this.UpFileType == 0)
                         {
                             Image image = Image.FromStream(postedFile.InputStream);
+                            try
+                            {
                             this._Height = image.Height.ToString();
                             this._Width = image.Width.ToString();
                             // A non-empty strOldUpPath is overwritten instead of writing into the
@@ -169,7 +171,11 @@ namespace Base.UpFiles
                                 this._FileName = strUpPath + strFolder + "/" + newFileName;
                                 image.Save(this.objFiles.FolderName + "/" + newFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
                             }
-                            image.Dispose();
+                            }
+                            finally
+                            {
+                                image.Dispose();
+                            }
                         }
                         else if (strOldUpPath != "")
                         {
@@ -324,6 +330,24 @@ namespace Base.UpFiles
                 this._NoAllowExt.Add(".cgi");
                 this._NoAllowExt.Add(".jsp");
                 this._NoAllowExt.Add(".class");
+                this._NoAllowExt.Add(".ashx");
+                this._NoAllowExt.Add(".asmx");
+                this._NoAllowExt.Add(".asa");
+                this._NoAllowExt.Add(".cer");
+                this._NoAllowExt.Add(".cdx");
+                this._NoAllowExt.Add(".axd");
+                this._NoAllowExt.Add(".svc");
+                this._NoAllowExt.Add(".rem");
+                this._NoAllowExt.Add(".soap");
+                this._NoAllowExt.Add(".config");
+                this._NoAllowExt.Add(".cshtml");
+                this._NoAllowExt.Add(".vbhtml");
+                this._NoAllowExt.Add(".shtml");
+                this._NoAllowExt.Add(".shtm");
+                this._NoAllowExt.Add(".stm");
+                this._NoAllowExt.Add(".htaccess");
+                this._NoAllowExt.Add(".phtml");
+                this._NoAllowExt.Add(".jspx");
                 return this._NoAllowExt;
             }
         }
