@@ -38,7 +38,7 @@ namespace Web.Install.UpdatePage
                     string ErrorMess = string.Empty;
                     if (!Install.Update.Upgrade("Velbevio", ref ErrorMess))
                     {
-                        Response.Write("<script type=\"text/javascript\">parent.LoadWarting(\"错误\", \"" + ErrorMess + "\", \"error\", 0, null,null,null,400,100);</script>");
+                        Response.Write("<script type=\"text/javascript\">parent.LoadWarting(\"错误\", \"" + HttpUtility.JavaScriptStringEncode(ErrorMess) + "\", \"error\", 0, null,null,null,400,100);</script>");
                     }
                     Response.Write("<script type=\"text/javascript\">if(window.parent.UploadFileMess){window.parent.UploadFileMess.close();window.parent.UploadFileMess=null;}</script>");
                 }
