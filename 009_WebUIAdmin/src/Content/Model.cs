@@ -245,7 +245,7 @@ namespace Web.UI.Admin.Content
             // The new value is both saved and returned.
             Web.Model.Admin.Content.Model ModelModel = GetInfo(ModelID);
             string IsOpen = "0";
-            if (ModelModel.IsOpen.Equals("0"))
+            if (ModelModel != null && ModelModel.IsOpen.Equals("0"))
                 IsOpen = "1";
             Web.BLL.Admin.Content.Model bll = new Web.BLL.Admin.Content.Model();
             bll.SetIsOpen(ModelID, IsOpen);
