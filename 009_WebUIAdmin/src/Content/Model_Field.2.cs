@@ -520,7 +520,7 @@ namespace Web.UI.Admin.Content
                 {
                     // Keeps top-level fields by filtering on parentid. Child fields are left out
                     // of the JSON.
-                    DataView Dv = new DataView(Dt, "parentid=NULL or parentid=0", "", DataViewRowState.CurrentRows);
+                    DataView Dv = new DataView(Dt, "parentid IS NULL or parentid=0", "", DataViewRowState.CurrentRows);
                     strb.Append(Json.DataTable2Json(1, Dv.Count, Dv.ToTable(), null));
                     Dv.Dispose();
                 }
