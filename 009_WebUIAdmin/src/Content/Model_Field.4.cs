@@ -27,11 +27,13 @@ namespace Web.UI.Admin.Content
                 //遍历扩展表
                 StringBuilder sb = new StringBuilder();
                 Base.Conn.Database conn = new Base.Conn.Database();
+                try
+                {
                 foreach (Arti_Openmodel bmodel in ContentModelID)
                 {
                     if (bmodel.ModelID.pnumeric())
                     {
-                        downIDS = new List<string>(((Arti_FieldValue)bmodel).FieldValue.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+                        downIDS = new List<string>(((Arti_FieldValue)bmodel).FieldValue.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()));
                         tbname = Model.GetModelTableName(bmodel.ModelID);
                         string cd = GetModelName(bmodel.ModelID, "catid", "");
                         string fd = GetModelName(bmodel.ModelID, "artiid", "");
@@ -115,7 +117,11 @@ namespace Web.UI.Admin.Content
                         }
                     }
                 }
-                conn.Dispose();
+                }
+                finally
+                {
+                    conn.Dispose();
+                }
             }
         }
 
