@@ -351,14 +351,14 @@ namespace Web.UI.Admin.Content
                         // A default of "''" counts as no default.
                         if (!string.IsNullOrEmpty(fileTypeAndValue.FieldDefaultValue) && !fileTypeAndValue.FieldDefaultValue.Equals("''"))
                         {
-                            bll_FieldMessage.CreateWordDefault(tableName, fieldName_Old, fileTypeAndValue.FieldDefaultValue);
+                            bll_FieldMessage.CreateWordDefault(tableName, fieldName, fileTypeAndValue.FieldDefaultValue);
                         }
                         if (Model.IsExistSpecial(Type))
                         {
                             bll_FieldMessage.ModiFieldName(tableName + "_Special", fieldName, fieldName_Old);
                             if (!string.IsNullOrEmpty(fileTypeAndValue.FieldDefaultValue) && !fileTypeAndValue.FieldDefaultValue.Equals("''"))
                             {
-                                bll_FieldMessage.CreateWordDefault(tableName + "_Special", fieldName_Old, fileTypeAndValue.FieldDefaultValue);
+                                bll_FieldMessage.CreateWordDefault(tableName + "_Special", fieldName, fileTypeAndValue.FieldDefaultValue);
                             }
                         }
                     }
