@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.Text;
 using System.Collections.Generic;
+using System.Web;
 using Base;
 using Base.DataBase;
 using Base.Conn;
@@ -698,7 +699,7 @@ namespace Web.UI.Admin.Content
                 // The checkbox is checked when IsClose is "1". The script gets the field count and
                 // field ID to toggle the matching tabList_B7 rows.
                 sb.Append("<th align=\"right\"><input type=\"checkbox\""+ (Configmodel.IsClose.Equals("1") ? " checked=\"checked\"" : "") +" name=\"Category_Field_60_" + row.FieldID + "\" value=\"1\" onclick=\"CategoryViewField(this,'#View_7','.Category-60','#$$||$$', " + Model_FieldList.Count + ",'.tabList_B7', " + row.FieldID + ")\" />" + row.Description + "：</th>");
-                sb.Append("<td align=\"left\""+ (Configmodel.IsClose.Equals("1") ? " disabled=\"disabled\" class=\"disabled\"" : "") +">显示名称：<input type=\"text\"" + (Configmodel.IsClose.Equals("1") ? " disabled=\"disabled\" class=\"disabled\"" : "") +" name=\"Category_FieldName_60_" + row.FieldID + "\" value=\"" + Configmodel.Title + "\" onblur=\"CategoryViewFileName(this, '.tabList_B7', " + row.FieldID + ",'" + row.Description + "')\" size=\"30\" /></td>");
+                sb.Append("<td align=\"left\""+ (Configmodel.IsClose.Equals("1") ? " disabled=\"disabled\" class=\"disabled\"" : "") +">显示名称：<input type=\"text\"" + (Configmodel.IsClose.Equals("1") ? " disabled=\"disabled\" class=\"disabled\"" : "") +" name=\"Category_FieldName_60_" + row.FieldID + "\" value=\"" + Configmodel.Title + "\" onblur=\"CategoryViewFileName(this, '.tabList_B7', " + row.FieldID + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(fun.FNoCon(row.Description))) + "')\" size=\"30\" /></td>");
                 sb.Append("</tr>");
             }
             return sb.ToString();
