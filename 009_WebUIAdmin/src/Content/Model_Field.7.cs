@@ -38,7 +38,7 @@ namespace Web.UI.Admin.Content
             }
             else if ( table.ToLower().Equals("special"))
             {
-                if ("[classid][domainid][classname][modelid][property][childnum][depth][parentid][parentpath][orderid][insideorderid][insidemaxorderid][type][classurl][listurl][content][summary][picurl][classpic][isnavi][pagetitle][pagekeyword][pagedescription][index_tem][list_tem][content_tem][content_url][class_model][show_model][orderstring][hits][isprivileges][IsRec]".Contains("[" + FieldName.ToLower() + "]"))
+                if ("[classid][domainid][classname][modelid][property][childnum][depth][parentid][parentpath][orderid][insideorderid][insidemaxorderid][type][classurl][listurl][content][summary][picurl][classpic][isnavi][pagetitle][pagekeyword][pagedescription][index_tem][list_tem][content_tem][content_url][class_model][show_model][orderstring][hits][isprivileges][isrec]".Contains("[" + FieldName.ToLower() + "]"))
                 {
                     ret = true;
                 }
@@ -160,7 +160,7 @@ namespace Web.UI.Admin.Content
                 //迭代生成HTML
                 foreach (Web.Model.Admin.Content.Model_Field mf in modelfieldlist)
                 {
-                    str.Append("{FieldType:'" + mf.FieldType + "',Text:'" + mf.Description + "',FieldID:'" + mf.FieldID + "',FieldName:'" + mf.FieldName + "'},");
+                    str.Append("{FieldType:'" + mf.FieldType + "',Text:'" + HttpUtility.JavaScriptStringEncode(mf.Description) + "',FieldID:'" + mf.FieldID + "',FieldName:'" + mf.FieldName + "'},");
                 }
             }
             return "[" + str.ToString().TrimEnd(',') + "]";
@@ -185,10 +185,10 @@ namespace Web.UI.Admin.Content
                     foreach (string a in querystring)
                     {
                         string[] b = a.Split(new char[] { '=' });
-                        modelqueryhash.Add(b[0], b[1]);
+                        modelqueryhash[b[0]] = b.Length > 1 ? b[1] : "";
                     }
                     //连接模型类别值
-                    modelqueryhash.Add("Relation", FieldValue);
+                    modelqueryhash["Relation"] = FieldValue;
 
                     string[] Parameters = modelfieldlist[0].Parameters.Split(new char[] { '|' });
                     Parameters[0] = fun.FNoSql(Parameters[0]);
