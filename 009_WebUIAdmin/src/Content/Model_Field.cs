@@ -137,6 +137,7 @@ namespace Web.UI.Admin.Content
                     UI.Admin.ArtiFun.Info.Link_Del(mf.FieldName + "_" + modelID);
                 }
                 Base.Log.Log.Add(3, Web.BLL.TablePrefix.GetTableName("Content_Model_Field"));
+                ReturnValue = true;
             }
             catch (Exception ex)
             {
