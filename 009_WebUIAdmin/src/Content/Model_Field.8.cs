@@ -82,7 +82,7 @@ namespace Web.UI.Admin.Content
                                                 Field_FieldName = f.FieldName;
                                                 // An options field keeps its default in Parameters
                                                 // segment 2. Every other type keeps it in segment 0.
-                                                FieldValue = GetFieldValue(dr, f.FieldName, f.FieldType, f.FieldType == "options" ? GetShowTextDefaultValue(f.Parameters.Split('|')[2]) : GetShowTextDefaultValue(f.Parameters.Split('|')[0]));
+                                                FieldValue = GetFieldValue(dr, f.FieldName, f.FieldType, f.FieldType == "options" ? (f.Parameters.Split('|').Length > 2 ? GetShowTextDefaultValue(f.Parameters.Split('|')[2]) : "") : GetShowTextDefaultValue(f.Parameters.Split('|')[0]));
                                             }
                                         }
                                         // The linked value is passed as "Name=value", URL-encoded
@@ -135,7 +135,7 @@ namespace Web.UI.Admin.Content
                                                 if (f != null)
                                                 {
                                                     Field_FieldName = f.FieldName;
-                                                    FieldValue = GetFieldValue(dr, f.FieldName, f.FieldType, f.FieldType == "options" ? GetShowTextDefaultValue(f.Parameters.Split('|')[2]) : GetShowTextDefaultValue(f.Parameters.Split('|')[0]));
+                                                    FieldValue = GetFieldValue(dr, f.FieldName, f.FieldType, f.FieldType == "options" ? (f.Parameters.Split('|').Length > 2 ? GetShowTextDefaultValue(f.Parameters.Split('|')[2]) : "") : GetShowTextDefaultValue(f.Parameters.Split('|')[0]));
                                                 }
                                             }
                                             // The imported codes go in as "v" alongside the linked

@@ -411,7 +411,7 @@ namespace Web.UI.Admin.Content
                     string optionValue = "";
                     if (Model_Layout.IsSysAddModi(LayoutType) || (Model_Layout.IsSysView(LayoutType) && dt1 != null))
                     {
-                        optionValue = GetFieldValue(dt1, fieldName, fieldType, GetShowTextDefaultValue(parametersArr[2]));
+                        optionValue = GetFieldValue(dt1, fieldName, fieldType, parametersArr.Length > 2 ? GetShowTextDefaultValue(parametersArr[2]) : "");
                     }
                     string optionStyle = "";
                     string linkFieldName = "";
@@ -439,7 +439,7 @@ namespace Web.UI.Admin.Content
                             {
                                 linkField = linkList[0];
                                 linkFieldName = linkList[0].FieldName;
-                                linkFieldValue = GetFieldValue(dt1, linkList[0].FieldName, linkList[0].FieldType, linkList[0].FieldType == "options" ? GetShowTextDefaultValue(linkList[0].Parameters.Split('|')[2]) : GetShowTextDefaultValue(linkList[0].Parameters.Split('|')[0]));
+                                linkFieldValue = GetFieldValue(dt1, linkList[0].FieldName, linkList[0].FieldType, linkList[0].FieldType == "options" ? (linkList[0].Parameters.Split('|').Length > 2 ? GetShowTextDefaultValue(linkList[0].Parameters.Split('|')[2]) : "") : GetShowTextDefaultValue(linkList[0].Parameters.Split('|')[0]));
                             }
                         }
                     }
@@ -480,7 +480,7 @@ namespace Web.UI.Admin.Content
                     else if (parametersArr[1].Equals("2"))
                     {
                         //下拉框
-                        sbhtml.Append("<select name=\"" + id2 + "\"" + checkStrClass(reg, "select") + " id=\"" + fromid + "_" + id2 + "\"" + (parametersArr[3].Equals("1") ? " multiple=\"true\"" : "") + " " + (!string.IsNullOrEmpty(optionStyle) ? "style=\"" + optionStyle + (Model_Layout.IsSystemLayout(LayoutType) ? "height:30px;" : "") + "\"" : "") + ">");
+                        sbhtml.Append("<select name=\"" + id2 + "\"" + checkStrClass(reg, "select") + " id=\"" + fromid + "_" + id2 + "\"" + (parametersArr.Length > 3 && parametersArr[3].Equals("1") ? " multiple=\"true\"" : "") + " " + (!string.IsNullOrEmpty(optionStyle) ? "style=\"" + optionStyle + (Model_Layout.IsSystemLayout(LayoutType) ? "height:30px;" : "") + "\"" : "") + ">");
                         bool inGroup = false;
                         bool groupClosed = true;
                         foreach (Web.Model.Admin.Content.Model_FieldOption.Option option in options)
@@ -1287,12 +1287,12 @@ namespace Web.UI.Admin.Content
                     {
                         sbhtml.Append("width:$('.ArtiContent').width()-130,");
                     }
-                    sbhtml.Append("height: " + (fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200") + "");
+                    sbhtml.Append("height: " + (parametersArr.Length > 1 && fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200") + "");
                     sbhtml.Append("}");
                     sbhtml.Append(");");
                     if (!ModelType.Equals(Web.Model.Admin.Content.Model.TypeEnum.Like))
                     {
-                        sbhtml.Append("gridList" + classID + "_" + Type + "_" + fieldID + ".flexResize($('.ArtiContent').width()-130, " + (IsMaxWin ? "$('.ArtiContent').height()-100" : (fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200")) + ");");
+                        sbhtml.Append("gridList" + classID + "_" + Type + "_" + fieldID + ".flexResize($('.ArtiContent').width()-130, " + (IsMaxWin ? "$('.ArtiContent').height()-100" : (parametersArr.Length > 1 && fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200")) + ");");
                     }
                     sbhtml.Append("</script>");
                     break;
