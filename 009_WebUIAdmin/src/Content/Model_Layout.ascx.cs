@@ -128,7 +128,7 @@ namespace Web.UI.Admin.Content
             {
                 for (int i = 0; i < num; i++)
                 {
-                    sb.Append("<Name>" + Fetch.getpost("Title_" + i.ToString()) + "</Name>");
+                    sb.Append("<Name>" + global::System.Security.SecurityElement.Escape(Fetch.getpost("Title_" + i.ToString())) + "</Name>");
                 }
             }
             sb.Append("</Title>");
@@ -284,7 +284,7 @@ namespace Web.UI.Admin.Content
             // empty.
             if (fun.pnumeric(Layout.ID))
             {
-                if (!Layout.ID.Equals(IsChoose))
+                if (!Layout.ID.Equals(IsChoose) && fun.pnumeric(IsChoose))
                 {
                     isApply = true;
                 } 
@@ -725,7 +725,7 @@ namespace Web.UI.Admin.Content
                     head1.ColumnOperateModiIDName = "ArtiModi___";
                     head1.ColumnOperateModiMessage = "修改";
                     head1.ColumnOperateModiWinWidth = wz["modi"].WinWidth;
-                    head1.ColumnOperateModiWinHeight = wz["view"].WinHeight;
+                    head1.ColumnOperateModiWinHeight = wz["modi"].WinHeight;
                 }
                 if (IsDel)
                 {
