@@ -351,7 +351,7 @@ namespace Web.UI.Admin.Content
         public static void Re_Exist(string ModelID, string FieldID)
         {
             // For each sort that references the field, the method drops the two indexes and
-            // removes the field's ID asc and ID desc entries from both columns. It then updates
+            // removes the field's ID asc and ID desc entries from Column1 and its ID from Column2. It then updates
             // the row and recreates the indexes under the same names. Exceptions are logged and
             // swallowed.
             try{
@@ -365,7 +365,7 @@ namespace Web.UI.Admin.Content
                 List<Web.Model.Admin.Content.Model_Field> ModelFieldList = Model_Field.GetModel_Field(ModelID, "");
                 foreach (Web.Model.Admin.Content.Model_Sort Sort in SortList)
                 {
-                    if (Sort.Column1.Contains("," + FieldID + " ") || Sort.Column2.Contains("," + FieldID + " "))
+                    if (("," + Sort.Column1).Contains("," + FieldID + " ") || ("," + Sort.Column2 + ",").Contains("," + FieldID + ","))
                     {
                         fm.DeleteMdbIndex(ModelSaveName, ModelSaveName + "_" + Sort.ID);
                         fm.DeleteMdbIndex(ModelSaveName + "_Special", ModelSaveName + "_Special_" + Sort.ID);
@@ -378,17 +378,17 @@ namespace Web.UI.Admin.Content
                         // becomes ,2 asc,5 desc then ,2 asc and finally 2 asc.
                         SortFieldID1 = SortFieldID1.Replace("," + FieldID + " asc", "").Replace("," + FieldID + " desc", "");
                         SortFieldID1 = SortFieldID1.Substring(1).Trim();
-                        SortFieldID2 = "," + SortFieldID2 + " ";
-                        SortFieldID2 = SortFieldID2.Replace("," + FieldID + " asc", "").Replace("," + FieldID + " desc", "");
-                        SortFieldID2 = SortFieldID2.Substring(1).Trim();
+                        SortFieldID2 = "," + SortFieldID2 + ",";
+                        SortFieldID2 = SortFieldID2.Replace("," + FieldID + ",", ",");
+                        SortFieldID2 = SortFieldID2.Substring(1).Trim(',');
                         ms.Update(new Web.Model.Admin.Content.Model_Sort(Sort.ID, Sort.ModelID, Sort.Name, SortFieldID1, SortFieldID2));
 
                         // IDs for matching come from the updated columns with directions stripped.
-                        // Names are substituted into Sort1, built from the row's stored Column1,
+                        // Names are substituted into Sort1, built from the updated Column1,
                         // without the base-field ordering, so Sort2 follows the model's field list
                         // order.
+                        string Sort1 = SortFieldID1;//排序字段
                         SortFieldID1 = SortFieldID1.Replace(" asc", "").Replace(" desc", "");
-                        string Sort1 = Sort.Column1;//排序字段
                         Sort1 = "," + Sort1;
                         FieldListNew = ModelFieldList.FindAll(f => ("," + SortFieldID1 + "," + SortFieldID2 + ",").Contains("," + f.FieldID + ","));
                         foreach (Web.Model.Admin.Content.Model_Field Field in FieldListNew)
