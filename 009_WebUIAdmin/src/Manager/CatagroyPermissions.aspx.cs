@@ -222,6 +222,7 @@ namespace Web.UI.Admin.Manager
             catch (Exception ex)
             {
                 Error.WriteError(ex);
+                throw;
             }
             finally
             {
