@@ -283,7 +283,7 @@ namespace Web.UI.Admin.Plus
                     {
                         if (xml.GetAttributeValue("webconfig/list", n, "isdel").Equals("1"))
                         {
-                            configKey.Add(xml.GetAttributeValue("webconfig/list/con", 0, "name"), xml.GetValue("webconfig/list/con", 0));
+                            configKey.Add(xml.GetAttributeValue("webconfig/list", n, "con", 0, "name"), xml.GetValue("webconfig/list", n, "con", 0));
                             XMLConfig.removeElement(xml.GetAttributeValue("webconfig/list", n, "wz"), xml.GetAttributeValue("webconfig/list", n, "name"), configKey);
                         }
                     }
@@ -301,7 +301,7 @@ namespace Web.UI.Admin.Plus
                         {
                             if (xml.GetAttributeValue("webconfig/list", n, "isdel").Equals("1"))
                             {
-                                configKey.Add(xml.GetAttributeValue("webconfig/list/con", 0, "name"), xml.GetValue("webconfig/list/con", 0));
+                                configKey.Add(xml.GetAttributeValue("webconfig/list", n, "con", 0, "name"), xml.GetValue("webconfig/list", n, "con", 0));
                                 XMLConfig.removeElement(xml.GetAttributeValue("webconfig/list", n, "wz"), xml.GetAttributeValue("webconfig/list", n, "name"), configKey);
                             }
                         }
@@ -349,7 +349,7 @@ namespace Web.UI.Admin.Plus
                     for (int m = 0; m < DllList.Length; m++)
                     {
                         File.DelFileNoDir("/Bin/" + DllList[m]);
-                        if (ManDir.Equals("/"))
+                        if (Base.Fun.Management.GetDirectory().Equals("/"))
                         {
                             Base.IO.File.DelFileNoDir(ManDir + "Bin/" + DllList[m]);
                         }
@@ -376,6 +376,7 @@ namespace Web.UI.Admin.Plus
                     Management.UnInstallPlus(PlusModel);
                     PlusBLL.Del(ID);
                     Management.CreateJs();
+                    State = true;
                 }
             }
             return State;
@@ -480,6 +481,7 @@ namespace Web.UI.Admin.Plus
                             ErrorMessage = "错误：插件支持的数据库版本与当前不符。";
                             State = false;
                         }
+                        xml.Dispose();
                     }
                 }
                 List<string> TemFiles = Base.IO.Dir.ReadDirFile(BasDir + "TemPlate/" + DelGuid, "/", true, "*.*");
@@ -671,7 +673,7 @@ namespace Web.UI.Admin.Plus
                                         double.TryParse(Base.Fun.fun.Replace(fileList[i].ToString(), ".aspx", ""), out fileVer);
                                         if (double.Parse(ReVersion) < fileVer && double.Parse(PlusModel.Version) >= fileVer)
                                         {
-                                            HttpContext.Current.Server.Transfer(ManagementDier + "Plus/" + PlusModel.Path + "/Install/Upgrade/" + fileList[i]);
+                                            HttpContext.Current.Server.Execute(ManagementDier + "Plus/" + PlusModel.Path + "/Install/Upgrade/" + fileList[i]);
                                         }
                                     }
                                 }
@@ -688,7 +690,7 @@ namespace Web.UI.Admin.Plus
                                 List<string> InstallFileList = Base.IO.Dir.ReadDirFile(PlusDir + PlusModel.Path + "/Install/", "", false, "*.aspx");
                                 for (int i = 0; i < InstallFileList.Count; i++)
                                 {
-                                    HttpContext.Current.Server.Transfer("Plus/" + PlusModel.Path + "/Install/" + InstallFileList[i]);
+                                    HttpContext.Current.Server.Execute(Base.Fun.Management.GetManagementDirectory() + "Plus/" + PlusModel.Path + "/Install/" + InstallFileList[i]);
                                     Base.IO.File.DelFile(PlusDir + PlusModel.Path + "/Install/" + InstallFileList[i]);
                                 }
 
