@@ -151,7 +151,7 @@ namespace Web.UI.Admin
                     string DoMain = "";
                     // A numeric DoMainID is looked up to find its host name. Any other non-empty
                     // value is used directly as the prefix to strip.
-                    if (Base.Fun.fun.pnumeric(DoMainID))
+                    if (Base.Fun.fun.pnumeric(DoMainID) || string.IsNullOrEmpty(DoMainID))
                     {
                         string ReadDoMainID = "";
 
@@ -160,7 +160,7 @@ namespace Web.UI.Admin
                             //1、如果不是顶级栏目,则读取它的父类编号来获取访问的域名
                             if (Base.Fun.fun.pnumeric(ParentID))
                             {
-                                string DoMainPath = Category.DoMain(ParentID);
+                                string DoMainPath = Type.Equals("6") || Type.Equals("7") ? Special.DoMain(ParentID) : Category.DoMain(ParentID);
                                 if (Base.Fun.fun.pnumeric(DoMainPath))
                                 {
                                     ReadDoMainID = DoMainPath;
