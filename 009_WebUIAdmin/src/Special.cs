@@ -650,7 +650,7 @@ namespace Web.UI.Admin
                 if (SaveFile.Count > 0)
                 {
                     //更新文件表
-                    Arti_Pic.UpdatePic("Category", "0", SpecialModel.SpecialId, SaveFile, 0);
+                    Arti_Pic.UpdatePic("Special", "0", SpecialModel.SpecialId, SaveFile, 0);
                 }
                 if (Videos.Count > 0)
                 {
@@ -746,7 +746,7 @@ namespace Web.UI.Admin
                             SpecialModel.ListUrl = Arti.UrlDoMain(SpecialModel.ListUrl, WebDomain);
                         }
 
-                        DoMainIDlist = Category.DoMain(NewClassID);
+                        DoMainIDlist = Special.DoMain(NewClassID);
 
                         // A relative URL under a parent with no bound domain would collide with
                         // the source's URL. A random "_Copy" suffix is therefore inserted.
@@ -1219,8 +1219,12 @@ namespace Web.UI.Admin
                             }
                             else
                             {
-                                ReData = "['0','错误：源栏目下有子栏目。']";
+                                ReData = "['0','错误：目标栏目不存在。']";
                             }
+                        }
+                        else
+                        {
+                            ReData = "['0','错误：源栏目下有子栏目。']";
                         }
                     }
                     else
@@ -1316,7 +1320,7 @@ namespace Web.UI.Admin
                                 data.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + Arrthelp + " Name=\"" + Name + "\" id=\"FSpecialid_" + Classinfo.SpecialId + "\" value=\"" + Classinfo.SpecialId + "\">");
                                 break;
                             case "checkbox":
-                                data.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + Arrthelp + " Name=\"" + Name + "\" " + (("," + Classinfo.SpecialId + ",").Contains("," + SpecialID + ",") ? "Checked" : "") + " id=\"FSpecialid_" + Classinfo.SpecialId + "\" value=\"" + Classinfo.SpecialId + "\">");
+                                data.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + Arrthelp + " Name=\"" + Name + "\" " + (("," + SpecialID + ",").Contains("," + Classinfo.SpecialId + ",") ? "Checked" : "") + " id=\"FSpecialid_" + Classinfo.SpecialId + "\" value=\"" + Classinfo.SpecialId + "\">");
                                 break;
                             default:
                                 break;
@@ -1417,7 +1421,7 @@ namespace Web.UI.Admin
                             data.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + Arrthelp + " Name=\"" + Name + "\" id=\"FSpecialid_" + Classinfo.SpecialId + "\" value=\"" + Classinfo.SpecialId + "\">");
                             break;
                         case "checkbox":
-                            data.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + Arrthelp + " Name=\"" + Name + "\" " + (("," + Classinfo.SpecialId + ",").Contains("," + SpecialID + ",") ? "Checked" : "") + " id=\"FSpecialid_" + Classinfo.SpecialId + "\" value=\"" + Classinfo.SpecialId + "\">");
+                            data.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + Arrthelp + " Name=\"" + Name + "\" " + (("," + SpecialID + ",").Contains("," + Classinfo.SpecialId + ",") ? "Checked" : "") + " id=\"FSpecialid_" + Classinfo.SpecialId + "\" value=\"" + Classinfo.SpecialId + "\">");
                             break;
                         default:
                             break;
@@ -1925,7 +1929,7 @@ namespace Web.UI.Admin
             string strpage = "1";
             // Pages are counted among the siblings of the current section, under the same parent.
             string sqlClass = fun.IsZero(GetParentid(SpecialID));
-            strpage = PageMessage.ReadPage(SpecialID, SiteInfo.GetPageSize(), "Special", "SpecialID", " Parentid=" + sqlClass, "order by OrderId,Specialid desc");
+            strpage = PageMessage.ReadPage(SpecialID, pagesize, "Special", "SpecialID", " Parentid=" + sqlClass, "order by OrderId,Specialid desc");
             return strpage;
         }
         /// <summary>
@@ -1998,7 +2002,7 @@ namespace Web.UI.Admin
 
                     for (int i = 0; i < count; i++)
                     {
-                        if (i < num)
+                        if (count - i - 1 < num)
                         {
                             // listup is read from its end toward its start, so its items are
                             // written in reverse order.
