@@ -77,7 +77,7 @@ namespace Web.UI.Admin.System
                 string[] AllUrl = Regex.Split(Url, "://");
                 Url = AllUrl[1];
                 string[] UrlStrArray = Url.Split('/');
-                if (UrlStrArray[UrlStrArray.Length - 1].Contains("."))
+                if (UrlStrArray.Length > 1 && UrlStrArray[UrlStrArray.Length - 1].Contains("."))
                 {
                     Url = Url.Substring(0, Url.LastIndexOf("/"));
                 }
@@ -578,6 +578,11 @@ namespace Web.UI.Admin.System
         #region 获取内容
         static void ReadPageContent(string HtmlContent, string SourceUrl, Web.Model.Admin.System.Acquisition AModel,Acquisition_ContentMain acm, ref string Content)
         {
+            ReadPageContent(HtmlContent, SourceUrl, AModel, acm, ref Content, new List<string>());
+        }
+        private static void ReadPageContent(string HtmlContent, string SourceUrl, Web.Model.Admin.System.Acquisition AModel, Acquisition_ContentMain acm, ref string Content, List<string> Visited)
+        {
+            Visited.Add(SourceUrl);
             XmlHelper xmlhp = new XmlHelper("", AModel.Content);
             int ContentOptionLength = xmlhp.GetNodeListLength("contentpage/option");
             if (ContentOptionLength > 0)
@@ -596,7 +601,7 @@ namespace Web.UI.Admin.System
                         {
                             u = k.Split('#')[0];
                         }
-                        if (String.Compare(u, SourceUrl, true) != 0)
+                        if (String.Compare(u, SourceUrl, true) != 0 && !Visited.Contains(u, StringComparer.OrdinalIgnoreCase))
                         {
                             string DoMainCode = AModel.DoMainCode;    //编码
                             HtmlContent = ReadRegexUrlContent(WebContent.Read(u, AModel.LinkUrl,ref DoMainCode),u);
@@ -616,7 +621,7 @@ namespace Web.UI.Admin.System
                                     Content += "<div style=\"page-break-after: always;\"><span style=\"display: none;\">&nbsp;</span></div>";
                                 }
                             }
-                            ReadPageContent(TempHtmlContent, u, AModel, acm, ref Content);
+                            ReadPageContent(TempHtmlContent, u, AModel, acm, ref Content, Visited);
                         }
                     }
                     else
