@@ -163,10 +163,11 @@ namespace Web.UI.Admin.System
         /// <returns></returns>
         public static bool Del(string ids)
         {
-            ClearCache();
             Web.BLL.Admin.System.Acquisition_KeyWord kwBLL = new Web.BLL.Admin.System.Acquisition_KeyWord();
             // True only when at least one row was deleted.
-            return (kwBLL.Delete(ids) > 0);
+            bool deleted = (kwBLL.Delete(ids) > 0);
+            ClearCache();
+            return deleted;
         }
         #endregion
 
