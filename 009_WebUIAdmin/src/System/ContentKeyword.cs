@@ -88,7 +88,7 @@ namespace Web.UI.Admin.System
                //加入日志
                Log.Add(1, TableName);
             }
-            if (CKModel.IsClose==0)
+            if (CKModel.IsClose==1)
             {
                Dispose();
             }
