@@ -107,7 +107,7 @@ namespace Web.UI.Admin.System
             Web.BLL.Admin.System.Custom_Item bll = new Web.BLL.Admin.System.Custom_Item();
 
             Web.Model.Admin.System.Custom_Item model = bll.Read(ID);
-            sb.Append("<span>&nbsp;>>&nbsp;</span><span>" + model.title + "<span>");
+            sb.Append("<span>&nbsp;>>&nbsp;</span><span>" + model.title + "</span>");
             sb.Append(GetBanner(model.parentid));
          }
          return sb.ToString();
@@ -251,6 +251,7 @@ namespace Web.UI.Admin.System
             {
                Del(model.id);
             }
+            bll.Delete(ID);
          }
          else
          {
@@ -311,6 +312,7 @@ namespace Web.UI.Admin.System
                   // Lines with any other number of fields are skipped.
                   if (Str1.Length == 4)
                   {
+                     Parent = "0";
                      if (OldID.ContainsKey(Str1[2]))
                      {
                         Parent = OldID[Str1[2]];
