@@ -560,8 +560,8 @@ namespace Web.UI.Admin.System
                         break;
                     case Base.DataBase.Difference.DataBaseType.SqlServer:
                         blisconna = true;
-                        MdbMessage mdbMessage = new MdbMessage();
-                        MdbMessage logMessage = new MdbMessage();
+                        MdbMessage mdbMessage = null;
+                        MdbMessage logMessage = null;
                         Base.DataBase.DataBase mdbData = new Base.DataBase.DataBase(MDBLink[i, 0]);
                         try
                         {
@@ -952,10 +952,10 @@ namespace Web.UI.Admin.System
                 Base.DataBase.DataBase mdbd = new Base.DataBase.DataBase(mdbname);
                 Database ddbd = new Database(mdbname);
 
-                string mdbname1 = mdbd.ReadName();
                 string xmlstr = "";
                 try
                 {
+                    string mdbname1 = mdbd.ReadName();
                     //数据库生成XML
                     List<Table> st = mdbd.ReadDataBase();
                     foreach (Table singt in st)
@@ -1106,7 +1106,7 @@ namespace Web.UI.Admin.System
             switch (LinkType)
             {
                 case "1":
-                    pat = "System.Data.OrlaceClient";
+                    pat = "System.Data.OracleClient";
                     break;
                 case "2":
                     pat = "System.Data.MySqlClient";
@@ -1178,7 +1178,7 @@ namespace Web.UI.Admin.System
                         Web.Model.Admin.WebIIS.DoMain domreadtable = dodomain.view(dom.ID);
                         if (domreadtable != null)//创建console配置文件，Html生成器使用
                         {
-                            xml.modifyElement("FtpFile", !string.IsNullOrEmpty(domreadtable.FtpIP) && !string.IsNullOrEmpty(domreadtable.FtpIP) && !string.IsNullOrEmpty(domreadtable.FtpIP) ? "1" : "0");
+                            xml.modifyElement("FtpFile", !string.IsNullOrEmpty(domreadtable.FtpIP) && !string.IsNullOrEmpty(domreadtable.FtpUName) && !string.IsNullOrEmpty(domreadtable.FtpUPass) ? "1" : "0");
                             DoMain.CreateConSole(WebPath, domreadtable.FtpIP, domreadtable.FtpUName, domreadtable.FtpUPass, domreadtable.FtpPort, domreadtable.FtpPassive, domreadtable.FtpPath, false, true, domreadtable.DelSourceFile == "1" ? true : false, dom.Path + "Web.Config", dom.Path);
                         }
                         xml.saveConfigDoc();

@@ -66,6 +66,7 @@ namespace VelbeVio.Admin.Sys.DataBase
       switch (this.LikeType)
       {
         case "System.Data.OrlaceClient":
+        case "System.Data.OracleClient":
           this.LikeType += "<input type=\"hidden\" name=\"LikeType\" value=\"1\">";
           break;
         case "System.Data.MySqlClient":
