@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Net;
 
 namespace Web.UI.Admin.System
 {
@@ -32,12 +33,12 @@ namespace Web.UI.Admin.System
             {
                 builder.Append("<fieldset style=\"padding:5px;margin:5px;\">");
                 builder.Append("<legend>" + log.AddTime + "</legend>");
-                builder.Append("<b>操 作 人：</b>" + log.UserName + "<br/>");
+                builder.Append("<b>操 作 人：</b>" + WebUtility.HtmlEncode(log.UserName) + "<br/>");
                 builder.Append("<b>审核步骤：</b>" + log.Step + "</br>");
                 // Only status "1" shows as 通过; every other value, empty included, shows as 驳回, and
                 // Status must not be null.
                 builder.Append("<b>操作状态：</b>" + (log.Status.Equals("1") ? "通过" : "驳回") + "<br/>");
-                builder.Append(log.Content);
+                builder.Append(WebUtility.HtmlEncode(log.Content));
                 builder.Append("</fieldset>");
             }
             return builder.ToString();
