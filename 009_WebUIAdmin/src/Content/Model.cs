@@ -793,7 +793,7 @@ namespace Web.UI.Admin.Content
                     {
                         // The comma goes after every entry except the last, because i + 1 < j
                         // fails only for the final item.
-                        buder.Append("ModelID_" + model.ModelID + ":'" + model.ModelName + "'" + (i + 1 < j ? "," : ""));
+                        buder.Append("ModelID_" + model.ModelID + ":'" + HttpUtility.JavaScriptStringEncode(model.ModelName) + "'" + (i + 1 < j ? "," : ""));
                         i++;
                     }
                     buder.Append("}");

@@ -339,7 +339,7 @@ namespace Web.UI.Admin.Tem
                 builder.Append("{");
                 for (int i = 0; i < count; i++)
                 {
-                    builder.Append("Class_" + list[i].Id + ":'" + list[i].Title + "'" + (i + 1 < count ? "," : ""));
+                    builder.Append("Class_" + list[i].Id + ":'" + HttpUtility.JavaScriptStringEncode(list[i].Title) + "'" + (i + 1 < count ? "," : ""));
                 }
                 builder.Append("}");
             }
@@ -430,7 +430,7 @@ namespace Web.UI.Admin.Tem
             {
                 string dir = Management.RealDirectory("/Template/" + classmod.Path);
                 // Default.yq names the default stylesheet; when it is empty, the first file's name
-                // up to its first dot becomes the default.
+                // up to its last dot becomes the default.
                 string CssDefault = Base.IO.File.ReadFile(dir + "/default.yq");
 
                 List<string> list = Base.IO.Dir.ReadDirFile(dir, "", false, "*.css");
@@ -447,7 +447,7 @@ namespace Web.UI.Admin.Tem
 
                     if (string.IsNullOrEmpty(CssDefault))
                     {
-                        CssDefault = list[0].ToString().Split('.')[0];
+                        CssDefault = list[0].ToString().Substring(0, list[0].ToString().LastIndexOf("."));
                     }
 
                     builder.Append(",\"rows\": [");
