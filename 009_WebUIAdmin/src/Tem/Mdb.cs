@@ -62,13 +62,13 @@ namespace Web.UI.Admin.Tem
                     List<RelationModel> ls = RSBLL.CreateRelationFile(MdbId);
                     foreach (RelationModel li in ls)
                     {
-                        if (li.Mdbid.Equals(MdbId) && !Ht.ContainsKey(li.Mdbid))
+                        if (!li.Mdbid.Equals(MdbId) && !Ht.ContainsKey(li.Mdbid))
                         {
                             RSBLL.CreateRelationFile(path, li.Mdbid);
                             Word.CreateWordFile(path, li.Mdbid);
                             Ht.Add(li.Mdbid, li.Mdbid);
                         }
-                        if (li.Relationid.ToString().Equals(MdbId) && !Ht.ContainsKey(li.Relationid))
+                        if (!li.Relationid.ToString().Equals(MdbId) && !Ht.ContainsKey(li.Relationid))
                         {
                             RSBLL.CreateRelationFile(path, li.Relationid);
                             Word.CreateWordFile(path, li.Relationid);
