@@ -35,6 +35,7 @@ namespace Web.UI.Admin.Tem
                 {
                     RelationManage BLL = new RelationManage();
                     BLL.Delete_MdbID_FieldID(MdbID, WordID);
+                    BZ = true;
                 }
             }
             return BZ;
