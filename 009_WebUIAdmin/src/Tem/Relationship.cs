@@ -931,7 +931,8 @@ namespace Web.UI.Admin.Tem
                     //添加引用记录
                     if (save)
                     {
-                        RsBLL.Insert(new Model.Admin.Tem.Relationship(listid, StyleID, "2", ""));
+                        if (RsBLL.Update_IsRead(listid, StyleID, "2") == 0)
+                            RsBLL.Insert(new Model.Admin.Tem.Relationship(listid, StyleID, "2", ""));
                     }
                     //判断是否已经出现
                     if (fun.pnumeric(StyleID))
