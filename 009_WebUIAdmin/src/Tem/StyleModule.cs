@@ -666,11 +666,11 @@ namespace Web.UI.Admin.Tem
                     #endregion
 
                     #region 更新文件中需要转换的
-                    if (filenames.Length > 0)
+                    if (filenames.Length > 0 || filenamesno.Length > 0)
                     {
                         filenames = filenames.TrimEnd(new char[] { ',' });
                         filenamesno = filenamesno.TrimEnd(new char[] { ',' });
-                        string filenamesAll = (filenames + filenamesno).Trim(new char[] { ',' });
+                        string filenamesAll = (filenames + "," + filenamesno).Trim(new char[] { ',' });
                         string[] f = filenamesAll.Split(new char[] { ',' });
                         string FileContent = "";
                         for (int fp = 0; fp < f.Length; fp++)
@@ -735,12 +735,13 @@ namespace Web.UI.Admin.Tem
                         SMmodelin.Css = Base.Fun.fun.NoCon(Base.Fun.fun.Replace(WwwFileContent(cs, twi), "[$Path$]/", "/Template/Images/StyleModule/" + nwedir + "/"));
                     }
                     SMmodelin.Path = nwedir;
-                    SM.Add(ref SMmodelin);
+                    b = SM.Add(ref SMmodelin);
                     StyleID = SMmodelin.Id;
                     #endregion
                 }
                 else
                 {
+                    b = false;
                     Errstr = "未找到相关样式信息。";
                 }                
 
@@ -749,6 +750,7 @@ namespace Web.UI.Admin.Tem
             }
             else
             {
+                b = false;
                 Errstr = "未找到相关样式信息。";
             }
             return b;
