@@ -106,6 +106,7 @@ namespace Web.UI.Admin.Tem
                     html.IsDemo = 1;
                     // The output is lower-cased so the prefix checks below compare in lower case.
                     rhtml = html.CreateHtml().Trim().ToLower();
+                    html.Dispose();
                 }
                 else
                 {
@@ -233,6 +234,7 @@ namespace Web.UI.Admin.Tem
                     Html html = new Html();
                     html.GetRealPlusCssAndPage(HtmlContent, ref csslist, ref csspagelist);
                     html.GetRealPlusCssAndPage(tem.Html, ref csslist2, ref csspagelist2);
+                    html.Dispose();
                     // With no references on either side, nothing more is checked.
                     if (csslist.Count > 0 || csslist2.Count > 0 || csspagelist.Count > 0 || csspagelist2.Count > 0)
                     {
