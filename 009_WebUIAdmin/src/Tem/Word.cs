@@ -43,6 +43,7 @@ namespace Web.UI.Admin.Tem
                 if (fun.pnumeric(wordId))
                 {
                     wordbll.Delete(wordId);
+                    r = true;
                 }
             }
             return r;
