@@ -207,8 +207,9 @@ namespace Web.UI.Admin.WebIIS
                     }
 
                     // This queues an upload of the whole new folder (IsDir and IsCreate are true).
-                    // Unlike the ID-based overload, it does not check the FTP fields first.
-                    CreateConSole(ServerDir, DoMainModel.FtpIP, DoMainModel.FtpUName, DoMainModel.FtpUPass, DoMainModel.FtpPort, DoMainModel.FtpPassive, DoMainModel.FtpPath, true, true, DoMainModel.DelSourceFile == "1" ? true : false, DoMainModel.Path, DoMainModel.Path);
+                    // Like the ID-based overload, it is queued only when IP, user and password are set.
+                    if (!string.IsNullOrEmpty(DoMainModel.FtpIP) && !string.IsNullOrEmpty(DoMainModel.FtpUName) && !string.IsNullOrEmpty(DoMainModel.FtpUPass))
+                        CreateConSole(ServerDir, DoMainModel.FtpIP, DoMainModel.FtpUName, DoMainModel.FtpUPass, DoMainModel.FtpPort, DoMainModel.FtpPassive, DoMainModel.FtpPath, true, true, DoMainModel.DelSourceFile == "1" ? true : false, DoMainModel.Path, DoMainModel.Path);
                 }
             }
             else
@@ -354,6 +355,8 @@ namespace Web.UI.Admin.WebIIS
             string MName = "Start";
 
             Web.Model.Admin.WebIIS.DoMain DMModel = DoMainBLL.Read(id);
+
+            if (DMModel == null) return result;
 
             // A running site ("1") is sent "Stop", and any other status is sent "Start".
             if (DMModel.Status.Equals("1"))
@@ -918,7 +921,7 @@ namespace Web.UI.Admin.WebIIS
 
                     if (RemoveDirPath.Length > 0)
                     {
-                        FtpFileName = fun.Replace(DirFilePath, RemoveDirPath, "/");
+                        FtpFileName = fun.Replace(FtpFileName, RemoveDirPath, "/");
                     }
 
                     if (FtpFileName.Contains("/"))
@@ -966,7 +969,13 @@ namespace Web.UI.Admin.WebIIS
 
             ProcessFun Pro = new ProcessFun();
             // FtpCmd.exe gets the site root and the job file, separated by a space.
-            Pro.RunExe(WebPath + "Bin/FtpCmd.exe", WebPath + " " + ConsolePath);
+            Pro.RunExe(WebPath + "Bin/FtpCmd.exe", QuoteArg(WebPath) + " " + QuoteArg(ConsolePath));
+        }
+
+        private static string QuoteArg(string arg)
+        {
+            if (arg.EndsWith("\\")) arg = arg + "\\";
+            return "\"" + arg + "\"";
         }
         #endregion
 
@@ -983,7 +992,7 @@ namespace Web.UI.Admin.WebIIS
                 List<string> lst = Dir.ReadDirFile(path, true);
                 foreach (string fpath in lst)
                 {
-                    if (FTP.Upload(ftp.FtpPath + ftppath, path + fpath))
+                    if (FTP.Upload((ftp.FtpPath + "/" + ftppath).Replace("//", "/"), path + fpath))
                     {
                         if (ftp.DelFile.Equals("1"))
                         {
@@ -994,7 +1003,7 @@ namespace Web.UI.Admin.WebIIS
 
                 foreach (string fpath in dlst)
                 {
-                    string tftppath = (ftp.FtpPath + ftppath + "/" + fpath + "/").Replace("\\", "/").Replace("//", "/");
+                    string tftppath = (ftp.FtpPath + "/" + ftppath + "/" + fpath + "/").Replace("\\", "/").Replace("//", "/");
                     FTP.MakeDir(tftppath.TrimStart('/'));
 
                     FtpDir(FTP, ftp, (ftppath + "/" + fpath + "/").Replace("\\", "/").Replace("//", "/").TrimStart('/'), (path + "/" + fpath + "/").Replace("\\", "/").Replace("//", "/").TrimStart('/'));
@@ -1082,6 +1091,7 @@ namespace Web.UI.Admin.WebIIS
                     // stored Error.
                     do
                     {
+                        bl = true;
                         try
                         {
                             // A malformed port throws here and is counted as a failed attempt by
@@ -1126,8 +1136,8 @@ namespace Web.UI.Admin.WebIIS
                             }
                             else
                             {
-                                // A folder job targets FtpPath joined with the local folder path.
-                                string firstpath = (ftp.FtpPath + "/" + ftp.FilePath).Replace("//", "/").TrimStart('/'); ;
+                                // A folder job targets FtpPath joined with the folder path relative to the site root.
+                                string firstpath = (ftp.FtpPath + "/" + (ftp.IsCreate.Equals("1") ? ftp.FilePath.Replace(WebPath.Replace("\\", "/"), "/") : ftp.FilePath)).Replace("//", "/").TrimStart('/'); ;
 
                                 //创建目录
                                 if (ftp.IsCreate.Equals("1"))
