@@ -81,8 +81,13 @@ namespace WebLogin.DAL
         /// </summary>
         public bool Delete(string ids)
         {
+            string idList = NumberList(ids);
+            if (idList.Length == 0)
+            {
+                return false;
+            }
             Database db = new Database();
-            bool isdelete = db.ExeSql("DELETE FROM [All_RankJurisdiction] WHERE [Id] in(" + NumberList(ids) + ")");
+            bool isdelete = db.ExeSql("DELETE FROM [All_RankJurisdiction] WHERE [Id] in(" + idList + ")");
             db.Dispose();
             return isdelete;
         }
@@ -92,8 +97,13 @@ namespace WebLogin.DAL
         /// </summary>
         public bool DeleteOnMenuID(string MenuIDs)
         {
+            string idList = NumberList(MenuIDs);
+            if (idList.Length == 0)
+            {
+                return false;
+            }
             Database db = new Database();
-            bool isdelete = db.ExeSql("DELETE FROM [All_RankJurisdiction] WHERE [MenuID] in(" + NumberList(MenuIDs) + ")");
+            bool isdelete = db.ExeSql("DELETE FROM [All_RankJurisdiction] WHERE [MenuID] in(" + idList + ")");
             db.Dispose();
             return isdelete;
         }
