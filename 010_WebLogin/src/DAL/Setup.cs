@@ -17,6 +17,8 @@ namespace WebLogin.DAL
         {
             bool IsSuccess = true;
             Database DataBaseConn = new Database();
+            try
+            {
             DbParameter[] parameters = { 
                                           DataBaseConn.CreateParameter("@IsReg",SetupModel.IsReg,DbType.Int32),
                                           DataBaseConn.CreateParameter("@StopReg",SetupModel.StopReg,DbType.String),
@@ -34,7 +36,11 @@ namespace WebLogin.DAL
                 //插入
                 DataBaseConn.ExeSql("INSERT INTO [All_UserSetup]([IsReg],[StopReg],[RegMessage],[IsEmail],[EmailTime],[EmailContent],[PassContent],[IpTime],[IsOpenLoginCode],[IsUserType]) VALUES(@IsReg,@StopReg,@RegMessage,@IsEmail,@EmailTime,@EmailContent,@PassContent,@IpTime,@IsOpenLoginCode,@IsUserType)", parameters);
             }
-            DataBaseConn.Dispose();
+            }
+            finally
+            {
+                DataBaseConn.Dispose();
+            }
             Cache cache = new Cache();
             cache.clear("VelbeVio_All_UserSetup");
             cache.Dispose();
