@@ -331,7 +331,7 @@ namespace WebLogin.UI
             if (fun.pnumeric(UserID))
             {
                 Model.User userModel = userBll.View(UserID);
-                if (userModel.UserPassword.Equals(userModel.UserPassword))
+                if (userModel.UserPassword.Equals(Md5.MD5(tuModel.UserPassword)))
                 {
                     loginInfo = LoginInfo(userModel);
                 }
