@@ -48,7 +48,7 @@ namespace WebLogin.UI
                                 TargetThreeDict.Add(um3.parentID, new StringBuilder());
                                 TargetThreeID.Append(um3.parentID + ",");
                             }
-                            TargetThreeDict[um3.parentID].Append("<li><a href=\"" + um3.url + "\"" + (um3.isframe.Equals("1") ? " target=\"mainframe\"" : " target=\"_blank\"") + ">" + um3.title + "</a></li>");
+                            TargetThreeDict[um3.parentID].Append("<li><a href=\"" + System.Web.HttpUtility.HtmlAttributeEncode(um3.url) + "\"" + (um3.isframe.Equals("1") ? " target=\"mainframe\"" : " target=\"_blank\"") + ">" + System.Web.HttpUtility.HtmlEncode(um3.title) + "</a></li>");
                         }
                     }
                 }
@@ -65,7 +65,7 @@ namespace WebLogin.UI
                                     TargetTwoDict.Add(two.parentID, new StringBuilder());
                                     TargetTwoID.Append(two.parentID + ",");
                                 }
-                                TargetTwoDict[two.parentID].Append("<h2>" + two.title + "</h2><ul>" + TargetThreeDict[two.id] + "</ul>");
+                                TargetTwoDict[two.parentID].Append("<h2>" + System.Web.HttpUtility.HtmlEncode(two.title) + "</h2><ul>" + TargetThreeDict[two.id] + "</ul>");
                             }
                         }
                     }
@@ -78,7 +78,7 @@ namespace WebLogin.UI
                         {
                             if (one.UserType.Length == 0 || ("," + one.UserType + ",").Contains("," + LoginModel.UserType + ","))
                             {
-                                oneMenu.Append("<li><a href=\"\" data_id=\"" + one.id + "\">" + one.title + "</a></li>");
+                                oneMenu.Append("<li><a href=\"\" data_id=\"" + one.id + "\">" + System.Web.HttpUtility.HtmlEncode(one.title) + "</a></li>");
                                 twoMenu.Append("<div class=\"menu-group\" style=\"display:none;\" id=\"menugroup_" + one.id + "\">" + TargetTwoDict[one.id] + "</div>");
                             }
                         }
@@ -146,19 +146,19 @@ namespace WebLogin.UI
                 foreach (Model.UserMenu two in OneMenu)
                 {
                     sb.Append("  <tr>");
-                    sb.Append("    <th align=\"right\">" + two.title + "</th>");
+                    sb.Append("    <th align=\"right\">" + System.Web.HttpUtility.HtmlEncode(two.title) + "</th>");
                     sb.Append("    <td align=\"left\">");
                     foreach (Model.UserMenu one in TwoMenu)
                     {
                         if (one.parentID != two.id) continue;
-                        sb.Append("<fieldset style=\"padding:5px;margin:5px;\"><legend>" + one.title + "</legend>");
+                        sb.Append("<fieldset style=\"padding:5px;margin:5px;\"><legend>" + System.Web.HttpUtility.HtmlEncode(one.title) + "</legend>");
                         sb.Append("<ul>");
                         foreach (Model.UserMenu three in ThreeMenu)
                         {
                             if (three.parentID != one.id) continue;
                             sb.Append("<li style=\"float:left;width:49%;\"><input type=\"checkbox\" name=\"UserRankMenuID\" id=\"UserRankMenuID_" + three.id + "\""
                                 + ((UserMenuRank.Count > 0 && UserMenuRank.Find(rj => rj.menuID == three.id) != null) ? " checked=\"checked\"" : "")
-                                + " value=\"" + three.id + "\"/><label for=\"UserRankMenuID_" + three.id + "\">" + three.title + "</label></li>");
+                                + " value=\"" + three.id + "\"/><label for=\"UserRankMenuID_" + three.id + "\">" + System.Web.HttpUtility.HtmlEncode(three.title) + "</label></li>");
                         }
                         sb.Append("</ul>");
                         sb.Append("</fieldset>");

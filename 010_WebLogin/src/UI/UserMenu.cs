@@ -60,8 +60,8 @@ namespace WebLogin.UI {
                 sb.Append("<td align=\"left\">");
             }
             // Depth "2" is the leaf level, shown as a file and never given an add link.
-            sb.Append("<span class=\"" + (um.depth == "2" ? "file" : "folder") + "\">" + um.title + "</span></td>\n");
-            sb.Append("<td align=\"left\">&nbsp;" + um.url + "</td>");
+            sb.Append("<span class=\"" + (um.depth == "2" ? "file" : "folder") + "\">" + System.Web.HttpUtility.HtmlEncode(um.title) + "</span></td>\n");
+            sb.Append("<td align=\"left\">&nbsp;" + System.Web.HttpUtility.HtmlEncode(um.url) + "</td>");
             // The open-mode cell stays empty when the item has no URL; otherwise isframe "1" means
             // it opens in the right pane and any other value means a new window.
             sb.Append("<td>&nbsp;" + (um.url.Length > 0 ? um.isframe.Equals("1") ? "右侧打开" : "新开窗口" : "") + "</td>");
