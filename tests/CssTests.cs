@@ -21,6 +21,8 @@ namespace Tests
             Assert.DoesNotContain(".c", css);
             Assert.Contains(".a,.b", css.Replace(" ", ""));
             Assert.Contains("font-weight:700", css);
+            Assert.Contains("#f00000", new csscreate.csscreate().AllIntegrationStyle(".a{color:#f00000;}"));
+            Assert.Contains("margin:0", new csscreate.csscreate().AllIntegrationStyle(".a{color:red;/* x\ny */margin:0;}"));
         }
     }
 }

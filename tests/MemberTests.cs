@@ -93,6 +93,11 @@ namespace Tests
                 NewRequest();
                 string three = WebLogin.UI.User.LoginOnThree(new WebLogin.Model.User { UserName = "QQ" + name, UserPassword = "x", ThreeLogin = "QQ" }).UserID;
                 Assert.Equal("1", new WebLogin.DAL.User().View(three).UserRank);
+                // 再来的第三方会员只凭原来的密码登录
+                NewRequest();
+                Assert.NotEqual(three, WebLogin.UI.User.LoginOnThree(new WebLogin.Model.User { UserName = "QQ" + name, UserPassword = "y", ThreeLogin = "QQ" }).UserID);
+                NewRequest();
+                Assert.Equal(three, WebLogin.UI.User.LoginOnThree(new WebLogin.Model.User { UserName = "QQ" + name, UserPassword = "x", ThreeLogin = "QQ" }).UserID);
 
                 NewRequest();
                 Assert.Equal(2, WebLogin.UI.User.LoginIn(name, Base.Fun.Md5.MD5("wrong")));

@@ -236,6 +236,12 @@ namespace Tests
             File.WriteAllText(AppDir + "job15.txt", red + "\tred\t0\t0\r\n");
             UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Lists_Import(), "/System/Custom/Item/Lists_Import.aspx", "action=save&GroupID=" + group + "&FileUrl=/job15.txt&IsCover=1");
             Assert.Equal("2", Value("SELECT COUNT(*) FROM Sys_Custom_Item WHERE CustomID=" + group));
+            // 不覆盖导入时顶层的选项留在顶层；删除带子项的选项连同子项删去
+            File.WriteAllText(AppDir + "job15b.txt", "1\tA\t0\t0\r\n2\tB\t1\t1\r\n3\tC\t0\t0\r\n");
+            UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Lists_Import(), "/System/Custom/Item/Lists_Import.aspx", "action=save&GroupID=" + group + "&FileUrl=/job15b.txt");
+            Assert.Equal("0", Value("SELECT ParentID FROM Sys_Custom_Item WHERE CustomID=" + group + " AND Title='C'"));
+            UiTests.Post(new VelbeVio.Admin.Sys.Custom.Item.Del(), "/System/Custom/Item/Del.aspx", "id=" + Value("SELECT ID FROM Sys_Custom_Item WHERE CustomID=" + group + " AND Title='A'"));
+            Assert.Equal("0", Value("SELECT COUNT(*) FROM Sys_Custom_Item WHERE CustomID=" + group + " AND Title IN ('A','B')"));
         }
 
         /// <summary>

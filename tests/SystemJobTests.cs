@@ -221,7 +221,7 @@ namespace Tests
             Assert.True(File.Exists(AppDir + "Plus/NoticeBoard/Css/blue/Style.css"), "css");
             Assert.Contains("plusname=\"NoticeBoard\"", HttpUtility.UrlDecode(Web.UI.Admin.Plus.Management.ReadJavascript("NoticeBoard", "CssStyle", "")));
 
-            plus.UnInstall(row.ID);
+            Assert.True(plus.UnInstall(row.ID));
             Assert.False(bll.ExistPlusID("NoticeBoard"));
         }
 
