@@ -306,9 +306,9 @@ namespace Web.UI.Admin.System
 
                string REs = "";
                string Parent = "0";
-               foreach (string strｍ in StrList)
+               foreach (string line in StrList)
                {
-                  string[] Str1 = strｍ.Split(new char[] { '\t' });
+                  string[] Str1 = line.Split(new char[] { '\t' });
                   // Lines with any other number of fields are skipped.
                   if (Str1.Length == 4)
                   {
