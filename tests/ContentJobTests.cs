@@ -80,7 +80,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业6：两个末级栏目合并，源栏目的内容移到目标栏目，源栏目删除，回答合并成功(而不是读已删除的源栏目出错)
+        /// 两个末级栏目合并，源栏目的内容移到目标栏目，源栏目删除，回答合并成功(而不是读已删除的源栏目出错)
         /// </summary>
         [Fact]
         public void CategoryMergeMovesTheContentAndAnswers()
@@ -99,7 +99,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业6：修改栏目的表单交回它读出的模板组/模板与显示设置，只改名称和内容：模板绑定与地址不变，内容与显示名称照改
+        /// 修改栏目的表单交回它读出的模板组/模板与显示设置，只改名称和内容：模板绑定与地址不变，内容与显示名称照改
         /// </summary>
         [Fact]
         public void CategoryModifyKeepsItsTemplateBindings()
@@ -128,7 +128,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业6：快速添加的文本框交来 CRLF 分行，每行存为一个栏目，名称不带回车，“-”行在上一行之下
+        /// 快速添加的文本框交来 CRLF 分行，每行存为一个栏目，名称不带回车，“-”行在上一行之下
         /// </summary>
         [Fact]
         public void CategoryFastAddStoresEachLineWithoutCarriageReturn()
@@ -140,7 +140,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业7：专题列表按上级列出下级专题；排序页写入序号并回答
+        /// 专题列表按上级列出下级专题；排序页写入序号并回答
         /// </summary>
         [Fact]
         public void SpecialChildrenListUnderTheirParentAndOrderAnswers()
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业8：添加与修改表单的空标题被拒绝；有标题的内容写入(人气填了小数也写入)，删除进回收站，再还原；
+        /// 添加与修改表单的空标题被拒绝；有标题的内容写入(人气填了小数也写入)，删除进回收站，再还原；
         /// 列表的列(栏目文档与按模型的列表把勾选、宽度、顺序、排序与还原默认交给 Arti/Operate_Visible.aspx)存为本用户的，再打开时照此，还原默认后回到默认
         /// </summary>
         [Fact]
@@ -231,7 +231,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业9：按模型列出的内容移到另一栏目，回答移动成功(此处没有要刷新的本栏目列表)
+        /// 按模型列出的内容移到另一栏目，回答移动成功(此处没有要刷新的本栏目列表)
         /// </summary>
         [Fact]
         public void ModelListMoveAnswersSuccess()
@@ -248,7 +248,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业8、9：推送链接没有选择专题时回答失败(窗口留着)，栏目内容列表与按模型的列表一样；推送的复制不带原地址
+        /// 推送链接没有选择专题时回答失败(窗口留着)，栏目内容列表与按模型的列表一样；推送的复制不带原地址
         /// </summary>
         [Fact]
         public void PushLinkWithNothingChosenIsRefused()
@@ -264,7 +264,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业10：字段的两个选项按排序列在内容表单的下拉里
+        /// 字段的两个选项按排序列在内容表单的下拉里
         /// </summary>
         [Fact]
         public void InfoEntriesAreTheFieldOptionsInTheirOrder()

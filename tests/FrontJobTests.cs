@@ -54,7 +54,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业34：测试数据装好后，动态页给出栏目页(导航、栏目的内容行、分页条)与内容页(标题与正文)
+        /// 测试数据装好后，动态页给出栏目页(导航、栏目的内容行、分页条)与内容页(标题与正文)
         /// </summary>
         [Fact]
         public void DemoCategoryAndDocumentRenderThroughTheDynamicPage()
@@ -75,7 +75,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业35：区块以 view=ajax 分页时，请求的 page 决定给出哪一页(页面只读 page，不另传给模板引擎)
+        /// 区块以 view=ajax 分页时，请求的 page 决定给出哪一页(页面只读 page，不另传给模板引擎)
         /// </summary>
         [Fact]
         public void BlockPagedWithAjaxAnswersTheRequestedPage()
@@ -92,7 +92,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业36：内容的修改表单存下所选模板；没有自己模板的内容在后台预览时用栏目的内容页模板
+        /// 内容的修改表单存下所选模板；没有自己模板的内容在后台预览时用栏目的内容页模板
         /// </summary>
         [Fact]
         public void DocumentPreviewUsesTheChosenOrTheCategoryTemplate()
@@ -114,7 +114,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业37：访客验证码页把4位验证码放进Session
+        /// 访客验证码页把4位验证码放进Session
         /// </summary>
         [Fact]
         public void VisitorCaptchaKeepsItsCodeInTheSession()

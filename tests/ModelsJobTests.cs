@@ -60,7 +60,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业11：文本字段的默认值在MySQL上只加一层引号，添加时间字段的默认值(NOW())给已有内容写入当前时间；字段修改带着原名、原类型
+        /// 文本字段的默认值在MySQL上只加一层引号，添加时间字段的默认值(NOW())给已有内容写入当前时间；字段修改带着原名、原类型
         /// </summary>
         [Fact]
         public void FieldWithDefaultIsAddedAndModified()
@@ -87,7 +87,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业11：布局修改时，放在“未使用”里的字段仍在未使用区，不回到表格里
+        /// 布局修改时，放在“未使用”里的字段仍在未使用区，不回到表格里
         /// </summary>
         [Fact]
         public void LayoutModifyKeepsUnusedFields()
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业11：导出的模型导入为新表时带着索引(建在新表上)，布局里共用单元格与未使用区的字段换成新字段，布局的分类(第三个 price 放着添加时间)在布局修改与添加表单里照旧
+        /// 导出的模型导入为新表时带着索引(建在新表上)，布局里共用单元格与未使用区的字段换成新字段，布局的分类(第三个 price 放着添加时间)在布局修改与添加表单里照旧
         /// </summary>
         [Fact]
         public void ImportedModelKeepsIndexAndLayout()
@@ -135,7 +135,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业12：通用表单的字段经模型字段页加在表单表上，前台代码只有布局放着的字段(最后一个分类空着)，表单数据按所选字段导出
+        /// 通用表单的字段经模型字段页加在表单表上，前台代码只有布局放着的字段(最后一个分类空着)，表单数据按所选字段导出
         /// </summary>
         [Fact]
         public void FormFieldIsAddedAndEntriesExport()
@@ -166,7 +166,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业13：内容添加时正文里用到的上传文件登记在文件表，其日志列出用它的内容(文件日志页所列)
+        /// 内容添加时正文里用到的上传文件登记在文件表，其日志列出用它的内容(文件日志页所列)
         /// </summary>
         [Fact]
         public void FileLogListsTheDocumentUsingIt()
@@ -179,7 +179,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业13：开了“没有内容引用的文件自动删除”，彻底删除内容时不再被引用的图片连记录带文件删掉
+        /// 开了“没有内容引用的文件自动删除”，彻底删除内容时不再被引用的图片连记录带文件删掉
         /// </summary>
         [Fact]
         public void AutoDeleteRemovesUnreferencedPicture()
@@ -204,7 +204,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业14：关键字排序页按(ID,排序)对保存
+        /// 关键字排序页按(ID,排序)对保存
         /// </summary>
         [Fact]
         public void KeywordOrderIsSaved()
@@ -217,7 +217,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业15：批量添加的选项按(ID,排序)对保存排序；导出的文件覆盖导入同一组时不重复添加
+        /// 批量添加的选项按(ID,排序)对保存排序；导出的文件覆盖导入同一组时不重复添加
         /// </summary>
         [Fact]
         public void CustomItemsOrderAndCoverImport()
@@ -245,7 +245,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业16：工作流的修改表单带出各级审核人；栏目用工作流时，非免审用户添加的内容为未审，第一级审核角色收到任务消息并在其任务列表里
+        /// 工作流的修改表单带出各级审核人；栏目用工作流时，非免审用户添加的内容为未审，第一级审核角色收到任务消息并在其任务列表里
         /// </summary>
         [Fact]
         public void WorkflowDocumentNotifiesTheFirstStep()
@@ -280,7 +280,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// 作业33：编辑文件页把多行内容写回文件；网站根目录以外的文件不改
+        /// 编辑文件页把多行内容写回文件；网站根目录以外的文件不改
         /// </summary>
         [Fact]
         public void FileEditSavesMultiLineContent()
