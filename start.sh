@@ -18,30 +18,30 @@ if [ "$1" = "stop" ]; then
 fi
 mkdir -p "$RUN" "$SITE/bin"
 dotnet build CMS.slnx -nologo -v q || exit 1
-# the site: views and install data as they lie under 004_VelbeVioAdmin/web, plus every built assembly in bin/
+# the site: views and install data as they lie under VelbeVioAdmin/web, plus every built assembly in bin/
 # (the installer rewrites web.config and the settings page js/FrontJS.js: a site's own is kept)
 [ -f "$SITE/web.config" ] && cp "$SITE/web.config" "$RUN/web.config.keep"
 [ -f "$SITE/Admin/CkEditor/config.js" ] && cp "$SITE/Admin/CkEditor/config.js" "$RUN/CkEditor.config.js.keep"
 [ -f "$SITE/js/FrontJS.js" ] && cp "$SITE/js/FrontJS.js" "$RUN/FrontJS.js.keep"
-cp -r 004_VelbeVioAdmin/web/. "$SITE/"
+cp -r VelbeVioAdmin/web/. "$SITE/"
 [ -f "$RUN/web.config.keep" ] && mv "$RUN/web.config.keep" "$SITE/web.config"
 [ -f "$RUN/FrontJS.js.keep" ] && mv "$RUN/FrontJS.js.keep" "$SITE/js/FrontJS.js"
 [ -e "$SITE/Js" ] || ln -s js "$SITE/Js"
-for d in 0*/bin/Debug; do cp -u "$d"/*.dll "$SITE/bin/" 2>/dev/null; done
+for d in $(sed -n 's|.*Path="\([^/]*\)/.*|\1|p' CMS.slnx); do cp -u "$d"/bin/Debug/*.dll "$SITE/bin/" 2>/dev/null; done
 # the FTP sync console (DoMain.CreateConSoleFile runs bin/FtpCmd.exe <site root> <job file>)
-cp -u 011_FtpCmd/bin/Debug/FtpCmd.exe 011_FtpCmd/bin/Debug/FtpCmd.exe.config "$SITE/bin/"
+cp -u FtpCmd/bin/Debug/FtpCmd.exe FtpCmd/bin/Debug/FtpCmd.exe.config "$SITE/bin/"
 # the keyword segmenter's dictionaries (NuGet jieba.NET, copied to the build output) under the site folder
-cp -ru 009_WebUIAdmin/bin/Debug/Resources "$SITE/"
-# the admin's jQuery (and jQuery UI's sortable, the file-list fields' reorder) comes from the npm registry (004_VelbeVioAdmin/package.json)
-if [ -f 004_VelbeVioAdmin/package.json ]; then
-  [ -d 004_VelbeVioAdmin/node_modules/jquery ] && [ -d 004_VelbeVioAdmin/node_modules/ckeditor4 ] && [ -d 004_VelbeVioAdmin/node_modules/flatpickr ] && [ -d 004_VelbeVioAdmin/node_modules/jquery-ui ] || (cd 004_VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
-  mkdir -p "$SITE/Admin/js" && cp 004_VelbeVioAdmin/node_modules/jquery/dist/jquery.min.js 004_VelbeVioAdmin/node_modules/jquery-ui/dist/jquery-ui.min.js "$SITE/Admin/js/"
+cp -ru WebUIAdmin/bin/Debug/Resources "$SITE/"
+# the admin's jQuery (and jQuery UI's sortable, the file-list fields' reorder) comes from the npm registry (VelbeVioAdmin/package.json)
+if [ -f VelbeVioAdmin/package.json ]; then
+  [ -d VelbeVioAdmin/node_modules/jquery ] && [ -d VelbeVioAdmin/node_modules/ckeditor4 ] && [ -d VelbeVioAdmin/node_modules/flatpickr ] && [ -d VelbeVioAdmin/node_modules/jquery-ui ] || (cd VelbeVioAdmin && npm install --no-audit --no-fund >/dev/null) || exit 1
+  mkdir -p "$SITE/Admin/js" && cp VelbeVioAdmin/node_modules/jquery/dist/jquery.min.js VelbeVioAdmin/node_modules/jquery-ui/dist/jquery-ui.min.js "$SITE/Admin/js/"
   # the date picker (WdatePicker) and the editor (CkeditorView); the settings page rewrites CkEditor/config.js: a site's own is kept
-  cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.js 004_VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.css "$SITE/Admin/js/"
-  cp 004_VelbeVioAdmin/node_modules/flatpickr/dist/l10n/zh.js "$SITE/Admin/js/flatpickr.zh.js"
+  cp VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.js VelbeVioAdmin/node_modules/flatpickr/dist/flatpickr.min.css "$SITE/Admin/js/"
+  cp VelbeVioAdmin/node_modules/flatpickr/dist/l10n/zh.js "$SITE/Admin/js/flatpickr.zh.js"
   # the front forms' script (js/Form/FormJScript.js) loads jQuery and the date picker from /js/
   (cd "$SITE/Admin/js" && cp jquery.min.js flatpickr.min.js flatpickr.min.css flatpickr.zh.js "$SITE/js/")
-  mkdir -p "$SITE/Admin/CkEditor" && (cd 004_VelbeVioAdmin/node_modules/ckeditor4 && cp -rn ckeditor.js config.js contents.css styles.js adapters lang plugins skins vendor "$SITE/Admin/CkEditor/")
+  mkdir -p "$SITE/Admin/CkEditor" && (cd VelbeVioAdmin/node_modules/ckeditor4 && cp -rn ckeditor.js config.js contents.css styles.js adapters lang plugins skins vendor "$SITE/Admin/CkEditor/")
   [ -f "$RUN/CkEditor.config.js.keep" ] && mv "$RUN/CkEditor.config.js.keep" "$SITE/Admin/CkEditor/config.js"
 fi
 [ -e "$SITE/Bin" ] || ln -s bin "$SITE/Bin"

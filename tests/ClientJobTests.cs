@@ -159,7 +159,7 @@ namespace Tests
             Assert.Contains(".url", HttpUtility.UrlDecode(wr.Headers["Content-Disposition"]));
             string icon = System.Text.RegularExpressions.Regex.Match(output.ToString(), "IconFile=http://[^/]+/(.*)").Groups[1].Value.Trim();
             Assert.EndsWith("images/favicon.ico", icon);
-            Assert.True(File.Exists(Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Admin", "images", "favicon.ico")));
+            Assert.True(File.Exists(Path.Combine(UiTests.RepoRoot(), "VelbeVioAdmin", "web", "Admin", "images", "favicon.ico")));
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace Tests
         internal static void RestoreTestData(string keep)
         {
             if (Directory.Exists(AppDir + "DbBack")) Directory.Delete(AppDir + "DbBack", true);
-            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
+            Assert.True(new Base.IO.ZipClass().UnZipFile(Path.Combine(UiTests.RepoRoot(), "VelbeVioAdmin", "web", "Install", "TestData", "VelbeVio_Test.zip"), AppDir));
             string[] backup = Directory.GetFiles(AppDir + "DbBack", "*.zip");
             Assert.Single(backup);
             Assert.True(Web.UI.Admin.System.DataBase.Restore("VelbeVio", "", "", "/DbBack/" + Path.GetFileName(backup[0]), AppDir, keep));

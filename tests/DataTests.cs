@@ -16,7 +16,7 @@ namespace Tests
         [Fact]
         public void InstallSchemaAndSeedThenWriteAndRead()
         {
-            string sql = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "SQL");
+            string sql = Path.Combine(UiTests.RepoRoot(), "VelbeVioAdmin", "web", "Install", "SQL");
             string[] tables = Directory.GetFiles(Path.Combine(sql, "Table"), "*.xml");
             Assert.True(tables.Length > 50);
             using (Database db = new Database())

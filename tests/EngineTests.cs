@@ -25,7 +25,7 @@ namespace Tests
         /// </summary>
         static void CreateTables()
         {
-            string dir = Path.Combine(RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "SQL", "Table");
+            string dir = Path.Combine(RepoRoot(), "VelbeVioAdmin", "web", "Install", "SQL", "Table");
             foreach (string table in new[] { "Category", "Tem_Mdb_List", "Tem_Mdb_Word", "Tem_Tem_List", "WebIIS_DoMain" })
             {
                 Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(dir, table + ".xml"))), table);
@@ -91,7 +91,7 @@ namespace Tests
         static string RepoRoot()
         {
             DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (d != null && !Directory.Exists(Path.Combine(d.FullName, "004_VelbeVioAdmin"))) d = d.Parent;
+            while (d != null && !Directory.Exists(Path.Combine(d.FullName, "VelbeVioAdmin"))) d = d.Parent;
             return d == null ? AppDomain.CurrentDomain.BaseDirectory : d.FullName;
         }
 

@@ -29,7 +29,7 @@ namespace Tests
         /// </summary>
         private static void CreateTables()
         {
-            string sql = Path.Combine(Root, "004_VelbeVioAdmin", "web", "Install", "SQL");
+            string sql = Path.Combine(Root, "VelbeVioAdmin", "web", "Install", "SQL");
             using (Database db = new Database())
             {
                 foreach (string xml in Directory.GetFiles(Path.Combine(sql, "Table"), "All_*.xml"))

@@ -22,7 +22,7 @@ namespace Tests
         static SystemJobTests()
         {
             UiTests.CreateTables();
-            string sql = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "SQL", "Table");
+            string sql = Path.Combine(UiTests.RepoRoot(), "VelbeVioAdmin", "web", "Install", "SQL", "Table");
             using (Database db = new Database())
             {
                 foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup", "Sys_WebIIS_FtpLog", "Category", "Special" })

@@ -21,7 +21,7 @@ namespace Tests
         static TemplateJobTests()
         {
             UiTests.CreateTables();
-            Install = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "SQL");
+            Install = Path.Combine(UiTests.RepoRoot(), "VelbeVioAdmin", "web", "Install", "SQL");
             using (Database db = new Database())
             {
                 foreach (string table in new[] { "Tem_Tem_Class", "Tem_Tem_List", "Tem_Tem_Tem", "Tem_Tem_Relationship", "Tem_Tem_StyleModule", "Tem_Tem_ListSpread", "Tem_Tem_Label", "Tem_Mdb_List", "Tem_Mdb_Word", "Tem_Mdb_Relation", "Category", "Manager_Page" })

@@ -70,12 +70,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// 仓库根目录(放着 004_VelbeVioAdmin 的目录)
+        /// 仓库根目录(放着 VelbeVioAdmin 的目录)
         /// </summary>
         internal static string RepoRoot()
         {
             DirectoryInfo root = new DirectoryInfo(AppDir);
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_VelbeVioAdmin"))) root = root.Parent;
+            while (!Directory.Exists(Path.Combine(root.FullName, "VelbeVioAdmin"))) root = root.Parent;
             return root.FullName;
         }
 
@@ -86,7 +86,7 @@ namespace Tests
         internal static void CreateTables()
         {
             NewRequest("/Default.aspx");
-            string sql = Path.Combine(RepoRoot(), "004_VelbeVioAdmin", "web", "Install", "SQL");
+            string sql = Path.Combine(RepoRoot(), "VelbeVioAdmin", "web", "Install", "SQL");
             using (Database db = new Database())
             {
                 foreach (string table in new[] { "Manager_Users", "Manager_Roles", "Manager_MenuClass", "Manager_MenuFiles", "Manager_FilePermissions", "WebSiteInfo" })

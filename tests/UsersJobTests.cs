@@ -14,7 +14,7 @@ namespace Tests
     [Collection("velbevio_test")]
     public class UsersJobTests
     {
-        private static readonly string WebDir = Path.Combine(UiTests.RepoRoot(), "004_VelbeVioAdmin", "web");
+        private static readonly string WebDir = Path.Combine(UiTests.RepoRoot(), "VelbeVioAdmin", "web");
 
         static UsersJobTests()
         {
