@@ -95,6 +95,26 @@ namespace Tests
             Directory.Delete(root, true);
         }
 
+        /// <summary>
+        /// 文字图片：宽高为0(自动)时没有背景图按文字大小，有背景图按背景图的大小
+        /// </summary>
+        [Fact]
+        public void TextMarkOnBackgroundKeepsTheBackgroundSize()
+        {
+            string bg = Path.GetTempFileName() + ".png", result = Path.GetTempFileName() + ".png";
+            using (System.Drawing.Bitmap map = new System.Drawing.Bitmap(120, 80))
+            {
+                map.Save(bg, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            Assert.True(new Base.Fun.TextToMark { BackgroundImage = bg, Text = "A", ResultImage = result, SaveExt = "png" }.Create());
+            using (System.Drawing.Image image = System.Drawing.Image.FromFile(result))
+            {
+                Assert.Equal(new System.Drawing.Size(120, 80), image.Size);
+            }
+            File.Delete(bg);
+            File.Delete(result);
+        }
+
         [Fact]
         public void KeyContinuesOnlyForFreeVersion()
         {

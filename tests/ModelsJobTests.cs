@@ -245,7 +245,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// 工作流的修改表单带出各级审核人；栏目用工作流时，非免审用户添加的内容为未审，第一级审核角色收到任务消息并在其任务列表里
+        /// 工作流的修改表单带出各级审核人；栏目用工作流时，非免审用户添加的内容为未审，第一级审核角色收到任务消息并在其任务列表里；
+        /// 栏目权限去掉修改时不能移动该栏目的文档；驳回理由记入工作流日志
         /// </summary>
         [Fact]
         public void WorkflowDocumentNotifiesTheFirstStep()
@@ -271,6 +272,17 @@ namespace Tests
                 Assert.Equal("0", Value("SELECT IsAudit FROM VelbeVio_News WHERE ID=" + arti));
                 Assert.Equal("1", Value("SELECT COUNT(*) FROM Sys_TaskMess WHERE MessType=1 AND ArtiID=" + arti + " AND RoleID=" + role));
                 Assert.Contains("job16 doc", Web.UI.Admin.System.TaskMess.View(Value("SELECT UserID FROM Manager_Users WHERE UserName='job16'"), role, 1, 15));
+                // 栏目权限去掉了修改：可修改文档的角色也不能把此栏目的文档移走
+                Exe("UPDATE Manager_FilePermissions SET Pvalue=1|4|8 WHERE RoleID=" + role);
+                Exe("UPDATE Manager_CatagroyPermissions SET PArtiValue=8 WHERE RoleID=" + role);
+                Base.Cache.Cache.RemoveAllCache();
+                Login("job16");
+                Assert.Contains("没有此栏目权限", UiTests.Post(new VelbeVio.Admin.Arti.Modi_Move(), "/Arti/Modi_Move.aspx", "action=save&Type=0&ClassId=1&Move=true&Id=" + arti + "&AddClassId=2"));
+                // 驳回理由记入工作流日志(栏目文档与按模型列表的审核页)
+                Login("admin");
+                UiTests.Post(new VelbeVio.Admin.Arti.Lists_AuditWorkFlow(), "/Arti/Lists_AuditWorkFlow.ashx", "action=save&Type=0&ClassID=1&ID=" + arti + "&Step=1&ok=no&NoContent=too+short");
+                UiTests.Post(new VelbeVio.Admin.ArtiList.Lists_AuditWorkFlow(), "/ArtiList/Lists_AuditWorkFlow.aspx", "action=save&Type=0&modelID=1&ID=" + arti + "&Step=1&ok=no&NoContent=no+source");
+                Assert.Equal("too short,no source", Value("SELECT GROUP_CONCAT(Content ORDER BY ID) FROM Sys_WorkFlow_Log WHERE ArtiID=" + arti));
             }
             finally
             {

@@ -148,6 +148,13 @@ namespace Tests
             VelbeVio.Admin.Manager.Users.Lists page = new VelbeVio.Admin.Manager.Users.Lists();
             Assert.Equal("['-1']", Post(page, "/Manager/Users/Lists.aspx", null));
             Assert.False(page.IsAdd);
+            // 改动数据的后台页同样先要登录
+            foreach (System.Web.UI.Page admin in new System.Web.UI.Page[] { new VelbeVio.Admin.ArtiList.Add_KeyWords(), new VelbeVio.Admin.ArtiList.Operate_Property(), new VelbeVio.Admin.Sys.Acquisition.Content.Modi(),
+                new VelbeVio.Admin.Sys.Acquisition.Add_Import(), new VelbeVio.Admin.Sys.Custom.Item.Lists_Import(), new VelbeVio.Admin.Tem.List.Modi_SqlTime(), new VelbeVio.Admin.Tem.Label.Lists_Load() })
+            {
+                NewRequest("/Default.aspx");
+                Assert.StartsWith("['-1']", Post(admin, "/Admin/Default.aspx", "action=save&id=1&modelID=1&GroupID=1&listid=1&AcqFileName=/x.xml&FileUrl=/x.txt"));
+            }
         }
 
         [Fact]

@@ -145,10 +145,11 @@ namespace Base.Fun
             try
             {
                 font = new Font(this._fontFamily, (float)this._fontSize, this._fontStyle);
-                // Auto-size runs only when both Width and Height are 0. The measured size is
+                // Auto-size runs only when both Width and Height are 0 and there is no background
+                // image, which keeps its own size then. The measured size is
                 // stored back in the fields, so a second Create on the same instance reuses it and
                 // does not measure again.
-                if ((this._width == 0) && (this._height == 0))
+                if ((this._width == 0) && (this._height == 0) && (this._backgroundImage.Trim() == ""))
                 {
                     map = new Bitmap(10, 10);
                     graphics = Graphics.FromImage(map);

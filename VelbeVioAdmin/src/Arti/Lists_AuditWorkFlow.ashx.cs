@@ -131,6 +131,7 @@ namespace VelbeVio.Admin.Arti
                                             LogModel.Status = OK.Equals("no") ? "0" : "1";
                                             LogModel.Step = Step;
                                             LogModel.UserName = UserName;
+                                            LogModel.Content = NoContent;
                                             Web.BLL.Admin.System.Workflow_Log LogBLL = new Web.BLL.Admin.System.Workflow_Log();
                                             LogBLL.Insert(LogModel);
                                             if (SetString == "0" || SetString.StartsWith("-"))

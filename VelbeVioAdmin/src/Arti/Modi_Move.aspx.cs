@@ -25,6 +25,11 @@ namespace VelbeVio.Admin.Arti
             string Type = fun.IsZero(Fetch.getpost("Type"));
             if (fun.pnumeric(ClassId) || fun.pnumeric(ModelId))
             {
+                if (!CatagroyPermissions.AddContent(ClassId, Type, true))
+                {
+                    WindowsReturn.WindowsReturnAlert("错误：您没有此栏目权限。");
+                    Response.End();
+                }
                 if (Action.Equals("save"))
                 {
                     string id = Fetch.getpost("Id");

@@ -16,7 +16,7 @@ namespace VelbeVio.Admin.ArtiList
     /// <summary>
     /// 提取关键词页面
     /// </summary>
-    public partial class Add_KeyWords : System.Web.UI.Page
+    public partial class Add_KeyWords : Web.UI.Permissions
     {
         /// <summary>
         /// Handles the Load event of the Page control.

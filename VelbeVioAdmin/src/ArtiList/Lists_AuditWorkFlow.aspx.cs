@@ -170,6 +170,7 @@ namespace VelbeVio.Admin.ArtiList
                                                             LogInfo.Status = Type_ok.Equals("no") ? "0" : "1";
                                                             LogInfo.Step = Step;
                                                             LogInfo.UserName = UserName;
+                                                            LogInfo.Content = NoContent;
                                                             Web.BLL.Admin.System.Workflow_Log LogBLL = new Web.BLL.Admin.System.Workflow_Log();
                                                             LogBLL.Insert(LogInfo);
 

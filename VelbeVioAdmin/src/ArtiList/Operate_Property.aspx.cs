@@ -8,7 +8,7 @@ using Web.UI.Admin.Content;
 
 namespace VelbeVio.Admin.ArtiList
 {
-    public partial class Operate_Property : System.Web.UI.Page
+    public partial class Operate_Property : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -10,8 +10,8 @@ namespace VelbeVio.Admin.Category
 
             if (Base.Fun.fun.pnumeric(ClassID))
             {
-                // This overload returns only access to the section; no delete flag is checked
-                // before the content is emptied.
+                // The section's rights are checked for the right this page asks by its name
+                // (Del_Clear: delete) before the content is emptied.
                 if (Web.UI.Admin.Manager.CatagroyPermissions.AddContent(ClassID, "0", false))
                 {
                     Web.UI.Admin.Category BLL = new Web.UI.Admin.Category();

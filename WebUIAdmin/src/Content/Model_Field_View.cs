@@ -381,8 +381,7 @@ namespace Web.UI.Admin.Content
                             }
                             FileUpExt.FileExtString(ref fileExt, ref fileSize);
                             UserLogin user = Web.UI.Admin.Manager.Users.GetUserInfo();
-                            string userPass = Web.UI.Admin.Manager.Users.ViewPass(user.UserID);
-                            string upToken = fun.GetRealIP() + "_" + user.UserID + "_" + userPass + "_" + fileSite.VerSion + "_" + DateTime.Now.ToString();
+                            string upToken = fun.GetRealIP() + "_" + user.UserID + "_" + fileSite.VerSion + "_" + DateTime.Now.ToString();
                             upToken = Zip.Compress(upToken);
                             upToken = HttpUtility.UrlEncode(upToken);
                             sbhtml.Append("<div style=\"clear:both;\"><fieldset><legend><div style=\"float:left;padding-left:3px;\"><input type=\"button\" value=\"确定\" onclick=\"FileUpload('" + fieldName + "',null,'" + modelID + "');\" icon=\"icon-save\" /></div>"

@@ -397,7 +397,7 @@ namespace Web.UI.Admin.NoTable
                                     {
                                         file = Base.UpFiles.UpFiles.FileUploadPath(ModelCore.UpFilePath, "zip");
                                         Dir.CheckDir(Dir.ReMoveFileName(osPath2 + file));
-                                        Base.Network.Down.Download("http://plus.cms-vendor.example/plugins/" + pldir, "", osPath2 + file);
+                                        Base.Network.Down.Download("https://plus.cms-vendor.example/plugins/" + pldir, "", osPath2 + file);
                                         umBLL.Install(file, ref Msg2);
                                     }
 

@@ -272,16 +272,16 @@ namespace Base.DataBase.SQLite
         public List<IndexWord> ReadIndexRow(string TableName, string IndexName)
         {
             List<IndexWord> li = new List<IndexWord>();
-            string sql = "PRAGMA index_info(" + QuoteName(IndexName) + ")";
+            string sql = "PRAGMA index_xinfo(" + QuoteName(IndexName) + ")";
             try
             {
                 DataTable dt = db.GetData(sql);
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in dt.Select("key = 1"))
                 {
                     IndexWord iw = new IndexWord();
                     iw.Name = dr["Name"].ToString();
-                    iw.Descending = dr["Descending"].ToString();
-                    iw.IsIncluded = dr["IsIncluded"].ToString();
+                    iw.Descending = dr["desc"].ToString();
+                    iw.IsIncluded = dr["key"].ToString();
                     li.Add(iw);
                 }
                 dt.Dispose();

@@ -24,7 +24,8 @@ namespace VelbeVio.Admin.Content.Model
                 action = Base.Fun.Fetch.getpost("action");
                 if (action.Equals("save"))
                 {
-                    if (Base.IO.File.isexist(filename))
+                    string root = System.IO.Path.GetFullPath(Base.Fun.Management.RealDirectory());
+                    if (Base.IO.File.isexist(filename) && System.IO.Path.GetFullPath(root + filename).StartsWith(root))
                     {
                         string error = "";
                         string modelid = Web.UI.Admin.Content.Model_Field.Import_Model(tablename, filename, type, ref error);

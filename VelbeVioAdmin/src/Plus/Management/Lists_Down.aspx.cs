@@ -49,7 +49,7 @@ namespace VelbeVio.Admin.Plus.Management
                         }
                         if (Isdown)
                         {
-                            path = "http://plugins.example/cms/" + path;
+                            path = "https://plugins.example/cms/" + path;
 
                             string Mylocation = Base.Fun.Management.RealDirectory();
                             Web.Model.Admin.System.SiteInfo sic = new Web.UI.Admin.System.SiteInfo().GetInfo();

@@ -19,7 +19,7 @@ using Web.Model.Admin.System;
 
 namespace VelbeVio.Admin.Sys.Acquisition
 {
-    public partial class Add_Import : System.Web.UI.Page
+    public partial class Add_Import : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

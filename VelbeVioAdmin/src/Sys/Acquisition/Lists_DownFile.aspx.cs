@@ -26,7 +26,7 @@ using Web.UI.Admin.System;
 
 namespace VelbeVio.Admin.Sys.Acquisition
 {
-    public partial class Lists_DownFile : System.Web.UI.Page
+    public partial class Lists_DownFile : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -44,8 +44,11 @@ namespace VelbeVio.Admin.Sys.Acquisition
                     string FileUrl = Fetch.getpost("FileUrl");
                     if (FileUrl.Length > 0)
                     {
-                        FileUrl = Management.RealDirectory(FileUrl);
-                        Base.IO.File.DownFile(FileUrl, FileName);
+                        FileUrl = System.IO.Path.GetFullPath(Management.RealDirectory(FileUrl));
+                        if (FileUrl.StartsWith(System.IO.Path.GetFullPath(Management.RealDirectory("/Template/Acquisition/"))))
+                        {
+                            Base.IO.File.DownFile(FileUrl, FileName);
+                        }
                     }
                 }
             }

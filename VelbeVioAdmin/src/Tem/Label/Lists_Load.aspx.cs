@@ -11,7 +11,7 @@ namespace VelbeVio.Admin.Tem.Label
     /// <summary>
     /// 标签生成代码调入
     /// </summary>
-    public partial class Lists_Load : System.Web.UI.Page
+    public partial class Lists_Load : Web.UI.Permissions
     {
         /// <summary>
         /// 载入数据

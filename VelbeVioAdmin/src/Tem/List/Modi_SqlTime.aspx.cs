@@ -18,7 +18,7 @@ using File = Base.IO.File;
 
 namespace VelbeVio.Admin.Tem.List
 {
-    public partial class Modi_SqlTime : Page
+    public partial class Modi_SqlTime : Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -11,7 +11,7 @@ using Web.UI.Admin.System;
 
 namespace VelbeVio.Admin.Sys.Acquisition.Content
 {
-    public partial class Modi : System.Web.UI.Page
+    public partial class Modi : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -9,7 +9,7 @@ namespace VelbeVio.Admin.Sys.Custom.Item
     /// <summary>
     /// 导入
     /// </summary>
-    public class Lists_Import : System.Web.UI.Page
+    public class Lists_Import : Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {
