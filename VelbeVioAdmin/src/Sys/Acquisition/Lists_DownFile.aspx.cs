@@ -44,8 +44,10 @@ namespace VelbeVio.Admin.Sys.Acquisition
                     string FileUrl = Fetch.getpost("FileUrl");
                     if (FileUrl.Length > 0)
                     {
+                        //导出的文件在模板目录或上传目录下
                         FileUrl = System.IO.Path.GetFullPath(Management.RealDirectory(FileUrl));
-                        if (FileUrl.StartsWith(System.IO.Path.GetFullPath(Management.RealDirectory("/Template/Acquisition/"))))
+                        string[] folders = { "/Template/", "/UpLoadFile/", new Web.UI.Admin.System.SiteInfo().GetInfo().UpFilePath };
+                        if (Array.Exists(folders, folder => FileUrl.StartsWith(System.IO.Path.GetFullPath(Management.RealDirectory(folder)))))
                         {
                             Base.IO.File.DownFile(FileUrl, FileName);
                         }
