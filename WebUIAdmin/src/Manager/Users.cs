@@ -332,12 +332,6 @@ namespace Web.UI.Admin.Manager
             return user == null ? "" : user.UserName;
         }
 
-        public static string ViewPass(string uid)
-        {
-            Web.Model.Admin.Manager.Users user = Read(uid);
-            return user == null ? "" : user.UserPass;
-        }
-
         public static string GetUserRoleIds(string uid)
         {
             Web.Model.Admin.Manager.Users user = Read(uid);
