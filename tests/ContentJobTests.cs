@@ -99,6 +99,27 @@ namespace Tests
         }
 
         /// <summary>
+        /// 带下级的栏目移到它的上级的上级(根)：排序仍是树的先序(移出的栏目排在原上级的其余子栏目之后)，根下栏目的内部排序各不相同、最大内部排序是最后一个
+        /// </summary>
+        [Fact]
+        public void CategoryMoveUnderAnAncestorKeepsTheOrder()
+        {
+            AdminLogin();
+            RestoreTestData(AdminTables);
+            try
+            {
+                Assert.StartsWith("['1','移动栏目成功。']", UiTests.Post(new VelbeVio.Admin.Category.Operate_Move(), "/Category/Operate_Move.aspx", "action=save&ClassId=1&Moveid=3"));
+                Assert.StartsWith("['1','移动栏目成功。']", UiTests.Post(new VelbeVio.Admin.Category.Operate_Move(), "/Category/Operate_Move.aspx", "action=save&ClassId=3&Moveid=0"));
+                Assert.Equal("2,4,3,1", Value("SELECT GROUP_CONCAT(ClassID ORDER BY OrderID) FROM Category"));
+                Assert.Equal("0:1,1:1", Value("SELECT GROUP_CONCAT(CONCAT(InsideOrderID, ':', InsideMaxOrderID) ORDER BY OrderID) FROM Category WHERE ParentID=0"));
+            }
+            finally
+            {
+                RestoreTestData(AdminTables);
+            }
+        }
+
+        /// <summary>
         /// 修改栏目的表单交回它读出的模板组/模板与显示设置，只改名称和内容：模板绑定与地址不变，内容与显示名称照改
         /// </summary>
         [Fact]

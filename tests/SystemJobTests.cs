@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -25,7 +26,7 @@ namespace Tests
             string sql = Path.Combine(UiTests.RepoRoot(), "VelbeVioAdmin", "web", "Install", "SQL", "Table");
             using (Database db = new Database())
             {
-                foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup", "Sys_WebIIS_FtpLog", "Category", "Special" })
+                foreach (string table in new[] { "System_AutoTak", "Sys_Acquisition", "Sys_Acquisition_Content", "Sys_Acquisition_KeyWords", "Plus_Management", "WebIIS_DoMain", "WebIIS_Setup", "Sys_WebIIS_FtpLog", "Category", "Special" })
                 {
                     db.ExeSql("DROP TABLE IF EXISTS `" + table + "`");
                     Assert.True(Base.DataBase.DataWordType.XmlToDataBase("VelbeVio", File.ReadAllText(Path.Combine(sql, table + ".xml"))), table);
@@ -221,6 +222,27 @@ namespace Tests
             Assert.True(File.Exists(AppDir + "Plus/NoticeBoard/Css/blue/Style.css"), "css");
             Assert.Contains("plusname=\"NoticeBoard\"", HttpUtility.UrlDecode(Web.UI.Admin.Plus.Management.ReadJavascript("NoticeBoard", "CssStyle", "")));
 
+            // 升级包再装(菜单已有)：新菜单项照样加入
+            string pack = AppDir + "UpLoadFile/jobplus11/";
+            zip = "UpLoadFile/jobplus11.zip";
+            if (Directory.Exists(pack)) Directory.Delete(pack, true);
+            using (WebClient wc = new WebClient())
+            {
+                wc.DownloadFile(Base.Network.Down.VendorUrl("http://plugins.example/cms/NoticeBoard_1.0.zip"), AppDir + zip);
+            }
+            Assert.True(new Base.IO.ZipClass().UnZipFile(AppDir + zip, pack));
+            File.Delete(AppDir + zip);
+            string readName = pack + "Admin/Plus/NoticeBoard/Install/ReadName.xml";
+            File.WriteAllText(readName, File.ReadAllText(readName).Replace("<version>1.0</version>", "<version>1.1</version>")
+                .Replace("</menu>", "<list name=\"公告栏帮助\" url=\"Plus/Management/Lists_Help.aspx\" show=\"1\" /></menu>"));
+            Assert.True(new Base.IO.ZipClass().Compress(pack, AppDir + zip, true));
+            Directory.Delete(pack, true);
+            Assert.True(plus.Install(zip, ref error), error);
+            using (Database db = new Database())
+            {
+                Assert.Equal("2", db.GetValue("SELECT COUNT(*) FROM Manager_MenuFiles f JOIN Manager_MenuClass c ON f.Mcid=c.Id WHERE c.DirectoryName='NoticeBoard'").ToString());
+            }
+
             Assert.True(plus.UnInstall(row.ID));
             Assert.False(bll.ExistPlusID("NoticeBoard"));
         }
@@ -250,13 +272,21 @@ namespace Tests
         }
 
         /// <summary>
-        /// 网页采集(System/Acquisition 的页面)：添加的规则采集时，本机列表页的两条链接被采到，各自的标题(h1)与正文(div class="body")按规则截取(脚本去掉，标签保留)
+        /// 网页采集(System/Acquisition 的页面)：添加的规则采集时，本机列表页的两条链接被采到，各自的标题(h1)与正文(div class="body")按规则截取(脚本去掉，标签保留)；
+        /// 替换词的修改窗口读出已存的词
         /// </summary>
         [Fact]
         public void CrawlOfLocalPagesKeepsTitlesAndBodies()
         {
             UiTests.NewRequest("/Default.aspx");
             Assert.Equal("", UiTests.Login("admin", "secret"));
+            Assert.Contains("添加成功", UiTests.Post(new VelbeVio.Admin.Sys.Acquisition.KeyWords.Add(), "/System/Acquisition/KeyWords/Add.aspx", "action=save&OldTitle=job+old&NewTitle=job+new&OrderID=3"));
+            VelbeVio.Admin.Sys.Acquisition.KeyWords.Modi word = new VelbeVio.Admin.Sys.Acquisition.KeyWords.Modi();
+            using (Database db = new Database())
+            {
+                UiTests.Post(word, "/System/Acquisition/KeyWords/Modi.aspx", "ID=" + db.GetValue("SELECT MAX(ID) FROM Sys_Acquisition_KeyWords WHERE OldTitle='job old'"));
+            }
+            Assert.Equal("job old|job new|3", string.Join("|", new[] { "OldTitle", "NewTitle", "OrderID" }.Select(n => typeof(VelbeVio.Admin.Sys.Acquisition.KeyWords.Modi).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(word))));
             HttpListener http = new HttpListener();
             int port = 18000 + new Random().Next(1000);
             string site = "http://127.0.0.1:" + port + "/";

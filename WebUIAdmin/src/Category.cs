@@ -1043,6 +1043,8 @@ namespace Web.UI.Admin
                         string ChildNum = CategoryBLL.Read_ChildNum(CategoryModel.ClassId).ToString();
                         string PaveClassID = CategoryBLL.Read_PaveClassID(CategoryModel.OrderId, CategoryModel.ParentId);
                         string NextClassID = CategoryBLL.Read_NextClassID(CategoryModel.OrderId, CategoryModel.ParentId);
+                        //移到栏目在移出前的最大排序(移到上级栏目时，被移栏目还在其中)
+                        string MoveOldMaxOrderID = CategoryBLL.Read_MaxOrderID(MoveId);
 
                         CategoryBLL.Update_InsideOrderidJianOne(CategoryModel.ParentId, MinClassID);
                         CategoryBLL.Update_InsideMaxOrderIdJianOne(CategoryModel.ParentId);
@@ -1052,8 +1054,7 @@ namespace Web.UI.Admin
                         string MoveMaxInsideOrderID = CategoryBLL.Read_MaxInsideOrderId(MoveId);
                         if (("," + CategoryModel.ParentPath + ",").Contains("," + MoveId + ","))
                         {
-                            MoveMaxOrderID = (int.Parse(MoveMaxOrderID) - int.Parse(ChildNum)).ToString();
-                            MoveMaxInsideOrderID = (int.Parse(MoveMaxOrderID) - int.Parse(ChildNum)).ToString();
+                            MoveMaxOrderID = (int.Parse(MoveOldMaxOrderID) - int.Parse(ChildNum)).ToString();
                         }
                         if (fun.pnumeric(MoveMaxInsideOrderID) || MoveMaxInsideOrderID.Equals("0"))
                         {

@@ -274,7 +274,7 @@ namespace Web.UI.Admin.Plus
 
             if (Number > 0)
             {
-                Base.Xml.Config XMLConfig = new Base.Xml.Config(WebPath + "Web.Config");
+                Base.Xml.Config XMLConfig = new Base.Xml.Config(WebPath + "web.config");
                 Dictionary<string, string> configKey = new Dictionary<string, string>();
                 for (int n = 0; n < Number; n++)
                 {
@@ -290,10 +290,10 @@ namespace Web.UI.Admin.Plus
                 }
                 configKey.Clear();
                 XMLConfig.saveConfigDoc();
-                File.createfile("/Web.Config");
+                File.createfile("/web.config");
                 foreach (DoMain MD in LD)
                 {
-                    XMLConfig = new Base.Xml.Config(WebPath + MD.Path + "Web.Config");
+                    XMLConfig = new Base.Xml.Config(WebPath + MD.Path + "web.config");
                     for (int n = 0; n < Number; n++)
                     {
                         configKey.Clear();
@@ -308,7 +308,7 @@ namespace Web.UI.Admin.Plus
                     }
                     configKey.Clear();
                     XMLConfig.saveConfigDoc();
-                    File.createfile(int.Parse(MD.ID), MD.Path + "Web.Config");
+                    File.createfile(int.Parse(MD.ID), MD.Path + "web.config");
                 }
             }
             //处理所有网站Web.Config-------------END
@@ -533,7 +533,8 @@ namespace Web.UI.Admin.Plus
                     MenuClass MenuM = new MenuClass();
                     if (PlusIsExist && MenuM.DirectoryNameIsExist(ModelM.DirectoryName) || MenuM.Add(ref ModelM))
                     {
-                        string Fid = ModelM.Id;
+                        // 重装、升级时菜单已有，用已有菜单的ID
+                        string Fid = Base.Fun.fun.pnumeric(ModelM.Id) ? ModelM.Id : new Web.BLL.Admin.Manager.MenuClass().GetDirectoryNameID(ModelM.DirectoryName);
                         if (Base.Fun.fun.pnumeric(Fid))
                         {
                             if (MenuNumber > 0)
@@ -563,7 +564,7 @@ namespace Web.UI.Admin.Plus
                                 string K1 = "", K2 = "";
                                 for (int n = 0; n < WebConfigNumber; n++)
                                 {
-                                    int Number = xml.GetNodeLength("webconfig/list");
+                                    int Number = xml.GetNodeListLength("(webconfig/list)[" + (n + 1) + "]/con");
                                     if (Number > 0)
                                     {
                                         configKey.Clear();
@@ -605,7 +606,7 @@ namespace Web.UI.Admin.Plus
                                     XMLFile = new Base.Xml.Config(BasDir + MD.Path + "web.config");
                                     for (int n = 0; n < WebConfigNumber; n++)
                                     {
-                                        int Number = xml.GetNodeLength("webconfig/list");
+                                        int Number = xml.GetNodeListLength("(webconfig/list)[" + (n + 1) + "]/con");
                                         if (Number > 0)
                                         {
                                             configKey.Clear();

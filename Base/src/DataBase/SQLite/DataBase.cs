@@ -140,7 +140,7 @@ namespace Base.DataBase.SQLite
             }
             else
             {
-                Hsa = db.ExeSql("ALTER TABLE " + QuoteName(mname) + " ALTER COLUMN " + QuoteName(wid) + " " + dataType);
+                Hsa = ModiWordType(mname, wid, dataType);
             }
             return Hsa;
         }
@@ -157,7 +157,24 @@ namespace Base.DataBase.SQLite
         /// </summary>
         public void LengthWord(string mname, string wid, string wtype)
         {
-            db.ExeSql("ALTER TABLE [" + mname + "] alter column [" + wid + "] " + wtype);
+            ModiWordType(mname, wid, wtype);
+        }
+        /// <summary>
+        /// 更改字段类型：SQLite没有ALTER COLUMN，以新类型加临时字段、复制数据、删除原字段后改回原名
+        /// </summary>
+        private bool ModiWordType(string mname, string wid, string dataType)
+        {
+            string tmp = wid + "_tmp";
+            if (!db.ExeSql("alter table " + QuoteName(mname) + " add " + QuoteName(tmp) + " " + dataType))
+            {
+                return false;
+            }
+            if (db.ExeSql("update " + QuoteName(mname) + " set " + QuoteName(tmp) + "=" + QuoteName(wid)) && DeleteWord(mname, wid))
+            {
+                return db.ExeSql("ALTER TABLE " + QuoteName(mname) + " RENAME COLUMN " + QuoteName(tmp) + " TO " + QuoteName(wid));
+            }
+            DeleteWord(mname, tmp);
+            return false;
         }
         /// <summary>
         /// 读取数据表的选项式格式

@@ -71,6 +71,17 @@ namespace VelbeVio.Admin.Sys.Acquisition.KeyWords
                     }
                     Response.End();
                 }
+                else
+                {
+                    //读取关键词
+                    Web.Model.Admin.System.Acquisition_KeyWord model = new Web.BLL.Admin.System.Acquisition_KeyWord().ReadOne(id);
+                    if (model != null)
+                    {
+                        OldTitle = model.OldTitle;
+                        NewTitle = model.NewTitle;
+                        OrderID = model.OrderID;
+                    }
+                }
             }
             else
             {
